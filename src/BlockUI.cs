@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BlockUI : MonoBehaviour {
+	
+    public void Email() {
+        SimpleScript.SendEmail();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GameSaveLoadDoneUI : MonoBehaviour 
+{
+    public void TouchGameOff()
+    {
+       Application.Quit(); 
+    }
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class GetItemUI : MonoBehaviour
+{
+    public GameObject _ItemPos;
+    public UILabel _TextLabel;
+
+    protected void Awake()
+    {
+        GetItemUI _OldUI = MyUtil.GetMainUI().GetComponentInChildren<GetItemUI>();
+
+        if (_OldUI != null)
+        {
+            Destroy(_OldUI.gameObject);
+        }
+    }
+
+    public void SetCashAndCoin(string sender, int Count)
+    {
+        Transform _SenderTransform = base.transform.FindChild("UI/" + sender);
+        _SenderTransform.gameObject.SetActive(true);
+
+        _SenderTransform = base.transform.FindChild("UI/" + sender + "Count");
+        _SenderTransform.GetComponent<UILabel>().text = Count.ToString("n0");
+    }
+
+    public void SetItemData(ItemData sender)
+    {
+        string _ItemName = MyUtil.GetItemName(sender);
+        _TextLabel.text = MyUtil.GetLocalizeTextWithKey("Get_Item_01", _ItemName);
+
+        GameObject _ItemIcon = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _ItemPos);
+        ItemIcon _Item = _ItemIcon.GetComponent<ItemIcon>();
+
+        _Item.SetItemIconWithItemData(MyItemIconType.SpriteWithCount, sender);
+        _Item.HideBuffSprite();
+    }
+
+    public void SetItemCode(string ItemCode, int Count)
+    {
+        string _ItemName = MyUtil.GetItemName(ItemCode);
+        _TextLabel.text = MyUtil.GetLocalizeTextWithKey("Get_Item_01", _ItemName);
+
+        GameObject _ItemIcon = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _ItemPos);
+        ItemIcon _Item = _ItemIcon.GetComponent<ItemIcon>();
+
+        _Item.SetItemIconWithItemCode(MyItemIconType.SpriteWithCount, ItemCode, Count);
+        _Item.HideBuffSprite();
+    }
+}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using G2U;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 public class AchievementSlot : MonoBehaviour

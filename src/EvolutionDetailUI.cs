@@ -157,7 +157,7 @@ public class EvolutionDetailUI : MonoBehaviour
     {
         UserMgr.Singleton.RemoveItem(_UniqueID);
 
-        string[] _ResultArr = MyUtil.RunMyGacha("Evol_" + _EvolutionCode, 1);
+        string[] _ResultArr = MyUtil.RunMyGacha("Evol_" + _EvolutionCode, 1).ToArray();
 
         ObscuredFloat _UniqueValue = MyUtil.GetMakeItemNormalRange();
         ItemData _ItemData = MyUtil.MakeNewItemData(_ResultArr[0], _UniqueValue);

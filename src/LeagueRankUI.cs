@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using G2U;
 using CodeStage.AntiCheat.ObscuredTypes;
 using JsonFx.Json;
 

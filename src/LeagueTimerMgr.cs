@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using G2U;
 
 public class LeagueTimerMgr : MonoBehaviour
 {

@@ -1517,6 +1517,11 @@ public class MyUtil : MonoBehaviour
 		ShowAlertWithLocalizeKey(AlertType.Normal, Text);
 	}
 
+	public static void ShowAlertWithLocalizeKey(string Text, params object[] Values)
+	{
+		ShowAlertWithLocalizeKey(AlertType.Normal, Text, Values);
+	}
+
 	public static StageData GetLeagueStageData(MyLeagueMode LeagueMode, bool IsItemMode)
 	{
 		return new StageData
@@ -1657,10 +1662,10 @@ public class MyUtil : MonoBehaviour
 		}
 	}
 
-	public static void ShowAlertWithLocalizeKey(AlertType Type, string Text, string Value)
+	public static void ShowAlertWithLocalizeKey(AlertType Type, string Text, params object[] Values)
 	{
 		GameObject mainUI = GetMainUI();
-		string text = GetLocalizeTextWithKey(Text, Value);
+		string text = GetLocalizeTextWithKey(Text, Values);
 		if (Type == AlertType.AutoHide)
 		{
 			Transform transform = mainUI.transform.FindChild("AutoHide_Alert");
@@ -2628,6 +2633,23 @@ public class MyUtil : MonoBehaviour
 		string localizeTextWithKey = GetLocalizeTextWithKey(Key);
 		localizeTextWithKey = localizeTextWithKey.Replace("{0}", Value1);
 		localizeTextWithKey = localizeTextWithKey.Replace("{1}", Value2);
+		return localizeTextWithKey;
+	}
+
+	/// <summary>
+	/// Fills "{0}", "{1}" ... with Values in order, and "{value}" with the first one.
+	/// </summary>
+	public static string GetLocalizeTextWithKey(string Key, params object[] Values)
+	{
+		string localizeTextWithKey = GetLocalizeTextWithKey(Key);
+		for (int i = 0; i < Values.Length; i++)
+		{
+			localizeTextWithKey = localizeTextWithKey.Replace("{" + i + "}", Convert.ToString(Values[i]));
+		}
+		if (Values.Length > 0)
+		{
+			localizeTextWithKey = localizeTextWithKey.Replace("{value}", Convert.ToString(Values[0]));
+		}
 		return localizeTextWithKey;
 	}
 

@@ -83,7 +83,7 @@ public class UseItemMgr : MonoBehaviour
 
         // The potion code is read before RemoveAt. The other order would use the next potion's
         // code, or run past the end of the list.
-        _MyPlayer.UseHpPotion(_MyPlayer._CharData._Equip_Potion[Index] as string);
+        _MyPlayer.UseHpPotion(_MyPlayer._CharData._Equip_Potion[Index]);
         _MyPlayer._CharData._Equip_Potion.RemoveAt(Index);
         MyUtil.AddAchievementValue("Achievement_11");
         MyUtil.CheckQuestCode(MyQuestCode.Use_Potion_01);
@@ -135,7 +135,7 @@ public class UseItemMgr : MonoBehaviour
         if (_MyPlayer == null || _MyPlayer._CharData._Equip_Potion.Count == 0)
             return;
 
-        string _Code = _MyPlayer._CharData._Equip_Potion[0] as string;
+        string _Code = _MyPlayer._CharData._Equip_Potion[0];
         GameObject _Slot = SimpleScript.MakeObjectWithParent("UI/MainScene/UseItemSlot", _TitleHpPos);
         UseItemSlot _EquipSlot = _Slot.GetComponent<UseItemSlot>();
         _EquipSlot.SetTitle();
@@ -153,7 +153,7 @@ public class UseItemMgr : MonoBehaviour
         if (_MyPlayer == null || _MyPlayer._CharData._Equip_Skill.Count == 0)
             return;
 
-        string _Code = _MyPlayer._CharData._Equip_Skill[0] as string;
+        string _Code = _MyPlayer._CharData._Equip_Skill[0];
         GameObject _Slot = SimpleScript.MakeObjectWithParent("UI/MainScene/UseItemSlot", _TitleSkillPos);
         UseItemSlot _EquipSlot = _Slot.GetComponent<UseItemSlot>();
         _EquipSlot.SetTitle();

@@ -1,0 +1,6 @@
+public enum AlertType
+{
+    Normal,
+    Red,
+    AutoHide
+}

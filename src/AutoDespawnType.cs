@@ -1,0 +1,6 @@
+public enum AutoDespawnType
+{
+    None,
+    UIPool,
+    ObjectPool
+}

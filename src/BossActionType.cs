@@ -1,0 +1,9 @@
+public enum BossActionType
+{
+    GotoPlayer,
+    Goto,
+    Groggy,
+    Wait,
+    SafeMode,
+    Skill
+}

@@ -1,0 +1,6 @@
+public enum BulletType
+{
+    Normal,
+    Homming,
+    Blank
+}

@@ -1,0 +1,6 @@
+public enum CharShopState
+{
+    NoGet,
+    Get,
+    Equip
+}

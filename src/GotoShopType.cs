@@ -1,0 +1,7 @@
+// Cash is the crystal currency.
+public enum GotoShopType
+{
+    Coin,
+    Crystal,
+    Cash = Crystal
+}

@@ -1,0 +1,5 @@
+public enum ItemListUIType
+{
+    EquipItem,
+    EquipPotionSkill
+}

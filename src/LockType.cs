@@ -1,0 +1,5 @@
+public enum LockType
+{
+    Stage,
+    BlackSmithLv
+}

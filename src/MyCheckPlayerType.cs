@@ -1,0 +1,5 @@
+public enum MyCheckPlayerType
+{
+    LobbyPlayer,
+    PvpPlayer
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the player's own character and steers it by hand with the arrow keys: while a key is
+/// held, _ControllStart is set (the AI stands back) and the unit turns and moves that way.
+/// </summary>
+public class MyController : MonoBehaviour
+{
+    // Unity's key codes of the arrow keys.
+    const KeyCode UpArrow = (KeyCode)273;
+    const KeyCode DownArrow = (KeyCode)274;
+    const KeyCode RightArrow = (KeyCode)275;
+    const KeyCode LeftArrow = (KeyCode)276;
+
+    public bool _ControllStart;
+
+    private Unit _MyUnit;
+
+    void Awake()
+    {
+        _MyUnit = GetComponent<Unit>();
+    }
+
+    void Update()
+    {
+        Vector3 _Dir = Vector3.zero;
+        if (Input.GetKey(UpArrow))
+            _Dir.z += 1;
+        if (Input.GetKey(DownArrow))
+            _Dir.z -= 1;
+        if (Input.GetKey(RightArrow))
+            _Dir.x += 1;
+        if (Input.GetKey(LeftArrow))
+            _Dir.x -= 1;
+
+        _ControllStart = _Dir.magnitude > 0;
+        if (!_ControllStart || _MyUnit == null || _MyUnit._IsDie || !_MyUnit._Go)
+            return;
+
+        _MyUnit.SetRotate(Quaternion.LookRotation(_Dir, Vector3.up));
+        _MyUnit.SetCustomMove(true);
+        _MyUnit.CustomMove();
+    }
+}

@@ -1,0 +1,5 @@
+public enum MyFaceState
+{
+    Normal,
+    Wow
+}

@@ -1,0 +1,6 @@
+public enum MyGimmickType
+{
+    None,
+    Gashi,
+    LineMonster
+}

@@ -1,0 +1,5 @@
+public enum MyItemIconType
+{
+    Sprite,
+    SpriteWithCount
+}

@@ -1,0 +1,6 @@
+public enum MyLeagueMode
+{
+    OneVsOne,
+    TwoVsTwo,
+    FreeForAll
+}

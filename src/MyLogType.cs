@@ -1,0 +1,6 @@
+public enum MyLogType
+{
+    System,
+    GetItem,
+    GetEquipment
+}

@@ -1,0 +1,5 @@
+public enum TalkType
+{
+    Master,
+    People
+}

@@ -1,0 +1,5 @@
+public enum TutorialEndCondition
+{
+    DestroyBtn,
+    CheckUI
+}

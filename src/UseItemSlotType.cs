@@ -1,0 +1,7 @@
+// UseItemMgr makes potion slots as Hp, UseItemSlot checks HpPotion.
+public enum UseItemSlotType
+{
+    HpPotion,
+    Skill,
+    Hp = HpPotion
+}

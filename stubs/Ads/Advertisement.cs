@@ -1,0 +1,38 @@
+// Stand-in for Unity Ads (UnityEngine.Advertisements): always ready; a shown ad reports Finished once through the callback.
+using System;
+using UnityEngine;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult
+    {
+        Failed,
+        Skipped,
+        Finished
+    }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback { get; set; }
+    }
+
+    public static class Advertisement
+    {
+        public static void Initialize(string gameId)
+        {
+            Debug.Log("[UnityAds] initialized: " + gameId);
+        }
+
+        public static bool IsReady()
+        {
+            return true;
+        }
+
+        public static void Show(string placementId, ShowOptions showOptions)
+        {
+            Debug.Log("[UnityAds] shown: " + placementId + ", finished");
+            if (showOptions != null && showOptions.resultCallback != null)
+                showOptions.resultCallback(ShowResult.Finished);
+        }
+    }
+}

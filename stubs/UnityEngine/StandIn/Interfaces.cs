@@ -1,0 +1,18 @@
+// Stand-in-only contracts between the Unity stand-in, the other stand-ins and the host (never used by the game).
+namespace UnityEngine.StandIn
+{
+    // Display components: looked up on a placeholder, a blank one is added on first lookup.
+    public interface IBlankOnLookup { }
+
+    // What the host's dump prints for a component.
+    public interface IDumpText
+    {
+        string DumpText { get; }
+    }
+
+    // A text field the host can type into.
+    public interface ITextInput
+    {
+        void TypeText(string text);
+    }
+}

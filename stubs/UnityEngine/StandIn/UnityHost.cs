@@ -1,0 +1,190 @@
+// Stand-in for the Unity player's controls, used by the example host and the tests (never by the game): boot, scenes, frames, taps, dump.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text;
+
+namespace UnityEngine.StandIn
+{
+    public static class UnityHost
+    {
+        public static event Action<string> Log;
+
+        internal static void RaiseLog(string line)
+        {
+            Action<string> h = Log;
+            if (h != null)
+                h(line);
+        }
+
+        public static bool QuitRequested { get { return Engine.s_Quit; } }
+        public static string CurrentScene { get { return Engine.s_Scene; } }
+        public static string DataDir { get { return Engine.s_DataDir; } }
+
+        // Reads GAME_DATA_DIR, GAME_SERVER_URL, GAME_RANDOM_SEED, GAME_VERSION and GAME_LANGUAGE, then the prefs and the resource list.
+        public static void Boot()
+        {
+            string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+            Engine.s_DataDir = string.IsNullOrEmpty(dir) ? Path.Combine(AppContext.BaseDirectory, "GameData") : Path.GetFullPath(dir);
+            Directory.CreateDirectory(Engine.s_DataDir);
+            string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+            Engine.s_ServerUrl = string.IsNullOrEmpty(url) ? null : url;
+            int seed;
+            Random.s_Rng = int.TryParse(Environment.GetEnvironmentVariable("GAME_RANDOM_SEED"), out seed) ? new System.Random(seed) : new System.Random();
+            string version = Environment.GetEnvironmentVariable("GAME_VERSION");
+            Engine.s_Version = string.IsNullOrEmpty(version) ? "1.0" : version;
+            SystemLanguage lang;
+            Engine.s_Language = Enum.TryParse(Environment.GetEnvironmentVariable("GAME_LANGUAGE") ?? "", true, out lang) ? lang : SystemLanguage.English;
+            PlayerPrefs.Load(Engine.s_DataDir);
+            Placeholders.LoadList(Path.Combine(AppContext.BaseDirectory, "Resources", "Resources.txt"));
+        }
+
+        // Destroys every object and forgets scenes, coroutines, time, input and prefs, so a test can Boot again.
+        public static void Reset()
+        {
+            Engine.Clear();
+            Placeholders.Clear();
+            Input.Clear();
+            PlayerPrefs.Unload();
+        }
+
+        public static void RegisterScene(string name, IEnumerable<string> lines) { Placeholders.RegisterScene(name, lines); }
+
+        public static void LoadScene(string name) { Engine.RequestScene(name); }
+
+        public static void Frame() { Engine.Frame(); }
+
+        public static void Advance(float seconds)
+        {
+            int frames = (int)Math.Ceiling(seconds / Engine.FrameTime - 1e-4);
+            for (int i = 0; i < frames && !Engine.s_Quit; i++)
+                Engine.Frame();
+        }
+
+        public static void PressKey(KeyCode key) { Input.Press(key); }
+
+        // Sends OnApplicationPause(paused) to every live script, as the player does when the app goes to the background.
+        public static void Pause(bool paused) { Engine.Broadcast("OnApplicationPause", paused); }
+
+        static bool NameIs(GameObject go, string name)
+        {
+            return go.name == name || go.name == name + "(Clone)";
+        }
+
+        // An active object by path from any active object of the first name ("UI Root/SetNickUI") or by name anywhere.
+        public static GameObject Find(string nameOrPath)
+        {
+            string[] segs = nameOrPath.Trim('/').Split('/');
+            foreach (GameObject go in Engine.SceneObjects(true))
+            {
+                if (!NameIs(go, segs[0]))
+                    continue;
+                Transform t = go.m_Transform;
+                for (int i = 1; i < segs.Length && t != null; i++)
+                {
+                    Transform next = null;
+                    foreach (Transform ch in t.m_Children)
+                        if (NameIs(ch.m_GameObject, segs[i]) && ch.m_GameObject.activeInHierarchy)
+                        {
+                            next = ch;
+                            break;
+                        }
+                    t = next;
+                }
+                if (t != null)
+                    return t.m_GameObject;
+            }
+            return null;
+        }
+
+        static GameObject Require(string nameOrPath)
+        {
+            GameObject go = Find(nameOrPath);
+            if (go == null)
+                throw new InvalidOperationException("No active object '" + nameOrPath + "' in scene '" + Engine.s_Scene + "'.");
+            return go;
+        }
+
+        // What a wired NGUI button does: call that method on the first script of the object that has it.
+        public static object Tap(string nameOrPath, string method, string arg = null)
+        {
+            GameObject go = Require(nameOrPath);
+            foreach (Component c in go.m_Components.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb == null || mb.m_Destroyed)
+                    continue;
+                MethodInfo m = Engine.MethodLoose(mb.GetType(), method, arg == null ? 0 : 1);
+                if (m == null)
+                    continue;
+                object[] args = null;
+                ParameterInfo[] ps = m.GetParameters();
+                if (ps.Length == 1)
+                    args = new[] { ConvertArg(arg, ps[0].ParameterType) };
+                object r = Engine.Call(mb, m, args);
+                if (r is IEnumerator)
+                    return Coroutines.Start(mb, (IEnumerator)r, method);
+                return r;
+            }
+            throw new InvalidOperationException("No script on '" + nameOrPath + "' has a method '" + method + "'.");
+        }
+
+        static object ConvertArg(string arg, Type type)
+        {
+            if (arg == null)
+                return Engine.Convert(null, type);
+            if (type == typeof(GameObject))
+                return Require(arg);
+            if (typeof(Component).IsAssignableFrom(type))
+                return Require(arg).Find(type);
+            return Engine.Convert(arg, type);
+        }
+
+        public static void Type(string nameOrPath, string text)
+        {
+            GameObject go = Require(nameOrPath);
+            List<Component> list = new List<Component>();
+            Engine.CollectInChildren(go, false, list);
+            foreach (Component c in list)
+            {
+                ITextInput input = c as ITextInput;
+                if (input != null)
+                {
+                    input.TypeText(text);
+                    return;
+                }
+            }
+            throw new InvalidOperationException("No text input on '" + nameOrPath + "'.");
+        }
+
+        // One line per active object, indented by depth, with the dump text of its components.
+        public static string Dump(string root = null)
+        {
+            StringBuilder sb = new StringBuilder();
+            if (root != null)
+                Dump(Require(root), 0, sb);
+            else
+                foreach (GameObject go in Engine.s_Roots.ToArray())
+                    if (go.activeInHierarchy)
+                        Dump(go, 0, sb);
+            return sb.ToString();
+        }
+
+        static void Dump(GameObject go, int depth, StringBuilder sb)
+        {
+            sb.Append(' ', depth * 2).Append(go.name);
+            foreach (Component c in go.m_Components)
+            {
+                IDumpText d = c as IDumpText;
+                if (d != null && !c.m_Destroyed)
+                    sb.Append(" [").Append(c.GetType().Name).Append(": ").Append(d.DumpText).Append(']');
+            }
+            sb.Append('\n');
+            foreach (Transform ch in go.m_Transform.m_Children)
+                if (ch.m_GameObject.m_ActiveSelf)
+                    Dump(ch.m_GameObject, depth + 1, sb);
+        }
+    }
+}

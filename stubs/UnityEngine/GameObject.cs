@@ -89,7 +89,13 @@ namespace UnityEngine
             return (T)(object)c;
         }
 
-        public T GetComponentInParent<T>() { return (T)(object)Engine.FindInParent(this, typeof(T)); }
+        public T GetComponentInParent<T>()
+        {
+            Component c = Engine.FindInParent(this, typeof(T));
+            if (c == null && m_Placeholder && Placeholders.IsBlankOnLookup(typeof(T)))
+                c = (ReferenceEquals(m_Transform.m_Parent, null) ? this : m_Transform.m_Parent.m_GameObject).FindOrBlank(typeof(T));
+            return (T)(object)c;
+        }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 

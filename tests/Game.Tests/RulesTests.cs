@@ -1,0 +1,101 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+// The rules every job rests on: the engine's fake null, scene loads and scaled time; the save format; ranges and draws; the tables' look-ups.
+public class RulesTests
+{
+    class Probe : MonoBehaviour
+    {
+        public List<string> _Log = new List<string>();
+
+        void Awake() { _Log.Add("Awake"); }
+
+        IEnumerator Start()
+        {
+            _Log.Add("Start");
+            yield return new WaitForSeconds(1f);
+            _Log.Add("Waited");
+        }
+    }
+
+    [Fact]
+    public void DestroyedObjectsTurnNullAndKeptOnesSurviveASceneLoadWhileWaitsRunOnScaledTime()
+    {
+        UnityHost.Reset();
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
+        UnityHost.Boot();
+        UnityHost.RegisterScene("A", new[] { "Root" });
+        UnityHost.RegisterScene("B", new[] { "Other" });
+        UnityHost.LoadScene("A");
+        UnityHost.Frame();
+        GameObject root = GameObject.Find("Root");
+        GameObject kept = new GameObject("Kept");
+        UnityEngine.Object.DontDestroyOnLoad(kept);
+        Probe probe = kept.AddComponent<Probe>();
+        UnityHost.LoadScene("B");
+        UnityHost.Frame();
+        Assert.True(root == null);
+        Assert.False(kept == null);
+        Assert.NotNull(GameObject.Find("Other"));
+        Assert.Null(Resources.Load("UI/NoSuchScreen"));
+
+        Time.timeScale = 0f;
+        UnityHost.Advance(2f);
+        Assert.Equal(new[] { "Awake", "Start" }, probe._Log);
+        Time.timeScale = 1f;
+        UnityHost.Advance(1.1f);
+        Assert.Equal("Waited", probe._Log[2]);
+        UnityHost.Reset();
+    }
+
+    [Fact]
+    public void ARangeGivesBothEndsAndADrawFollowsItsWeights()
+    {
+        using (new GameRun())
+        {
+            HashSet<int> seen = new HashSet<int>();
+            for (int i = 0; i < 200; i++)
+                seen.Add(SimpleScript.RangeConvertToInt("1~3"));
+            Assert.Equal(new HashSet<int> { 1, 2, 3 }, seen);
+            Assert.Equal(7.5f, SimpleScript.RangeConvertToValue("5~10", 0.5f));
+            Assert.All(SimpleScript.MyGachaSystem(new List<string> { "A", "B" }, new List<float> { 0f, 1f }, 20), code => Assert.Equal("B", code));
+        }
+    }
+
+    [Fact]
+    public void TheSavedProfileLoadsBackWithItsEnumNames()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5");
+            UserMgr.Singleton.SaveUserData();
+            string json = MyEncrypt.Decrypt(ObscuredPrefs.GetString("UserData"));
+            Assert.Contains("\"_CountryCode\":\"usd\"", json);
+            Assert.Contains("\"" + UserMgr.Singleton._MyQuestData._QuestCode + "\"", json);
+            UserMgr.Singleton._CharList.Clear();
+            UserMgr.Singleton.SetUserDataFromString(json);
+            Assert.Equal("Char_01", (string)UserMgr.Singleton._CharList[0]._CharBaseCode);
+            Assert.Equal(json, UserMgr.Singleton.GetUserDataString());
+        }
+    }
+
+    [Fact]
+    public void TablesAnswerNullForAnUnknownRowAndParseTheirCells()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5");
+            Assert.Null(G2U._Item_DB.GetRow("Item_999999"));
+            Assert.Null(G2U._Stage_DB.GetRow("Stage_9_9_1"));
+            Assert.Equal(MyItemType.Weapon.ToString(), G2U._Item_DB.GetRow("Weapon_000001")._Type.ToString());
+            Assert.Equal(12, G2U._Achievement_DB.Rows.Count);
+            Assert.NotNull(G2U._Delivery_DB.GetRow("Delivery_Lv_5"));
+        }
+    }
+}

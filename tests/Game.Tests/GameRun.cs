@@ -20,6 +20,11 @@ public sealed class GameRun : IDisposable
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
         Environment.SetEnvironmentVariable("GAME_RANDOM_SEED", "7");
         UnityHost.Reset();
+        // The game's statics that a start fills up; one process runs many starts here.
+        UserMgr._MaxCharLv = 0;
+        UserMgr._AllWeaponList.Clear();
+        UserMgr._AllShieldList.Clear();
+        UserMgr._AllAccessoriList.Clear();
         ExampleHost.Start();
     }
 

@@ -460,7 +460,18 @@ namespace UnityEngine.StandIn
             }
             if (dst.activeInHierarchy)
                 Activated(dst);
+            BindInactive(dst);
             return map[original];
+        }
+
+        // Unity wires inspector fields when an object is loaded, active or not: scripts that did not wake are bound here.
+        static void BindInactive(GameObject go)
+        {
+            foreach (Component c in go.m_Components)
+                if (c is MonoBehaviour && !go.activeInHierarchy)
+                    Placeholders.Bind((MonoBehaviour)c);
+            foreach (Transform ch in go.m_Transform.m_Children)
+                BindInactive(ch.m_GameObject);
         }
 
         static void SetAssetFlag(GameObject go)
@@ -848,6 +859,8 @@ namespace UnityEngine.StandIn
             foreach (GameObject go in roots)
                 if (go.activeInHierarchy)
                     Activated(go);
+            foreach (GameObject go in roots)
+                BindInactive(go);
             foreach (AsyncOperation op in s_PendingOps)
                 op.Complete();
             s_PendingOps.Clear();

@@ -73,30 +73,44 @@ namespace UnityEngine.StandIn
             return go.name == name || go.name == name + "(Clone)";
         }
 
-        // An active object by path from any active object of the first name ("UI Root/SetNickUI") or by name anywhere.
+        // An active object by path from any active object of the first name ("UI Root/SetNickUI") or by name anywhere;
+        // a segment "Name[n]" takes the n-th (from 0) of several active objects of that name.
         public static GameObject Find(string nameOrPath)
         {
             string[] segs = nameOrPath.Trim('/').Split('/');
+            int skip0;
+            string first = Segment(segs[0], out skip0);
             foreach (GameObject go in Engine.SceneObjects(true))
             {
-                if (!NameIs(go, segs[0]))
+                if (!NameIs(go, first))
                     continue;
                 Transform t = go.m_Transform;
                 for (int i = 1; i < segs.Length && t != null; i++)
                 {
+                    int skip;
+                    string name = Segment(segs[i], out skip);
                     Transform next = null;
                     foreach (Transform ch in t.m_Children)
-                        if (NameIs(ch.m_GameObject, segs[i]) && ch.m_GameObject.activeInHierarchy)
+                        if (NameIs(ch.m_GameObject, name) && ch.m_GameObject.activeInHierarchy && skip-- == 0)
                         {
                             next = ch;
                             break;
                         }
                     t = next;
                 }
-                if (t != null)
+                if (t != null && skip0-- == 0)
                     return t.m_GameObject;
             }
             return null;
+        }
+
+        static string Segment(string seg, out int index)
+        {
+            index = 0;
+            int k = seg.LastIndexOf('[');
+            if (k > 0 && seg.EndsWith("]") && int.TryParse(seg.Substring(k + 1, seg.Length - k - 2), out index))
+                return seg.Substring(0, k);
+            return seg;
         }
 
         static GameObject Require(string nameOrPath)
@@ -108,6 +122,7 @@ namespace UnityEngine.StandIn
         }
 
         // What a wired NGUI button does: call that method on the first script of the object that has it.
+        // A GameObject argument names an active object, else a prefab of the resource list (an inspector reference).
         public static object Tap(string nameOrPath, string method, string arg = null)
         {
             GameObject go = Require(nameOrPath);
@@ -136,7 +151,7 @@ namespace UnityEngine.StandIn
             if (arg == null)
                 return Engine.Convert(null, type);
             if (type == typeof(GameObject))
-                return Require(arg);
+                return Find(arg) ?? Resources.Load<GameObject>(arg) ?? Require(arg);
             if (typeof(Component).IsAssignableFrom(type))
                 return Require(arg).Find(type);
             return Engine.Convert(arg, type);

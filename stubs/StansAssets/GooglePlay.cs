@@ -36,11 +36,14 @@ public class GooglePlayConnection : SA.Common.Pattern.Singleton<GooglePlayConnec
 {
     public static event Action<GooglePlayConnectionResult> ActionConnectionResultReceived;
 
-    public static GPConnectionState State { get; private set; }
+    // Signed in while the connected instance lives, so a restarted player starts signed out.
+    static GooglePlayConnection s_Connected;
+
+    public static GPConnectionState State { get { return s_Connected != null ? GPConnectionState.STATE_CONNECTED : GPConnectionState.STATE_UNCONFIGURED; } }
 
     public void Connect()
     {
-        State = GPConnectionState.STATE_CONNECTED;
+        s_Connected = this;
         Debug.Log("[GooglePlay] connected as the local player");
         if (ActionConnectionResultReceived != null)
             ActionConnectionResultReceived(new GooglePlayConnectionResult(true));

@@ -131,12 +131,13 @@ namespace UnityEngine.StandIn
             throw new InvalidOperationException("No script on '" + nameOrPath + "' has a method '" + method + "'.");
         }
 
+        // A GameObject argument is an active object by name or path, else a listed prefab (an inspector prefab reference).
         static object ConvertArg(string arg, Type type)
         {
             if (arg == null)
                 return Engine.Convert(null, type);
             if (type == typeof(GameObject))
-                return Require(arg);
+                return Find(arg) ?? Resources.Load(arg) as GameObject ?? Require(arg);
             if (typeof(Component).IsAssignableFrom(type))
                 return Require(arg).Find(type);
             return Engine.Convert(arg, type);

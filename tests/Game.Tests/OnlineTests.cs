@@ -1,0 +1,292 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+// Jobs that talk to the game server: coupon, chat, free board, action alarm, other players, cloud save and backup.
+public class OnlineTests
+{
+    const string Coupons = "GIFT1$1$Cash(100),Coin(5000),Item_000001(3)$2099-01-01";
+
+    // A first start through the guest login and the nickname screen.
+    static void NewPlayer(GameRun game, string nick)
+    {
+        game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5", "input SetNickUI(Clone)/_NickLabel " + nick,
+            "tap SetNickUI(Clone) StartCheck", "tap SetNickUI(Clone) FinalDone", "wait 2");
+    }
+
+    static string Text(string path)
+    {
+        GameObject go = UnityHost.Find(path);
+        return go == null ? null : go.GetComponent<UILabel>().text;
+    }
+
+    // The text of the newest alert.
+    static string Alert()
+    {
+        AlertUI[] alerts = MyUtil.GetMainUI().GetComponentsInChildren<AlertUI>();
+        return alerts.Length == 0 ? null : alerts[alerts.Length - 1]._TextLabel.text;
+    }
+
+    // The same server seen from another phone: a copy of the first one's server folder.
+    static Action<string> SameServer(string from)
+    {
+        return server =>
+        {
+            foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            {
+                string to = Path.Combine(server, Path.GetRelativePath(from, f));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to, true);
+            }
+        };
+    }
+
+    static string Server(GameRun game, string file)
+    {
+        string path = Path.Combine(game.DataDir, "Server", file);
+        return File.Exists(path) ? File.ReadAllText(path) : "";
+    }
+
+    [Fact]
+    public void ACouponCodeFromTheServerGivesItsReward()
+    {
+        using (GameRun game = new GameRun(null, server => File.WriteAllText(Path.Combine(server, "Coupons.txt"), Coupons)))
+        {
+            NewPlayer(game, "Alice");
+            long cash = (long)UserMgr.Singleton._Cash, coin = (long)UserMgr.Singleton._Coin;
+            int mail = UserMgr.Singleton._MessageList.Count;
+            game.Run("tap MainBtn MakeUI ETCMenuUI", "tap ETCMenuUI(Clone) ShowCouponUI", "input CouponUI(Clone)/_ValueGrid/Code GIFT1",
+                "tap CouponUI(Clone) TouchDone", "wait 1");
+            Assert.Equal(cash + 100, (long)UserMgr.Singleton._Cash);
+            Assert.Equal(coin + 5000, (long)UserMgr.Singleton._Coin);
+            Assert.Equal(mail + 1, UserMgr.Singleton._MessageList.Count);
+            Assert.True(MyUtil.CheckEventCode("Coupon_GIFT1"));
+            Assert.True(game.Shows("CouponUI(Clone)/_ResultUI"));
+            Assert.Contains("Alice", Server(game, "store.json"));
+        }
+    }
+
+    [Fact]
+    public void AUsedOrUnknownCouponShowsItsAlertAndGivesNothing()
+    {
+        using (GameRun game = new GameRun(null, server => File.WriteAllText(Path.Combine(server, "Coupons.txt"), Coupons)))
+        {
+            NewPlayer(game, "Alice");
+            game.Run("tap MainBtn MakeUI ETCMenuUI", "tap ETCMenuUI(Clone) ShowCouponUI", "input CouponUI(Clone)/_ValueGrid/Code GIFT1",
+                "tap CouponUI(Clone) TouchDone", "wait 1", "tap CouponUI(Clone) HideResultUI");
+            long cash = (long)UserMgr.Singleton._Cash;
+            game.Run("tap CouponUI(Clone) TouchDone");
+            Assert.Equal("This coupon is already used.", Alert());
+            game.Run("wait 1", "input CouponUI(Clone)/_ValueGrid/Code NOSUCH", "tap CouponUI(Clone) TouchDone", "wait 1");
+            Assert.Equal("This coupon does not exist.", Alert());
+            Assert.Equal(cash, (long)UserMgr.Singleton._Cash);
+            Assert.False(game.Shows("CouponUI(Clone)/_ResultUI"));
+        }
+    }
+
+    [Fact]
+    public void AChatLineIsWrittenAndASecondStartReadsIt()
+    {
+        string dir;
+        using (GameRun game = new GameRun())
+        {
+            dir = game.DataDir;
+            NewPlayer(game, "Alice");
+            game.Run("tap ChatUI TouchOpenUI", "wait 1", "tap ChatUI OpenWriteUI", "input ChatWriteUI(Clone)/_Text Hello all",
+                "tap ChatWriteUI(Clone) TouchDone", "wait 1");
+            Assert.Equal("{\"_List\":[{\"_Nick\":\"Alice\",\"_Text\":\"Hello all\"}]}", Server(game, "IB/TXT/ChatList_usd.txt"));
+            Assert.False(game.Shows("ChatWriteUI(Clone)"));
+        }
+        using (GameRun game = new GameRun(dir))
+        {
+            game.Run("wait 9", "tap TitleMgr GotoLobby", "wait 5", "tap ChatUI TouchOpenUI", "wait 1");
+            Assert.Equal("Alice :", Text("ChatUI/_Grid/ChatSlot(Clone)/Nick"));
+            Assert.Equal("Hello all", Text("ChatUI/_Grid/ChatSlot(Clone)/Text"));
+        }
+    }
+
+    [Fact]
+    public void AChatLineOfTwentyCharactersIsRefused()
+    {
+        using (GameRun game = new GameRun())
+        {
+            NewPlayer(game, "Alice");
+            game.Run("tap ChatUI OpenWriteUI", "input ChatWriteUI(Clone)/_Text abcdefghijklmnopqrst", "tap ChatWriteUI(Clone) TouchDone", "wait 1");
+            Assert.Equal("Too long.", Alert());
+            Assert.True(game.Shows("ChatWriteUI(Clone)"));
+            Assert.Equal("", Server(game, "IB/TXT/ChatList_usd.txt"));
+        }
+    }
+
+    [Fact]
+    public void AFreeBoardPostIsListedAfterAReload()
+    {
+        using (GameRun game = new GameRun())
+        {
+            NewPlayer(game, "Alice");
+            game.Run("tap MainBtn MakeUI FreeBoardUI", "wait 1", "input FreeBoardUI(Clone)/_TextLabel First post",
+                "tap FreeBoardUI(Clone) TouchWriteText", "wait 1", "tap FreeBoardUI(Clone) TouchReload", "wait 1");
+            Assert.Equal("Alice", Text("FreeBoardUI(Clone)/_List/FreeBoard_Slot(Clone)/Nick"));
+            Assert.Equal("1.", Text("FreeBoardUI(Clone)/_List/FreeBoard_Slot(Clone)/Num"));
+            Assert.Equal("First post", Text("FreeBoardUI(Clone)/_List/FreeBoard_Slot(Clone)/Text"));
+            Assert.NotEqual("", Server(game, "IB/TXT/FreeBoard_01_usd.txt"));
+        }
+    }
+
+    [Fact]
+    public void TheFreeBoardRefusesTwoPostsInARowAndAQuickReload()
+    {
+        using (GameRun game = new GameRun())
+        {
+            NewPlayer(game, "Alice");
+            game.Run("tap MainBtn MakeUI FreeBoardUI", "wait 1", "input FreeBoardUI(Clone)/_TextLabel First post",
+                "tap FreeBoardUI(Clone) TouchWriteText", "wait 1");
+            string board = Server(game, "IB/TXT/FreeBoard_01_usd.txt");
+            game.Run("input FreeBoardUI(Clone)/_TextLabel Second post", "tap FreeBoardUI(Clone) TouchWriteText", "wait 1");
+            Assert.Equal("Wait for another player to write.", Alert());
+            Assert.Equal(board, Server(game, "IB/TXT/FreeBoard_01_usd.txt"));
+
+            game.Run("tap FreeBoardUI(Clone) TouchReload", "wait 2");
+            GameObject reload = UnityHost.Find("FreeBoardUI(Clone)/_ReloadBtn");
+            Assert.False(reload.GetComponent<UIButton>().enabled);
+            Assert.NotEqual("", Text("FreeBoardUI(Clone)/_ReloadCountLabel"));
+            game.Run("wait 11");
+            Assert.True(reload.GetComponent<UIButton>().enabled);
+        }
+    }
+
+    [Fact]
+    public void AGachaResultIsShownToOtherPlayersOnce()
+    {
+        string server;
+        using (GameRun game = new GameRun())
+        {
+            NewPlayer(game, "Alice");
+            game.Run("tap MainBtn MakeUI ShopUI", "tap ShopUI(Clone) GotoGachaScene", "wait 3", "tap MainBtn ShowEquipmentGachaUI",
+                "tap GachaMenuUI(Clone) StartGacha Gacha,1", "wait 12");
+            Assert.Contains("\"_Nick\":\"Alice\",\"_InfoType\":0", Server(game, "IB/TXT/ActionAlarm_usd.txt"));
+            // One's own feat is not shown.
+            game.Run("tap MainBtn GoToLobby", "wait 65");
+            Assert.False(game.Shows("ActionAlarm/_UI"));
+            server = Path.Combine(game.DataDir, "Server");
+        }
+        string dir;
+        using (GameRun game = new GameRun(null, SameServer(server)))
+        {
+            dir = game.DataDir;
+            NewPlayer(game, "Bob");
+            game.Run("wait 65");
+            Assert.True(game.Shows("ActionAlarm/_UI"));
+            Assert.Equal("Alice", Text("ActionAlarm/_NickLabel"));
+            Assert.Contains("\"_Code\":" + PlayerPrefs.GetInt("ActionAlarm") + ",", Server(game, "IB/TXT/ActionAlarm_usd.txt"));
+        }
+        // The last shown code is not shown again.
+        using (GameRun game = new GameRun(dir))
+        {
+            game.Run("wait 9", "tap TitleMgr GotoLobby", "wait 65");
+            Assert.False(game.Shows("ActionAlarm/_UI"));
+        }
+    }
+
+    [Fact]
+    public void OtherPlayersWalkTheLobbyAndShowTheirEquipment()
+    {
+        string server;
+        using (GameRun game = new GameRun())
+        {
+            NewPlayer(game, "Alice");
+            game.Run("tap MainBtn ShowMyInventory", "wait 1", "tap MyInventory_UI(Clone) TouchItem MyInventory_UI(Clone)/_ItemList/1",
+                "tap MyInventory_UI(Clone) EquipItem", "tap MainBtn TouchBlackSmithBtn", "wait 3", "tap MainBtn GoToLobby", "wait 5");
+            // Her own row, uploaded on the second entry, is skipped.
+            Assert.False(game.Shows("TouchAnotherChar(Clone)"));
+            server = Path.Combine(game.DataDir, "Server");
+        }
+        using (GameRun game = new GameRun(null, SameServer(server)))
+        {
+            NewPlayer(game, "Bob");
+            Assert.Equal("Alice", Text("TouchAnotherChar(Clone)/_Nick"));
+            Assert.True(game.Shows("LobbyAnotherPlayerMgr/Char_01_0(Clone)"));
+            game.Run("tap TouchAnotherChar(Clone) TouchBtn", "wait 1");
+            Assert.Equal("Alice", Text("AnotherPlayerUI(Clone)/_NickLabel"));
+            Assert.True(game.Shows("AnotherPlayerUI(Clone)/_CharPos/Char_01_0(Clone)"));
+            Assert.Equal("Weapon_000001", UnityHost.Find("AnotherPlayerUI(Clone)/_EquipItemPos_0/ItemIcon(Clone)/_ItemSprite").GetComponent<UISprite>().spriteName);
+        }
+    }
+
+    [Fact]
+    public void APlayerNotSeenForMonthsIsRemovedFromTheLobbyList()
+    {
+        string server;
+        using (GameRun game = new GameRun())
+        {
+            NewPlayer(game, "Alice");
+            server = Path.Combine(game.DataDir, "Server");
+        }
+        string store = File.ReadAllText(Path.Combine(server, "store.json"));
+        File.WriteAllText(Path.Combine(server, "store.json"), System.Text.RegularExpressions.Regex.Replace(store,
+            "\"ConnectTime\": \"[^\"]*\"", "\"ConnectTime\": \"" + DateTime.Now.AddDays(-40).ToString("yyyy-MM-dd HH:mm:ss") + "\""));
+        using (GameRun game = new GameRun(null, SameServer(server)))
+        {
+            NewPlayer(game, "Bob");
+            game.Run("wait 2");
+            string now = Server(game, "store.json");
+            Assert.DoesNotContain("\"Alice\"", now);
+            Assert.Contains("\"Bob\"", now);
+        }
+    }
+
+    [Fact]
+    public void SettingsAreKeptAndACloudSaveRestoresOnAnotherPhone()
+    {
+        string first;
+        using (GameRun game = new GameRun())
+        {
+            first = game.DataDir;
+            NewPlayer(game, "Alice");
+            game.Run("tap MainBtn MakeUI ETCMenuUI", "tap ETCMenuUI(Clone) SetBGM", "tap ETCMenuUI(Clone) SetSFX", "tap ETCMenuUI(Clone) SetPostEffect");
+            Assert.Equal(new[] { 1, 1, 1 }, new[] { PlayerPrefs.GetInt("BGM"), PlayerPrefs.GetInt("SFX"), PlayerPrefs.GetInt("PostEffect") });
+            Assert.True(game.Shows("ETCMenuUI(Clone)/_BGMIcon/Off"));
+
+            game.Run("tap ETCMenuUI(Clone) GooglePlayLogin", "tap ETCMenuUI(Clone) ShowSaveLoadUI");
+            Assert.Equal("GooglePlay", PlayerPrefs.GetString("LoginType"));
+            Assert.True(game.Shows("ETCMenuUI(Clone)/_SaveLoadUI"));
+            game.Run("tap ETCMenuUI(Clone) TouchCloudSave", "tap SystemAlert_UI(Clone) TouchDone", "wait 2");
+            Assert.True((bool)UserMgr.Singleton._CloudSave);
+            Assert.True(game.Shows("GameSaveDoneUI(Clone)"));
+            Assert.True(File.Exists(Path.Combine(first, "SavedGames", "IB_Save.txt")));
+            Assert.Matches("\"Backups\": \\{\\s*\"[A-Z0-9]{12}\": \\{\\s*\"UserData\": \"H4sI[^\"]+\",\\s*\"Nick\": \"Alice\"", Server(game, "store.json"));
+        }
+        string other = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        SameServer(Path.Combine(first, "SavedGames"))(Path.Combine(other, "SavedGames"));
+        using (GameRun game = new GameRun(other))
+        {
+            game.Run("wait 9", "tap TitleMgr GooglePlayLogin", "wait 5", "tap MainBtn MakeUI ETCMenuUI", "tap ETCMenuUI(Clone) ShowSaveLoadUI",
+                "tap ETCMenuUI(Clone) TouchCloudLoad", "tap SystemAlert_UI(Clone) TouchDone", "wait 1");
+            Assert.Equal("Alice", (string)UserMgr.Singleton._Nick);
+            Assert.False((bool)UserMgr.Singleton._CloudSave);
+            Assert.False(File.Exists(Path.Combine(other, "SavedGames", "IB_Save.txt")));
+            game.Run("tap GameLoadDoneUI(Clone) TouchGameOff");
+            Assert.True(UnityHost.QuitRequested);
+        }
+    }
+
+    [Fact]
+    public void CloudSaveNeedsASignInAndLoadNeedsASave()
+    {
+        using (GameRun game = new GameRun())
+        {
+            NewPlayer(game, "Alice");
+            game.Run("tap MainBtn MakeUI ETCMenuUI", "tap ETCMenuUI(Clone) TouchCloudSave");
+            Assert.Equal("Please sign in to Google Play.", Alert());
+            Assert.False(game.Shows("SystemAlert_UI(Clone)"));
+
+            game.Run("tap ETCMenuUI(Clone) GooglePlayLogin", "tap ETCMenuUI(Clone) TouchCloudLoad", "tap SystemAlert_UI(Clone) TouchDone", "wait 1");
+            Assert.Equal("No saved game.", Alert());
+            Assert.Equal("Alice", (string)UserMgr.Singleton._Nick);
+            Assert.False(game.Shows("GameLoadDoneUI(Clone)"));
+        }
+    }
+}

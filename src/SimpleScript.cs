@@ -52,7 +52,13 @@ public static class SimpleScript
             _Obj.transform.parent = Parent.transform;
             return _Obj;
         }
-        return UnityEngine.Object.Instantiate<GameObject>(Prefab, Parent.transform);
+        // As NGUITools.AddChild: Awake runs before the parent is set (AlertUI and GetItemUI look for
+        // an older copy under the main UI in Awake), then the prefab's local transform is kept.
+        GameObject _Child = UnityEngine.Object.Instantiate<GameObject>(Prefab);
+        _Child.transform.parent = Parent.transform;
+        _Child.transform.localPosition = Prefab.transform.localPosition;
+        _Child.transform.localScale = Prefab.transform.localScale;
+        return _Child;
     }
 
     /// <summary>

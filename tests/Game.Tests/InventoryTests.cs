@@ -1,0 +1,297 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+// J08-J12: inventory, consumables, equipment buff, merge and synthesis, destroy and sell.
+// Items come as the developer panel gives them: TestGetItemUI mails them, the mailbox hands them over.
+public class InventoryTests
+{
+    static GameRun Lobby(string dir = null)
+    {
+        GameRun game = new GameRun(dir);
+        game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5");
+        return game;
+    }
+
+    // The developer panel: steps to the item code, then mails one item (or 100 with MakeManyItem).
+    static void Mail(GameRun game, string code, string make = "MakeItem")
+    {
+        game.Run("tap CustomData/_CheatUI ShowGetItemUI", "wait 0.5");
+        int type = Array.IndexOf(new[] { "Weapon", "Shield", "Accessori", "Item", "Crystal" }, code.Split('_')[0]);
+        for (int i = 0; i < type; i++)
+            game.Run("tap TestGetItemUI ChangeItemType", "wait 0.5");
+        for (int i = 0; i < 30 && Text("TestGetItemUI/_CheckItemCode") != code; i++)
+            game.Run("tap TestGetItemUI ChangeNum TestGetItemUI/UP", "wait 0.5");
+        game.Run("tap TestGetItemUI " + make, "tap TestGetItemUI DestroyUI", "wait 0.5");
+    }
+
+    static void TakeMailAndOpenInventory(GameRun game)
+    {
+        game.Run("tap MainBtn ShowMyMessageUI", "wait 1", "tap MessageUI AllGetMessage", "tap MainBtn ShowMyInventory", "wait 1");
+    }
+
+    static string Text(string path) { return UnityHost.Find(path).GetComponent<UILabel>().text; }
+
+    static string Alert() { return UnityHost.Find("Alert_UI").GetComponent<AlertUI>()._TextLabel.text; }
+
+    static long Coin { get { return (long)UserMgr.Singleton._Coin; } }
+
+    static int Count(string code) { return MyUtil.GetItemCountFromInventory(code); }
+
+    static InventoryData Item(string code, int buff = -1)
+    {
+        return UserMgr.Singleton._Inventory.First(x => (string)x._ItemData._ItemCode == code && (buff < 0 || (int)x._ItemData._BuffPoint == buff));
+    }
+
+    // The inventory slot (path) showing the item with this unique id.
+    static string Slot(int uniqueId)
+    {
+        Transform list = UnityHost.Find("MyInventory_UI/_ItemList").transform;
+        for (int i = 0; i < list.childCount; i++)
+            if (list.GetChild(i).gameObject.activeSelf && list.GetChild(i).GetComponentInChildren<ItemIcon>()._UniqueID == uniqueId)
+                return "MyInventory_UI/_ItemList/" + list.GetChild(i).name;
+        return null;
+    }
+
+    static string Slot(string code) { return Slot((int)Item(code)._UniqueId); }
+
+    static string Saved() { return MyEncrypt.Decrypt(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("UserData")); }
+
+    [Fact]
+    public void InventoryShowsSortsEquipsUnlocksSlotsAndSavesOnClose()
+    {
+        using (GameRun game = Lobby())
+        {
+            game.Run("tap MainBtn ShowMyInventory", "wait 1");
+            Assert.Equal(2, UnityHost.Find("MyInventory_UI/_ItemList").transform.childCount);
+            string weapon = Slot("Weapon_000001");
+
+            game.Run("tap MyInventory_UI ItemSort MyInventory_UI/_TitleBtn/Consume");
+            Assert.True(UnityHost.Find(weapon + "/ItemIcon").GetComponent<ItemIcon>()._HalfHideOn);
+            Assert.Equal(1, UnityHost.Find(weapon).transform.GetSiblingIndex());
+
+            game.Run("tap MyInventory_UI ItemSort MyInventory_UI/_TitleBtn/All", "tap MyInventory_UI TouchItem " + weapon);
+            Assert.True(game.Shows("MyInventory_UI/_DetailUI"));
+            game.Run("tap MyInventory_UI EquipItem");
+            Assert.Equal((int)Item("Weapon_000001")._UniqueId, (int)UserMgr.Singleton._CharList[0]._Equip_Item[0]._UniqueId);
+            Assert.True(game.Shows(weapon + "/ItemIcon/Equip"));
+
+            game.Run("tap MyInventory_UI TouchItem " + weapon, "tap MyInventory_UI UnEquipItem");
+            Assert.Empty(UserMgr.Singleton._CharList[0]._Equip_Item);
+
+            game.Run("tap ItemSlotUnLock UnlockItemSlot", "wait 1");
+            Assert.Equal(33, (int)UserMgr.Singleton._CurrentInventorySlotCount);
+            Assert.Equal(100 - 19, (long)UserMgr.Singleton._Cash);
+            Assert.Equal("20", Text("ItemSlotUnLock/_CostLabel"));
+            Assert.DoesNotContain("\"_CurrentInventorySlotCount\":33", Saved());
+
+            game.Run("tap MainBtn TouchBlackSmithBtn", "wait 5");
+            Assert.Contains("\"_CurrentInventorySlotCount\":33", Saved());
+        }
+    }
+
+    [Fact]
+    public void UsingBagsTicketsAndBoxesGrantsTheirContentsAndTakesOne()
+    {
+        using (GameRun game = Lobby())
+        {
+            foreach (string code in new[] { "Item_000101", "Item_000201", "Item_000301", "Item_000401" })
+                Mail(game, code);
+            TakeMailAndOpenInventory(game);
+
+            foreach (string code in new[] { "Item_000101", "Item_000201", "Item_000301", "Item_000401" })
+            {
+                game.Run("tap MyInventory_UI TouchItem " + Slot(code), "tap MyInventory_UI UseItem", "wait 0.5", "tap UseUI UseItem", "wait 0.5");
+                Assert.Equal(0, Count(code));
+                Assert.True(game.Shows("GetItemUI"));
+            }
+            Assert.Equal(3000 + 1000, Coin);
+            Assert.Equal(100 + 10, (long)UserMgr.Singleton._Cash);
+            Assert.Equal(1, Count("Item_000510"));
+            Assert.Equal(2, Count("Weapon_000001"));
+        }
+    }
+
+    [Fact]
+    public void BuffFillsTheItemsPointsForCoinAndRemembersAutoBuff()
+    {
+        using (GameRun game = Lobby())
+        {
+            Mail(game, "Item_000401");
+            TakeMailAndOpenInventory(game);
+            game.Run("tap MyInventory_UI TouchItem " + Slot("Item_000401"), "tap MyInventory_UI UseItem", "wait 0.5", "tap UseUI UseItem", "wait 0.5");
+            InventoryData fresh = Item("Weapon_000001", 0);
+
+            game.Run("tap MyInventory_UI TouchItem " + Slot((int)fresh._UniqueId), "tap MyInventory_UI EquipItem");
+            game.Run("tap MyInventory_UI TouchItem " + Slot((int)fresh._UniqueId), "tap MyInventory_UI ShowBuffUI", "wait 0.5");
+            string cost = Text("BuffUI/_CostLabel");
+            game.Run("tap BuffUI SetAutoItemBuff", "tap BuffUI StartBuff", "wait 0.5");
+
+            Assert.Equal(100, (int)MyUtil.GetInventoryDataWithUniqueID((int)fresh._UniqueId)._ItemData._BuffPoint);
+            Assert.Equal(3000 - long.Parse(cost), Coin);
+            Assert.Equal(1, PlayerPrefs.GetInt("AutoBuff"));
+            Assert.False(game.Shows("BuffUI"));
+        }
+    }
+
+    [Fact]
+    public void MergeTurnsPiecesIntoTheirResultAndSynthesisJoinsTwoCrystals()
+    {
+        using (GameRun game = Lobby())
+        {
+            Mail(game, "Item_000032", "MakeManyItem");
+            Mail(game, "Crystal_010101");
+            Mail(game, "Crystal_010101");
+            TakeMailAndOpenInventory(game);
+
+            game.Run("tap MyInventory_UI TouchItem " + Slot("Item_000032"), "tap MyInventory_UI ShowMergeItemUI", "wait 0.5");
+            game.Run("tap MergeItemUI MergeCountPlus", "tap MergeItemUI MergeCountPlus", "tap MergeItemUI StartMerge", "wait 3");
+            Assert.Equal(100 - 3 * 5, Count("Item_000032"));
+            Assert.Equal(3, Count("Item_000031"));
+            Assert.Equal(3000 - 3 * 100, Coin);
+
+            game.Run("tap MainBtn TouchBlackSmithBtn", "wait 5", "tap MainBtn MakeUI UI/BlackSmith/Synthesis/SynthesisUI", "wait 0.5");
+            for (int i = 0; i < 2; i++)
+                game.Run("tap SynthesisUI TouchItem SynthesisUI/_ItemList/ItemSlot", "tap SynthesisUI TouchSelectItemBtn");
+            Assert.Equal("500", Text("SynthesisUI/_StartUI/UI/Cost"));
+            game.Run("tap SynthesisUI StartSynthesis", "wait 4");
+            Assert.Equal(0, Count("Crystal_010101"));
+            Assert.Equal(1, Count("Crystal_010102"));
+            Assert.Equal(3000 - 300 - 500, Coin);
+            Assert.True(game.Shows("SynthesisUI/_ResultUI"));
+        }
+    }
+
+    [Fact]
+    public void SellDestroyAndBatchDestroyPayCoinAndStones()
+    {
+        using (GameRun game = Lobby())
+        {
+            Mail(game, "Weapon_000001");
+            Mail(game, "Weapon_000001");
+            Mail(game, "Weapon_000001");
+            TakeMailAndOpenInventory(game);
+
+            game.Run("tap MyInventory_UI TouchItem " + Slot("Item_000001"), "tap MyInventory_UI ShowSellUI", "wait 0.5");
+            for (int i = 0; i < 7; i++)
+                game.Run("tap SellUI PlusCount");
+            Assert.Equal("5", Text("SellUI/_SellItemCountLabel_0"));
+            game.Run("tap SellUI SellItem", "wait 0.5");
+            Assert.Equal(0, Count("Item_000001"));
+            Assert.Equal(3000 + 5 * 10, Coin);
+
+            game.Run("tap MyInventory_UI TouchItem " + Slot("Weapon_000001"), "tap MyInventory_UI ShowDestroyUI", "wait 0.5");
+            game.Run("tap DestroyItemUI ShowInfoUI", "tap DestroyItemUI DestroyItemStart", "wait 1.5");
+            Assert.Equal(3, Count("Weapon_000001"));
+            Assert.Equal(1, Count("Item_000031"));
+
+            game.Run("tap MyInventory_UI TouchDestroyModeBtn", "wait 0.5");
+            foreach (InventoryData weapon in UserMgr.Singleton._Inventory.Where(x => (string)x._ItemData._ItemCode == "Weapon_000001").Take(2).ToList())
+                game.Run("tap MyInventory_UI TouchItem " + Slot((int)weapon._UniqueId));
+            game.Run("tap MyInventory_UI StartBatchDestroyItem", "wait 3");
+            Assert.Equal(1, Count("Weapon_000001"));
+            Assert.Equal(3, Count("Item_000031"));
+            Assert.True(game.Shows("BatchDestroyUI/_SuccessUI"));
+            game.Run("tap BatchDestroyUI HideSuccessUI", "tap BatchDestroyUI DestroyUI", "wait 0.5");
+            Assert.False(game.Shows("BatchDestroyUI"));
+        }
+    }
+
+    [Fact]
+    public void SortingDuringBatchDestroyIsRefused()
+    {
+        using (GameRun game = Lobby())
+        {
+            game.Run("tap MainBtn ShowMyInventory", "wait 1", "tap MyInventory_UI TouchDestroyModeBtn", "wait 0.5");
+            string weapon = Slot("Weapon_000001");
+            game.Run("tap MyInventory_UI ItemSort MyInventory_UI/_TitleBtn/Consume");
+            Assert.Equal("Finish the batch destroy first.", Alert());
+            Assert.False(UnityHost.Find(weapon + "/ItemIcon").GetComponent<ItemIcon>()._HalfHideOn);
+        }
+    }
+
+    [Fact]
+    public void AFullInventoryKeepsTheBoxUnopened()
+    {
+        using (GameRun game = Lobby())
+        {
+            Mail(game, "Item_000401");
+            Mail(game, "Weapon_000001", "MakeManyItem");
+            game.Run("tap MainBtn ShowMyMessageUI", "wait 1");
+            for (int i = 0; i < 28; i++)
+                game.Run("tap MessageSlot TouchGetBtn");
+            game.Run("tap MainBtn ShowMyInventory", "wait 1");
+            Assert.Equal(0, MyUtil.GetInventoryEmptySlot());
+
+            game.Run("tap MyInventory_UI TouchItem " + Slot("Item_000401"), "tap MyInventory_UI UseItem", "wait 0.5", "tap UseUI UseItem");
+            Assert.Equal("The inventory is full.", Alert());
+            Assert.Equal(1, Count("Item_000401"));
+            Assert.Equal(28, Count("Weapon_000001"));
+        }
+    }
+
+    [Fact]
+    public void BuffWithoutEnoughCoinOpensTheShopPromptAndBuffsNothing()
+    {
+        using (GameRun game = Lobby())
+        {
+            Mail(game, "Item_000401");
+            TakeMailAndOpenInventory(game);
+            game.Run("tap MyInventory_UI TouchItem " + Slot("Item_000401"), "tap MyInventory_UI UseItem", "wait 0.5", "tap UseUI UseItem", "wait 0.5");
+            int fresh = (int)Item("Weapon_000001", 0)._UniqueId;
+            int buffed = (int)Item("Weapon_000001", 100)._UniqueId;
+            for (int i = 0; i < 40 && Coin >= 100; i++)
+                game.Run("tap MyInventory_UI TouchItem " + Slot(buffed), "tap MyInventory_UI ShowBuffUI", "tap BuffUI StartBuff", "wait 0.1");
+            long coin = Coin;
+
+            game.Run("tap MyInventory_UI TouchItem " + Slot(fresh), "tap MyInventory_UI ShowBuffUI", "wait 0.1");
+            Assert.True(coin < long.Parse(Text("BuffUI/_CostLabel")));
+            game.Run("tap BuffUI StartBuff", "wait 0.1");
+            Assert.True(game.Shows("GotoShopUI"));
+            Assert.Equal(0, (int)MyUtil.GetInventoryDataWithUniqueID(fresh)._ItemData._BuffPoint);
+            Assert.Equal(coin, Coin);
+        }
+    }
+
+    [Fact]
+    public void TooFewPiecesOrCrystalsOfTwoLevelsAreRefused()
+    {
+        using (GameRun game = Lobby())
+        {
+            Mail(game, "Item_000032");
+            Mail(game, "Crystal_010101");
+            Mail(game, "Crystal_010102");
+            TakeMailAndOpenInventory(game);
+            game.Run("tap MyInventory_UI TouchItem " + Slot("Item_000032"), "tap MyInventory_UI ShowMergeItemUI", "wait 0.5", "tap MergeItemUI StartMerge");
+            Assert.Equal("Not enough items.", Alert());
+            Assert.Equal(1, Count("Item_000032"));
+            Assert.Equal(3000, Coin);
+
+            game.Run("tap MainBtn TouchBlackSmithBtn", "wait 5", "tap MainBtn MakeUI UI/BlackSmith/Synthesis/SynthesisUI", "wait 0.5");
+            game.Run("tap SynthesisUI TouchItem SynthesisUI/_ItemList/ItemSlot", "tap SynthesisUI TouchSelectItemBtn");
+            game.Run("tap SynthesisUI TouchItem SynthesisUI/_ItemList/ItemSlot", "tap SynthesisUI TouchSelectItemBtn");
+            Assert.Equal("Only crystals of one level can be joined.", Alert());
+            Assert.Equal(1, Count("Crystal_010101") + Count("Crystal_010102"));
+            Assert.False(game.Shows("SynthesisUI/_StartUI"));
+        }
+    }
+
+    [Fact]
+    public void AnEquippedItemIsNeitherDestroyedNorBatchSelected()
+    {
+        using (GameRun game = Lobby())
+        {
+            game.Run("tap MainBtn ShowMyInventory", "wait 1");
+            string weapon = Slot("Weapon_000001");
+            game.Run("tap MyInventory_UI TouchItem " + weapon, "tap MyInventory_UI EquipItem", "tap MyInventory_UI TouchItem " + weapon, "tap MyInventory_UI ShowDestroyUI");
+            Assert.Equal("Equipped items cannot be destroyed.", Alert());
+            Assert.False(game.Shows("DestroyItemUI"));
+
+            game.Run("tap MyInventory_UI TouchDestroyModeBtn", "tap MyInventory_UI TouchItem " + weapon);
+            Assert.Empty(UnityHost.Find("MyInventory_UI").GetComponent<MyInventoryUI>()._BatchDestroyList);
+            Assert.Equal(1, Count("Weapon_000001"));
+        }
+    }
+}

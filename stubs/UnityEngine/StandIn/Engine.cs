@@ -442,6 +442,10 @@ namespace UnityEngine.StandIn
             GameObject dst = CopyTree(src, map, pairs);
             for (int i = 0; i < pairs.Count; i += 2)
                 CopyFields(pairs[i], pairs[i + 1], map);
+            // Inspector references are part of the prefab, so a clone made inactive has them too.
+            for (int i = 1; i < pairs.Count; i += 2)
+                if (pairs[i] is MonoBehaviour)
+                    Placeholders.Bind((MonoBehaviour)pairs[i]);
             dst.name = src.name + "(Clone)";
             if (ReferenceEquals(parent, null))
             {

@@ -73,20 +73,30 @@ namespace UnityEngine.StandIn
             return go.name == name || go.name == name + "(Clone)";
         }
 
-        // An active object by path from any active object of the first name ("UI Root/SetNickUI") or by name anywhere.
+        // An active object by path from any active object of the first name ("UI Root/SetNickUI") or by name anywhere;
+        // a segment "Name[n]" takes the n-th (from 0) of several active objects of that name ("List/ItemSlot[2]").
         public static GameObject Find(string nameOrPath)
         {
             string[] segs = nameOrPath.Trim('/').Split('/');
+            int[] nth = new int[segs.Length];
+            for (int i = 0; i < segs.Length; i++)
+            {
+                int b = segs[i].LastIndexOf('[');
+                if (b > 0 && segs[i].EndsWith("]") && int.TryParse(segs[i].Substring(b + 1, segs[i].Length - b - 2), out nth[i]))
+                    segs[i] = segs[i].Substring(0, b);
+            }
+            int skip = nth[0];
             foreach (GameObject go in Engine.SceneObjects(true))
             {
-                if (!NameIs(go, segs[0]))
+                if (!NameIs(go, segs[0]) || skip-- > 0)
                     continue;
                 Transform t = go.m_Transform;
                 for (int i = 1; i < segs.Length && t != null; i++)
                 {
                     Transform next = null;
+                    int n = nth[i];
                     foreach (Transform ch in t.m_Children)
-                        if (NameIs(ch.m_GameObject, segs[i]) && ch.m_GameObject.activeInHierarchy)
+                        if (NameIs(ch.m_GameObject, segs[i]) && ch.m_GameObject.activeInHierarchy && n-- == 0)
                         {
                             next = ch;
                             break;
@@ -135,8 +145,8 @@ namespace UnityEngine.StandIn
         {
             if (arg == null)
                 return Engine.Convert(null, type);
-            if (type == typeof(GameObject))
-                return Require(arg);
+            if (type == typeof(GameObject))   // an active object, else a prefab asset (an inspector reference)
+                return Find(arg) ?? (Resources.Load(arg) as GameObject) ?? Require(arg);
             if (typeof(Component).IsAssignableFrom(type))
                 return Require(arg).Find(type);
             return Engine.Convert(arg, type);

@@ -29,12 +29,6 @@ public class OnlineTests
         return alerts.Length == 0 ? null : alerts[alerts.Length - 1]._TextLabel.text;
     }
 
-    // What the alert's close button does.
-    static void CloseAlert()
-    {
-        UnityEngine.Object.Destroy(MyUtil.GetMainUI().GetComponentInChildren<AlertUI>().gameObject);
-    }
-
     // The same server seen from another phone: a copy of the first one's server folder.
     static Action<string> SameServer(string from)
     {
@@ -85,8 +79,7 @@ public class OnlineTests
             long cash = (long)UserMgr.Singleton._Cash;
             game.Run("tap CouponUI(Clone) TouchDone");
             Assert.Equal("This coupon is already used.", Alert());
-            CloseAlert();
-            game.Run("wait 1", "input CouponUI(Clone)/_ValueGrid/Code NOSUCH", "tap CouponUI(Clone) TouchDone", "wait 1");
+            game.Run("wait 0.2", "tap Alert_UI(Clone)/Close OnClick", "wait 1", "input CouponUI(Clone)/_ValueGrid/Code NOSUCH", "tap CouponUI(Clone) TouchDone", "wait 1");
             Assert.Equal("This coupon does not exist.", Alert());
             Assert.Equal(cash, (long)UserMgr.Singleton._Cash);
             Assert.False(game.Shows("CouponUI(Clone)/_ResultUI"));

@@ -441,7 +441,10 @@ namespace UnityEngine.StandIn
             List<Component> pairs = new List<Component>();
             GameObject dst = CopyTree(src, map, pairs);
             for (int i = 0; i < pairs.Count; i += 2)
+            {
                 CopyFields(pairs[i], pairs[i + 1], map);
+                Placeholders.CopyKeepNull(pairs[i], pairs[i + 1]);
+            }
             // Inspector references are part of the prefab, so a clone made inactive has them too.
             for (int i = 1; i < pairs.Count; i += 2)
                 if (pairs[i] is MonoBehaviour)

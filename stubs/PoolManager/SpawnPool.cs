@@ -1,4 +1,4 @@
-// Stand-in for PoolManager's SpawnPool: spawns prefab instances under itself, reusing despawned ones, with OnSpawned/OnDespawned messages.
+// Stand-in for PoolManager's SpawnPool: spawns prefab instances under itself, reusing despawned ones, with OnSpawned/OnDespawned messages; spawned sounds and particles go back when they end.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -34,9 +34,12 @@ namespace PathologicalGames
             return Spawn(prefab.transform);
         }
 
+        // A spawned particle system goes back to the pool once it is no longer alive.
         public ParticleSystem Spawn(ParticleSystem prefab, Vector3 pos, Quaternion rot)
         {
-            return Spawn(prefab.transform, pos, rot).GetComponent<ParticleSystem>();
+            ParticleSystem emitter = Spawn(prefab.transform, pos, rot).GetComponent<ParticleSystem>();
+            StartCoroutine(DespawnWhenDead(emitter));
+            return emitter;
         }
 
         public AudioSource Spawn(AudioSource prefab)
@@ -116,6 +119,15 @@ namespace PathologicalGames
                 yield return null;
             if (source != null && spawned.ContainsKey(source.transform))
                 Despawn(source.transform);
+        }
+
+        private IEnumerator DespawnWhenDead(ParticleSystem emitter)
+        {
+            yield return new WaitForSeconds(0.25f);
+            while (emitter != null && emitter.IsAlive(true))
+                yield return null;
+            if (emitter != null && spawned.ContainsKey(emitter.transform))
+                Despawn(emitter.transform);
         }
 
         private void Send(Transform instance, string message)

@@ -22,6 +22,7 @@ namespace I2.Loc
 				index = 0;
 			else
 				index = (index+1) % allLangs.Count;
+			LocalizationManager.CurrentLanguage = allLangs[index];
 		
 			Invoke ("test", 3f);
 		}

@@ -52,7 +52,11 @@ public static class SimpleScript
             _Obj.transform.parent = Parent.transform;
             return _Obj;
         }
-        return UnityEngine.Object.Instantiate<GameObject>(Prefab, Parent.transform);
+        // Made first, then parented: Awake runs before the object is under Parent (AlertUI and
+        // GetItemUI look for an older copy under the main UI in Awake).
+        GameObject _Child = UnityEngine.Object.Instantiate<GameObject>(Prefab);
+        _Child.transform.SetParent(Parent.transform, false);
+        return _Child;
     }
 
     /// <summary>

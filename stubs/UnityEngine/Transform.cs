@@ -20,6 +20,8 @@ namespace UnityEngine
             set { Engine.SetParent(this, value, true); }
         }
 
+        public void SetParent(Transform parent, bool worldPositionStays) { Engine.SetParent(this, parent, worldPositionStays); }
+
         public int childCount { get { return m_Children.Count; } }
         public int GetChildCount() { return m_Children.Count; }
         public Transform GetChild(int index) { return m_Children[index]; }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -47,6 +48,141 @@ public class QuestTests
             Assert.Equal("NextMap", UnityHost.CurrentScene);
             game.Run("wait 0.05");
             Assert.Equal("MainScene", UnityHost.CurrentScene);
+        }
+    }
+
+    [Fact]
+    public void J25_BonusNewListAndGivingUp()
+    {
+        using (GameRun game = Lobby())
+        {
+            MyDeliveryData board = UserMgr.Singleton._MyDeliveryData;
+            game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowQuestBoard", "wait 1");
+            int cash = Cash;
+            game.Run("tap DeliveryBoard_UI(Clone) TouchCompleteBtn");
+            Assert.Equal("Clear every delivery first.", Label("Alert_UI(Clone)/_TextLabel"));
+            Assert.Equal(cash, Cash);
+            Assert.False(board._isDoneReward);
+
+            DeliveryData[] old = Deliveries;
+            int[] cost = MyUtil.GetConfigDB()._Reset_Delivery_Value.ToArray();
+            game.Run("tap DeliveryBoard_UI(Clone) ReloadDelivery", "wait 1");
+            Assert.Equal(cash - cost[0], Cash);
+            Assert.Equal(1, (int)board._ResetCount);
+            Assert.Empty(Deliveries.Intersect(old));
+            Assert.Equal((cost[0] + cost[1]).ToString("n0"), Label("DeliveryBoard_UI(Clone)/_CostLabel"));
+            game.Run("tap DeliveryBoard_UI(Clone) ReloadDelivery", "wait 1");
+            Assert.True(game.Shows("GotoShopUI(Clone)"));
+            Assert.Equal(1, (int)board._ResetCount);
+
+            game.Run("tap DeliverySlot(Clone) TouchSlot", "tap DetailDeliveryPageUI(Clone) TouchAccept", "wait 1",
+                     "tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowQuestBoard", "wait 1");
+            Assert.True(game.Shows("CancelDeliveryUI(Clone)"));
+            Assert.False(game.Shows("DeliveryBoard_UI(Clone)"));
+            game.Run("tap CancelDeliveryUI(Clone) SetUnAccept", "wait 1");
+            Assert.DoesNotContain(Deliveries, d => d._Accept);
+
+            // The battle's clear marks a delivery cleared (StageClearUI.GetDeliveryReward); here all are.
+            foreach (DeliveryData d in Deliveries)
+                d._Clear = true;
+            cash = Cash;
+            game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowQuestBoard", "wait 1",
+                     "tap DeliveryBoard_UI(Clone) TouchCompleteBtn", "wait 1");
+            Assert.Equal(cash + (int)board._RewardCash, Cash);
+            Assert.True(board._isDoneReward);
+            Assert.False(game.Shows("DeliveryBoard_UI(Clone)/DeliveryCompleteReward"));
+            Assert.True(game.Shows("DeliverySlot(Clone)/_DoneIcon"));
+        }
+    }
+
+    [Fact]
+    public void J26_ABoughtPotionQuestPaysExpAndMail()
+    {
+        using (GameRun game = Lobby())
+        {
+            game.Run("tap MainBtn MakeUI QuestUI", "wait 1");
+            MyQuestData quest = UserMgr.Singleton._MyQuestData;
+            Assert.Equal("(0/" + (int)quest._Goal + ")", Label("QuestUI(Clone)/_CurrentValueLabel"));
+            int exp = (int)MyUtil.GetCurrentCharData()._Exp;
+            game.Run("tap QuestUI(Clone) TouchGetRewardBtn");
+            Assert.Same(quest, UserMgr.Singleton._MyQuestData);
+            Assert.Equal(0, (int)quest._CompleteQuestCount);
+            Assert.Equal(exp, (int)MyUtil.GetCurrentCharData()._Exp);
+            Assert.Empty(UserMgr.Singleton._MessageList);
+
+            for (int i = 0; i < 50 && UserMgr.Singleton._MyQuestData._QuestCode != MyQuestCode.Buy_Item_01; i++)
+                game.Run("tap QuestUI(Clone) TouchReload");
+            quest = UserMgr.Singleton._MyQuestData;
+            Assert.Equal(MyQuestCode.Buy_Item_01, quest._QuestCode);
+
+            game.Run("tap MainBtn MakeUI ShopUI", "tap ShopUI(Clone) ShowPotionShopUI", "wait 1",
+                     "tap PotionShopUI(Clone) ShowItemInfo PotionShopUI(Clone)/_ItemList/Item_000001");
+            for (int i = 0; i < (int)quest._Goal; i++)
+                game.Run("tap PotionShopUI(Clone) TouchBuyBtn");
+            Assert.Equal((int)quest._Goal, (int)quest._CurrentValue);
+
+            game.Run("tap QuestUI(Clone) TouchGetRewardBtn", "wait 1");
+            Assert.Equal(exp + (int)quest._RewardExp, (int)MyUtil.GetCurrentCharData()._Exp);
+            Assert.Equal((int)quest._RewardCount, Mail(quest._RewardItemCode));
+            Assert.Equal(1, (int)UserMgr.Singleton._MyQuestData._CompleteQuestCount);
+            Assert.Equal(0, (int)UserMgr.Singleton._MyQuestData._CurrentValue);
+            Assert.False(game.Shows("QuestUI(Clone)"));
+        }
+    }
+
+    [Fact]
+    public void J27_CoinAchievementPaysCashAndMovesToTheNextGoal()
+    {
+        using (GameRun game = Lobby())
+        {
+            MyAchievementData coins = UserMgr.Singleton._AchievementList.Single(a => a._AchievementCode == "Achievement_10");
+            List<int> reward = G2U._Achievement_DB.GetRow("Achievement_10")._Reward;
+            int cash = Cash;
+            game.Run("tap CustomData/_CheatUI GetMoney", "tap MainBtn MakeUI AchievementUI", "wait 1");
+            Assert.Equal(12, UnityHost.Find("AchievementUI(Clone)/_Grid").transform.childCount);
+            Assert.True(game.Shows("AchievementUI(Clone)/_Grid/AchievementSlot(Clone)/_RewardBtn"));
+            game.Run("tap AchievementUI(Clone)/_Grid/AchievementSlot(Clone) TouchGetReward");
+            Assert.Equal(cash + reward[0], Cash);
+            Assert.Equal(2, (int)coins._Lv);
+            Assert.Equal(G2U._Achievement_DB.GetRow("Achievement_10")._Goal[1], (long)coins._Goal);
+
+            game.Run("tap CustomData/_CheatUI GetMoney", "tap AchievementUI(Clone) TouchAllDone");
+            Assert.Equal(cash + reward[0] + reward[1], Cash);
+            Assert.Equal(3, (int)coins._Lv);
+        }
+    }
+
+    [Fact]
+    public void J27_NothingToClaimIsRefused()
+    {
+        using (GameRun game = Lobby())
+        {
+            int cash = Cash;
+            game.Run("tap MainBtn MakeUI AchievementUI", "wait 1", "tap AchievementUI(Clone) TouchAllDone");
+            Assert.Equal("No reward to take.", Label("Alert_UI(Clone)/_TextLabel"));
+            Assert.Equal(cash, Cash);
+            Assert.All(UserMgr.Singleton._AchievementList, a => Assert.Equal(1, (int)a._Lv));
+        }
+    }
+
+    [Fact]
+    public void J28_BooksShowTheEquipmentOwnedAndAnEmptyMonsterBook()
+    {
+        using (GameRun game = Lobby())
+        {
+            game.Run("tap MainBtn ShowMyInventory", "wait 1", "tap MyInventory_UI(Clone) ShowBookUI", "wait 2");
+            int all = UserMgr._AllWeaponList.Count + UserMgr._AllShieldList.Count + UserMgr._AllAccessoriList.Count;
+            Assert.Equal(all, UnityHost.Find("EquipmentBookUI(Clone)/_Grid").transform.childCount);
+            Assert.Equal("[ff3333](1 / " + all + ")", Label("EquipmentBookUI(Clone)/_CurrentCount"));
+            Transform grid = UnityHost.Find("EquipmentBookUI(Clone)/_Grid").transform;
+            Assert.NotEqual("???", grid.GetChild(0).Find("_Name").GetComponent<UILabel>().text);
+            Assert.Equal("???", grid.GetChild(1).Find("_Name").GetComponent<UILabel>().text);
+
+            game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
+                     "tap EquipPotionUI(Clone) AutoEquipHpPotion", "tap EquipPotionUI(Clone) StartStory", "wait 1",
+                     "tap StageListUI(Clone) ShowMonsterBookUI", "wait 1");
+            Assert.True(game.Shows("MonsterBookUI(Clone)/_NoSlot"));
+            Assert.Equal(0, UnityHost.Find("MonsterBookUI(Clone)/_Grid").transform.childCount);
         }
     }
 

@@ -192,13 +192,13 @@ public class QuestTests
         using (GameRun game = Lobby())
         {
             game.Run("tap CustomData/_CheatUI ShowGetItemUI", "wait 1", "tap TestGetItemUI(Clone) MakeItem", "tap TestGetItemUI(Clone) DestroyUI");
-            Assert.Equal(1, Mail("Item_000001"));
-            int before = MyUtil.GetItemCountFromInventory("Item_000001");
+            Assert.Equal(1, Mail("Weapon_000001"));
+            int before = MyUtil.GetItemCountFromInventory("Weapon_000001");
 
             game.Run("tap MainBtn ShowMyMessageUI", "wait 1");
             Assert.False(game.Shows("MessageUI(Clone)/UI/NoMessage"));
             game.Run("tap MessageSlot(Clone) TouchGetBtn");
-            Assert.Equal(before + 1, MyUtil.GetItemCountFromInventory("Item_000001"));
+            Assert.Equal(before + 1, MyUtil.GetItemCountFromInventory("Weapon_000001"));
             Assert.Empty(UserMgr.Singleton._MessageList);
             Assert.True(game.Shows("MessageUI(Clone)/UI/NoMessage"));
         }
@@ -209,8 +209,7 @@ public class QuestTests
     {
         using (GameRun game = Lobby())
         {
-            game.Run("tap CustomData/_CheatUI ShowGetItemUI", "wait 1", "tap TestGetItemUI(Clone) ChangeItemType", "wait 1",
-                     "tap TestGetItemUI(Clone) MakeManyItem", "tap TestGetItemUI(Clone) DestroyUI");
+            game.Run("tap CustomData/_CheatUI ShowGetItemUI", "wait 1", "tap TestGetItemUI(Clone) MakeManyItem", "tap TestGetItemUI(Clone) DestroyUI");
             Assert.Equal(100, Mail("Weapon_000001"));
             int free = MyUtil.GetInventoryEmptySlot();
 

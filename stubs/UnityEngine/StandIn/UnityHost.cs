@@ -136,7 +136,7 @@ namespace UnityEngine.StandIn
             if (arg == null)
                 return Engine.Convert(null, type);
             if (type == typeof(GameObject))
-                return Require(arg);
+                return Resources.Load(arg) as GameObject ?? Require(arg);  // a resource-list path passes the prefab, as an inspector reference does
             if (typeof(Component).IsAssignableFrom(type))
                 return Require(arg).Find(type);
             return Engine.Convert(arg, type);

@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): always ready; a shown ad reports Finished once through the callback.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): ready unless a test clears Ready; a shown ad reports Finished once through the callback.
 using System;
 using UnityEngine;
 
@@ -23,9 +23,12 @@ namespace UnityEngine.Advertisements
             Debug.Log("[UnityAds] initialized: " + gameId);
         }
 
+        // Only a test clears this, as when no ad is loaded.
+        public static bool Ready = true;
+
         public static bool IsReady()
         {
-            return true;
+            return Ready;
         }
 
         public static void Show(string placementId, ShowOptions showOptions)

@@ -274,6 +274,7 @@ public class ShopTests
             game.Run("tap UnityAdsBox TouchBox", "wait 0.1");
             Assert.Contains("The box is not ready yet.", Alerts());
             Assert.Empty(User._MessageList);
+            game.Run("wait 0.2", "tap Alert_UI(Clone)/Close OnClick");
 
             Advertisement.Ready = false;
             try { game.Run("tap MakeFreePetBtn TouchBtn", "tap MakeFreePetUI RunAds", "wait 1"); }
@@ -322,11 +323,13 @@ public class ShopTests
                 "tap PotionShopUI ShowItemInfo Item_000050", "tap PotionShopUI TouchBuyBtn", "wait 0.1");
             Assert.Contains("The inventory is full.", Alerts());
             Assert.Equal(0, MyUtil.GetItemCountFromInventory("Item_000050"));
+            game.Run("wait 0.2", "tap Alert_UI(Clone)/Close OnClick");
 
             game.Run("tap MainBtn MakeUI UI/Lobby/Shop/CoinCrystalShopUI", "wait 1", "tap CoinCrystalShopUI ShowCoinList",
                 "tap CoinCrystalShopUI TouchSlot Coin_02", "tap SystemAlert_UI TouchDone", "wait 0.1");
             Assert.Contains("NoCash_01", Alerts());
             Assert.Equal(100, Cash);
+            game.Run("wait 0.2", "tap Alert_UI(Clone)/Close OnClick");
 
             game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
                 "tap EquipPotionUI StartStory", "wait 0.1");

@@ -46,13 +46,17 @@ public static class SimpleScript
 
     public static GameObject MakeObjectWithParent(GameObject Prefab, GameObject Parent, bool WorldPositionStays = false)
     {
-        if (WorldPositionStays)
+        // Made first and parented after, so its Awake runs before it is under Parent (AlertUI and
+        // GetItemUI look there for an older copy of themselves).
+        GameObject _Obj = UnityEngine.Object.Instantiate<GameObject>(Prefab);
+        _Obj.transform.parent = Parent.transform;
+        if (!WorldPositionStays)
         {
-            GameObject _Obj = UnityEngine.Object.Instantiate<GameObject>(Prefab);
-            _Obj.transform.parent = Parent.transform;
-            return _Obj;
+            _Obj.transform.localPosition = Prefab.transform.localPosition;
+            _Obj.transform.localEulerAngles = Prefab.transform.localEulerAngles;
+            _Obj.transform.localScale = Prefab.transform.localScale;
         }
-        return UnityEngine.Object.Instantiate<GameObject>(Prefab, Parent.transform);
+        return _Obj;
     }
 
     /// <summary>

@@ -765,6 +765,9 @@ namespace UnityEngine.StandIn
                 {
                     if (mb.m_Started || !mb.m_Awake || mb.m_Destroyed || !mb.m_Enabled || !mb.m_GameObject.activeInHierarchy)
                         continue;
+                    // One destroyed in its Awake (a later singleton copy) never starts.
+                    if (IndexOfRef(s_PendingDestroy, mb) >= 0 || IndexOfRef(s_PendingDestroy, mb.m_GameObject) >= 0)
+                        continue;
                     mb.m_Started = true;
                     any = true;
                     MethodInfo m = Method(mb.GetType(), "Start", 0);

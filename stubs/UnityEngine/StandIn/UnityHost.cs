@@ -136,7 +136,7 @@ namespace UnityEngine.StandIn
             if (arg == null)
                 return Engine.Convert(null, type);
             if (type == typeof(GameObject))
-                return Require(arg);
+                return Find(arg) ?? Resources.Load<GameObject>(arg) ?? Require(arg); // an inspector prefab by its resource path
             if (typeof(Component).IsAssignableFrom(type))
                 return Require(arg).Find(type);
             return Engine.Convert(arg, type);

@@ -1,0 +1,237 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+// J02 first character and nickname, J03 lobby hub, J49 server time and daily reset, J50 sound.
+public class LobbyTests
+{
+    static readonly string[] Guest = { "wait 9", "tap TitleMgr GuestLogin", "wait 5" };
+    static readonly string[] ToBlackSmithAndBack = { "tap MainBtn TouchBlackSmithBtn", "wait 5", "tap MainBtn GoToLobby", "wait 5" };
+
+    static string[] Nick(string nick)
+    {
+        return new[] { "input SetNickUI(Clone)/_NickLabel " + nick, "tap SetNickUI StartCheck", "tap SetNickUI FinalDone", "wait 2" };
+    }
+
+    static string Label(string path)
+    {
+        return UnityHost.Find(path).GetComponent<UILabel>().text;
+    }
+
+    static int Count(string parent, string name)
+    {
+        Transform t = UnityHost.Find(parent).transform;
+        return Enumerable.Range(0, t.childCount).Count(i => t.GetChild(i).gameObject.name == name);
+    }
+
+    static AudioSource Music()
+    {
+        return UnityHost.Find("MyAudioMgr").GetComponents<AudioSource>()[0];
+    }
+
+    static Action<string> CopyStore(string fromDataDir)
+    {
+        return server => File.Copy(Path.Combine(fromDataDir, "Server", "store.json"), Path.Combine(server, "store.json"));
+    }
+
+    [Fact]
+    public void J02_FirstLobbyEntryAsksANicknameThatTheServerStores()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Run(Guest);
+            game.Run("input SetNickUI(Clone)/_NickLabel Hero 1!", "tap SetNickUI StartCheck");
+            Assert.Equal("Hero1", Label("SetNickUI(Clone)/_CheckUI/UI/Nick"));
+            Assert.Equal("", (string)UserMgr.Singleton._Nick);
+
+            game.Run("tap SetNickUI FinalDone", "wait 2");
+            Assert.Equal("Hero1", (string)UserMgr.Singleton._Nick);
+            Assert.False(game.Shows("SetNickUI(Clone)"));
+            Assert.Contains("\"Nick\": \"Hero1\"", File.ReadAllText(Path.Combine(game.DataDir, "Server", "store.json")));
+        }
+    }
+
+    [Fact]
+    public void J03_LobbyHubOpensItsMenusAndItsSaveIsWhatARestartLoads()
+    {
+        string dir;
+        int items;
+        using (GameRun game = new GameRun())
+        {
+            dir = game.DataDir;
+            game.Run(Guest);
+            game.Run(Nick("Hero1"));
+            Assert.Equal("3,000", Label("TopInfoScript/_CoinLabel"));
+            Assert.Equal("100", Label("TopInfoScript/_CashLabel"));
+            Assert.True(game.Shows("LobbyMainUI/_MainUI/MakeFreePetBtn"));
+            Assert.True(game.Shows("LobbyMainUI/_MainUI/MyServerTime"));
+
+            game.Run("tap CustomData/_CheatUI GetMoney", "tap MainBtn ShowMyInventory", "tap MainBtn ShowMyMessageUI", "tap LobbyBtn ShowPotalUI", "wait 1");
+            Assert.Equal("13,000", Label("TopInfoScript/_CoinLabel"));
+            Assert.True(game.Shows("MyInventory_UI(Clone)") && game.Shows("MessageUI(Clone)") && game.Shows("PotalUI(Clone)"));
+
+            game.Run("key Escape", "wait 1", "key Escape", "wait 1");
+            Assert.Equal(1, Count("LobbyMainUI/_MainUI", "GameOffUI(Clone)"));
+            game.Run("tap GameOffUI DestroyUI", "wait 1");
+            Assert.False(game.Shows("GameOffUI(Clone)"));
+
+            // Stage_1_4_1 open: the next lobby entry asks for a review.
+            Assert.False(game.Shows("Review_UI(Clone)"));
+            game.Run("tap CustomData/_CheatUI StageClear", "tap CustomData/_CheatUI StageClear", "tap CustomData/_CheatUI StageClear");
+            int weapons = UserMgr._AllWeaponList.Count;
+            game.Run(ToBlackSmithAndBack);
+            Assert.True(game.Shows("Review_UI(Clone)"));
+            Assert.Equal(weapons, UserMgr._AllWeaponList.Count); // the lobby's second UserMgr destroyed itself unstarted
+            Assert.Equal(1, PlayerPrefs.GetInt("Review"));
+            items = UserMgr.Singleton._Inventory.Count;
+            Assert.True(items > 0);
+        }
+        using (GameRun game = new GameRun(dir))
+        {
+            game.Run("wait 9", "tap TitleMgr GotoLobby", "wait 5");
+            Assert.Equal("LobbyScene", UnityHost.CurrentScene);
+            Assert.False(game.Shows("SetNickUI(Clone)"));
+            Assert.Equal("Hero1", (string)UserMgr.Singleton._Nick);
+            Assert.Equal(13000, (int)UserMgr.Singleton._Coin);
+            Assert.Equal(items, UserMgr.Singleton._Inventory.Count);
+            Assert.Contains("Stage_1_4_1", UserMgr.Singleton._OpenStageList.Select(s => (string)s));
+        }
+    }
+
+    [Fact]
+    public void J49_ServerTimeTicksAndANewDayResetsTheDailyContents()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Run(Guest);
+            Assert.True(MyServerTime._isDone);
+            Assert.False(game.Shows("MyServerTime(Clone)/_Err"));
+            DateTime t0 = MyServerTime._CurrentTime;
+            Assert.Equal(t0.Date, DateTime.Parse(UserMgr.Singleton._StartTime).Date);
+            game.Run("wait 5");
+            Assert.InRange((MyServerTime._CurrentTime - t0).TotalSeconds, 4, 6);
+
+            // The day of the stored start has passed; the league free entries were spent.
+            UserMgr.Singleton._StartTime = t0.Date.AddDays(-1).ToShortDateString();
+            UserMgr.Singleton._MyLeagueData._FreeEnterCount = 0;
+            game.Run(ToBlackSmithAndBack);
+            Assert.Equal(MyUtil.GetConfigDB()._League_FreeEnter, (int)UserMgr.Singleton._MyLeagueData._FreeEnterCount);
+            Assert.Equal(MyServerTime._CurrentTime.Date, DateTime.Parse(UserMgr.Singleton._StartTime).Date);
+        }
+    }
+
+    [Fact]
+    public void J50_MusicFollowsTheSceneAndTheSoundSettings()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Run(Guest);
+            Assert.Equal("Town_01", Music().clip.name);
+            Assert.True(Music().isPlaying);
+
+            game.Run("tap MainBtn TouchBlackSmithBtn", "wait 5");
+            Assert.Equal("BlackSmith_01", Music().clip.name);
+            game.Run("tap MainBtn GoToLobby", "wait 5");
+            Assert.Equal("Town_01", Music().clip.name);
+            // The lobby's second SoundManager destroyed itself; the first one is kept.
+            Assert.Single(UnityHost.Dump().Split('\n'), l => l.TrimEnd() == "SoundManager");
+            Assert.True(SoundManager.Instance);
+
+            game.Run("tap MainBtn MakeUI ETCMenuUI", "wait 1", "tap ETCMenuUI SetBGM");
+            Assert.Equal(1, PlayerPrefs.GetInt("BGM"));
+            Assert.False(Music().isPlaying);
+            Assert.True(game.Shows("ETCMenuUI(Clone)/_BGMIcon/Off"));
+            game.Run("tap ETCMenuUI SetBGM");
+            Assert.Equal(0, PlayerPrefs.GetInt("BGM"));
+            Assert.True(Music().isPlaying);
+
+            game.Run("tap ETCMenuUI SetSFX");
+            Assert.Equal(1, PlayerPrefs.GetInt("SFX"));
+            Assert.True(game.Shows("ETCMenuUI(Clone)/_SFXIcon/Off"));
+        }
+    }
+
+    [Fact]
+    public void NicknameMistakesShowTheirAlertAndStoreNothing()
+    {
+        string first;
+        using (GameRun game = new GameRun())
+        {
+            first = game.DataDir;
+            game.Run(Guest);
+            game.Run("input SetNickUI(Clone)/_NickLabel !?", "tap SetNickUI StartCheck");
+            Assert.Equal("Please enter a nickname.", Label("Alert_UI(Clone)/_TextLabel"));
+            Assert.False(game.Shows("SetNickUI(Clone)/_CheckUI"));
+            game.Run(Nick("Hero1"));
+        }
+        using (GameRun game = new GameRun(null, CopyStore(first)))
+        {
+            game.Run(Guest);
+            game.Run("input SetNickUI(Clone)/_NickLabel Abcdefghij", "tap SetNickUI StartCheck");
+            Assert.Equal("A nickname must be shorter than 10 characters.", Label("Alert_UI(Clone)/_TextLabel"));
+            Assert.False(game.Shows("SetNickUI(Clone)/_CheckUI"));
+        }
+        using (GameRun game = new GameRun(null, CopyStore(first)))
+        {
+            game.Run(Guest);
+            game.Run(Nick("Hero1"));
+            Assert.Equal("This nickname is already in use.", Label("Alert_UI(Clone)/_TextLabel"));
+            Assert.Equal("", (string)UserMgr.Singleton._Nick);
+            Assert.True(game.Shows("SetNickUI(Clone)"));
+            Assert.Single(File.ReadAllText(Path.Combine(game.DataDir, "Server", "store.json")).Split("\"Nick\": \"Hero1\"").Skip(1));
+        }
+    }
+
+    [Fact]
+    public void BackupCodeRestoresThatProfileAndAnUnknownCodeChangesNothing()
+    {
+        string first, code;
+        using (GameRun game = new GameRun())
+        {
+            first = game.DataDir;
+            game.Run("wait 9", "tap TitleMgr GooglePlayLogin", "wait 5");
+            game.Run(Nick("Saver1"));
+            game.Run("tap CustomData/_CheatUI GetMoney", "tap MainBtn MakeUI ETCMenuUI", "wait 1", "tap ETCMenuUI TouchCloudSave", "wait 1", "tap SystemAlert_UI TouchDone", "wait 5");
+            using (JsonDocument store = JsonDocument.Parse(File.ReadAllText(Path.Combine(first, "Server", "store.json"))))
+                code = store.RootElement.GetProperty("Backups").EnumerateObject().Single().Name;
+        }
+        using (GameRun game = new GameRun(null, CopyStore(first)))
+        {
+            game.Run(Guest);
+            for (int i = 0; i < 9; i++)
+                game.Run("tap SetNickUI ShowBackupUI");
+            Assert.False(game.Shows("SetNickUI(Clone)/_BackupUI"));
+            game.Run("tap SetNickUI ShowBackupUI");
+            Assert.True(game.Shows("SetNickUI(Clone)/_BackupUI"));
+
+            game.Run("input _CodeObj NOSUCHCODE12", "tap SetNickUI TouchCheckCode", "wait 1");
+            Assert.Equal("No backup has this code.", Label("Alert_UI(Clone)/_TextLabel"));
+            Assert.Equal("", (string)UserMgr.Singleton._Nick);
+            Assert.Equal(3000, (int)UserMgr.Singleton._Coin);
+
+            game.Run("input _CodeObj " + code, "tap SetNickUI TouchCheckCode", "wait 1");
+            Assert.Equal("Saver1", (string)UserMgr.Singleton._Nick);
+            Assert.Equal(13000, (int)UserMgr.Singleton._Coin);
+            Assert.True(game.Shows("GameLoadDoneUI(Clone)"));
+        }
+    }
+
+    [Fact]
+    public void AFailedTimeRequestShowsTheErrorAndHoldsTime()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Run(Guest);
+            ExampleHost._Server.Stop();
+            game.Run("tap MainBtn TouchBlackSmithBtn", "wait 5");
+            Assert.Equal("BlackSmithScene", UnityHost.CurrentScene);
+            Assert.True(game.Shows("MyServerTime(Clone)/_Err"));
+            Assert.False(MyServerTime._isDone);
+            Assert.Equal(0f, Time.timeScale);
+        }
+    }
+}

@@ -115,11 +115,15 @@ public class LobbyTests
             game.Run("wait 5");
             Assert.InRange((MyServerTime._CurrentTime - t0).TotalSeconds, 4, 6);
 
-            // The day of the stored start has passed; the league free entries were spent.
+            // The day of the stored start has passed; yesterday's league entries, quests and delivery resets were used.
             UserMgr.Singleton._StartTime = t0.Date.AddDays(-1).ToShortDateString();
             UserMgr.Singleton._MyLeagueData._FreeEnterCount = 0;
+            UserMgr.Singleton._MyQuestData._CompleteQuestCount = 5;
+            UserMgr.Singleton._MyDeliveryData._ResetCount = 2;
             game.Run(ToBlackSmithAndBack);
             Assert.Equal(MyUtil.GetConfigDB()._League_FreeEnter, (int)UserMgr.Singleton._MyLeagueData._FreeEnterCount);
+            Assert.Equal(0, (int)UserMgr.Singleton._MyQuestData._CompleteQuestCount);
+            Assert.Equal(0, (int)UserMgr.Singleton._MyDeliveryData._ResetCount);
             Assert.Equal(MyServerTime._CurrentTime.Date, DateTime.Parse(UserMgr.Singleton._StartTime).Date);
         }
     }

@@ -1,7 +1,7 @@
 // The Unity player's part: registers each scene's root objects (Scenes.txt), starts the game server
 // stand-in unless GAME_SERVER_URL is set, loads TitleScene, runs frames and reads the player's
 // commands from standard input: wait <s>, tap <object> <Method> [arg], input <object> <text>,
-// key <KeyCode>, dump [object], quit.
+// key <KeyCode>, dump [object], scene <name> (opens a scene as the editor does), quit.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -76,6 +76,10 @@ public static class ExampleHost
                 break;
             case "dump":
                 Console.WriteLine(UnityHost.Dump(words.Length > 1 ? command.Trim().Substring(5) : null));
+                break;
+            case "scene":
+                UnityHost.LoadScene(words[1]);
+                UnityHost.Frame();
                 break;
             case "quit":
                 return false;

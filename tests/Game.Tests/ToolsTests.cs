@@ -132,7 +132,7 @@ public class ToolsTests
         {
             try
             {
-                UnityHost.LoadScene("I2Examples");
+                game.Run("scene I2Examples");
                 List<string> logs = Logs(game, "wait 1");
                 Assert.Equal(new[] { "One", "Two" }, logs.Where(l => l == "One" || l == "Two"));
                 UIPopupList popup = UnityHost.Find("LanguagePopup").GetComponent<UIPopupList>();
@@ -181,7 +181,7 @@ public class ToolsTests
         {
             try
             {
-                UnityHost.LoadScene("I2Examples");
+                game.Run("scene I2Examples");
                 game.Run("wait 1", "tap tk2dChangeLanguage SetLanguage_English", "tap tk2dChangeLanguage SetLanguage_French", "tap tk2dChangeLanguage SetLanguage_Spanish");
                 Assert.Equal("English", LocalizationManager.CurrentLanguage);
                 Assert.Equal("Term3: 번역 키가 없습니다.", MyUtil.GetLocalizeTextWithKey("Term3"));
@@ -201,7 +201,7 @@ public class ToolsTests
     {
         using (GameRun game = new GameRun())
         {
-            UnityHost.LoadScene("PoolExamples");
+            game.Run("scene PoolExamples");
             List<string> logs = Logs(game, "wait 3.5");
             // A particle each second, back in the pool when it dies: one instance, reused.
             Assert.Equal(4, logs.Count(l => l == "OnSpawnedExample | OnSpawned running for 'Sparks' in pool 'Particles'."));
@@ -217,7 +217,7 @@ public class ToolsTests
             Assert.Equal(3, UnityHost.Find("Audio").GetComponentsInChildren<AudioSource>().Count(a => a.name == "Shot"));
 
             // A pool is destroyed and made again in the same frame: one pool stays, and each creation runs RunMe.
-            UnityHost.LoadScene("PoolDeleteAndCreate");
+            game.Run("scene PoolDeleteAndCreate");
             logs = Logs(game, "wait 2.5");
             Assert.Equal(2, logs.Count(l => l == "OnCreatedDelegateExample RunMe ran for pool Shapes"));
             SpawnPool shapes = UnityHost.Find("Shapes(Clone)").GetComponent<SpawnPool>();

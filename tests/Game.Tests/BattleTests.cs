@@ -9,8 +9,14 @@ public class BattleTests
     // Title, guest login, the world map with the potions put on.
     static void ToWorldMap(GameRun game)
     {
-        game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5",
-            "tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
+        game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5", "input SetNickUI(Clone)/_NickLabel Hero",
+            "tap SetNickUI(Clone) StartCheck", "tap SetNickUI(Clone) FinalDone", "wait 2");
+        OpenWorldMap(game);
+    }
+
+    static void OpenWorldMap(GameRun game)
+    {
+        game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
             "tap EquipPotionUI(Clone) AutoEquipHpPotion", "tap EquipPotionUI(Clone) StartStory", "wait 1");
     }
 
@@ -88,7 +94,7 @@ public class BattleTests
             Assert.True(UserMgr.Singleton._Coin >= coin + 100);
             Assert.Equal(20, (int)me._Exp);
             Assert.Equal(1, Count("Item_000020"));
-            Assert.True(UserMgr.Singleton._OpenStageList.Contains("Stage_1_2_1"));
+            Assert.Contains("Stage_1_2_1", UserMgr.Singleton._OpenStageList.ConvertAll(x => (string)x));
             Assert.Equal("Stage_1_2_1", (string)UserMgr.Singleton._NewStageCode);
             Assert.True(game.Shows("StageClearRewardUI(Clone)"));
             Assert.Contains(UserMgr.Singleton._MessageList, x => x._ItemData._ItemCode == "Item_000031");
@@ -96,6 +102,86 @@ public class BattleTests
             game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3");
             Assert.Equal("LobbyScene", UnityHost.CurrentScene);
             Assert.Empty(MainSceneMgr._StageData._StageCodeList);
+        }
+    }
+
+    [Fact]
+    public void DeathInATooHardStageEndsInGameOverAndTheLobby()
+    {
+        using (GameRun game = new GameRun())
+        {
+            game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5");
+            for (int i = 0; i < 9; i++)
+                game.Run("tap CustomData/_CheatUI StageClear");
+            OpenWorldMap(game);
+
+            game.Run("tap Stage_1_10_1 TouchBtn", "wait 1", "tap WarningStageUI(Clone) TouchGoOn", "wait 1", "tap CheckLoopPlay(Clone) DestroyUI", "wait 3");
+            Assert.Equal("MainScene", UnityHost.CurrentScene);
+            Fight(game, () => UnityHost.CurrentScene == "GameOver", 200);
+            Assert.Equal("GameOver", UnityHost.CurrentScene);
+            game.Run("wait 2");
+            Assert.True(game.Shows("GameOverMgr/_UI"));
+            Assert.Equal(0, Count("Item_000020"));
+
+            game.Run("tap GameOverMgr GotoLobby", "wait 3");
+            Assert.Equal("LobbyScene", UnityHost.CurrentScene);
+        }
+    }
+
+    [Fact]
+    public void WalkingAwayFromTheFightRunsOutTheStageTimer()
+    {
+        using (GameRun game = new GameRun())
+        {
+            ToWorldMap(game);
+            game.Run("tap Stage_1_1_1 TouchBtn", "wait 3");
+            for (int i = 0; i < 450; i++)
+                game.Run("key 276");
+            Assert.False(game.Shows("TimeOverUI(Clone)"));
+            game.Run("wait 110");
+            Assert.True(game.Shows("TimeOverUI(Clone)"));
+            Assert.NotEmpty(MainSceneMgr.Singleton._MonsterList);
+            Assert.True(MainSceneMgr.Singleton._MyChar.GetComponent<Player>()._SafeMode);
+
+            game.Run("tap TimeOverUI(Clone) GotoLobby", "wait 2");
+            Assert.Equal("LobbyScene", UnityHost.CurrentScene);
+            Assert.Equal("Stage_1_1_1", (string)UserMgr.Singleton._NewStageCode);
+        }
+    }
+
+    [Fact]
+    public void ALoopOnAClearedStageReplaysItWithAutoPlayUntilTheLobby()
+    {
+        using (GameRun game = new GameRun())
+        {
+            ToWorldMap(game);
+            game.Run("tap Stage_1_1_1 TouchBtn", "wait 3");
+            Fight(game, () => game.Shows("StageClearUI(Clone)"), 300);
+            game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3");
+            Assert.Equal(-1, (int)MainSceneMgr._LoopAdventure);
+            Assert.Equal("Stage_1_2_1", (string)UserMgr.Singleton._NewStageCode);
+
+            OpenWorldMap(game);
+            game.Run("tap Stage_1_1_1 TouchBtn", "wait 1", "tap CheckLoopPlay(Clone) SetLoopPlay", "wait 3");
+            Assert.Equal(9, (int)MainSceneMgr._LoopAdventure);
+            Assert.False(game.Shows("_AutoPlayUI/Hide"));
+            game.Run("tap MainUIMgr TouchAutoPlayBtn ON");
+            Assert.True(MainSceneMgr.Singleton._MyChar.GetComponent<Player>()._AI.gameObject.activeSelf);
+            long coin = UserMgr.Singleton._Coin;
+            for (int i = 0; i < 300 && !game.Shows("StageClearUI(Clone)"); i++)
+                game.Run("wait 1");
+            Assert.True(game.Shows("StageClearUI(Clone)"));
+            Assert.True(UserMgr.Singleton._Coin >= coin + 100);
+            Assert.True(game.Shows("_AdventureRewardUI/WaitLoopPlay"));
+
+            game.Run("wait 8");
+            Assert.Equal(8, (int)MainSceneMgr._LoopAdventure);
+            Assert.Equal("MainScene", UnityHost.CurrentScene);
+            Assert.Equal(0, MainSceneMgr._StageData._CurrentIndex);
+            Assert.True(MainSceneMgr.Singleton._MyChar.GetComponent<Player>()._AI.gameObject.activeSelf);
+            game.Run("tap MainUIMgr TouchAutoPlayBtn OFF", "tap MainUIMgr SetPause", "tap PauseUI(Clone) GotoLobby", "wait 3");
+            Assert.Equal("LobbyScene", UnityHost.CurrentScene);
+            Assert.Equal(-1, (int)MainSceneMgr._LoopAdventure);
         }
     }
 }

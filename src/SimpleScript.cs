@@ -52,7 +52,16 @@ public static class SimpleScript
             _Obj.transform.parent = Parent.transform;
             return _Obj;
         }
-        return UnityEngine.Object.Instantiate<GameObject>(Prefab, Parent.transform);
+        // As NGUITools.AddChild does: made first, then put under the parent with its own local
+        // transform, so its Awake runs before it has a parent (AlertUI and AI rely on that).
+        GameObject _New = UnityEngine.Object.Instantiate<GameObject>(Prefab);
+        Transform _T = _New.transform;
+        Vector3 _Pos = _T.localPosition, _Angle = _T.localEulerAngles, _Scale = _T.localScale;
+        _T.parent = Parent.transform;
+        _T.localPosition = _Pos;
+        _T.localEulerAngles = _Angle;
+        _T.localScale = _Scale;
+        return _New;
     }
 
     /// <summary>

@@ -9,9 +9,15 @@ public class BattleTests
     // Title, guest login, the world map with the potions put on.
     static void ToWorldMap(GameRun game)
     {
+        Lobby(game);
+        OpenWorldMap(game);
+    }
+
+    // Title, guest login and a nickname, so the profile is kept.
+    static void Lobby(GameRun game)
+    {
         game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5", "input SetNickUI(Clone)/_NickLabel Hero",
             "tap SetNickUI(Clone) StartCheck", "tap SetNickUI(Clone) FinalDone", "wait 2");
-        OpenWorldMap(game);
     }
 
     static void OpenWorldMap(GameRun game)
@@ -86,6 +92,9 @@ public class BattleTests
             Assert.Equal("MainScene", UnityHost.CurrentScene);
             Assert.Equal("Stage_1_1_1", (string)MainSceneMgr._StageData._StageCodeList[0]);
             Assert.Equal(2, MainSceneMgr.Singleton._MonsterList.Count);
+            game.Run("tap MainUIMgr TouchSpeedUpBtn SpeedUpType_2/1");
+            Assert.Equal("Speed-up needs its package.", Alert());
+            Assert.Equal(1f, Time.timeScale);
 
             Fight(game, () => game.Shows("StageClearUI(Clone)"), 300);
             Assert.True(game.Shows("StageClearUI(Clone)"));
@@ -182,6 +191,57 @@ public class BattleTests
             game.Run("tap MainUIMgr TouchAutoPlayBtn OFF", "tap MainUIMgr SetPause", "tap PauseUI(Clone) GotoLobby", "wait 3");
             Assert.Equal("LobbyScene", UnityHost.CurrentScene);
             Assert.Equal(-1, (int)MainSceneMgr._LoopAdventure);
+        }
+    }
+
+    // Sweep tickets from the developer panel: the item browser mails them, the mailbox takes them.
+    static void GetTickets(GameRun game)
+    {
+        game.Run("tap CustomData/_CheatUI ShowGetItemUI", "wait 1");
+        for (int i = 0; i < 3; i++)
+            game.Run("tap TestGetItemUI(Clone) ChangeItemType", "wait 1");
+        for (int i = 0; i < 40 && UnityHost.Find("TestGetItemUI(Clone)").GetComponent<TestGetItemUI>()._CheckItemCode.text != "Item_000510"; i++)
+            game.Run("tap TestGetItemUI(Clone) ChangeNum UP", "wait 0.5");
+        game.Run("tap TestGetItemUI(Clone) MakeManyItem", "tap TestGetItemUI(Clone) DestroyUI", "tap MainBtn ShowMyMessageUI", "wait 2", "tap MessageUI(Clone) AllGetMessage", "wait 1");
+    }
+
+    // The text of the alert on screen (a blocking one first).
+    static string Alert()
+    {
+        GameObject go = UnityHost.Find("Alert_UI(Clone)") ?? UnityHost.Find("AutoHide_Alert");
+        return go == null ? null : go.GetComponent<AlertUI>()._TextLabel.text;
+    }
+
+    [Fact]
+    public void ASweepOfAClearedStageSpendsATicketAndPaysWithoutABattle()
+    {
+        using (GameRun game = new GameRun())
+        {
+            Lobby(game);
+            game.Run("tap CustomData/_CheatUI StageClear");
+            OpenWorldMap(game);
+            StageListUI list = UnityHost.Find("StageListUI(Clone)").GetComponent<StageListUI>();
+            game.Run("tap StageListUI(Clone) TouchAutoPlayKey");
+            Assert.Equal("You have no sweep tickets.", Alert());
+            Assert.False(list._UseAutoPlayKey);
+            game.Run("wait 1", "tap Alert_UI(Clone) OnClick");
+
+            GetTickets(game);
+            Assert.Equal(100, Count("Item_000510"));
+            game.Run("tap StageListUI(Clone) TouchAutoPlayKey");
+            Assert.True(list._UseAutoPlayKey);
+            game.Run("tap Stage_1_1_1 TouchBtn");
+            Assert.Equal("Clear this stage once before sweeping it.", Alert());
+            Assert.Equal(100, Count("Item_000510"));
+
+            long coin = UserMgr.Singleton._Coin;
+            game.Run("tap Stage_1_2_1 TouchBtn", "wait 2");
+            Assert.Equal("LobbyScene", UnityHost.CurrentScene);
+            Assert.True(game.Shows("AutoPlayUI(Clone)"));
+            Assert.Equal(99, Count("Item_000510"));
+            Assert.Equal(20, (int)MyUtil.GetCurrentCharData()._Exp);
+            Assert.InRange(UserMgr.Singleton._Coin - coin, 72, 145);
+            Assert.Equal(1, Count("Item_000020"));
         }
     }
 }

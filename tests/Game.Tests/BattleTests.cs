@@ -244,4 +244,31 @@ public class BattleTests
             Assert.Equal(1, Count("Item_000020"));
         }
     }
+
+    [Fact]
+    public void TheEventCutPlaysOnceBeforeItsStageAndIsRecorded()
+    {
+        using (GameRun game = new GameRun())
+        {
+            Lobby(game);
+            game.Run("tap CustomData/_CheatUI StageClear");
+            OpenWorldMap(game);
+            game.Run("tap Stage_1_2_1 TouchBtn", "wait 1", "tap CheckLoopPlay(Clone) DestroyUI", "wait 3");
+            Assert.True(game.Shows("Event_Cut_01(Clone)"));
+            Assert.False(game.Shows("Theme_01_01(Clone)"));
+
+            // The player walks to the box that sets the cut off.
+            Transform box = UnityHost.Find("Event_Cut_01(Clone)/_Box_0").transform;
+            for (int i = 0; i < 600 && box.gameObject.activeSelf; i++)
+            {
+                Vector3 v = box.position - MainSceneMgr.Singleton._MyChar.position;
+                game.Run(Math.Abs(v.x) > Math.Abs(v.z) ? (v.x > 0 ? "key 275" : "key 276") : (v.z > 0 ? "key 273" : "key 274"));
+            }
+            game.Run("wait 30");
+            Assert.Contains("Event_Cut_01", UserMgr.Singleton._EventCodeList.ConvertAll(x => (string)x));
+            Assert.Equal("MainScene", UnityHost.CurrentScene);
+            Assert.True(game.Shows("Theme_01_01(Clone)"));
+            Assert.Equal(2, MainSceneMgr.Singleton._MonsterList.Count);
+        }
+    }
 }

@@ -52,6 +52,7 @@ public static class SimpleScript
         if (!WorldPositionStays)
         {
             _Obj.transform.localPosition = Prefab.transform.localPosition;
+            _Obj.transform.localEulerAngles = Prefab.transform.localEulerAngles;
             _Obj.transform.localScale = Prefab.transform.localScale;
         }
         return _Obj;

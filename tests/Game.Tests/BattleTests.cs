@@ -28,7 +28,7 @@ public class BattleTests
 
     // Plays by hand as a player who watches the screen: steers with the arrow keys toward the
     // nearest monster (or the open portal) and drinks a potion under half HP, until done.
-    static void Fight(GameRun game, Func<bool> done, float seconds)
+    internal static void Fight(GameRun game, Func<bool> done, float seconds)
     {
         for (float t = 0; t < seconds && !done(); t += 1f / 3)
         {

@@ -14,6 +14,9 @@ public class QuestTests
         return game;
     }
 
+    // A nickname keeps the profile across lobby entries (else the first character is made again).
+    static readonly string[] Nick = { "input SetNickUI(Clone)/_NickLabel Hero", "tap SetNickUI(Clone) StartCheck", "tap SetNickUI(Clone) FinalDone", "wait 2" };
+
     static string Label(string path)
     {
         return UnityHost.Find(path).GetComponent<UILabel>().text;
@@ -26,6 +29,27 @@ public class QuestTests
     static int Mail(string itemCode)
     {
         return UserMgr.Singleton._MessageList.Where(m => m._ItemData._ItemCode == itemCode).Sum(m => (int)m._Count);
+    }
+
+    // A delivery stage as a player plays it: reads the heroes' story through, fights, and once the
+    // delivery starts walks to the leader hero.
+    static void PlayDelivery(GameRun game)
+    {
+        for (int i = 0; i < 100 && !game.Shows("StageClearUI(Clone)"); i++)
+        {
+            MainSceneMgr m = MainSceneMgr.Singleton;
+            if (game.Shows("DeliveryStoryUI(Clone)"))
+                game.Run("tap DeliveryStoryUI(Clone) StartTalk");
+            else if (m != null && (bool)m._StartDelivery)
+                for (int k = 0; k < 30; k++)
+                {
+                    Vector3 v = m._LeaderHero.transform.position - m._MyChar.position;
+                    game.Run(v.magnitude < 0.3f ? "wait 0.03" : System.Math.Abs(v.x) > System.Math.Abs(v.z) ? (v.x > 0 ? "key 275" : "key 276") : (v.z > 0 ? "key 273" : "key 274"));
+                }
+            else
+                BattleTests.Fight(game, () => game.Shows("DeliveryStoryUI(Clone)") || (MainSceneMgr.Singleton != null && (bool)MainSceneMgr.Singleton._StartDelivery) || game.Shows("StageClearUI(Clone)"), 5);
+        }
+        game.Run("wait 1");
     }
 
     [Fact]
@@ -56,6 +80,9 @@ public class QuestTests
     {
         using (GameRun game = Lobby())
         {
+            // The panel's experience makes a hero strong enough for the deliveries.
+            game.Run(Nick);
+            game.Run("tap CustomData/_CheatUI CustomBtn");
             MyDeliveryData board = UserMgr.Singleton._MyDeliveryData;
             game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowQuestBoard", "wait 1");
             int cash = Cash;
@@ -82,9 +109,24 @@ public class QuestTests
             game.Run("tap CancelDeliveryUI(Clone) SetUnAccept", "wait 1");
             Assert.DoesNotContain(Deliveries, d => d._Accept);
 
-            // The battle's clear marks a delivery cleared (StageClearUI.GetDeliveryReward); here all are.
-            foreach (DeliveryData d in Deliveries)
-                d._Clear = true;
+            // Each delivery played to its clear pays its coin and keys and is marked cleared.
+            for (int i = 0; i < Deliveries.Length; i++)
+            {
+                long coin = UserMgr.Singleton._Coin;
+                int keys = MyUtil.GetItemCountFromInventory("Item_000500");
+                game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowQuestBoard", "wait 1",
+                         "tap DeliverySlot(Clone)[" + i + "] TouchSlot", "tap DetailDeliveryPageUI(Clone) TouchAccept", "wait 1");
+                DeliveryData d = Deliveries.Single(x => x._Accept);
+                game.Run("tap StartDeliveryUI(Clone) TouchGotoDelivery", "wait 1", "tap EquipPotionUI(Clone) AutoEquipHpPotion",
+                         "tap EquipPotionUI(Clone) StartStory", "wait 1", "tap " + d._StageCode + " TouchBtn", "wait 3");
+                PlayDelivery(game);
+                Assert.True(d._Clear);
+                Assert.False(d._Accept);
+                Assert.Equal(d._RewardKey.ToString(), Label("StageClearUI(Clone)/_DeliveryRewardUI/GetKey"));
+                Assert.True(UserMgr.Singleton._Coin >= coin + (int)d._RewardCoin);
+                Assert.True(MyUtil.GetItemCountFromInventory("Item_000500") >= keys + (int)d._RewardKey);
+                game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3");
+            }
             cash = Cash;
             game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowQuestBoard", "wait 1",
                      "tap DeliveryBoard_UI(Clone) TouchCompleteBtn", "wait 1");
@@ -166,10 +208,11 @@ public class QuestTests
     }
 
     [Fact]
-    public void J28_BooksShowTheEquipmentOwnedAndAnEmptyMonsterBook()
+    public void J28_BooksShowTheEquipmentOwnedAndTheMonstersMetInABattle()
     {
         using (GameRun game = Lobby())
         {
+            game.Run(Nick);
             game.Run("tap MainBtn ShowMyInventory", "wait 1", "tap MyInventory_UI(Clone) ShowBookUI", "wait 2");
             int all = UserMgr._AllWeaponList.Count + UserMgr._AllShieldList.Count + UserMgr._AllAccessoriList.Count;
             Assert.Equal(all, UnityHost.Find("EquipmentBookUI(Clone)/_Grid").transform.childCount);
@@ -183,6 +226,18 @@ public class QuestTests
                      "tap StageListUI(Clone) ShowMonsterBookUI", "wait 1");
             Assert.True(game.Shows("MonsterBookUI(Clone)/_NoSlot"));
             Assert.Equal(0, UnityHost.Find("MonsterBookUI(Clone)/_Grid").transform.childCount);
+
+            // After a battle the monsters met are listed, and a slot opens its detail.
+            game.Run("tap Stage_1_1_1 TouchBtn", "wait 3");
+            BattleTests.Fight(game, () => game.Shows("StageClearUI(Clone)"), 300);
+            game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3", "tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
+                     "tap EquipPotionUI(Clone) StartStory", "wait 1", "tap StageListUI(Clone) ShowMonsterBookUI", "wait 1");
+            Assert.Contains("Slime_01", UserMgr.Singleton._MonsterBookList.ConvertAll(x => (string)x));
+            Assert.Equal(UserMgr.Singleton._MonsterBookList.Count, UnityHost.Find("MonsterBookUI(Clone)/_Grid").transform.childCount);
+            Assert.False(game.Shows("MonsterBookUI(Clone)/_NoSlot"));
+            game.Run("tap MonsterBookUI(Clone)/_Grid/MonsterBookSlot(Clone) TouchBtn", "wait 1");
+            Assert.Equal(Label("MonsterBookSlot(Clone)/_NameLabel"), Label("MonsterBookUI(Clone)/_DetailUI/UI/Name"));
+            Assert.Equal("Stage 1-1", Label("MonsterBookUI(Clone)/_DetailUI/UI/List/Grid/MonsterBookDetailSlot(Clone)/StageCode"));
         }
     }
 

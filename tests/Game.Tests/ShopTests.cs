@@ -226,26 +226,32 @@ public class ShopTests
     [Fact]
     public void FreePetStaminaRunsOutAndTheEndScreenOffersPackages()
     {
-        string dir;
         using (GameRun game = Lobby())
         {
-            dir = game.DataDir;
-            game.Run("tap MakeFreePetBtn TouchBtn", "tap MakeFreePetUI RunAds", "wait 1");
-            // What the end of each battle run does (stage clear, game over, leaving by pause).
-            MyUtil.MinusFreePetValue();
+            // A nickname keeps the profile across lobby entries.
+            game.Run("input SetNickUI(Clone)/_NickLabel Hero", "tap SetNickUI StartCheck", "tap SetNickUI FinalDone", "wait 2",
+                "tap MakeFreePetBtn TouchBtn", "tap MakeFreePetUI RunAds", "wait 1");
+            // The pet fights beside the player; each run takes one stamina: one run by hand, then loop play.
+            game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1", "tap EquipPotionUI(Clone) AutoEquipHpPotion",
+                "tap EquipPotionUI(Clone) StartStory", "wait 1", "tap Stage_1_1_1 TouchBtn", "wait 3");
+            Pet pet = MainSceneMgr.Singleton._PetList.Single();
+            Assert.Equal("BlueGon_01(Clone)", pet.name);
+            Assert.True((pet.transform.position - MainSceneMgr.Singleton._MyChar.position).magnitude < 3);
+            BattleTests.Fight(game, () => game.Shows("StageClearUI(Clone)"), 300);
+            game.Run("wait 1");
             Assert.True(HasCode("pet_Free(9)"));
-            for (int i = 0; i < 10; i++)
-                MyUtil.MinusFreePetValue();
+            game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3", "tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
+                "tap EquipPotionUI(Clone) StartStory", "wait 1", "tap Stage_1_1_1 TouchBtn", "wait 1", "tap CheckLoopPlay(Clone) SetLoopPlay", "wait 3",
+                "tap MainUIMgr TouchAutoPlayBtn ON");
+            for (int i = 0; i < 1000 && !HasCode("pet_Free(0)"); i++)
+                game.Run("wait 1");
             Assert.True(HasCode("pet_Free(0)"));
-            User.SaveUserData();
-            game.Run("wait 2");
-            Assert.False(game.Shows("FreePetStamina"));
-            Assert.False(game.Shows("PetMgr/pet_1/BlueGon_01"));
-        }
-        using (GameRun game = Lobby(dir))
-        {
+
+            game.Run("tap MainUIMgr TouchAutoPlayBtn OFF", "tap MainUIMgr SetPause", "tap PauseUI(Clone) GotoLobby", "wait 3");
             Assert.True(game.Shows("EndFreePetUI"));
             Assert.False(HasCode("pet_Free(0)"));
+            Assert.False(game.Shows("FreePetStamina"));
+            Assert.False(game.Shows("PetMgr/pet_1/BlueGon_01"));
             game.Run("tap EndFreePetUI ShowPackageShop", "wait 1");
             Assert.True(game.Shows("PackageShopUI"));
             Assert.False(game.Shows("EndFreePetUI"));

@@ -111,22 +111,35 @@ public class CharacterTests
     }
 
     [Fact]
-    public void J06_AQuestRewardLevelsUpPaysTheRewardAndTheLevelListUnlocks()
+    public void J06_PlayedClearsLevelUpPayTheRewardAndTheLevelListUnlocks()
     {
         using (GameRun game = Lobby())
         {
+            // A nickname keeps the profile across lobby entries.
+            game.Run("input SetNickUI(Clone)/_NickLabel Hero", "tap SetNickUI StartCheck", "tap SetNickUI FinalDone", "wait 2");
             CharData c = MyUtil.GetCurrentCharData();
-            // Input: experience gathered in earlier play, 10 short of the next level (a quest gives 10-20).
-            c._Exp = MyUtil.GetCurrentMaxExp() - 10;
-            long coin = UserMgr.Singleton._Coin, cash = UserMgr.Singleton._Cash;
-            game.Run("tap MainBtn MakeUI QuestUI", "wait 1", "tap QuestUI TouchCashDone", "wait 1");
+            long cash = UserMgr.Singleton._Cash;
+            // The first stage by hand (20 experience a clear), then loop play until the fifth clear reaches 100.
+            string[] toStage = { "tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
+                "tap EquipPotionUI(Clone) AutoEquipHpPotion", "tap EquipPotionUI(Clone) StartStory", "wait 1", "tap Stage_1_1_1 TouchBtn", "wait 1" };
+            game.Run(toStage);
+            game.Run("wait 2");
+            BattleTests.Fight(game, () => game.Shows("StageClearUI(Clone)"), 300);
+            Assert.Equal(20, (int)c._Exp);
+            game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3");
+            game.Run(toStage);
+            game.Run("tap CheckLoopPlay(Clone) SetLoopPlay", "wait 3", "tap MainUIMgr TouchAutoPlayBtn ON");
+            for (int i = 0; i < 600 && !game.Shows("LevelUp_UI"); i++)
+                game.Run("wait 1");
             Assert.Equal(2, (int)c._Level);
-            Assert.True(game.Shows("LevelUp_UI"));
+            Assert.Equal(0, (int)c._Exp);
+            Assert.True(game.Shows("StageClearUI(Clone)/_LevelUpEffect"));
             Assert.Equal("Lv.1", Label("LevelUp_UI/_LevelUpInfo/Before"));
-            Assert.Equal(coin + 100, (long)UserMgr.Singleton._Coin);
+            Assert.Equal("100", Label("LevelUp_UI/_LevelUpInfo/Coin"));
             Assert.Equal(cash + 1, (long)UserMgr.Singleton._Cash);
+            game.Run("tap LevelUp_UI DestroyUI", "tap StageClearUI(Clone) GotoLobby", "wait 3");
 
-            game.Run("tap LevelUp_UI DestroyUI", "tap MainBtn MakeUI MyCharUI", "wait 1", "tap MyCharUI ShowLevelUpInfoUI");
+            game.Run("tap MainBtn MakeUI MyCharUI", "wait 1", "tap MyCharUI ShowLevelUpInfoUI");
             Assert.Equal("Lv.2", Label("_LevelUpInfoUI/_CurrentLvLabel"));
             Assert.Equal("Lv.3", Label("_LevelUpInfoUI/_List/LevelUpInfoSlot[1]/_Level"));
             Assert.False(game.Shows("_LevelUpInfoUI/_List/LevelUpInfoSlot[0]/_LockIcon"));

@@ -34,6 +34,9 @@ public class MyController : MonoBehaviour
             _Dir.x -= 1;
 
         _ControllStart = _Dir.magnitude > 0;
+        // With no key held and no auto play the unit stands; the AI clears this again to walk.
+        if (!_ControllStart && _MyUnit != null && (_MyUnit._AI == null || !_MyUnit._AI.gameObject.activeInHierarchy))
+            _MyUnit.SetCustomMove(true);
         if (!_ControllStart || _MyUnit == null || _MyUnit._IsDie || !_MyUnit._Go)
             return;
 

@@ -10,8 +10,10 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public float mass = 1f;
+        internal Vector3 m_Force;
 
-        public void AddForce(Vector3 force) { velocity = velocity + force * (Engine.FixedStep / (mass <= 0f ? 1f : mass)); }
+        // As in Unity, forces gather until the next physics step (after FixedUpdate) and change the velocity there.
+        public void AddForce(Vector3 force) { m_Force = m_Force + force; }
     }
 
     public class Collider : Component
@@ -84,6 +86,11 @@ namespace UnityEngine.StandIn
                 foreach (Component c in go.m_Components)
                 {
                     Rigidbody rb = c as Rigidbody;
+                    if (rb != null)
+                    {
+                        rb.velocity = rb.velocity + rb.m_Force * (dt / (rb.mass <= 0f ? 1f : rb.mass));
+                        rb.m_Force = Vector3.zero;
+                    }
                     if (rb != null && (rb.velocity.x != 0f || rb.velocity.y != 0f || rb.velocity.z != 0f))
                         go.m_Transform.position = go.m_Transform.position + rb.velocity * dt;
                     Collider col = c as Collider;

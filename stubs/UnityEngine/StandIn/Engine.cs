@@ -774,7 +774,7 @@ namespace UnityEngine.StandIn
                 bool any = false;
                 foreach (MonoBehaviour mb in s_Behaviours.ToArray())
                 {
-                    if (mb.m_Started || !mb.m_Awake || mb.m_Destroyed || !mb.m_Enabled || !mb.m_GameObject.activeInHierarchy)
+                    if (mb.m_Started || !mb.m_Awake || mb.m_Destroyed || !mb.m_Enabled || !mb.m_GameObject.activeInHierarchy || DestroyPending(mb))
                         continue;
                     mb.m_Started = true;
                     any = true;
@@ -788,6 +788,17 @@ namespace UnityEngine.StandIn
                 if (!any)
                     break;
             }
+        }
+
+        // As in Unity, a script whose object was destroyed before its first frame (e.g. in Awake) never gets Start.
+        static bool DestroyPending(MonoBehaviour mb)
+        {
+            if (IndexOfRef(s_PendingDestroy, (Object)mb) >= 0)
+                return true;
+            for (Transform t = mb.m_GameObject.m_Transform; !ReferenceEquals(t, null); t = t.m_Parent)
+                if (IndexOfRef(s_PendingDestroy, (Object)t.m_GameObject) >= 0)
+                    return true;
+            return false;
         }
 
         internal static void CallAll(string message)

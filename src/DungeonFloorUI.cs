@@ -148,7 +148,7 @@ public class DungeonFloorUI : MonoBehaviour {
 			}
 		}
 
-		ShowFloorList ();
+		ReloadFloorList ();
 		CurrentKeyUI.Singleton.ShowKeyCount ();
 		MyUtil.ShowAlertWithLocalizeKey ("DungeonAlert_01");
 		UserMgr.Singleton.SaveUserData ();

@@ -24,6 +24,76 @@ public class ModesTests
 
     static int Count(string item) { return MyUtil.GetItemCountFromInventory(item); }
 
+    // The text of the newest alert, and what its close button does.
+    static string Alert()
+    {
+        AlertUI[] alerts = MyUtil.GetMainUI().GetComponentsInChildren<AlertUI>();
+        return alerts.Length == 0 ? null : alerts[alerts.Length - 1]._TextLabel.text;
+    }
+
+    static void CloseAlert()
+    {
+        UnityEngine.Object.Destroy(MyUtil.GetMainUI().GetComponentInChildren<AlertUI>().gameObject);
+    }
+
+    // Lobby → portal → team order → dungeon lobby → floor list.
+    static void ToFloorList(GameRun game, params string[] teamOrder)
+    {
+        game.Run("tap LobbyBtn ShowPotalUI", "wait 1", "tap PotalUI(Clone) TouchDungeonBtn", "wait 1");
+        game.Run(teamOrder);
+        game.Run("tap SelectTeamUI(Clone) GoToDungeon", "wait 3", "tap DungeonUI ShowDungeonFloorUI", "wait 3");
+    }
+
+    const string Floor0 = "DungeonFloorUI(Clone)/_FloorGrid/DungeonFloorSlot";
+
+    [Fact]
+    public void J41_DungeonTeamOrderFloorKeyClearBoxAndReset()
+    {
+        using (GameRun game = Lobby())
+        {
+            // Input: a second character bought in the shop, keys and levels from the developer panel.
+            game.Run("tap MainBtn MakeUI MyCharUI", "wait 1", "tap MyCharUI TouchChangeCharBtn", "wait 1",
+                "tap CharShopUI/_Grid/Char_02 TouchBuyBtn", "wait 1", "tap CustomData/_CheatUI GetKey",
+                "tap CustomData/_CheatUI CustomBtn", "tap CustomData/_CheatUI CustomBtn");
+            ToFloorList(game, "tap SelectTeamUI(Clone)/_MoveList/Char_01 StartDragging",
+                "tap SelectTeamUI(Clone)/_MoveList/Char_01 StopDragging SelectTeamUI(Clone)/_MoveList/Char_02", "wait 1");
+            Assert.Equal("DungeonLobbyScene", UnityHost.CurrentScene);
+            Assert.Equal("Char_02", (string)UserMgr.Singleton._CharList[0]._CharBaseCode);
+            Assert.Equal(1, (int)UserMgr.Singleton._CurrentCharIndex);
+            Assert.True(game.Shows(Floor0 + "/_Open"));
+            Assert.True(game.Shows("DungeonFloorUI(Clone)/_FloorGrid/DungeonFloorSlot[1]/_TopFloor"));
+
+            game.Run("tap " + Floor0 + " GoToDungeon", "wait 3");
+            Assert.Equal(9, Count("Item_000500"));
+            Assert.Equal("MainScene", UnityHost.CurrentScene);
+            Assert.Equal(StageMode.Dungeon, MainSceneMgr._StageData._StageMode);
+            for (int i = 0; i < 60 && !game.Shows("StageClearUI(Clone)"); i++)
+                game.Run("wait 10");
+            Assert.True(game.Shows("StageClearUI(Clone)/_DungeonRewardUI"));
+            Assert.Equal(10, (int)MainSceneMgr._StageData._Floor);
+            Assert.False((bool)UserMgr.Singleton._ClearDungeonFloorIndex[0]._Floor);
+            Assert.Equal(2, UserMgr.Singleton._ClearDungeonFloorIndex.Count);
+            // The floor's box (DungeonBox_01: 1-2 keys) and its sand (Item_000060 or Item_000061).
+            Assert.InRange(Count("Item_000500"), 10, 11);
+            Assert.Equal(1, Count("Item_000060") + Count("Item_000061"));
+
+            game.Run("wait 3", "tap StageClearUI(Clone) GoToDungenLobbyScene", "wait 3", "tap DungeonUI ShowDungeonFloorUI", "wait 3");
+            Assert.True(game.Shows(Floor0 + "/_Broken"));
+            int keys = Count("Item_000500");
+            game.Run("tap " + Floor0 + " GoToDungeon");
+            Assert.Equal("This floor is closed.", Alert());
+            Assert.Equal("DungeonLobbyScene", UnityHost.CurrentScene);
+            CloseAlert();
+            game.Run("wait 1", "tap DungeonFloorUI(Clone) TouchResetBtn", "wait 1");
+            Assert.True((bool)UserMgr.Singleton._ClearDungeonFloorIndex[0]._Floor);
+            Assert.Equal(keys - 1, Count("Item_000500"));
+            CloseAlert();
+            game.Run("wait 1", "tap DungeonFloorUI(Clone) TouchResetBtn", "wait 1");
+            Assert.Equal("No floor to reset.", Alert());
+            Assert.Equal(keys - 1, Count("Item_000500"));
+        }
+    }
+
     const string OpenDice = "tap PotalUI(Clone) TouchMiniGameBtn";
 
     [Fact]

@@ -441,7 +441,14 @@ namespace UnityEngine.StandIn
             List<Component> pairs = new List<Component>();
             GameObject dst = CopyTree(src, map, pairs);
             for (int i = 0; i < pairs.Count; i += 2)
+            {
                 CopyFields(pairs[i], pairs[i + 1], map);
+                Placeholders.CopyKeepNull(pairs[i], pairs[i + 1]);
+            }
+            // Inspector references are part of the prefab, so a clone made inactive has them too.
+            for (int i = 1; i < pairs.Count; i += 2)
+                if (pairs[i] is MonoBehaviour)
+                    Placeholders.Bind((MonoBehaviour)pairs[i]);
             dst.name = src.name + "(Clone)";
             if (ReferenceEquals(parent, null))
             {
@@ -775,6 +782,9 @@ namespace UnityEngine.StandIn
                 foreach (MonoBehaviour mb in s_Behaviours.ToArray())
                 {
                     if (mb.m_Started || !mb.m_Awake || mb.m_Destroyed || !mb.m_Enabled || !mb.m_GameObject.activeInHierarchy || DestroyPending(mb))
+                        continue;
+                    // One destroyed in its Awake (a later singleton copy) never starts.
+                    if (IndexOfRef(s_PendingDestroy, mb) >= 0 || IndexOfRef(s_PendingDestroy, mb.m_GameObject) >= 0)
                         continue;
                     mb.m_Started = true;
                     any = true;

@@ -151,7 +151,7 @@ namespace UnityEngine.StandIn
             if (arg == null)
                 return Engine.Convert(null, type);
             if (type == typeof(GameObject))
-                return Find(arg) ?? Resources.Load<GameObject>(arg) ?? Require(arg);
+                return Resources.Load<GameObject>(arg) ?? Require(arg);
             if (typeof(Component).IsAssignableFrom(type))
                 return Require(arg).Find(type);
             return Engine.Convert(arg, type);

@@ -22,7 +22,7 @@ public class LeagueRankUI : MonoBehaviour
 	{
 		_RankPointLabel.text = MyUtil.GetLeagueRankPoint ().ToString ("n0");
 		ShowRankListLabel ();
-		StartCoroutine ("GetLeagueRank", 1);
+		StartCoroutine ("GetLeagueRank");
 	}
 
 	public void TouchChangeIndex (GameObject sender)

@@ -23,7 +23,7 @@ public class LeagueResultUI : MyClass
 		Time.timeScale = 1;
 
 		LeagueResultUI [] _Ui = MyUtil.GetMainUI ().GetComponentsInChildren <LeagueResultUI> ();
-		if (_Ui.Length >= 2) {
+		if (_Ui.Length >= 2 && _Ui [0] != this) {
 			Destroy (gameObject);
 			return;
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using JsonFx.Json;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -91,6 +92,111 @@ public class ModesTests
             game.Run("wait 1", "tap DungeonFloorUI(Clone) TouchResetBtn", "wait 1");
             Assert.Equal("No floor to reset.", Alert());
             Assert.Equal(keys - 1, Count("Item_000500"));
+        }
+    }
+
+    // The operator's seed of the PvP opponents, as LeagueMgr.ResetPvpPlayerList writes it: copies of
+    // the current player named Bot_n, in the table of league level 1.
+    static void SeedOpponents(GameRun game)
+    {
+        LeaguePlayerList bots = new LeaguePlayerList();
+        for (int i = 0; i < 9; i++)
+        {
+            ServerPlayer p = MyUtil.GetCurrentMyServerPlayer();
+            p.Nick = "Bot_" + (i + 1);
+            p._UniqueID = "bot" + i;
+            bots.List.Add(p);
+        }
+        Directory.CreateDirectory(Path.Combine(game.DataDir, "Server", "Pvp"));
+        File.WriteAllText(Path.Combine(game.DataDir, "Server", "Pvp", MyUtil.GetCountryCode() + "_1.txt"), Zipper.ZipString(JsonWriter.Serialize(bots)));
+    }
+
+    // The season started on the server's day given (its last day is six days later).
+    static void SeasonStarted(int daysAgo)
+    {
+        UserMgr.Singleton._MyLeagueData._StartDate = MyServerTime._CurrentTime.AddDays(-daysAgo).ToShortDateString();
+    }
+
+    const string ToLeague = "tap PotalUI(Clone) TouchLeagueBtn";
+
+    static string Label(string path)
+    {
+        return UnityHost.Find(path).GetComponent<UILabel>().text;
+    }
+
+    [Fact]
+    public void J42_LeagueMatchAgainstStoredPlayersTurnsTheStartLossIntoAWin()
+    {
+        using (GameRun game = Lobby())
+        {
+            SeedOpponents(game);
+            // Input: levels from the developer panel after the seed, so the player outclasses the bots.
+            game.Run("tap CustomData/_CheatUI CustomBtn", "tap CustomData/_CheatUI CustomBtn");
+            SeasonStarted(0);
+            game.Run("tap LobbyBtn ShowPotalUI", "wait 1", ToLeague, "wait 5");
+            Assert.Equal("LeagueScene", UnityHost.CurrentScene);
+            MyLeagueData d = UserMgr.Singleton._MyLeagueData;
+            int free = d._FreeEnterCount;
+
+            game.Run("tap LeagueMainBtn ShowLeagueBattleUI", "wait 1", "tap EquipPotionUI(Clone) ShowLeagueBattleMenuUI", "wait 1",
+                "tap LeagueBattleMenuUI(Clone) TouchSelectBtn", "tap LeagueBattleMenuUI(Clone) TouchSelectBtn", "wait 3");
+            Assert.Equal(free - 1, (int)d._FreeEnterCount);
+            Assert.Equal("MainScene", UnityHost.CurrentScene);
+            Assert.Equal(1, (int)d._LoseCount);
+            Assert.Equal(5, (int)d._Exp);
+            for (int i = 0; i < 120 && !game.Shows("LeagueResultUI(Clone)"); i++)
+                game.Run("wait 1");
+            Assert.Equal(1, (int)d._WinCount);
+            Assert.Equal(0, (int)d._LoseCount);
+            Assert.Equal(20, (int)d._Exp);
+            // The match wrote the player into the opponents' table: nine bots and the player.
+            LeaguePlayerList table = JsonReader.Deserialize<LeaguePlayerList>(Zipper.UnzipString(Server(game, "Pvp/" + MyUtil.GetCountryCode() + "_1.txt")));
+            Assert.Equal(10, table.List.Count);
+            Assert.Contains(table.List, p => p._UniqueID == (string)UserMgr.Singleton._UniqueId);
+
+            game.Run("tap LeagueResultUI(Clone) TouchExit", "wait 5");
+            Assert.Equal("LeagueScene", UnityHost.CurrentScene);
+            Assert.Equal("5", Label("LeagueMgr/1/RankPoint"));
+            Assert.Equal((string)UserMgr.Singleton._Nick, Label("LeagueMgr/1/Nick"));
+            Assert.False(game.Shows("LeagueMgr/1/Blank"));
+        }
+    }
+
+    [Fact]
+    public void J42_TitlesRankPagesAndTheSeasonEnd()
+    {
+        using (GameRun game = Lobby())
+        {
+            game.Run("tap CustomData/_CheatUI GetMoney");
+            SeasonStarted(6);
+            UserMgr.Singleton._MyLeagueData._WinCount = 2;
+            long coin = (long)UserMgr.Singleton._Coin, cash = (long)UserMgr.Singleton._Cash;
+            game.Run("tap LobbyBtn ShowPotalUI", "wait 1", ToLeague, "wait 5");
+            // The last day of the season: battles are locked and the season's reward is paid.
+            Assert.True(game.Shows("LeagueMgr/_BattleBtnLock"));
+            Assert.True(game.Shows("FinishLeagueUI(Clone)"));
+            Assert.Equal(cash + 100, (long)UserMgr.Singleton._Cash);
+            Assert.Equal(0, (int)UserMgr.Singleton._MyLeagueData._WinCount);
+            game.Run("tap FinishLeagueUI(Clone) DestoryUI", "wait 1");
+
+            game.Run("tap LeagueMainBtn ShowLeagueInfoUI", "wait 1", "tap LeagueInfoUI(Clone) TouchAddTitle", "wait 1");
+            Assert.Equal(1, (int)UserMgr.Singleton._MyLeagueData._MaxTitleCode);
+            Assert.Equal(coin - 1000, (long)UserMgr.Singleton._Coin);
+            CloseAlert();
+            game.Run("wait 1", "tap LeagueInfoUI(Clone) TouchChangeTitle LeagueInfoUI(Clone)/_AddTitleUI/UI/>", "tap LeagueInfoUI(Clone) SetLeagueTitle");
+            Assert.Equal(1, (int)UserMgr.Singleton._MyLeagueData._TitleCode);
+            Assert.Equal("Challenger", Label("LeagueInfoUI(Clone)/_TitleLabel"));
+            game.Run("tap LeagueInfoUI(Clone) TouchAddTitle", "wait 1");
+            Assert.Equal("No more titles.", Alert());
+            Assert.Equal(1, (int)UserMgr.Singleton._MyLeagueData._MaxTitleCode);
+            Assert.Equal(coin - 1000, (long)UserMgr.Singleton._Coin);
+            CloseAlert();
+
+            game.Run("wait 1", "tap LeagueMainBtn ShowAllRankUI", "wait 2");
+            Assert.Equal("1~10", Label("LeagueRankUI(Clone)/_RankListLabel"));
+            game.Run("tap LeagueRankUI(Clone) TouchChangeIndex LeagueRankUI(Clone)/Minus", "tap LeagueRankUI(Clone) TouchChangeIndex LeagueRankUI(Clone)/Plus", "wait 2");
+            Assert.Equal("11~20", Label("LeagueRankUI(Clone)/_RankListLabel"));
+            Assert.True(game.Shows("LeagueRankUI(Clone)/_NoRank"));
         }
     }
 

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using JsonFx.Json;
 using UnityEngine;
@@ -8,11 +7,11 @@ using Xunit;
 // J41 dungeon tower, J42 league PvP, J43 dice mini game.
 public class ModesTests
 {
-    static GameRun Lobby(Action<string> server = null)
+    static GameRun Lobby()
     {
         UserMgr._MaxCharLv = 0;
         MiniGameMgr._GetCash = 0;
-        GameRun game = new GameRun(null, server);
+        GameRun game = new GameRun();
         game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5");
         return game;
     }
@@ -37,14 +36,6 @@ public class ModesTests
         UnityEngine.Object.Destroy(MyUtil.GetMainUI().GetComponentInChildren<AlertUI>().gameObject);
     }
 
-    // Lobby → portal → team order → dungeon lobby → floor list.
-    static void ToFloorList(GameRun game, params string[] teamOrder)
-    {
-        game.Run("tap LobbyBtn ShowPotalUI", "wait 1", "tap PotalUI(Clone) TouchDungeonBtn", "wait 1");
-        game.Run(teamOrder);
-        game.Run("tap SelectTeamUI(Clone) GoToDungeon", "wait 3", "tap DungeonUI ShowDungeonFloorUI", "wait 3");
-    }
-
     const string Floor0 = "DungeonFloorUI(Clone)/_FloorGrid/DungeonFloorSlot";
 
     [Fact]
@@ -56,8 +47,11 @@ public class ModesTests
             game.Run("tap MainBtn MakeUI MyCharUI", "wait 1", "tap MyCharUI TouchChangeCharBtn", "wait 1",
                 "tap CharShopUI/_Grid/Char_02 TouchBuyBtn", "wait 1", "tap CustomData/_CheatUI GetKey",
                 "tap CustomData/_CheatUI CustomBtn", "tap CustomData/_CheatUI CustomBtn");
-            ToFloorList(game, "tap SelectTeamUI(Clone)/_MoveList/Char_01 StartDragging",
-                "tap SelectTeamUI(Clone)/_MoveList/Char_01 StopDragging SelectTeamUI(Clone)/_MoveList/Char_02", "wait 1");
+            // The current character is dragged onto the second slot: the two swap places.
+            game.Run("tap LobbyBtn ShowPotalUI", "wait 1", "tap PotalUI(Clone) TouchDungeonBtn", "wait 1",
+                "tap SelectTeamUI(Clone)/_MoveList/Char_01 StartDragging",
+                "tap SelectTeamUI(Clone)/_MoveList/Char_01 StopDragging SelectTeamUI(Clone)/_MoveList/Char_02", "wait 1",
+                "tap SelectTeamUI(Clone) GoToDungeon", "wait 3", "tap DungeonUI ShowDungeonFloorUI", "wait 3");
             Assert.Equal("DungeonLobbyScene", UnityHost.CurrentScene);
             Assert.Equal("Char_02", (string)UserMgr.Singleton._CharList[0]._CharBaseCode);
             Assert.Equal(1, (int)UserMgr.Singleton._CurrentCharIndex);

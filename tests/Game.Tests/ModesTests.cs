@@ -1,0 +1,240 @@
+using System.IO;
+using JsonFx.Json;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+// J41 dungeon tower, J42 league PvP, J43 dice mini game.
+public class ModesTests
+{
+    static GameRun Lobby()
+    {
+        UserMgr._MaxCharLv = 0;
+        MiniGameMgr._GetCash = 0;
+        GameRun game = new GameRun();
+        game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5");
+        return game;
+    }
+
+    static string Server(GameRun game, string file)
+    {
+        string path = Path.Combine(game.DataDir, "Server", file);
+        return File.Exists(path) ? File.ReadAllText(path) : "";
+    }
+
+    static int Count(string item) { return MyUtil.GetItemCountFromInventory(item); }
+
+    // The text of the newest alert, and what its close button does.
+    static string Alert()
+    {
+        AlertUI[] alerts = MyUtil.GetMainUI().GetComponentsInChildren<AlertUI>();
+        return alerts.Length == 0 ? null : alerts[alerts.Length - 1]._TextLabel.text;
+    }
+
+    static void CloseAlert()
+    {
+        UnityEngine.Object.Destroy(MyUtil.GetMainUI().GetComponentInChildren<AlertUI>().gameObject);
+    }
+
+    const string Floor0 = "DungeonFloorUI(Clone)/_FloorGrid/DungeonFloorSlot";
+
+    [Fact]
+    public void J41_DungeonTeamOrderFloorKeyClearBoxAndReset()
+    {
+        using (GameRun game = Lobby())
+        {
+            // Input: a second character bought in the shop, keys and levels from the developer panel.
+            game.Run("tap MainBtn MakeUI MyCharUI", "wait 1", "tap MyCharUI TouchChangeCharBtn", "wait 1",
+                "tap CharShopUI/_Grid/Char_02 TouchBuyBtn", "wait 1", "tap CustomData/_CheatUI GetKey",
+                "tap CustomData/_CheatUI CustomBtn", "tap CustomData/_CheatUI CustomBtn");
+            // The current character is dragged onto the second slot: the two swap places.
+            game.Run("tap LobbyBtn ShowPotalUI", "wait 1", "tap PotalUI(Clone) TouchDungeonBtn", "wait 1",
+                "tap SelectTeamUI(Clone)/_MoveList/Char_01 StartDragging",
+                "tap SelectTeamUI(Clone)/_MoveList/Char_01 StopDragging SelectTeamUI(Clone)/_MoveList/Char_02", "wait 1",
+                "tap SelectTeamUI(Clone) GoToDungeon", "wait 3", "tap DungeonUI ShowDungeonFloorUI", "wait 3");
+            Assert.Equal("DungeonLobbyScene", UnityHost.CurrentScene);
+            Assert.Equal("Char_02", (string)UserMgr.Singleton._CharList[0]._CharBaseCode);
+            Assert.Equal(1, (int)UserMgr.Singleton._CurrentCharIndex);
+            Assert.True(game.Shows(Floor0 + "/_Open"));
+            Assert.True(game.Shows("DungeonFloorUI(Clone)/_FloorGrid/DungeonFloorSlot[1]/_TopFloor"));
+
+            game.Run("tap " + Floor0 + " GoToDungeon", "wait 3");
+            Assert.Equal(9, Count("Item_000500"));
+            Assert.Equal("MainScene", UnityHost.CurrentScene);
+            Assert.Equal(StageMode.Dungeon, MainSceneMgr._StageData._StageMode);
+            for (int i = 0; i < 60 && !game.Shows("StageClearUI(Clone)"); i++)
+                game.Run("wait 10");
+            Assert.True(game.Shows("StageClearUI(Clone)/_DungeonRewardUI"));
+            Assert.Equal(10, (int)MainSceneMgr._StageData._Floor);
+            Assert.False((bool)UserMgr.Singleton._ClearDungeonFloorIndex[0]._Floor);
+            Assert.Equal(2, UserMgr.Singleton._ClearDungeonFloorIndex.Count);
+            // The floor's box (DungeonBox_01: 1-2 keys) and its sand (Item_000060 or Item_000061).
+            Assert.InRange(Count("Item_000500"), 10, 11);
+            Assert.Equal(1, Count("Item_000060") + Count("Item_000061"));
+
+            game.Run("wait 3", "tap StageClearUI(Clone) GoToDungenLobbyScene", "wait 3", "tap DungeonUI ShowDungeonFloorUI", "wait 3");
+            Assert.True(game.Shows(Floor0 + "/_Broken"));
+            int keys = Count("Item_000500");
+            game.Run("tap " + Floor0 + " GoToDungeon");
+            Assert.Equal("This floor is closed.", Alert());
+            Assert.Equal("DungeonLobbyScene", UnityHost.CurrentScene);
+            CloseAlert();
+            game.Run("wait 1", "tap DungeonFloorUI(Clone) TouchResetBtn", "wait 1");
+            Assert.True((bool)UserMgr.Singleton._ClearDungeonFloorIndex[0]._Floor);
+            Assert.Equal(keys - 1, Count("Item_000500"));
+            CloseAlert();
+            game.Run("wait 1", "tap DungeonFloorUI(Clone) TouchResetBtn", "wait 1");
+            Assert.Equal("No floor to reset.", Alert());
+            Assert.Equal(keys - 1, Count("Item_000500"));
+        }
+    }
+
+    // The operator's seed of the PvP opponents, as LeagueMgr.ResetPvpPlayerList writes it: copies of
+    // the current player named Bot_n, in the table of league level 1.
+    static void SeedOpponents(GameRun game)
+    {
+        LeaguePlayerList bots = new LeaguePlayerList();
+        for (int i = 0; i < 9; i++)
+        {
+            ServerPlayer p = MyUtil.GetCurrentMyServerPlayer();
+            p.Nick = "Bot_" + (i + 1);
+            p._UniqueID = "bot" + i;
+            bots.List.Add(p);
+        }
+        Directory.CreateDirectory(Path.Combine(game.DataDir, "Server", "Pvp"));
+        File.WriteAllText(Path.Combine(game.DataDir, "Server", "Pvp", MyUtil.GetCountryCode() + "_1.txt"), Zipper.ZipString(JsonWriter.Serialize(bots)));
+    }
+
+    // The season started on the server's day given (its last day is six days later).
+    static void SeasonStarted(int daysAgo)
+    {
+        UserMgr.Singleton._MyLeagueData._StartDate = MyServerTime._CurrentTime.AddDays(-daysAgo).ToShortDateString();
+    }
+
+    const string ToLeague = "tap PotalUI(Clone) TouchLeagueBtn";
+
+    static string Label(string path)
+    {
+        return UnityHost.Find(path).GetComponent<UILabel>().text;
+    }
+
+    [Fact]
+    public void J42_LeagueMatchAgainstStoredPlayersTurnsTheStartLossIntoAWin()
+    {
+        using (GameRun game = Lobby())
+        {
+            SeedOpponents(game);
+            // Input: levels from the developer panel after the seed, so the player outclasses the bots.
+            game.Run("tap CustomData/_CheatUI CustomBtn", "tap CustomData/_CheatUI CustomBtn");
+            SeasonStarted(0);
+            game.Run("tap LobbyBtn ShowPotalUI", "wait 1", ToLeague, "wait 5");
+            Assert.Equal("LeagueScene", UnityHost.CurrentScene);
+            MyLeagueData d = UserMgr.Singleton._MyLeagueData;
+            int free = d._FreeEnterCount;
+
+            game.Run("tap LeagueMainBtn ShowLeagueBattleUI", "wait 1", "tap EquipPotionUI(Clone) ShowLeagueBattleMenuUI", "wait 1",
+                "tap LeagueBattleMenuUI(Clone) TouchSelectBtn", "tap LeagueBattleMenuUI(Clone) TouchSelectBtn", "wait 3");
+            Assert.Equal(free - 1, (int)d._FreeEnterCount);
+            Assert.Equal("MainScene", UnityHost.CurrentScene);
+            Assert.Equal(1, (int)d._LoseCount);
+            Assert.Equal(5, (int)d._Exp);
+            for (int i = 0; i < 120 && !game.Shows("LeagueResultUI(Clone)"); i++)
+                game.Run("wait 1");
+            Assert.Equal(1, (int)d._WinCount);
+            Assert.Equal(0, (int)d._LoseCount);
+            Assert.Equal(20, (int)d._Exp);
+            // The match wrote the player into the opponents' table: nine bots and the player.
+            LeaguePlayerList table = JsonReader.Deserialize<LeaguePlayerList>(Zipper.UnzipString(Server(game, "Pvp/" + MyUtil.GetCountryCode() + "_1.txt")));
+            Assert.Equal(10, table.List.Count);
+            Assert.Contains(table.List, p => p._UniqueID == (string)UserMgr.Singleton._UniqueId);
+
+            game.Run("tap LeagueResultUI(Clone) TouchExit", "wait 5");
+            Assert.Equal("LeagueScene", UnityHost.CurrentScene);
+            Assert.Equal("5", Label("LeagueMgr/1/RankPoint"));
+            Assert.Equal((string)UserMgr.Singleton._Nick, Label("LeagueMgr/1/Nick"));
+            Assert.False(game.Shows("LeagueMgr/1/Blank"));
+        }
+    }
+
+    [Fact]
+    public void J42_TitlesRankPagesAndTheSeasonEnd()
+    {
+        using (GameRun game = Lobby())
+        {
+            game.Run("tap CustomData/_CheatUI GetMoney");
+            SeasonStarted(6);
+            UserMgr.Singleton._MyLeagueData._WinCount = 2;
+            long coin = (long)UserMgr.Singleton._Coin, cash = (long)UserMgr.Singleton._Cash;
+            game.Run("tap LobbyBtn ShowPotalUI", "wait 1", ToLeague, "wait 5");
+            // The last day of the season: battles are locked and the season's reward is paid.
+            Assert.True(game.Shows("LeagueMgr/_BattleBtnLock"));
+            Assert.True(game.Shows("FinishLeagueUI(Clone)"));
+            Assert.Equal(cash + 100, (long)UserMgr.Singleton._Cash);
+            Assert.Equal(0, (int)UserMgr.Singleton._MyLeagueData._WinCount);
+            game.Run("tap FinishLeagueUI(Clone) DestoryUI", "wait 1");
+
+            game.Run("tap LeagueMainBtn ShowLeagueInfoUI", "wait 1", "tap LeagueInfoUI(Clone) TouchAddTitle", "wait 1");
+            Assert.Equal(1, (int)UserMgr.Singleton._MyLeagueData._MaxTitleCode);
+            Assert.Equal(coin - 1000, (long)UserMgr.Singleton._Coin);
+            CloseAlert();
+            game.Run("wait 1", "tap LeagueInfoUI(Clone) TouchChangeTitle LeagueInfoUI(Clone)/_AddTitleUI/UI/>", "tap LeagueInfoUI(Clone) SetLeagueTitle");
+            Assert.Equal(1, (int)UserMgr.Singleton._MyLeagueData._TitleCode);
+            Assert.Equal("Challenger", Label("LeagueInfoUI(Clone)/_TitleLabel"));
+            game.Run("tap LeagueInfoUI(Clone) TouchAddTitle", "wait 1");
+            Assert.Equal("No more titles.", Alert());
+            Assert.Equal(1, (int)UserMgr.Singleton._MyLeagueData._MaxTitleCode);
+            Assert.Equal(coin - 1000, (long)UserMgr.Singleton._Coin);
+            CloseAlert();
+
+            game.Run("wait 1", "tap LeagueMainBtn ShowAllRankUI", "wait 2");
+            Assert.Equal("1~10", Label("LeagueRankUI(Clone)/_RankListLabel"));
+            game.Run("tap LeagueRankUI(Clone) TouchChangeIndex LeagueRankUI(Clone)/Minus", "tap LeagueRankUI(Clone) TouchChangeIndex LeagueRankUI(Clone)/Plus", "wait 2");
+            Assert.Equal("11~20", Label("LeagueRankUI(Clone)/_RankListLabel"));
+            Assert.True(game.Shows("LeagueRankUI(Clone)/_NoRank"));
+        }
+    }
+
+    const string OpenDice = "tap PotalUI(Clone) TouchMiniGameBtn";
+
+    [Fact]
+    public void J43_DiceGamePaysEachWinAndKeepsTheBestScore()
+    {
+        using (GameRun game = Lobby())
+        {
+            long coin = (long)UserMgr.Singleton._Coin, cash = (long)UserMgr.Singleton._Cash;
+            int keys = Count("Item_000510"), stones = Count("Item_000020"), pieces = Count("Item_000031");
+            game.Run("tap LobbyBtn ShowPotalUI", "wait 1", OpenDice, "wait 1", "tap MinigameList(Clone) TouchDiceGame", "wait 3");
+            DiceGameUI dice = UnityHost.Find("DiceGameUI").GetComponent<DiceGameUI>();
+            for (int i = 0; i < 40 && !game.Shows("DiceGameUI/_GameOverUI"); i++)
+                game.Run("tap DiceGameUI TouchBtn DiceGameUI/UI/" + (dice._EnemyDiceValue <= 10 ? "Up" : "Down"), "wait 3");
+            Assert.True(game.Shows("DiceGameUI/_GameOverUI"));
+            int points = int.Parse(UnityHost.Find("DiceGameUI/_PointLabel").GetComponent<UILabel>().text);
+            Assert.True(points > 0);
+            // Each win pays its first reward slot: 100 coin, 1 cash, 1 ticket, 1 stone or 1 piece.
+            Assert.Equal(points, (int)((long)UserMgr.Singleton._Coin - coin) / 100 + (int)((long)UserMgr.Singleton._Cash - cash)
+                + Count("Item_000510") - keys + Count("Item_000020") - stones + Count("Item_000031") - pieces);
+            Assert.Equal(points, PlayerPrefs.GetInt("DiceGameBest"));
+            Assert.Contains("\"Point\":" + points, Server(game, "IB/TXT/DiceGame_Player.txt"));
+
+            game.Run("tap DiceGameUI TouchTryAgain", "wait 3");
+            Assert.False(game.Shows("DiceGameUI/_GameOverUI"));
+            Assert.Equal(points.ToString("n0"), UnityHost.Find("DiceGameUI/_LocalBestLabel").GetComponent<UILabel>().text);
+            game.Run("tap DiceGameUI GotoLobby", "wait 3");
+            Assert.Equal("LobbyScene", UnityHost.CurrentScene);
+        }
+    }
+
+    [Fact]
+    public void J43_AfterThreeCashRewardsNoSlotOffersCash()
+    {
+        using (GameRun game = Lobby())
+        {
+            MiniGameMgr._GetCash = 3;
+            game.Run("tap LobbyBtn ShowPotalUI", "wait 1", OpenDice, "wait 1", "tap MinigameList(Clone) TouchDiceGame", "wait 3");
+            Transform list = UnityHost.Find("DiceGameUI/_RewardList").transform;
+            Assert.Equal(10, list.childCount);
+            for (int i = 0; i < list.childCount; i++)
+                Assert.False(list.GetChild(i).FindChild("Item/Cash").gameObject.activeSelf);
+        }
+    }
+}

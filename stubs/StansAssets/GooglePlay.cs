@@ -28,7 +28,6 @@ public class GooglePlayResult
         isSuccess = success;
     }
 
-    [Obsolete]
     public bool isSuccess { get; private set; }
 }
 

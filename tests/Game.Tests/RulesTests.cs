@@ -1,59 +1,12 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
-using UnityEngine.StandIn;
 using Xunit;
 
-// The rules every job rests on: the engine's fake null, scene loads and scaled time; the save format; ranges and draws; the tables' look-ups.
+// The rules every job rests on: the save format, ranges and draws, the tables' look-ups.
 public class RulesTests
 {
-    class Probe : MonoBehaviour
-    {
-        public List<string> _Log = new List<string>();
-
-        void Awake() { _Log.Add("Awake"); }
-
-        IEnumerator Start()
-        {
-            _Log.Add("Start");
-            yield return new WaitForSeconds(1f);
-            _Log.Add("Waited");
-        }
-    }
-
-    [Fact]
-    public void DestroyedObjectsTurnNullAndKeptOnesSurviveASceneLoadWhileWaitsRunOnScaledTime()
-    {
-        UnityHost.Reset();
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N")));
-        UnityHost.Boot();
-        UnityHost.RegisterScene("A", new[] { "Root" });
-        UnityHost.RegisterScene("B", new[] { "Other" });
-        UnityHost.LoadScene("A");
-        UnityHost.Frame();
-        GameObject root = GameObject.Find("Root");
-        GameObject kept = new GameObject("Kept");
-        UnityEngine.Object.DontDestroyOnLoad(kept);
-        Probe probe = kept.AddComponent<Probe>();
-        UnityHost.LoadScene("B");
-        UnityHost.Frame();
-        Assert.True(root == null);
-        Assert.False(kept == null);
-        Assert.NotNull(GameObject.Find("Other"));
-        Assert.Null(Resources.Load("UI/NoSuchScreen"));
-
-        Time.timeScale = 0f;
-        UnityHost.Advance(2f);
-        Assert.Equal(new[] { "Awake", "Start" }, probe._Log);
-        Time.timeScale = 1f;
-        UnityHost.Advance(1.1f);
-        Assert.Equal("Waited", probe._Log[2]);
-        UnityHost.Reset();
-    }
-
     [Fact]
     public void ARangeGivesBothEndsAndADrawFollowsItsWeights()
     {

@@ -1,6 +1,3 @@
-/// <summary>
-/// Display text of one crystal bonus: its name and its value.
-/// </summary>
 public class AdditivePassiveInfo
 {
     public string _PassiveName = string.Empty;

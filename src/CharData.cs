@@ -29,17 +29,11 @@ public class CharData
         return (string)_Skin[(int)_CurrentSkinIndex];
     }
 
-    /// <summary>
-    /// The Char_DB row of this character at its level, e.g. "Char_01_Lv3".
-    /// </summary>
     public string GetCharDBCode()
     {
         return (string)_CharBaseCode + "_Lv" + (int)_Level;
     }
 
-    /// <summary>
-    /// A deep copy: lists, equipment entries and the stat set are new objects.
-    /// </summary>
     public CharData Clone()
     {
         CharData _Clone = (CharData)MemberwiseClone();

@@ -20,9 +20,6 @@ public class MiniGameMgr : MonoBehaviour
         Singleton = this;
     }
 
-    /// <summary>
-    /// Plays the mini game again from the start by reloading its scene.
-    /// </summary>
     public void Restart()
     {
         SimpleScript.LoadScene(SceneManager.GetActiveScene().name);

@@ -58,10 +58,6 @@ public class Monster : Unit
         return Row._Inc_Stat[Index] * (Lv - 1);
     }
 
-    /// <summary>
-    /// "Boss" shows the boss HP bar on the main UI; anything else the small bar with the name
-    /// above the monster.
-    /// </summary>
     public void ShowInfoUI(string Type)
     {
         string _Name = MyUtil.GetMonsterNameWithMobCode(_MobCode);

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// One boss move or jump: target position, jump height and duration.
-/// </summary>
 public struct MyActionData
 {
     public float _Height;

@@ -70,7 +70,6 @@ public class MyBillling : MonoBehaviour
 
         GameObject _Obj = _Slot;
         _Slot = null;
-        // An unpaid or cancelled purchase changes nothing.
         if (!result.IsSuccess || _Obj == null)
         {
             return;

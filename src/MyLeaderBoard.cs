@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Sends a score to the Google Play leaderboard named in the inspector, when signed in.
-/// </summary>
 public class MyLeaderBoard : MonoBehaviour
 {
     public string _LeaderBoardName;

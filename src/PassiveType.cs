@@ -10,7 +10,6 @@ public enum PassiveType
     CRI,
     IncATK,
     IncDEF,
-    MoveSpeed,
     IncMoveSpeed,
     IncCRIDamage,
     IncCoin,

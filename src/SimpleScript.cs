@@ -12,9 +12,6 @@ using System.Text;
 /// </summary>
 public static class SimpleScript
 {
-    /// <summary>
-    /// Creates a prefab from Resources at the scene root, keeping the prefab's own transform.
-    /// </summary>
     public static GameObject MakeObjectWithParent(string Path)
     {
         return UnityEngine.Object.Instantiate<GameObject>(Resources.Load(Path) as GameObject);
@@ -34,9 +31,6 @@ public static class SimpleScript
         return MakeObjectWithParent(Path, Parent);
     }
 
-    /// <summary>
-    /// Creates a prefab from Resources at a world position, with no parent.
-    /// </summary>
     public static GameObject MakeObjectWithParent(string Path, Vector3 Position)
     {
         GameObject _Obj = MakeObjectWithParent(Path);
@@ -58,9 +52,6 @@ public static class SimpleScript
         return _Obj;
     }
 
-    /// <summary>
-    /// Truncates toward zero: 2.9 gives 2.
-    /// </summary>
     public static int ConvertInt(float Value)
     {
         return (int)Value;
@@ -176,9 +167,6 @@ public static class SimpleScript
         }
     }
 
-    /// <summary>
-    /// True with a chance of Percent out of 100.
-    /// </summary>
     public static bool CheckProbability(int Percent)
     {
         return CheckProbability((float)Percent);
@@ -279,9 +267,6 @@ public static class SimpleScript
         return DateTime.UtcNow.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture) + Guid.NewGuid().ToString("N");
     }
 
-    /// <summary>
-    /// Upper-case letters and digits without the look-alikes 0, O, 1, I and L.
-    /// </summary>
     public static string GetRandomCode(int Length)
     {
         const string _Chars = "ABCDEFGHJKMNPQRSTUVWXYZ23456789";
@@ -298,9 +283,6 @@ public static class SimpleScript
         return Vector3.Distance(A.position, B.position);
     }
 
-    /// <summary>
-    /// Opens the mail client to support, with the player's id and nick in the body.
-    /// </summary>
     public static void SendEmail()
     {
         string _Subject = "[Support] " + (string)UserMgr.Singleton._Nick;

@@ -111,10 +111,5 @@ namespace Google2u
             }
             return list;
         }
-
-        public static string Join<T>(List<T> list)
-        {
-            return string.Join(",", list);
-        }
     }
 }

@@ -1,10 +1,9 @@
 namespace Google2u
 {
     using System;
-    using System.Collections.Generic;
 
     [Serializable]
-    public class Item_DbRow : IGoogle2uRow
+    public class Item_DbRow
     {
         public string _Name_SpriteName;
         public string _Type;
@@ -36,7 +35,6 @@ namespace Google2u
         public int _NeedMergeCount;
         public int _BuyPrice;
         public int _SellPrice;
-        private static readonly string[] _Columns = { "_Name_SpriteName", "_Type", "_Level", "_UniquePoint", "_StatRange", "_ATK", "_DEF", "_MaxHP", "_IncMaxHP", "_ATKSpeed", "_CRI", "_IncATK", "_IncDEF", "_MoveSpeed", "_IncMoveSpeed", "_IncCRIDamage", "_IncCoin", "_BossAddDamage", "_DecBulletDamage", "_DoubleDamage", "_Penetration", "_Miss", "_IncSkillLv", "_Etc_Value", "_DestroyGetItem", "_MergePrice", "_MergeResult", "_NeedMergeCount", "_BuyPrice", "_SellPrice" };
 
         public Item_DbRow(string __ID, string __Name_SpriteName, string __Type, string __Level, string __UniquePoint, string __StatRange, string __ATK, string __DEF, string __MaxHP, string __IncMaxHP, string __ATKSpeed, string __CRI, string __IncATK, string __IncDEF, string __MoveSpeed, string __IncMoveSpeed, string __IncCRIDamage, string __IncCoin, string __BossAddDamage, string __DecBulletDamage, string __DoubleDamage, string __Penetration, string __Miss, string __IncSkillLv, string __Etc_Value, string __DestroyGetItem, string __MergePrice, string __MergeResult, string __NeedMergeCount, string __BuyPrice, string __SellPrice)
         {
@@ -70,69 +68,6 @@ namespace Google2u
             _NeedMergeCount = Google2uData.ToInt(__NeedMergeCount, "_NeedMergeCount");
             _BuyPrice = Google2uData.ToInt(__BuyPrice, "_BuyPrice");
             _SellPrice = Google2uData.ToInt(__SellPrice, "_SellPrice");
-        }
-
-        public int Length
-        {
-            get { return _Columns.Length; }
-        }
-
-        public string this[int i]
-        {
-            get { return GetStringDataByIndex(i); }
-        }
-
-        public string GetStringDataByIndex(int index)
-        {
-            return index >= 0 && index < _Columns.Length ? GetStringData(_Columns[index]) : string.Empty;
-        }
-
-        public string GetStringData(string colID)
-        {
-            switch (colID)
-            {
-                case "_Name_SpriteName": return _Name_SpriteName.ToString();
-                case "_Type": return _Type.ToString();
-                case "_Level": return _Level.ToString();
-                case "_UniquePoint": return _UniquePoint.ToString();
-                case "_StatRange": return _StatRange.ToString();
-                case "_ATK": return _ATK.ToString();
-                case "_DEF": return _DEF.ToString();
-                case "_MaxHP": return _MaxHP.ToString();
-                case "_IncMaxHP": return _IncMaxHP.ToString();
-                case "_ATKSpeed": return _ATKSpeed.ToString();
-                case "_CRI": return _CRI.ToString();
-                case "_IncATK": return _IncATK.ToString();
-                case "_IncDEF": return _IncDEF.ToString();
-                case "_MoveSpeed": return _MoveSpeed.ToString();
-                case "_IncMoveSpeed": return _IncMoveSpeed.ToString();
-                case "_IncCRIDamage": return _IncCRIDamage.ToString();
-                case "_IncCoin": return _IncCoin.ToString();
-                case "_BossAddDamage": return _BossAddDamage.ToString();
-                case "_DecBulletDamage": return _DecBulletDamage.ToString();
-                case "_DoubleDamage": return _DoubleDamage.ToString();
-                case "_Penetration": return _Penetration.ToString();
-                case "_Miss": return _Miss.ToString();
-                case "_IncSkillLv": return _IncSkillLv.ToString();
-                case "_Etc_Value": return _Etc_Value.ToString();
-                case "_DestroyGetItem": return _DestroyGetItem.ToString();
-                case "_MergePrice": return _MergePrice.ToString();
-                case "_MergeResult": return _MergeResult.ToString();
-                case "_NeedMergeCount": return _NeedMergeCount.ToString();
-                case "_BuyPrice": return _BuyPrice.ToString();
-                case "_SellPrice": return _SellPrice.ToString();
-            }
-            return string.Empty;
-        }
-
-        public override string ToString()
-        {
-            string _s = string.Empty;
-            for (int i = 0; i < _Columns.Length; i++)
-            {
-                _s += "{" + _Columns[i] + " : " + GetStringData(_Columns[i]) + "} ";
-            }
-            return _s;
         }
     }
 }

@@ -6,12 +6,6 @@ using UnityEngine;
 /// </summary>
 public class MyController : MonoBehaviour
 {
-    // Unity's key codes of the arrow keys.
-    const KeyCode UpArrow = (KeyCode)273;
-    const KeyCode DownArrow = (KeyCode)274;
-    const KeyCode RightArrow = (KeyCode)275;
-    const KeyCode LeftArrow = (KeyCode)276;
-
     public bool _ControllStart;
 
     private Unit _MyUnit;
@@ -24,13 +18,13 @@ public class MyController : MonoBehaviour
     void Update()
     {
         Vector3 _Dir = Vector3.zero;
-        if (Input.GetKey(UpArrow))
+        if (Input.GetKey(KeyCode.UpArrow))
             _Dir.z += 1;
-        if (Input.GetKey(DownArrow))
+        if (Input.GetKey(KeyCode.DownArrow))
             _Dir.z -= 1;
-        if (Input.GetKey(RightArrow))
+        if (Input.GetKey(KeyCode.RightArrow))
             _Dir.x += 1;
-        if (Input.GetKey(LeftArrow))
+        if (Input.GetKey(KeyCode.LeftArrow))
             _Dir.x -= 1;
 
         _ControllStart = _Dir.magnitude > 0;

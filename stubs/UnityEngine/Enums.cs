@@ -18,6 +18,10 @@ namespace UnityEngine
         Return = 13,
         Escape = 27,
         Space = 32,
+        UpArrow = 273,
+        DownArrow = 274,
+        RightArrow = 275,
+        LeftArrow = 276,
         Menu = 319
     }
 

@@ -145,7 +145,7 @@ public class BattleTests
             ToWorldMap(game);
             game.Run("tap Stage_1_1_1 TouchBtn", "wait 3");
             for (int i = 0; i < 450; i++)
-                game.Run("key 276");
+                game.Run("key LeftArrow");
             Assert.False(game.Shows("TimeOverUI(Clone)"));
             game.Run("wait 110");
             Assert.True(game.Shows("TimeOverUI(Clone)"));
@@ -262,7 +262,7 @@ public class BattleTests
             for (int i = 0; i < 600 && box.gameObject.activeSelf; i++)
             {
                 Vector3 v = box.position - MainSceneMgr.Singleton._MyChar.position;
-                game.Run(Math.Abs(v.x) > Math.Abs(v.z) ? (v.x > 0 ? "key 275" : "key 276") : (v.z > 0 ? "key 273" : "key 274"));
+                game.Run(Math.Abs(v.x) > Math.Abs(v.z) ? (v.x > 0 ? "key RightArrow" : "key LeftArrow") : (v.z > 0 ? "key UpArrow" : "key DownArrow"));
             }
             game.Run("wait 30");
             Assert.Contains("Event_Cut_01", UserMgr.Singleton._EventCodeList.ConvertAll(x => (string)x));

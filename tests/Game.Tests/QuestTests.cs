@@ -44,7 +44,7 @@ public class QuestTests
                 for (int k = 0; k < 30; k++)
                 {
                     Vector3 v = m._LeaderHero.transform.position - m._MyChar.position;
-                    game.Run(v.magnitude < 0.3f ? "wait 0.03" : System.Math.Abs(v.x) > System.Math.Abs(v.z) ? (v.x > 0 ? "key 275" : "key 276") : (v.z > 0 ? "key 273" : "key 274"));
+                    game.Run(v.magnitude < 0.3f ? "wait 0.03" : System.Math.Abs(v.x) > System.Math.Abs(v.z) ? (v.x > 0 ? "key RightArrow" : "key LeftArrow") : (v.z > 0 ? "key UpArrow" : "key DownArrow"));
                 }
             else
                 BattleTests.Fight(game, () => game.Shows("DeliveryStoryUI(Clone)") || (MainSceneMgr.Singleton != null && (bool)MainSceneMgr.Singleton._StartDelivery) || game.Shows("StageClearUI(Clone)"), 5);

@@ -6,7 +6,6 @@ namespace I2.Loc
 {
     public interface IResourceManager_Bundles
     {
-        T LoadFromBundle<T>(string path) where T : Object;
     }
 
     public class ResourceManager : MonoBehaviour

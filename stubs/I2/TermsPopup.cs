@@ -5,11 +5,5 @@ namespace I2.Loc
 {
     public class TermsPopup : PropertyAttribute
     {
-        public string Filter;
-
-        public TermsPopup(string filter = null)
-        {
-            Filter = filter;
-        }
     }
 }

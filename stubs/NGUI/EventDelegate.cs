@@ -14,37 +14,20 @@ public class EventDelegate
     public class Parameter
     {
         public UnityEngine.Object obj;
-        public string field;
         public Type expectedType = typeof(void);
-        object mValue;
 
         public Parameter() { }
 
-        public Parameter(UnityEngine.Object obj, string field)
-        {
-            this.obj = obj;
-            this.field = field;
-        }
-
-        // A set value wins; otherwise obj itself, or obj's field/property named by field.
+        // obj itself, or its GameObject when a component is passed where a GameObject is expected.
         public object value
         {
             get
             {
-                if (mValue != null) return mValue;
                 if (obj == null) return null;
-                if (string.IsNullOrEmpty(@field))
-                {
-                    Component comp = obj as Component;
-                    if (comp != null && expectedType == typeof(GameObject)) return comp.gameObject;
-                    return obj;
-                }
-                FieldInfo fi = obj.GetType().GetField(@field, Flags);
-                if (fi != null) return fi.GetValue(obj);
-                PropertyInfo pi = obj.GetType().GetProperty(@field, Flags);
-                return pi != null ? pi.GetValue(obj, null) : null;
+                Component comp = obj as Component;
+                if (comp != null && expectedType == typeof(GameObject)) return comp.gameObject;
+                return obj;
             }
-            set { mValue = value; }
         }
     }
 

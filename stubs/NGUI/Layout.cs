@@ -5,13 +5,6 @@ using UnityEngine.StandIn;
 
 public class UIGrid : UIWidgetContainer, IBlankOnLookup
 {
-    public enum Arrangement
-    {
-        Horizontal,
-        Vertical,
-    }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
     public int maxPerLine = 0;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
@@ -46,9 +39,7 @@ public class UIGrid : UIWidgetContainer, IBlankOnLookup
         foreach (Transform t in children)
         {
             float z = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, 0f - cellHeight * y, z)
-                : new Vector3(cellWidth * y, 0f - cellHeight * x, z);
+            t.localPosition = new Vector3(cellWidth * x, 0f - cellHeight * y, z);
             if (++x >= maxPerLine && maxPerLine > 0)
             {
                 x = 0;
@@ -106,10 +97,5 @@ public class UIScrollView : MonoBehaviour, IBlankOnLookup
 
 public class UICenterOnChild : MonoBehaviour, IBlankOnLookup
 {
-    public GameObject centeredObject;
-
-    public void CenterOn(Transform target)
-    {
-        centeredObject = target != null ? target.gameObject : null;
-    }
+    public void CenterOn(Transform target) { }
 }

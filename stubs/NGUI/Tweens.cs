@@ -160,8 +160,6 @@ public class TypewriterEffect : MonoBehaviour, IBlankOnLookup
     bool mActive;
     bool mReset = true;
 
-    public bool isActive { get { return mActive; } }
-
     void OnEnable()
     {
         mReset = true;

@@ -93,19 +93,15 @@ public class UILabel : UIWidget, IDumpText
     public string DumpText { get { return mText; } }
 }
 
-// Downloads url once it starts and keeps the answer; there is nothing to draw it on.
+// Downloads url once it starts; there is nothing to draw it on.
 public class DownloadTexture : MonoBehaviour, IBlankOnLookup
 {
     public string url;
-    public bool done;
-    public string error;
 
     IEnumerator Start()
     {
         if (string.IsNullOrEmpty(url)) yield break;
         WWW www = new WWW(url);
         yield return www;
-        error = www.error;
-        done = true;
     }
 }

@@ -8,11 +8,6 @@ namespace UnityStandardAssets.Cameras
         private Transform m_Target;
         private float m_MoveSpeed = 3f;
 
-        public Transform Target
-        {
-            get { return m_Target; }
-        }
-
         public virtual void SetTarget(Transform newTransform)
         {
             m_Target = newTransform;

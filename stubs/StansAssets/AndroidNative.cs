@@ -4,16 +4,10 @@ using UnityEngine;
 
 public class AndroidMessage
 {
-    public string title;
-    public string message;
-
     public static AndroidMessage Create(string title, string message)
     {
         Debug.Log("[Android popup] " + title + ": " + message);
-        AndroidMessage popup = new AndroidMessage();
-        popup.title = title;
-        popup.message = message;
-        return popup;
+        return new AndroidMessage();
     }
 }
 

@@ -5,7 +5,6 @@ using UnityEngine;
 public class BillingResult
 {
     public bool IsSuccess;
-    public string SKU;
     public string Message;
 }
 
@@ -20,7 +19,6 @@ public class AndroidInAppPurchaseManager : SA.Common.Pattern.Singleton<AndroidIn
     {
         BillingResult result = new BillingResult();
         result.IsSuccess = AnswerPaid;
-        result.SKU = SKU;
         result.Message = AnswerPaid ? "Purchased" : "Purchase cancelled";
         Debug.Log("[Billing] purchase " + SKU + ": " + result.Message);
         if (ActionProductPurchased != null)

@@ -6,8 +6,6 @@ using UnityEngine;
 public enum GPConnectionState
 {
     STATE_UNCONFIGURED,
-    STATE_DISCONNECTED,
-    STATE_CONNECTING,
     STATE_CONNECTED
 }
 

@@ -27,8 +27,6 @@ namespace UnityEngine
             }
         }
 
-        public static void LoadLevel(string name) { Engine.RequestScene(name); }
-
         public static AsyncOperation LoadLevelAsync(string levelName) { return Engine.RequestScene(levelName); }
     }
 
@@ -84,12 +82,6 @@ namespace UnityEngine
             return s_Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue)
-        {
-            object v;
-            return s_Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-        }
-
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue)
         {
@@ -98,16 +90,7 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
-
-        public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
-
-        public static void DeleteKey(string key)
-        {
-            if (s_Values.Remove(key))
-                Save();
-        }
 
         public static void DeleteAll()
         {

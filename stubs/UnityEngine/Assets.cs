@@ -1,4 +1,4 @@
-// Stand-in for Unity's art assets (Texture, Texture2D, Sprite, Shader, Material, AudioClip, TextAsset): named holders of what is set.
+// Stand-in for Unity's art assets (Texture, Texture2D, Sprite, Shader, Material, AudioClip): named holders of what is set.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -28,14 +28,9 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        internal Texture2D m_Texture;
-
-        public Texture2D texture { get { return m_Texture; } }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             Sprite s = new Sprite();
-            s.m_Texture = texture;
             s.name = texture == null ? "" : texture.name;
             return s;
         }
@@ -78,9 +73,4 @@ namespace UnityEngine
     }
 
     public sealed class AudioClip : Object { }
-
-    public class TextAsset : Object
-    {
-        public string text { get { return ""; } }
-    }
 }

@@ -4,9 +4,8 @@ namespace UnityEngine
     public sealed class Animator : Behaviour, UnityEngine.StandIn.IBlankOnLookup
     {
         public float speed = 1f;
-        internal string m_State;
 
-        public void Play(string stateName) { m_State = stateName; }
+        public void Play(string stateName) { }
     }
 
     public sealed class AudioSource : Behaviour, UnityEngine.StandIn.IBlankOnLookup

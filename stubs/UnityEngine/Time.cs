@@ -8,10 +8,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get { return Engine.s_InFixed ? Engine.FixedStep : Engine.s_Delta; } }
         public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-        public static float time { get { return (float)Engine.s_Time; } }
-        public static float unscaledTime { get { return (float)Engine.s_Unscaled; } }
-        public static float realtimeSinceStartup { get { return (float)Engine.s_Unscaled; } }
-        public static int frameCount { get { return Engine.s_Frame; } }
 
         public static float timeScale
         {
@@ -39,8 +35,6 @@ namespace UnityEngine
         {
             return min + (float)s_Rng.NextDouble() * (max - min);
         }
-
-        public static float value { get { return (float)s_Rng.NextDouble(); } }
 
         public static Vector3 insideUnitSphere
         {
@@ -83,10 +77,6 @@ namespace UnityEngine
         }
 
         public static bool GetKey(KeyCode key) { return s_Current.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return s_Current.Contains(key); }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
         public static int touchCount { get { return 0; } }
     }
 

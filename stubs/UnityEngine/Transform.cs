@@ -53,7 +53,7 @@ namespace UnityEngine
 
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-        internal Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
+        internal Quaternion localRotation { get { return m_LocalRotation; } }
 
         public Vector3 localEulerAngles
         {

@@ -21,7 +21,6 @@ namespace UnityEngine
         const string Offline = "Cannot connect to destination host";
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
-        readonly string m_Url;
         byte[] m_Bytes = new byte[0];
         string m_Error;
 
@@ -30,7 +29,6 @@ namespace UnityEngine
         // The request completes here, so the coroutine that yields this WWW resumes on the next frame.
         public WWW(string url, WWWForm form)
         {
-            m_Url = url;
             Uri uri;
             if (string.IsNullOrEmpty(Engine.s_ServerUrl) || !Uri.TryCreate(url, UriKind.Absolute, out uri))
             {
@@ -58,10 +56,8 @@ namespace UnityEngine
             }
         }
 
-        public string url { get { return m_Url; } }
         public bool isDone { get { return true; } }
         public string error { get { return m_Error; } }
-        public byte[] bytes { get { return m_Bytes; } }
         public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
 
         public void Dispose() { }

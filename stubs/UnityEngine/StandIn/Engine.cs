@@ -19,7 +19,6 @@ namespace UnityEngine.StandIn
 
         internal static int s_Frame;
         internal static double s_Time;
-        internal static double s_Unscaled;
         internal static float s_Delta;
         internal static float s_TimeScale = 1f;
         internal static bool s_InFixed;
@@ -748,7 +747,6 @@ namespace UnityEngine.StandIn
             s_Frame++;
             s_Delta = FrameTime * s_TimeScale;
             s_Time += s_Delta;
-            s_Unscaled += FrameTime;
             s_EndOfFrame = false;
             Input.BeginFrame();
             RunStarts();
@@ -900,7 +898,7 @@ namespace UnityEngine.StandIn
             Coroutines.Clear();
             TriggerWorld.Clear();
             s_Frame = 0;
-            s_Time = s_Unscaled = s_FixedTime = 0;
+            s_Time = s_FixedTime = 0;
             s_Delta = 0f;
             s_TimeScale = 1f;
             s_Scene = "";

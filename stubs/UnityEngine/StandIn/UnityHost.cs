@@ -21,7 +21,6 @@ namespace UnityEngine.StandIn
 
         public static bool QuitRequested { get { return Engine.s_Quit; } }
         public static string CurrentScene { get { return Engine.s_Scene; } }
-        public static string DataDir { get { return Engine.s_DataDir; } }
 
         // Reads GAME_DATA_DIR, GAME_SERVER_URL, GAME_RANDOM_SEED, GAME_VERSION and GAME_LANGUAGE, then the prefs and the resource list.
         public static void Boot()
@@ -64,9 +63,6 @@ namespace UnityEngine.StandIn
         }
 
         public static void PressKey(KeyCode key) { Input.Press(key); }
-
-        // Sends OnApplicationPause(paused) to every live script, as the player does when the app goes to the background.
-        public static void Pause(bool paused) { Engine.Broadcast("OnApplicationPause", paused); }
 
         static bool NameIs(GameObject go, string name)
         {

@@ -15,7 +15,13 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage { get { return Engine.s_Language; } }
         public static string persistentDataPath { get { return Engine.s_DataDir; } }
 
-        public static void OpenURL(string url) { Engine.Log("Application.OpenURL: " + url); }
+        // The page opens in another app: the game goes to the background and comes back.
+        public static void OpenURL(string url)
+        {
+            Engine.Log("Application.OpenURL: " + url);
+            Engine.Broadcast("OnApplicationPause", true);
+            Engine.Broadcast("OnApplicationPause", false);
+        }
 
         public static void Quit()
         {

@@ -87,6 +87,8 @@ public class LobbyTests
             Assert.True(game.Shows("Review_UI(Clone)"));
             Assert.Equal(weapons, UserMgr._AllWeaponList.Count); // the lobby's second UserMgr destroyed itself unstarted
             Assert.Equal(1, PlayerPrefs.GetInt("Review"));
+            game.Run("tap Review_UI(Clone) OpenURL");
+            Assert.False(game.Shows("Review_UI(Clone)")); // the store app opening closes the prompt
             items = UserMgr.Singleton._Inventory.Count;
             Assert.True(items > 0);
         }

@@ -1,10 +1,11 @@
+using System;
 using System.IO;
 using JsonFx.Json;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-// J41 dungeon tower, J42 league PvP, J43 dice mini game.
+// J39 dungeon deaths, J40 dungeon loop, J41 dungeon tower, J42 league PvP, J43 dice mini game.
 public class ModesTests
 {
     static GameRun Lobby()
@@ -86,6 +87,84 @@ public class ModesTests
             game.Run("wait 1", "tap DungeonFloorUI(Clone) TouchResetBtn", "wait 1");
             Assert.Equal("No floor to reset.", Alert());
             Assert.Equal(keys - 1, Count("Item_000500"));
+        }
+    }
+
+    // Lobby, the dungeon's floor list, into the first floor.
+    static void FirstFloor(GameRun game)
+    {
+        game.Run("tap LobbyBtn ShowPotalUI", "wait 1", "tap PotalUI(Clone) TouchDungeonBtn", "wait 1",
+            "tap SelectTeamUI(Clone) GoToDungeon", "wait 3", "tap DungeonUI ShowDungeonFloorUI", "wait 3", "tap " + Floor0 + " GoToDungeon", "wait 3");
+    }
+
+    static void PlayOn(GameRun game, Func<bool> done)
+    {
+        for (int i = 0; i < 600 && !done(); i++)
+            game.Run("wait 2");
+    }
+
+    [Fact]
+    public void J40_TheDungeonLoopSpendsAKeyPerFloorUntilTheKeysRunOut()
+    {
+        using (GameRun game = Lobby())
+        {
+            game.Run("tap CustomData/_CheatUI GetKey", "tap CustomData/_CheatUI CustomBtn", "tap CustomData/_CheatUI CustomBtn");
+            FirstFloor(game);
+            Func<bool> clear = () => game.Shows("StageClearUI(Clone)");
+            PlayOn(game, clear);
+            game.Run("wait 2");
+            int keys = Count("Item_000500");
+            game.Run("tap StageClearUI(Clone) TouchLoopDungeonPlay", "wait 3");
+            Assert.Equal(1, MainSceneMgr._LoopDungeonIndex);
+            Assert.Equal(11, (int)MainSceneMgr._StageData._Floor);
+            Assert.Equal(keys - 1, Count("Item_000500"));
+
+            // Each later clear counts five seconds down and goes on by itself.
+            PlayOn(game, clear);
+            Assert.True(game.Shows("StageClearUI(Clone)/_DungeonRewardUI/WaitLoopPlay"));
+            game.Run("wait 2");
+            keys = Count("Item_000500");
+            game.Run("wait 4");
+            Assert.Equal(2, MainSceneMgr._LoopDungeonIndex);
+            Assert.Equal(21, (int)MainSceneMgr._StageData._Floor);
+            Assert.Equal(keys - 1, Count("Item_000500"));
+
+            // The keys are gone before the countdown ends: the loop stops on the clear screen.
+            PlayOn(game, clear);
+            game.Run("wait 2");
+            UserMgr.Singleton.RemoveItem("Item_000500", Count("Item_000500"));
+            game.Run("wait 4");
+            Assert.Equal("You have no dungeon keys.", Alert());
+            Assert.Equal(-1, MainSceneMgr._LoopDungeonIndex);
+            Assert.Equal(30, (int)MainSceneMgr._StageData._Floor);
+            Assert.True(game.Shows("StageClearUI(Clone)"));
+        }
+    }
+
+    [Fact]
+    public void J39_InTheDungeonTheRunEndsOnlyWhenTheLastCharacterFalls()
+    {
+        using (GameRun game = Lobby())
+        {
+            // Two characters at level 1, with keys from the developer panel.
+            game.Run("tap MainBtn MakeUI MyCharUI", "wait 1", "tap MyCharUI TouchChangeCharBtn", "wait 1",
+                "tap CharShopUI/_Grid/Char_02 TouchBuyBtn", "wait 1", "tap CustomData/_CheatUI GetKey");
+            FirstFloor(game);
+            var team = UserMgr.Singleton._CharList;
+            PlayOn(game, () => (int)team[0]._HP == 0);
+            game.Run("wait 3");
+            Assert.Equal("MainScene", UnityHost.CurrentScene);
+            Assert.Equal("Char_02", (string)MainSceneMgr.Singleton._MyChar.GetComponent<Player>()._CharData._CharBaseCode);
+            PlayOn(game, () => game.Shows("StageClearUI(Clone)"));
+            Assert.True(game.Shows("StageClearUI(Clone)"));
+
+            // On the next floor both fall: back to the dungeon's lobby, the floor not cleared.
+            game.Run("wait 3", "tap StageClearUI(Clone) GoToDungenLobbyScene", "wait 3", "tap DungeonUI ShowDungeonFloorUI", "wait 3",
+                "tap DungeonFloorUI(Clone)/_FloorGrid/DungeonFloorSlot[1] GoToDungeon", "wait 3");
+            PlayOn(game, () => UnityHost.CurrentScene != "MainScene");
+            Assert.Equal("DungeonLobbyScene", UnityHost.CurrentScene);
+            Assert.Equal(0, (int)team[1]._HP);
+            Assert.True((bool)UserMgr.Singleton._ClearDungeonFloorIndex[1]._Floor);
         }
     }
 

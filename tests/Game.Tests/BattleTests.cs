@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static GameRun;
 
 // Stage select, battle, stage clear, game over and time over, sweep, loop play, story and locks.
 public class BattleTests
@@ -9,15 +10,8 @@ public class BattleTests
     // Title, guest login, the world map with the potions put on.
     static void ToWorldMap(GameRun game)
     {
-        Lobby(game);
+        game.Login("Hero");
         OpenWorldMap(game);
-    }
-
-    // Title, guest login and a nickname, so the profile is kept.
-    static void Lobby(GameRun game)
-    {
-        game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5", "input SetNickUI(Clone)/_NickLabel Hero",
-            "tap SetNickUI(Clone) StartCheck", "tap SetNickUI(Clone) FinalDone", "wait 2");
     }
 
     static void OpenWorldMap(GameRun game)
@@ -71,11 +65,6 @@ public class BattleTests
         return v.z > 0 ? "273" : "274";
     }
 
-    static int Count(string itemCode)
-    {
-        return MyUtil.GetItemCountFromInventory(itemCode);
-    }
-
     [Fact]
     public void AFirstStagePlayedFromTheLobbyIsClearedAndPaid()
     {
@@ -117,9 +106,8 @@ public class BattleTests
     [Fact]
     public void DeathInATooHardStageEndsInGameOverAndTheLobby()
     {
-        using (GameRun game = new GameRun())
+        using (GameRun game = Lobby())
         {
-            game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5");
             for (int i = 0; i < 9; i++)
                 game.Run("tap CustomData/_CheatUI StageClear");
             OpenWorldMap(game);
@@ -205,19 +193,11 @@ public class BattleTests
         game.Run("tap TestGetItemUI(Clone) MakeManyItem", "tap TestGetItemUI(Clone) DestroyUI", "tap MainBtn ShowMyMessageUI", "wait 2", "tap MessageUI(Clone) AllGetMessage", "wait 1");
     }
 
-    // The text of the alert on screen (a blocking one first).
-    static string Alert()
-    {
-        GameObject go = UnityHost.Find("Alert_UI(Clone)") ?? UnityHost.Find("AutoHide_Alert");
-        return go == null ? null : go.GetComponent<AlertUI>()._TextLabel.text;
-    }
-
     [Fact]
     public void ASweepOfAClearedStageSpendsATicketAndPaysWithoutABattle()
     {
-        using (GameRun game = new GameRun())
+        using (GameRun game = Lobby(nick: "Hero"))
         {
-            Lobby(game);
             game.Run("tap CustomData/_CheatUI StageClear");
             OpenWorldMap(game);
             StageListUI list = UnityHost.Find("StageListUI(Clone)").GetComponent<StageListUI>();
@@ -248,9 +228,8 @@ public class BattleTests
     [Fact]
     public void TheEventCutPlaysOnceBeforeItsStageAndIsRecorded()
     {
-        using (GameRun game = new GameRun())
+        using (GameRun game = Lobby(nick: "Hero"))
         {
-            Lobby(game);
             game.Run("tap CustomData/_CheatUI StageClear");
             OpenWorldMap(game);
             game.Run("tap Stage_1_2_1 TouchBtn", "wait 1", "tap CheckLoopPlay(Clone) DestroyUI", "wait 3");

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static GameRun;
 
 // Blacksmith jobs J13-J18: crafting, smith level, enchant, reforge, revalue, evolution.
 public class BlackSmithTests
@@ -13,8 +14,8 @@ public class BlackSmithTests
     // then MakeManyItem (100 mails) or MakeItem (one).
     static GameRun Start(params (int type, int up, bool many)[] batches)
     {
-        GameRun game = new GameRun();
-        game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5", "tap CustomData/_CheatUI GetMoney", "tap CustomData/_CheatUI ShowGetItemUI", "wait 1");
+        GameRun game = Lobby();
+        game.Run("tap CustomData/_CheatUI GetMoney", "tap CustomData/_CheatUI ShowGetItemUI", "wait 1");
         foreach ((int type, int up, bool many) in batches)
         {
             for (int i = 0; i < type; i++)
@@ -29,27 +30,12 @@ public class BlackSmithTests
         return game;
     }
 
-    static int Count(string code) { return MyUtil.GetItemCountFromInventory(code); }
-
-    static long Coin { get { return UserMgr.Singleton._Coin; } }
-
     static InventoryData Item(string code)
     {
         return UserMgr.Singleton._Inventory.Find(x => x._ItemData._ItemCode == code && !MyUtil.CheckEquipItem(x._UniqueId));
     }
 
     static ItemData Data(int uniqueId) { return MyUtil.GetItemDataWithUniqueID(uniqueId); }
-
-    // The alert's text, or null when none is shown; the alert is closed with its button.
-    static string Alert(GameRun game)
-    {
-        GameObject label = UnityHost.Find("Alert_UI(Clone)/_TextLabel");
-        if (label == null)
-            return null;
-        string text = label.GetComponent<UILabel>().text;
-        game.Run("wait 0.2", "tap Alert_UI(Clone)/Close OnClick");
-        return text;
-    }
 
     // The wired argument of a list's slot: the slot that shows the item of that unique id.
     static string Slot(string list, int uniqueId)
@@ -85,10 +71,10 @@ public class BlackSmithTests
             MakeItemData recipe = UserMgr.Singleton._MakeItemData;
             int cost = recipe._Cost, bp = recipe._MaxBP, stamina = UserMgr.Singleton._MyBlackSmith._Stamina;
             string code = recipe._ResultItemCode;
-            long coin = Coin;
+            long coin = Coins;
             int items = UserMgr.Singleton._Inventory.Count;
             game.Run("tap MakeItemUI TouchMakeItemBtn", "wait 4");
-            Assert.Equal(coin - cost, Coin);
+            Assert.Equal(coin - cost, Coins);
             Assert.Equal(99 - bp, Count(BP));
             Assert.Equal(items + 1, UserMgr.Singleton._Inventory.Count);
             Assert.Equal(code, (string)UserMgr.Singleton._Inventory[items]._ItemData._ItemCode);
@@ -99,7 +85,7 @@ public class BlackSmithTests
             // A new list costs (resets + smith level) × 100 coin.
             recipe = UserMgr.Singleton._MakeItemData;
             game.Run("tap MakeItemUI ReOpenUI", "wait 1", "tap MakeItemUI ResetMakeItemList", "wait 1");
-            Assert.Equal(coin - cost - 100, Coin);
+            Assert.Equal(coin - cost - 100, Coins);
             Assert.Equal(1, (int)UserMgr.Singleton._MyBlackSmith._ResetMakeItemDataCount);
             Assert.NotSame(recipe, UserMgr.Singleton._MakeItemData);
 
@@ -115,16 +101,16 @@ public class BlackSmithTests
         {
             Assert.Equal((int)UserMgr.Singleton._CurrentInventorySlotCount, UserMgr.Singleton._Inventory.Count);
             game.Run("tap MainBtn MakeUI UI/BlackSmith/MakeItemUI", "wait 1", "tap MakeItemUI TouchMakeItemBtn", "wait 4");
-            Assert.NotNull(Alert(game));
-            Assert.Equal(13000, Coin);
+            Assert.NotNull(game.TakeAlert());
+            Assert.Equal(13000, Coins);
             Assert.Equal(99, Count(BP));
         }
         using (GameRun game = Start())
         {
             MakeItemData recipe = UserMgr.Singleton._MakeItemData;
             game.Run("tap MainBtn MakeUI UI/BlackSmith/MakeItemUI", "wait 1", "tap MakeItemUI TouchMakeItemBtn", "wait 4");
-            Assert.NotNull(Alert(game));
-            Assert.Equal(13000, Coin);
+            Assert.NotNull(game.TakeAlert());
+            Assert.Equal(13000, Coins);
             Assert.Same(recipe, UserMgr.Singleton._MakeItemData);
         }
     }
@@ -140,7 +126,7 @@ public class BlackSmithTests
                 game.Run("tap " + List + " TouchItem " + List + "/_ItemList/ItemSlot(Clone)[" + i + "]");
             List<int> ids = UnityHost.Find(List).GetComponent<BlackSmithInfoUI>()._UniqueIDList;
             Assert.Equal(10, ids.Count);
-            Assert.Contains("No_Sel_01", Alert(game));
+            Assert.Contains("No_Sel_01", game.TakeAlert());
             // Level 2 (50 exp) is the smith's last: the items after it are kept.
             int exp = 0, given = 0;
             foreach (int id in ids)
@@ -170,11 +156,11 @@ public class BlackSmithTests
                 "tap MainBtn MakeUI UI/BlackSmith/MakeItemUI", "wait 1", "tap MakeItemUI ShowEquipmentItemList", "wait 1");
             int equipped = MyUtil.GetCurrentCharData()._Equip_Item[0]._UniqueId;
             game.Run("tap " + List + " TouchItem " + Slot(List, equipped));
-            Assert.NotNull(Alert(game));
+            Assert.NotNull(game.TakeAlert());
             Assert.Empty(UnityHost.Find(List).GetComponent<BlackSmithInfoUI>()._UniqueIDList);
             int items = UserMgr.Singleton._Inventory.Count;
             game.Run("tap " + List + " SendStart", "wait 1");
-            Assert.NotNull(Alert(game));
+            Assert.NotNull(game.TakeAlert());
             Assert.Equal(items, UserMgr.Singleton._Inventory.Count);
             Assert.Equal(0, (int)UserMgr.Singleton._MyBlackSmith._CurrentMaxExp);
         }
@@ -199,7 +185,7 @@ public class BlackSmithTests
             game.Run("tap EnchantDetailUI(Clone) EnchantStart", "wait 2");
             Assert.Equal(1, (int)Data(weapon)._EnchantCount);
             Assert.True(Data(weapon)._EnchantATK > atk);
-            Assert.Equal(13000 - coinCost, Coin);
+            Assert.Equal(13000 - coinCost, Coins);
             Assert.Equal(100 - stoneCost, Count(Stones));
             Assert.Equal(98, Count(Catalysts));
             Assert.True(game.Shows("EnchantDetailUI(Clone)/_EnchantSuccessUI"));
@@ -232,7 +218,7 @@ public class BlackSmithTests
             }
             Assert.True(failures > 0);
             Select(game, "EnchantUI(Clone)", weapon);
-            Assert.NotNull(Alert(game));
+            Assert.NotNull(game.TakeAlert());
             Assert.False(game.Shows("EnchantDetailUI(Clone)"));
         }
         // Three stones are needed for a level 3 weapon; one is too few.
@@ -241,10 +227,10 @@ public class BlackSmithTests
             game.Run("tap MainBtn MakeUI UI/BlackSmith/EnchantUI", "wait 1");
             int weapon = Item("Weapon_000003")._UniqueId;
             Enchant(game, weapon, 0);
-            Assert.NotNull(Alert(game));
+            Assert.NotNull(game.TakeAlert());
             Assert.Equal(0, (int)Data(weapon)._EnchantCount);
             Assert.Equal(1, Count(Stones));
-            Assert.Equal(13000, Coin);
+            Assert.Equal(13000, Coins);
         }
     }
 
@@ -257,7 +243,7 @@ public class BlackSmithTests
             game.Run("tap MainBtn MakeUI UI/BlackSmith/Reforge/ReforgeUI", "wait 1");
             // Level 1 items have no crystal slot.
             Select(game, List, Item("Weapon_000001")._UniqueId);
-            Assert.NotNull(Alert(game));
+            Assert.NotNull(game.TakeAlert());
             Assert.False(game.Shows("ReforgeSelectItemUI(Clone)"));
         }
         using (GameRun game = Start((4, 0, false), (1, 2, true)))
@@ -271,7 +257,7 @@ public class BlackSmithTests
             Assert.Equal("Crystal_010101", (string)passive._ItemCode);
             Assert.InRange((int)passive._Passive._IncATK, 5, 10);
             Assert.Equal(0, Count("Crystal_010101"));
-            Assert.Equal(13000 - 500, Coin);
+            Assert.Equal(13000 - 500, Coins);
             game.Run("tap ReforgeEventUI(Clone) DestroyUI", "wait 1");
             Assert.True(game.Shows(List));
             Assert.False(game.Shows("CrystalListUI(Clone)"));
@@ -313,14 +299,14 @@ public class BlackSmithTests
             Enchant(game, weapon, 0.5f);
             Assert.Equal(1, (int)Data(weapon)._EnchantCount);
             int stones = Count(Stones), catalysts = Count(Catalysts), items = UserMgr.Singleton._Inventory.Count;
-            long coin = Coin;
+            long coin = Coins;
             game.Run("tap EnchantDetailUI(Clone) DestroyUI", "tap MainBtn MakeUI UI/BlackSmith/Evolution/EvolutionUI", "wait 1");
             Select(game, "EvolutionUI(Clone)", weapon);
             game.Run("tap EvolutionDetailUI(Clone) StartEvolution", "wait 8");
             Assert.Null(Data(weapon));
             Assert.Equal(1, Count("Weapon_000002"));
             Assert.Equal(items, UserMgr.Singleton._Inventory.Count);
-            Assert.Equal(coin - 1000, Coin);
+            Assert.Equal(coin - 1000, Coins);
             Assert.Equal(stones - 5, Count(Stones));
             Assert.Equal(catalysts - 1, Count(Catalysts));
             game.Run("tap EvolutionDetailUI(Clone) DestroyUI", "wait 1");
@@ -336,7 +322,7 @@ public class BlackSmithTests
             game.Run("tap MainBtn MakeUI UI/BlackSmith/Evolution/EvolutionUI", "wait 1");
             int weapon = Item("Weapon_000001")._UniqueId;
             Select(game, "EvolutionUI(Clone)", weapon);
-            Assert.Contains("No_Evol_01", Alert(game));
+            Assert.Contains("No_Evol_01", game.TakeAlert());
             Assert.False(game.Shows("EvolutionDetailUI(Clone)"));
 
             // +1 costs the one stone; five are needed to evolve.
@@ -345,11 +331,11 @@ public class BlackSmithTests
             Assert.Equal(1, (int)Data(weapon)._EnchantCount);
             game.Run("tap EnchantDetailUI(Clone) DestroyUI", "tap MainBtn MakeUI UI/BlackSmith/Evolution/EvolutionUI", "wait 1");
             Select(game, "EvolutionUI(Clone)", weapon);
-            long coin = Coin;
+            long coin = Coins;
             game.Run("tap EvolutionDetailUI(Clone) StartEvolution", "wait 8");
-            Assert.NotNull(Alert(game));
+            Assert.NotNull(game.TakeAlert());
             Assert.Equal(1, (int)Data(weapon)._EnchantCount);
-            Assert.Equal(coin, Coin);
+            Assert.Equal(coin, Coins);
         }
     }
 }

@@ -1,29 +1,15 @@
-using CodeStage.AntiCheat.ObscuredTypes;
 using JsonFx.Json;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static GameRun;
 
 // J04 character info, J05 character shop and select, J06 level up, J07 skins.
 public class CharacterTests
 {
-    static GameRun Lobby()
-    {
-        // A fresh process starts with no level count; UserMgr.Start adds the Char_Db levels to it.
-        UserMgr._MaxCharLv = 0;
-        GameRun game = new GameRun();
-        game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5");
-        return game;
-    }
-
     static SaveUserData Saved()
     {
-        return JsonReader.Deserialize<SaveUserData>(MyEncrypt.Decrypt(ObscuredPrefs.GetString("UserData")));
-    }
-
-    static string Label(string path)
-    {
-        return UnityHost.Find(path).GetComponent<UILabel>().text;
+        return JsonReader.Deserialize<SaveUserData>(GameRun.Saved());
     }
 
     const string PickWeapon = "tap MyCharUI ShowItemList MyCharUI/_EquipItemUI/Weapon";

@@ -3,18 +3,12 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static GameRun;
 
 // J08-J12: inventory, consumables, equipment buff, merge and synthesis, destroy and sell.
 // Items come as the developer panel gives them: TestGetItemUI mails them, the mailbox hands them over.
 public class InventoryTests
 {
-    static GameRun Lobby(string dir = null)
-    {
-        GameRun game = new GameRun(dir);
-        game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5");
-        return game;
-    }
-
     // The developer panel: steps to the item code, then mails one item (or 100 with MakeManyItem).
     static void Mail(GameRun game, string code, string make = "MakeItem")
     {
@@ -22,7 +16,7 @@ public class InventoryTests
         int type = Array.IndexOf(new[] { "Weapon", "Shield", "Accessori", "Item", "Crystal" }, code.Split('_')[0]);
         for (int i = 0; i < type; i++)
             game.Run("tap TestGetItemUI ChangeItemType", "wait 0.5");
-        for (int i = 0; i < 30 && Text("TestGetItemUI/_CheckItemCode") != code; i++)
+        for (int i = 0; i < 30 && Label("TestGetItemUI/_CheckItemCode") != code; i++)
             game.Run("tap TestGetItemUI ChangeNum TestGetItemUI/UP", "wait 0.5");
         game.Run("tap TestGetItemUI " + make, "tap TestGetItemUI DestroyUI", "wait 0.5");
     }
@@ -31,14 +25,6 @@ public class InventoryTests
     {
         game.Run("tap MainBtn ShowMyMessageUI", "wait 1", "tap MessageUI AllGetMessage", "tap MainBtn ShowMyInventory", "wait 1");
     }
-
-    static string Text(string path) { return UnityHost.Find(path).GetComponent<UILabel>().text; }
-
-    static string Alert() { return UnityHost.Find("Alert_UI").GetComponent<AlertUI>()._TextLabel.text; }
-
-    static long Coin { get { return (long)UserMgr.Singleton._Coin; } }
-
-    static int Count(string code) { return MyUtil.GetItemCountFromInventory(code); }
 
     static InventoryData Item(string code, int buff = -1)
     {
@@ -56,8 +42,6 @@ public class InventoryTests
     }
 
     static string Slot(string code) { return Slot((int)Item(code)._UniqueId); }
-
-    static string Saved() { return MyEncrypt.Decrypt(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("UserData")); }
 
     [Fact]
     public void InventoryShowsSortsEquipsUnlocksSlotsAndSavesOnClose()
@@ -84,7 +68,7 @@ public class InventoryTests
             game.Run("tap ItemSlotUnLock UnlockItemSlot", "wait 1");
             Assert.Equal(33, (int)UserMgr.Singleton._CurrentInventorySlotCount);
             Assert.Equal(100 - 19, (long)UserMgr.Singleton._Cash);
-            Assert.Equal("20", Text("ItemSlotUnLock/_CostLabel"));
+            Assert.Equal("20", Label("ItemSlotUnLock/_CostLabel"));
             Assert.DoesNotContain("\"_CurrentInventorySlotCount\":33", Saved());
 
             game.Run("tap MainBtn TouchBlackSmithBtn", "wait 5");
@@ -107,7 +91,7 @@ public class InventoryTests
                 Assert.Equal(0, Count(code));
                 Assert.True(game.Shows("GetItemUI"));
             }
-            Assert.Equal(3000 + 1000, Coin);
+            Assert.Equal(3000 + 1000, Coins);
             Assert.Equal(100 + 10, (long)UserMgr.Singleton._Cash);
             Assert.Equal(1, Count("Item_000510"));
             Assert.Equal(2, Count("Weapon_000001"));
@@ -126,11 +110,11 @@ public class InventoryTests
 
             game.Run("tap MyInventory_UI TouchItem " + Slot((int)fresh._UniqueId), "tap MyInventory_UI EquipItem");
             game.Run("tap MyInventory_UI TouchItem " + Slot((int)fresh._UniqueId), "tap MyInventory_UI ShowBuffUI", "wait 0.5");
-            string cost = Text("BuffUI/_CostLabel");
+            string cost = Label("BuffUI/_CostLabel");
             game.Run("tap BuffUI SetAutoItemBuff", "tap BuffUI StartBuff", "wait 0.5");
 
             Assert.Equal(100, (int)MyUtil.GetInventoryDataWithUniqueID((int)fresh._UniqueId)._ItemData._BuffPoint);
-            Assert.Equal(3000 - long.Parse(cost), Coin);
+            Assert.Equal(3000 - long.Parse(cost), Coins);
             Assert.Equal(1, PlayerPrefs.GetInt("AutoBuff"));
             Assert.False(game.Shows("BuffUI"));
 
@@ -157,16 +141,16 @@ public class InventoryTests
             game.Run("tap MergeItemUI MergeCountPlus", "tap MergeItemUI MergeCountPlus", "tap MergeItemUI StartMerge", "wait 3");
             Assert.Equal(100 - 3 * 5, Count("Item_000032"));
             Assert.Equal(3, Count("Item_000031"));
-            Assert.Equal(3000 - 3 * 100, Coin);
+            Assert.Equal(3000 - 3 * 100, Coins);
 
             game.Run("tap MainBtn TouchBlackSmithBtn", "wait 5", "tap MainBtn MakeUI UI/BlackSmith/Synthesis/SynthesisUI", "wait 0.5");
             for (int i = 0; i < 2; i++)
                 game.Run("tap SynthesisUI TouchItem SynthesisUI/_ItemList/ItemSlot", "tap SynthesisUI TouchSelectItemBtn");
-            Assert.Equal("500", Text("SynthesisUI/_StartUI/UI/Cost"));
+            Assert.Equal("500", Label("SynthesisUI/_StartUI/UI/Cost"));
             game.Run("tap SynthesisUI StartSynthesis", "wait 4");
             Assert.Equal(0, Count("Crystal_010101"));
             Assert.Equal(1, Count("Crystal_010102"));
-            Assert.Equal(3000 - 300 - 500, Coin);
+            Assert.Equal(3000 - 300 - 500, Coins);
             Assert.True(game.Shows("SynthesisUI/_ResultUI"));
         }
     }
@@ -184,10 +168,10 @@ public class InventoryTests
             game.Run("tap MyInventory_UI TouchItem " + Slot("Item_000001"), "tap MyInventory_UI ShowSellUI", "wait 0.5");
             for (int i = 0; i < 7; i++)
                 game.Run("tap SellUI PlusCount");
-            Assert.Equal("5", Text("SellUI/_SellItemCountLabel_0"));
+            Assert.Equal("5", Label("SellUI/_SellItemCountLabel_0"));
             game.Run("tap SellUI SellItem", "wait 0.5");
             Assert.Equal(0, Count("Item_000001"));
-            Assert.Equal(3000 + 5 * 10, Coin);
+            Assert.Equal(3000 + 5 * 10, Coins);
 
             game.Run("tap MyInventory_UI TouchItem " + Slot("Weapon_000001"), "tap MyInventory_UI ShowDestroyUI", "wait 0.5");
             game.Run("tap DestroyItemUI ShowInfoUI", "tap DestroyItemUI DestroyItemStart", "wait 1.5");
@@ -249,16 +233,16 @@ public class InventoryTests
             game.Run("tap MyInventory_UI TouchItem " + Slot("Item_000401"), "tap MyInventory_UI UseItem", "wait 0.5", "tap UseUI UseItem", "wait 0.5");
             int fresh = (int)Item("Weapon_000001", 0)._UniqueId;
             int buffed = (int)Item("Weapon_000001", 100)._UniqueId;
-            for (int i = 0; i < 40 && Coin >= 100; i++)
+            for (int i = 0; i < 40 && Coins >= 100; i++)
                 game.Run("tap MyInventory_UI TouchItem " + Slot(buffed), "tap MyInventory_UI ShowBuffUI", "tap BuffUI StartBuff", "wait 0.1");
-            long coin = Coin;
+            long coin = Coins;
 
             game.Run("tap MyInventory_UI TouchItem " + Slot(fresh), "tap MyInventory_UI ShowBuffUI", "wait 0.1");
-            Assert.True(coin < long.Parse(Text("BuffUI/_CostLabel")));
+            Assert.True(coin < long.Parse(Label("BuffUI/_CostLabel")));
             game.Run("tap BuffUI StartBuff", "wait 0.1");
             Assert.True(game.Shows("GotoShopUI"));
             Assert.Equal(0, (int)MyUtil.GetInventoryDataWithUniqueID(fresh)._ItemData._BuffPoint);
-            Assert.Equal(coin, Coin);
+            Assert.Equal(coin, Coins);
         }
     }
 
@@ -274,7 +258,7 @@ public class InventoryTests
             game.Run("tap MyInventory_UI TouchItem " + Slot("Item_000032"), "tap MyInventory_UI ShowMergeItemUI", "wait 0.5", "tap MergeItemUI StartMerge");
             Assert.Equal("Not enough items.", Alert());
             Assert.Equal(1, Count("Item_000032"));
-            Assert.Equal(3000, Coin);
+            Assert.Equal(3000, Coins);
 
             game.Run("tap MainBtn TouchBlackSmithBtn", "wait 5", "tap MainBtn MakeUI UI/BlackSmith/Synthesis/SynthesisUI", "wait 0.5");
             game.Run("tap SynthesisUI TouchItem SynthesisUI/_ItemList/ItemSlot", "tap SynthesisUI TouchSelectItemBtn");

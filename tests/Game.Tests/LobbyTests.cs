@@ -5,22 +5,12 @@ using System.Text.Json;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static GameRun;
 
 // J02 first character and nickname, J03 lobby hub, J49 server time and daily reset, J50 sound.
 public class LobbyTests
 {
-    static readonly string[] Guest = { "wait 9", "tap TitleMgr GuestLogin", "wait 5" };
     static readonly string[] ToBlackSmithAndBack = { "tap MainBtn TouchBlackSmithBtn", "wait 5", "tap MainBtn GoToLobby", "wait 5" };
-
-    static string[] Nick(string nick)
-    {
-        return new[] { "input SetNickUI(Clone)/_NickLabel " + nick, "tap SetNickUI StartCheck", "tap SetNickUI FinalDone", "wait 2" };
-    }
-
-    static string Label(string path)
-    {
-        return UnityHost.Find(path).GetComponent<UILabel>().text;
-    }
 
     static int Count(string parent, string name)
     {
@@ -41,9 +31,8 @@ public class LobbyTests
     [Fact]
     public void J02_FirstLobbyEntryAsksANicknameThatTheServerStores()
     {
-        using (GameRun game = new GameRun())
+        using (GameRun game = Lobby())
         {
-            game.Run(Guest);
             game.Run("input SetNickUI(Clone)/_NickLabel Hero 1!", "tap SetNickUI StartCheck");
             Assert.Equal("Hero1", Label("SetNickUI(Clone)/_CheckUI/UI/Nick"));
             Assert.Equal("", (string)UserMgr.Singleton._Nick);
@@ -63,8 +52,7 @@ public class LobbyTests
         using (GameRun game = new GameRun())
         {
             dir = game.DataDir;
-            game.Run(Guest);
-            game.Run(Nick("Hero1"));
+            game.Login("Hero1");
             Assert.Equal("3,000", Label("TopInfoScript/_CoinLabel"));
             Assert.Equal("100", Label("TopInfoScript/_CashLabel"));
             Assert.True(game.Shows("LobbyMainUI/_MainUI/MakeFreePetBtn"));
@@ -94,7 +82,7 @@ public class LobbyTests
         }
         using (GameRun game = new GameRun(dir))
         {
-            game.Run("wait 9", "tap TitleMgr GotoLobby", "wait 5");
+            game.Login(button: "GotoLobby");
             Assert.Equal("LobbyScene", UnityHost.CurrentScene);
             Assert.False(game.Shows("SetNickUI(Clone)"));
             Assert.Equal("Hero1", (string)UserMgr.Singleton._Nick);
@@ -107,9 +95,8 @@ public class LobbyTests
     [Fact]
     public void J49_ServerTimeTicksAndANewDayResetsTheDailyContents()
     {
-        using (GameRun game = new GameRun())
+        using (GameRun game = Lobby())
         {
-            game.Run(Guest);
             Assert.True(MyServerTime._isDone);
             Assert.False(game.Shows("MyServerTime(Clone)/_Err"));
             DateTime t0 = MyServerTime._CurrentTime;
@@ -133,9 +120,8 @@ public class LobbyTests
     [Fact]
     public void J50_MusicFollowsTheSceneAndTheSoundSettings()
     {
-        using (GameRun game = new GameRun())
+        using (GameRun game = Lobby())
         {
-            game.Run(Guest);
             Assert.Equal("Town_01", Music().clip.name);
             Assert.True(Music().isPlaying);
 
@@ -174,7 +160,7 @@ public class LobbyTests
         using (GameRun game = new GameRun())
         {
             first = game.DataDir;
-            game.Run(Guest);
+            game.Login();
             game.Run("input SetNickUI(Clone)/_NickLabel !?", "tap SetNickUI StartCheck");
             Assert.Equal("Please enter a nickname.", Label("Alert_UI(Clone)/_TextLabel"));
             Assert.False(game.Shows("SetNickUI(Clone)/_CheckUI"));
@@ -182,15 +168,14 @@ public class LobbyTests
         }
         using (GameRun game = new GameRun(null, CopyStore(first)))
         {
-            game.Run(Guest);
+            game.Login();
             game.Run("input SetNickUI(Clone)/_NickLabel Abcdefghij", "tap SetNickUI StartCheck");
             Assert.Equal("Too long.", Label("Alert_UI(Clone)/_TextLabel"));
             Assert.False(game.Shows("SetNickUI(Clone)/_CheckUI"));
         }
         using (GameRun game = new GameRun(null, CopyStore(first)))
         {
-            game.Run(Guest);
-            game.Run(Nick("Hero1"));
+            game.Login("Hero1");
             Assert.Equal("This nickname is already in use.", Label("Alert_UI(Clone)/_TextLabel"));
             Assert.Equal("", (string)UserMgr.Singleton._Nick);
             Assert.True(game.Shows("SetNickUI(Clone)"));
@@ -205,15 +190,14 @@ public class LobbyTests
         using (GameRun game = new GameRun())
         {
             first = game.DataDir;
-            game.Run("wait 9", "tap TitleMgr GooglePlayLogin", "wait 5");
-            game.Run(Nick("Saver1"));
+            game.Login("Saver1", "GooglePlayLogin");
             game.Run("tap CustomData/_CheatUI GetMoney", "tap MainBtn MakeUI ETCMenuUI", "wait 1", "tap ETCMenuUI TouchCloudSave", "wait 1", "tap SystemAlert_UI TouchDone", "wait 5");
             using (JsonDocument store = JsonDocument.Parse(File.ReadAllText(Path.Combine(first, "Server", "store.json"))))
                 code = store.RootElement.GetProperty("Backups").EnumerateObject().Single().Name;
         }
         using (GameRun game = new GameRun(null, CopyStore(first)))
         {
-            game.Run(Guest);
+            game.Login();
             for (int i = 0; i < 9; i++)
                 game.Run("tap SetNickUI ShowBackupUI");
             Assert.False(game.Shows("SetNickUI(Clone)/_BackupUI"));
@@ -235,9 +219,8 @@ public class LobbyTests
     [Fact]
     public void AFailedTimeRequestShowsTheErrorAndHoldsTime()
     {
-        using (GameRun game = new GameRun())
+        using (GameRun game = Lobby())
         {
-            game.Run(Guest);
             ExampleHost._Server.Stop();
             game.Run("tap MainBtn TouchBlackSmithBtn", "wait 5");
             Assert.Equal("BlackSmithScene", UnityHost.CurrentScene);

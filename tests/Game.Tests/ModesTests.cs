@@ -4,34 +4,12 @@ using JsonFx.Json;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static GameRun;
 
 // J39 dungeon deaths, J40 dungeon loop, J41 dungeon tower, J42 league PvP, J43 dice mini game.
 public class ModesTests
 {
-    static GameRun Lobby()
-    {
-        UserMgr._MaxCharLv = 0;
-        MiniGameMgr._GetCash = 0;
-        GameRun game = new GameRun();
-        game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5");
-        return game;
-    }
-
-    static string Server(GameRun game, string file)
-    {
-        string path = Path.Combine(game.DataDir, "Server", file);
-        return File.Exists(path) ? File.ReadAllText(path) : "";
-    }
-
-    static int Count(string item) { return MyUtil.GetItemCountFromInventory(item); }
-
-    // The text of the newest alert, and what its close button does.
-    static string Alert()
-    {
-        AlertUI[] alerts = MyUtil.GetMainUI().GetComponentsInChildren<AlertUI>();
-        return alerts.Length == 0 ? null : alerts[alerts.Length - 1]._TextLabel.text;
-    }
-
+    // What an alert's close button does.
     static void CloseAlert()
     {
         UnityEngine.Object.Destroy(MyUtil.GetMainUI().GetComponentInChildren<AlertUI>().gameObject);
@@ -192,11 +170,6 @@ public class ModesTests
 
     const string ToLeague = "tap PotalUI(Clone) TouchLeagueBtn";
 
-    static string Label(string path)
-    {
-        return UnityHost.Find(path).GetComponent<UILabel>().text;
-    }
-
     [Fact]
     public void J42_LeagueMatchAgainstStoredPlayersTurnsTheStartLossIntoAWin()
     {
@@ -223,7 +196,7 @@ public class ModesTests
             Assert.Equal(0, (int)d._LoseCount);
             Assert.Equal(20, (int)d._Exp);
             // The match wrote the player into the opponents' table: nine bots and the player.
-            LeaguePlayerList table = JsonReader.Deserialize<LeaguePlayerList>(Zipper.UnzipString(Server(game, "Pvp/" + MyUtil.GetCountryCode() + "_1.txt")));
+            LeaguePlayerList table = JsonReader.Deserialize<LeaguePlayerList>(Zipper.UnzipString(game.Server("Pvp/" + MyUtil.GetCountryCode() + "_1.txt")));
             Assert.Equal(10, table.List.Count);
             Assert.Contains(table.List, p => p._UniqueID == (string)UserMgr.Singleton._UniqueId);
 
@@ -293,7 +266,7 @@ public class ModesTests
             Assert.Equal(points, (int)((long)UserMgr.Singleton._Coin - coin) / 100 + (int)((long)UserMgr.Singleton._Cash - cash)
                 + Count("Item_000510") - keys + Count("Item_000020") - stones + Count("Item_000031") - pieces);
             Assert.Equal(points, PlayerPrefs.GetInt("DiceGameBest"));
-            Assert.Contains("\"Point\":" + points, Server(game, "IB/TXT/DiceGame_Player.txt"));
+            Assert.Contains("\"Point\":" + points, game.Server("IB/TXT/DiceGame_Player.txt"));
 
             game.Run("tap DiceGameUI TouchTryAgain", "wait 3");
             Assert.False(game.Shows("DiceGameUI/_GameOverUI"));

@@ -3,31 +3,12 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static GameRun;
 
 // Jobs that talk to the game server: coupon, chat, free board, action alarm, other players, cloud save and backup.
 public class OnlineTests
 {
     const string Coupons = "GIFT1$1$Cash(100),Coin(5000),Item_000001(3)$2099-01-01";
-
-    // A first start through the guest login and the nickname screen.
-    static void NewPlayer(GameRun game, string nick)
-    {
-        game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5", "input SetNickUI(Clone)/_NickLabel " + nick,
-            "tap SetNickUI(Clone) StartCheck", "tap SetNickUI(Clone) FinalDone", "wait 2");
-    }
-
-    static string Text(string path)
-    {
-        GameObject go = UnityHost.Find(path);
-        return go == null ? null : go.GetComponent<UILabel>().text;
-    }
-
-    // The text of the newest alert.
-    static string Alert()
-    {
-        AlertUI[] alerts = MyUtil.GetMainUI().GetComponentsInChildren<AlertUI>();
-        return alerts.Length == 0 ? null : alerts[alerts.Length - 1]._TextLabel.text;
-    }
 
     // The same server seen from another phone: a copy of the first one's server folder.
     static Action<string> SameServer(string from)
@@ -43,18 +24,12 @@ public class OnlineTests
         };
     }
 
-    static string Server(GameRun game, string file)
-    {
-        string path = Path.Combine(game.DataDir, "Server", file);
-        return File.Exists(path) ? File.ReadAllText(path) : "";
-    }
-
     [Fact]
     public void ACouponCodeFromTheServerGivesItsReward()
     {
         using (GameRun game = new GameRun(null, server => File.WriteAllText(Path.Combine(server, "Coupons.txt"), Coupons)))
         {
-            NewPlayer(game, "Alice");
+            game.Login("Alice");
             long cash = (long)UserMgr.Singleton._Cash, coin = (long)UserMgr.Singleton._Coin;
             int mail = UserMgr.Singleton._MessageList.Count;
             game.Run("tap MainBtn MakeUI ETCMenuUI", "tap ETCMenuUI(Clone) ShowCouponUI", "input CouponUI(Clone)/_ValueGrid/Code GIFT1",
@@ -64,7 +39,7 @@ public class OnlineTests
             Assert.Equal(mail + 1, UserMgr.Singleton._MessageList.Count);
             Assert.True(MyUtil.CheckEventCode("Coupon_GIFT1"));
             Assert.True(game.Shows("CouponUI(Clone)/_ResultUI"));
-            Assert.Contains("Alice", Server(game, "store.json"));
+            Assert.Contains("Alice", game.Server("store.json"));
         }
     }
 
@@ -73,7 +48,7 @@ public class OnlineTests
     {
         using (GameRun game = new GameRun(null, server => File.WriteAllText(Path.Combine(server, "Coupons.txt"), Coupons)))
         {
-            NewPlayer(game, "Alice");
+            game.Login("Alice");
             game.Run("tap MainBtn MakeUI ETCMenuUI", "tap ETCMenuUI(Clone) ShowCouponUI", "input CouponUI(Clone)/_ValueGrid/Code GIFT1",
                 "tap CouponUI(Clone) TouchDone", "wait 1", "tap CouponUI(Clone) HideResultUI");
             long cash = (long)UserMgr.Singleton._Cash;
@@ -93,17 +68,17 @@ public class OnlineTests
         using (GameRun game = new GameRun())
         {
             dir = game.DataDir;
-            NewPlayer(game, "Alice");
+            game.Login("Alice");
             game.Run("tap ChatUI TouchOpenUI", "wait 1", "tap ChatUI OpenWriteUI", "input ChatWriteUI(Clone)/_Text Hello all",
                 "tap ChatWriteUI(Clone) TouchDone", "wait 1");
-            Assert.Equal("{\"_List\":[{\"_Nick\":\"Alice\",\"_Text\":\"Hello all\"}]}", Server(game, "IB/TXT/ChatList_usd.txt"));
+            Assert.Equal("{\"_List\":[{\"_Nick\":\"Alice\",\"_Text\":\"Hello all\"}]}", game.Server("IB/TXT/ChatList_usd.txt"));
             Assert.False(game.Shows("ChatWriteUI(Clone)"));
         }
         using (GameRun game = new GameRun(dir))
         {
             game.Run("wait 9", "tap TitleMgr GotoLobby", "wait 5", "tap ChatUI TouchOpenUI", "wait 1");
-            Assert.Equal("Alice :", Text("ChatUI/_Grid/ChatSlot(Clone)/Nick"));
-            Assert.Equal("Hello all", Text("ChatUI/_Grid/ChatSlot(Clone)/Text"));
+            Assert.Equal("Alice :", Label("ChatUI/_Grid/ChatSlot(Clone)/Nick"));
+            Assert.Equal("Hello all", Label("ChatUI/_Grid/ChatSlot(Clone)/Text"));
         }
     }
 
@@ -112,11 +87,11 @@ public class OnlineTests
     {
         using (GameRun game = new GameRun())
         {
-            NewPlayer(game, "Alice");
+            game.Login("Alice");
             game.Run("tap ChatUI OpenWriteUI", "input ChatWriteUI(Clone)/_Text abcdefghijklmnopqrst", "tap ChatWriteUI(Clone) TouchDone", "wait 1");
             Assert.Equal("Too long.", Alert());
             Assert.True(game.Shows("ChatWriteUI(Clone)"));
-            Assert.Equal("", Server(game, "IB/TXT/ChatList_usd.txt"));
+            Assert.Equal("", game.Server("IB/TXT/ChatList_usd.txt"));
         }
     }
 
@@ -125,13 +100,13 @@ public class OnlineTests
     {
         using (GameRun game = new GameRun())
         {
-            NewPlayer(game, "Alice");
+            game.Login("Alice");
             game.Run("tap MainBtn MakeUI FreeBoardUI", "wait 1", "input FreeBoardUI(Clone)/_TextLabel First post",
                 "tap FreeBoardUI(Clone) TouchWriteText", "wait 1", "tap FreeBoardUI(Clone) TouchReload", "wait 1");
-            Assert.Equal("Alice", Text("FreeBoardUI(Clone)/_List/FreeBoard_Slot(Clone)/Nick"));
-            Assert.Equal("1.", Text("FreeBoardUI(Clone)/_List/FreeBoard_Slot(Clone)/Num"));
-            Assert.Equal("First post", Text("FreeBoardUI(Clone)/_List/FreeBoard_Slot(Clone)/Text"));
-            Assert.NotEqual("", Server(game, "IB/TXT/FreeBoard_01_usd.txt"));
+            Assert.Equal("Alice", Label("FreeBoardUI(Clone)/_List/FreeBoard_Slot(Clone)/Nick"));
+            Assert.Equal("1.", Label("FreeBoardUI(Clone)/_List/FreeBoard_Slot(Clone)/Num"));
+            Assert.Equal("First post", Label("FreeBoardUI(Clone)/_List/FreeBoard_Slot(Clone)/Text"));
+            Assert.NotEqual("", game.Server("IB/TXT/FreeBoard_01_usd.txt"));
         }
     }
 
@@ -140,18 +115,18 @@ public class OnlineTests
     {
         using (GameRun game = new GameRun())
         {
-            NewPlayer(game, "Alice");
+            game.Login("Alice");
             game.Run("tap MainBtn MakeUI FreeBoardUI", "wait 1", "input FreeBoardUI(Clone)/_TextLabel First post",
                 "tap FreeBoardUI(Clone) TouchWriteText", "wait 1");
-            string board = Server(game, "IB/TXT/FreeBoard_01_usd.txt");
+            string board = game.Server("IB/TXT/FreeBoard_01_usd.txt");
             game.Run("input FreeBoardUI(Clone)/_TextLabel Second post", "tap FreeBoardUI(Clone) TouchWriteText", "wait 1");
             Assert.Equal("Wait for another player to write.", Alert());
-            Assert.Equal(board, Server(game, "IB/TXT/FreeBoard_01_usd.txt"));
+            Assert.Equal(board, game.Server("IB/TXT/FreeBoard_01_usd.txt"));
 
             game.Run("tap FreeBoardUI(Clone) TouchReload", "wait 2");
             GameObject reload = UnityHost.Find("FreeBoardUI(Clone)/_ReloadBtn");
             Assert.False(reload.GetComponent<UIButton>().enabled);
-            Assert.NotEqual("", Text("FreeBoardUI(Clone)/_ReloadCountLabel"));
+            Assert.NotEqual("", Label("FreeBoardUI(Clone)/_ReloadCountLabel"));
             game.Run("wait 11");
             Assert.True(reload.GetComponent<UIButton>().enabled);
         }
@@ -163,10 +138,10 @@ public class OnlineTests
         string server;
         using (GameRun game = new GameRun())
         {
-            NewPlayer(game, "Alice");
+            game.Login("Alice");
             game.Run("tap MainBtn MakeUI ShopUI", "tap ShopUI(Clone) GotoGachaScene", "wait 3", "tap MainBtn ShowEquipmentGachaUI",
                 "tap GachaMenuUI(Clone) StartGacha Gacha,1", "wait 12");
-            Assert.Contains("\"_Nick\":\"Alice\",\"_InfoType\":0", Server(game, "IB/TXT/ActionAlarm_usd.txt"));
+            Assert.Contains("\"_Nick\":\"Alice\",\"_InfoType\":0", game.Server("IB/TXT/ActionAlarm_usd.txt"));
             // One's own feat is not shown.
             game.Run("tap MainBtn GoToLobby", "wait 65");
             Assert.False(game.Shows("ActionAlarm/_UI"));
@@ -176,11 +151,11 @@ public class OnlineTests
         using (GameRun game = new GameRun(null, SameServer(server)))
         {
             dir = game.DataDir;
-            NewPlayer(game, "Bob");
+            game.Login("Bob");
             game.Run("wait 65");
             Assert.True(game.Shows("ActionAlarm/_UI"));
-            Assert.Equal("Alice", Text("ActionAlarm/_NickLabel"));
-            Assert.Contains("\"_Code\":" + PlayerPrefs.GetInt("ActionAlarm") + ",", Server(game, "IB/TXT/ActionAlarm_usd.txt"));
+            Assert.Equal("Alice", Label("ActionAlarm/_NickLabel"));
+            Assert.Contains("\"_Code\":" + PlayerPrefs.GetInt("ActionAlarm") + ",", game.Server("IB/TXT/ActionAlarm_usd.txt"));
         }
         // The last shown code is not shown again.
         using (GameRun game = new GameRun(dir))
@@ -196,7 +171,7 @@ public class OnlineTests
         string server;
         using (GameRun game = new GameRun())
         {
-            NewPlayer(game, "Alice");
+            game.Login("Alice");
             game.Run("tap MainBtn ShowMyInventory", "wait 1", "tap MyInventory_UI(Clone) TouchItem MyInventory_UI(Clone)/_ItemList/1",
                 "tap MyInventory_UI(Clone) EquipItem", "tap MainBtn TouchBlackSmithBtn", "wait 3", "tap MainBtn GoToLobby", "wait 5");
             // Her own row, uploaded on the second entry, is skipped.
@@ -205,11 +180,11 @@ public class OnlineTests
         }
         using (GameRun game = new GameRun(null, SameServer(server)))
         {
-            NewPlayer(game, "Bob");
-            Assert.Equal("Alice", Text("TouchAnotherChar(Clone)/_Nick"));
+            game.Login("Bob");
+            Assert.Equal("Alice", Label("TouchAnotherChar(Clone)/_Nick"));
             Assert.True(game.Shows("LobbyAnotherPlayerMgr/Char_01_0(Clone)"));
             game.Run("tap TouchAnotherChar(Clone) TouchBtn", "wait 1");
-            Assert.Equal("Alice", Text("AnotherPlayerUI(Clone)/_NickLabel"));
+            Assert.Equal("Alice", Label("AnotherPlayerUI(Clone)/_NickLabel"));
             Assert.True(game.Shows("AnotherPlayerUI(Clone)/_CharPos/Char_01_0(Clone)"));
             Assert.Equal("Weapon_000001", UnityHost.Find("AnotherPlayerUI(Clone)/_EquipItemPos_0/ItemIcon(Clone)/_ItemSprite").GetComponent<UISprite>().spriteName);
         }
@@ -221,7 +196,7 @@ public class OnlineTests
         string server;
         using (GameRun game = new GameRun())
         {
-            NewPlayer(game, "Alice");
+            game.Login("Alice");
             server = Path.Combine(game.DataDir, "Server");
         }
         string store = File.ReadAllText(Path.Combine(server, "store.json"));
@@ -229,9 +204,9 @@ public class OnlineTests
             "\"ConnectTime\": \"[^\"]*\"", "\"ConnectTime\": \"" + DateTime.Now.AddDays(-40).ToString("yyyy-MM-dd HH:mm:ss") + "\""));
         using (GameRun game = new GameRun(null, SameServer(server)))
         {
-            NewPlayer(game, "Bob");
+            game.Login("Bob");
             game.Run("wait 2");
-            string now = Server(game, "store.json");
+            string now = game.Server("store.json");
             Assert.DoesNotContain("\"Alice\"", now);
             Assert.Contains("\"Bob\"", now);
         }
@@ -244,7 +219,7 @@ public class OnlineTests
         using (GameRun game = new GameRun())
         {
             first = game.DataDir;
-            NewPlayer(game, "Alice");
+            game.Login("Alice");
             game.Run("tap MainBtn MakeUI ETCMenuUI", "tap ETCMenuUI(Clone) SetBGM", "tap ETCMenuUI(Clone) SetSFX", "tap ETCMenuUI(Clone) SetPostEffect");
             Assert.Equal(new[] { 1, 1, 1 }, new[] { PlayerPrefs.GetInt("BGM"), PlayerPrefs.GetInt("SFX"), PlayerPrefs.GetInt("PostEffect") });
             Assert.True(game.Shows("ETCMenuUI(Clone)/_BGMIcon/Off"));
@@ -256,7 +231,7 @@ public class OnlineTests
             Assert.True((bool)UserMgr.Singleton._CloudSave);
             Assert.True(game.Shows("GameSaveDoneUI(Clone)"));
             Assert.True(File.Exists(Path.Combine(first, "SavedGames", "IB_Save.txt")));
-            Assert.Matches("\"Backups\": \\{\\s*\"[A-Z0-9]{12}\": \\{\\s*\"UserData\": \"H4sI[^\"]+\",\\s*\"Nick\": \"Alice\"", Server(game, "store.json"));
+            Assert.Matches("\"Backups\": \\{\\s*\"[A-Z0-9]{12}\": \\{\\s*\"UserData\": \"H4sI[^\"]+\",\\s*\"Nick\": \"Alice\"", game.Server("store.json"));
         }
         string other = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         SameServer(Path.Combine(first, "SavedGames"))(Path.Combine(other, "SavedGames"));
@@ -277,7 +252,7 @@ public class OnlineTests
     {
         using (GameRun game = new GameRun())
         {
-            NewPlayer(game, "Alice");
+            game.Login("Alice");
             game.Run("tap MainBtn MakeUI ETCMenuUI", "tap ETCMenuUI(Clone) TouchCloudSave");
             Assert.Equal("Please sign in to Google Play.", Alert());
             Assert.False(game.Shows("SystemAlert_UI(Clone)"));

@@ -3,25 +3,11 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static GameRun;
 
 // J25 deliveries, J26 daily quest, J27 achievements, J28 books, J29 mailbox.
 public class QuestTests
 {
-    static GameRun Lobby()
-    {
-        GameRun game = new GameRun();
-        game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5");
-        return game;
-    }
-
-    // A nickname keeps the profile across lobby entries (else the first character is made again).
-    static readonly string[] Nick = { "input SetNickUI(Clone)/_NickLabel Hero", "tap SetNickUI(Clone) StartCheck", "tap SetNickUI(Clone) FinalDone", "wait 2" };
-
-    static string Label(string path)
-    {
-        return UnityHost.Find(path).GetComponent<UILabel>().text;
-    }
-
     static int Cash { get { return (int)UserMgr.Singleton._Cash; } }
 
     static DeliveryData[] Deliveries { get { return UserMgr.Singleton._MyDeliveryData._DeliveryList.ToArray(); } }
@@ -81,7 +67,7 @@ public class QuestTests
         using (GameRun game = Lobby())
         {
             // The panel's experience makes a hero strong enough for the deliveries.
-            game.Run(Nick);
+            game.Run(Nick());
             game.Run("tap CustomData/_CheatUI CustomBtn");
             MyDeliveryData board = UserMgr.Singleton._MyDeliveryData;
             game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowQuestBoard", "wait 1");
@@ -212,7 +198,7 @@ public class QuestTests
     {
         using (GameRun game = Lobby())
         {
-            game.Run(Nick);
+            game.Run(Nick());
             game.Run("tap MainBtn ShowMyInventory", "wait 1", "tap MyInventory_UI(Clone) ShowBookUI", "wait 2");
             int all = UserMgr._AllWeaponList.Count + UserMgr._AllShieldList.Count + UserMgr._AllAccessoriList.Count;
             Assert.Equal(all, UnityHost.Find("EquipmentBookUI(Clone)/_Grid").transform.childCount);

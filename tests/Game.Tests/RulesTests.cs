@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
 
@@ -24,11 +23,10 @@ public class RulesTests
     [Fact]
     public void TheSavedProfileLoadsBackWithItsEnumNames()
     {
-        using (GameRun game = new GameRun())
+        using (GameRun game = GameRun.Lobby())
         {
-            game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5");
             UserMgr.Singleton.SaveUserData();
-            string json = MyEncrypt.Decrypt(ObscuredPrefs.GetString("UserData"));
+            string json = GameRun.Saved();
             Assert.Contains("\"_CountryCode\":\"usd\"", json);
             Assert.Contains("\"" + UserMgr.Singleton._MyQuestData._QuestCode + "\"", json);
             UserMgr.Singleton._CharList.Clear();
@@ -41,9 +39,8 @@ public class RulesTests
     [Fact]
     public void TablesAnswerNullForAnUnknownRowAndParseTheirCells()
     {
-        using (GameRun game = new GameRun())
+        using (GameRun game = GameRun.Lobby())
         {
-            game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5");
             Assert.Null(G2U._Item_DB.GetRow("Item_999999"));
             Assert.Null(G2U._Stage_DB.GetRow("Stage_9_9_1"));
             Assert.Equal(MyItemType.Weapon.ToString(), G2U._Item_DB.GetRow("Weapon_000001")._Type.ToString());

@@ -6,17 +6,11 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.StandIn;
 using Xunit;
+using static GameRun;
 
 // J19-J24, J46, J47: potion shop, battle loadout, coin/crystal shop, packages, gacha, pets, ad rewards, offers.
 public class ShopTests
 {
-    static GameRun Lobby(string dir = null, Action<string> server = null)
-    {
-        GameRun game = new GameRun(dir, server);
-        game.Run("wait 9", dir == null ? "tap TitleMgr GuestLogin" : "tap TitleMgr GotoLobby", "wait 5");
-        return game;
-    }
-
     // The texts of every alert and confirm box under the main UI.
     static string Alerts()
     {
@@ -29,8 +23,6 @@ public class ShopTests
 
     static long Cash { get { return User._Cash; } }
 
-    static long Coin { get { return User._Coin; } }
-
     static bool HasCode(string code) { return User._EventCodeList.Any(c => (string)c == code); }
 
     static void Paid(Action action)
@@ -40,9 +32,6 @@ public class ShopTests
         finally { AndroidInAppPurchaseManager.AnswerPaid = false; }
     }
 
-    // The saved profile as the game reads it back.
-    static string Saved() { return MyEncrypt.Decrypt(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("UserData")); }
-
     [Fact]
     public void PotionShopSellsAPotionForCoinAndSavesIt()
     {
@@ -50,7 +39,7 @@ public class ShopTests
         {
             game.Run("tap MainBtn MakeUI ShopUI", "tap ShopUI ShowPotionShopUI", "wait 1",
                 "tap PotionShopUI ShowItemInfo Item_000001", "tap PotionShopUI TouchBuyBtn", "wait 1");
-            Assert.Equal(3000 - 50, Coin);
+            Assert.Equal(3000 - 50, Coins);
             Assert.Equal(6, MyUtil.GetItemCountFromInventory("Item_000001"));
             Assert.Contains("\"_Coin\":2950", Saved());
         }
@@ -88,7 +77,7 @@ public class ShopTests
             game.Run("tap MainBtn MakeUI UI/Lobby/Shop/CoinCrystalShopUI", "wait 1", "tap CoinCrystalShopUI ShowCoinList",
                 "tap CoinCrystalShopUI TouchSlot Coin_01", "tap SystemAlert_UI TouchDone", "wait 1");
             Assert.Equal(100 - 50, Cash);
-            Assert.Equal(3000 + 10000 + 1000, Coin);
+            Assert.Equal(3000 + 10000 + 1000, Coins);
             Assert.Contains("\"_Coin\":14000", Saved());
 
             game.Run("tap CoinCrystalShopUI ShowCrystalList", "tap CoinCrystalShopUI TouchSlot crystal_01", "wait 1");
@@ -112,7 +101,7 @@ public class ShopTests
 
             Paid(() => game.Run("tap Package_01 TouchBuy", "wait 1"));
             Assert.Equal(100 + 300, Cash);
-            Assert.Equal(3000 + 10000, Coin);
+            Assert.Equal(3000 + 10000, Coins);
             Assert.Contains(User._MessageList, m => m._ItemData._ItemCode == "Item_000001" && m._Count == 10);
             Assert.Equal(1, (int)User._BuyPackageCount);
             Assert.True(HasCode("Package_01"));
@@ -154,14 +143,14 @@ public class ShopTests
         UnityHost.Log += h;
         try
         {
-            using (GameRun game = Lobby(dir))
+            using (GameRun game = Lobby(dir, button: "GotoLobby"))
             {
                 Assert.Contains("[AdMob] banner shown", log);
                 log.Clear();
                 Paid(() => game.Run("tap MainBtn MakeUI UI/Lobby/Shop/PackageShopUI", "wait 1", "tap Package_01 TouchBuy", "wait 1"));
             }
             log.Clear();
-            using (GameRun game = Lobby(dir))
+            using (GameRun game = Lobby(dir, button: "GotoLobby"))
                 Assert.DoesNotContain("[AdMob] banner shown", log);
         }
         finally { UnityHost.Log -= h; }

@@ -2,18 +2,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static GameRun;
 
 // J44 story, tutorials and feature locks (the event cut is in BattleTests); J35's sweep on a delivery stage.
 public class StoryTests
 {
-    static GameRun Lobby()
-    {
-        GameRun game = new GameRun();
-        game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5", "input SetNickUI(Clone)/_NickLabel Hero",
-            "tap SetNickUI(Clone) StartCheck", "tap SetNickUI(Clone) FinalDone", "wait 2");
-        return game;
-    }
-
     static void StageClear(GameRun game, int times)
     {
         for (int i = 0; i < times; i++)
@@ -22,21 +15,10 @@ public class StoryTests
 
     static List<string> Codes { get { return UserMgr.Singleton._EventCodeList.ConvertAll(x => (string)x); } }
 
-    // The text of the blocking alert on screen, which the call then closes.
-    static string Alert(GameRun game)
-    {
-        GameObject go = UnityHost.Find("Alert_UI(Clone)");
-        if (go == null)
-            return null;
-        string text = go.GetComponent<AlertUI>()._TextLabel.text;
-        game.Run("wait 0.2", "tap Alert_UI(Clone)/Close OnClick", "wait 0.1");
-        return text;
-    }
-
     [Fact]
     public void TheStoryBeforeAThemesFirstStageIsRecordedThenTheStageStarts()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby(nick: "Hero"))
         {
             StageClear(game, 10);
             StageListUI._ThemeCode = string.Empty; // a delivery taken in an earlier test of this process leaves its theme
@@ -46,10 +28,10 @@ public class StoryTests
             Assert.False(game.Shows("Stage_2_2_1"));
             game.Run("tap Stage_2_1_1 TouchBtn", "wait 1", "tap WarningStageUI(Clone) TouchGoOn", "wait 1", "tap CheckLoopPlay(Clone) DestroyUI", "wait 1");
             Assert.Contains("Story_Stage_2_1_1", Codes);
-            Assert.Equal("[000000]The forest ahead is full of slimes.", UnityHost.Find("Story_UI(Clone)/_TextLabel").GetComponent<UILabel>().text);
+            Assert.Equal("[000000]The forest ahead is full of slimes.", Label("Story_UI(Clone)/_TextLabel"));
 
             game.Run("tap Story_UI(Clone) TouchBtn", "wait 1");
-            Assert.Equal("[000000][ff6f6f]I am ready.", UnityHost.Find("Story_UI(Clone)/_TextLabel").GetComponent<UILabel>().text);
+            Assert.Equal("[000000][ff6f6f]I am ready.", Label("Story_UI(Clone)/_TextLabel"));
             Assert.Equal("LobbyScene", UnityHost.CurrentScene);
             game.Run("tap Story_UI(Clone) TouchBtn", "wait 3");
             Assert.Equal("MainScene", UnityHost.CurrentScene);
@@ -60,7 +42,7 @@ public class StoryTests
     [Fact]
     public void TheLobbyTutorialsRecordTheirCodesWhenDone()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby(nick: "Hero"))
         {
             Assert.True(game.Shows("LobbyBtn/Tutorial_01/UI"));
             Assert.DoesNotContain("Tutorial_01", Codes);
@@ -78,21 +60,21 @@ public class StoryTests
     [Fact]
     public void ALockedMenuSaysWhatToClearFirstUntilItOpens()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby(nick: "Hero"))
         {
             game.Run("tap PotalBtn TouchLock");
-            Assert.Equal("Clear stage 1-2 first.", Alert(game));
+            Assert.Equal("Clear stage 1-2 first.", game.TakeAlert("wait 0.1"));
             StageClear(game, 2);
             game.Run("tap PotalBtn TouchLock");
-            Assert.Null(Alert(game));
+            Assert.Null(game.TakeAlert("wait 0.1"));
 
             game.Run("tap MainBtn GoToLobby", "wait 5");
             Assert.False(game.Shows("PotalBtn/UI"));
             Assert.Contains("Unlock_Potal", Codes);
-            Assert.Equal("The portal is open.", Alert(game));
+            Assert.Equal("The portal is open.", game.TakeAlert("wait 0.1"));
 
             game.Run("tap MainBtn TouchBlackSmithBtn", "wait 5", "tap Evolution TouchLock");
-            Assert.Equal("The blacksmith must reach level 2 first.", Alert(game));
+            Assert.Equal("The blacksmith must reach level 2 first.", game.TakeAlert("wait 0.1"));
             Assert.True(game.Shows("Evolution/UI"));
             Assert.DoesNotContain("Unlock_Evolution", Codes);
         }
@@ -101,7 +83,7 @@ public class StoryTests
     [Fact]
     public void ASweepOnADeliveryStageIsRefused()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby(nick: "Hero"))
         {
             // Sweep tickets from the developer panel's item browser, by mail.
             game.Run("tap CustomData/_CheatUI ShowGetItemUI", "wait 1");
@@ -120,7 +102,7 @@ public class StoryTests
                 "tap StageListUI(Clone) TouchAutoPlayKey");
             string stage = UserMgr.Singleton._MyDeliveryData._DeliveryList[0]._StageCode;
             game.Run("tap " + stage + " TouchBtn", "wait 1");
-            Assert.Equal("Sweep tickets cannot be used on this stage.", Alert(game));
+            Assert.Equal("Sweep tickets cannot be used on this stage.", game.TakeAlert("wait 0.1"));
             Assert.Equal(tickets, MyUtil.GetItemCountFromInventory("Item_000510"));
             Assert.False(game.Shows("AutoPlayUI(Clone)"));
             Assert.Equal("LobbyScene", UnityHost.CurrentScene);

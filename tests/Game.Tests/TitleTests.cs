@@ -42,7 +42,7 @@ public class TitleTests
             File.WriteAllText(Path.Combine(server, "IB", "Check_Ver.txt"), "2.0");
         }))
         {
-            game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5");
+            game.Login();
             Assert.True(game.Shows("TitleMgr/_CheckVerUI"));
             Assert.Equal("TitleScene", UnityHost.CurrentScene);
         }

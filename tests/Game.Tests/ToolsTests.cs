@@ -7,23 +7,12 @@ using PathologicalGames;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static GameRun;
 
 // The developer panel, and the example scripts that ship with the localisation and pooling plug-ins.
 public class ToolsTests
 {
     const string Panel = "tap CustomData/_CheatUI ";
-
-    static void Lobby(GameRun game)
-    {
-        game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5");
-    }
-
-    // The text of the newest alert.
-    static string Alert()
-    {
-        AlertUI[] alerts = MyUtil.GetMainUI().GetComponentsInChildren<AlertUI>();
-        return alerts.Length == 0 ? null : alerts[alerts.Length - 1]._TextLabel.text;
-    }
 
     // The lines the program logs while the commands run.
     static List<string> Logs(GameRun game, params string[] commands)
@@ -57,9 +46,8 @@ public class ToolsTests
     [Fact]
     public void TheDeveloperPanelGivesWhatItsButtonsSay()
     {
-        using (GameRun game = new GameRun())
+        using (GameRun game = Lobby())
         {
-            Lobby(game);
             EquipWeapon(game);
             UserMgr u = UserMgr.Singleton;
             long coin = (long)u._Coin, cash = (long)u._Cash;
@@ -91,16 +79,15 @@ public class ToolsTests
         using (GameRun game = new GameRun())
         {
             dir = game.DataDir;
-            game.Run("wait 9", "tap TitleMgr GuestLogin", "wait 5", "input SetNickUI(Clone)/_NickLabel Alice",
-                "tap SetNickUI(Clone) StartCheck", "tap SetNickUI(Clone) FinalDone", "wait 2", Panel + "GetMoney", "wait 1");
+            game.Login("Alice");
+            game.Run(Panel + "GetMoney", "wait 1");
             Assert.NotEqual("", ObscuredPrefs.GetString("UserData"));
             game.Run(Panel + "StartReset", "wait 1");
             Assert.True(UnityHost.QuitRequested);
             Assert.Equal("", ObscuredPrefs.GetString("UserData"));
         }
-        using (GameRun game = new GameRun(dir))
+        using (GameRun game = Lobby(dir))
         {
-            Lobby(game);
             Assert.True(game.Shows("SetNickUI(Clone)"));
             Assert.Equal("", (string)UserMgr.Singleton._Nick);
             Assert.Equal(3000, (long)UserMgr.Singleton._Coin);
@@ -110,9 +97,8 @@ public class ToolsTests
     [Fact]
     public void StartEnchantItemSkipsItemsAlreadyAtPlusTen()
     {
-        using (GameRun game = new GameRun())
+        using (GameRun game = Lobby())
         {
-            Lobby(game);
             EquipWeapon(game);
             game.Run(Enumerable.Repeat(Panel + "StartEnchantItem", 10).ToArray());
             ItemData weapon = MyUtil.GetItemDataWithUniqueID((int)MyUtil.GetCurrentCharData()._Equip_Item[0]._UniqueId);

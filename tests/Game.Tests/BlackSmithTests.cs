@@ -127,20 +127,13 @@ public class BlackSmithTests
             List<int> ids = UnityHost.Find(List).GetComponent<BlackSmithInfoUI>()._UniqueIDList;
             Assert.Equal(10, ids.Count);
             Assert.Contains("No_Sel_01", game.TakeAlert());
-            // Level 2 (50 exp) is the smith's last: the items after it are kept.
-            int exp = 0, given = 0;
-            foreach (int id in ids)
-                if (exp < 50)
-                {
-                    exp += (int)MyUtil.GetUniquePointWithItemData(Data(id));
-                    given++;
-                }
-            Assert.True(given < 10);
+            // Each Weapon_000003 of the panel (ATK 80) is worth 6 exp (80 x 0.8 / 10, cut): nine reach Lv.2 (50 exp),
+            // the smith's last, and the tenth is kept.
             int items = UserMgr.Singleton._Inventory.Count;
             game.Run("tap " + List + " SendStart", "wait 1");
-            Assert.Equal(items - given, UserMgr.Singleton._Inventory.Count);
+            Assert.Equal(items - 9, UserMgr.Singleton._Inventory.Count);
             Assert.Equal(2, (int)UserMgr.Singleton._MyBlackSmith._Level);
-            Assert.Equal(exp - 50, (int)UserMgr.Singleton._MyBlackSmith._CurrentMaxExp);
+            Assert.Equal(9 * 6 - 50, (int)UserMgr.Singleton._MyBlackSmith._CurrentMaxExp);
             Assert.Equal(100, (int)UserMgr.Singleton._MyBlackSmith._MaxExp);
             Assert.False(game.Shows(List));
         }

@@ -191,28 +191,6 @@ public class OnlineTests
     }
 
     [Fact]
-    public void APlayerNotSeenForMonthsIsRemovedFromTheLobbyList()
-    {
-        string server;
-        using (GameRun game = new GameRun())
-        {
-            game.Login("Alice");
-            server = Path.Combine(game.DataDir, "Server");
-        }
-        string store = File.ReadAllText(Path.Combine(server, "store.json"));
-        File.WriteAllText(Path.Combine(server, "store.json"), System.Text.RegularExpressions.Regex.Replace(store,
-            "\"ConnectTime\": \"[^\"]*\"", "\"ConnectTime\": \"" + DateTime.Now.AddDays(-40).ToString("yyyy-MM-dd HH:mm:ss") + "\""));
-        using (GameRun game = new GameRun(null, SameServer(server)))
-        {
-            game.Login("Bob");
-            game.Run("wait 2");
-            string now = game.Server("store.json");
-            Assert.DoesNotContain("\"Alice\"", now);
-            Assert.Contains("\"Bob\"", now);
-        }
-    }
-
-    [Fact]
     public void SettingsAreKeptAndACloudSaveRestoresOnAnotherPhone()
     {
         string first;

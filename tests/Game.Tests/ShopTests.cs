@@ -119,7 +119,7 @@ public class ShopTests
     public void FreeSlotNeedsPackagesAndAMonthPackagePaysOncePerDayAndRemovesTheBanner()
     {
         string dir;
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby(nick: "Hero"))
         {
             dir = game.DataDir;
             game.Run("tap MainBtn MakeUI UI/Lobby/Shop/PackageShopUI", "wait 1", "tap Package_Free_01 TouchBuy", "wait 1");
@@ -130,10 +130,10 @@ public class ShopTests
             Assert.True(game.Shows("MonthPackageUI"));
             Assert.Equal(100 + 30, Cash);
 
-            // The daily reset opens the monthly screen again; on the same server day it pays nothing.
+            // The stored day has passed: the daily reset on the next lobby entry opens the monthly screen, which pays nothing before the next claim day.
             game.Run("tap MonthPackageUI TouchDestroyUI", "wait 1");
-            SimpleScript.MakeObjectWithParent("UI/Lobby/MonthPackageUI", MyUtil.GetMainUI());
-            game.Run("wait 1");
+            User._StartTime = DateTime.Parse(User._StartTime).AddDays(-1).ToShortDateString();
+            game.Run("tap MainBtn TouchBlackSmithBtn", "wait 5", "tap MainBtn GoToLobby", "wait 5");
             Assert.Equal(130, Cash);
             Assert.True(game.Shows("MonthPackageUI/_NoPackage"));
         }

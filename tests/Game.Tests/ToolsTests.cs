@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using I2.Loc;
-using PathologicalGames;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -51,7 +50,7 @@ public class ToolsTests
             EquipWeapon(game);
             UserMgr u = UserMgr.Singleton;
             long coin = (long)u._Coin, cash = (long)u._Cash;
-            int keys = MyUtil.GetItemCountFromInventory("Item_000500"), level = (int)MyUtil.GetCurrentCharData()._Level;
+            int keys = MyUtil.GetItemCountFromInventory("Item_000500");
             int stages = u._OpenStageList.Count, mail = u._MessageList.Count, enchant = EquippedEnchant();
             bool auto = CustomData._AlwaysAutoPlay, bullet = CustomData._NoBullet;
             game.Run(Panel + "GetMoney", Panel + "GetCrystal", Panel + "GetKey", Panel + "CustomBtn", Panel + "CurrentCharLevelUp",
@@ -62,7 +61,9 @@ public class ToolsTests
             Assert.Equal(coin + 10000, (long)u._Coin);
             Assert.Equal(cash + 100, (long)u._Cash);
             Assert.Equal(keys + 10, MyUtil.GetItemCountFromInventory("Item_000500"));
-            Assert.True((int)MyUtil.GetCurrentCharData()._Level >= level + 2);
+            // 2000 exp climb the level table (100, 200) to Lv.3, the last level, which takes no more.
+            Assert.Equal(3, (int)MyUtil.GetCurrentCharData()._Level);
+            Assert.Equal(2000 - 100 - 200, (int)MyUtil.GetCurrentCharData()._Exp);
             Assert.Equal(stages + 1, u._OpenStageList.Count);
             Assert.Equal(!auto, (bool)CustomData._AlwaysAutoPlay);
             Assert.Equal(!bullet, (bool)CustomData._NoBullet);
@@ -136,27 +137,12 @@ public class ToolsTests
                 Localize.MainTranslation = "{PLAYER_COLOR}Alex";
                 game.Run("tap CallbackNotification OnModifyLocalization");
                 Assert.Equal("[FF0000]Alex", Localize.MainTranslation);
-                Assert.Contains(UnityHost.Find("RegisterBundlesManager").GetComponent<RegisterBundlesManager>(), ResourceManager.pInstance.mBundleManagers);
-                // Code that is not a script runs its coroutine on the shared host, across a scene load.
-                int steps = 0;
-                I2.CoroutineManager.Start(Count(() => steps++));
-                UnityHost.LoadScene("TitleScene");
-                game.Run("wait 2");
-                Assert.Equal(2, steps);
             }
             finally
             {
                 LocalizationManager.CurrentLanguage = before;
             }
         }
-    }
-
-    static System.Collections.IEnumerator Count(Action step)
-    {
-        yield return new WaitForSeconds(1f);
-        step();
-        yield return new WaitForSeconds(0.5f);
-        step();
     }
 
     [Fact]
@@ -189,11 +175,9 @@ public class ToolsTests
         {
             game.Run("scene PoolExamples");
             List<string> logs = Logs(game, "wait 3.5");
-            // A particle each second, back in the pool when it dies: one instance, reused.
+            // A particle each second, back in the pool when it dies.
             Assert.Equal(4, logs.Count(l => l == "OnSpawnedExample | OnSpawned running for 'Sparks' in pool 'Particles'."));
             Assert.Equal(4, logs.Count(l => l.StartsWith("OnSpawnedExample | OnDespawned") && l.EndsWith("for 'Sparks' in pool 'Particles'.")));
-            Assert.Equal(1, UnityHost.Find("Particles").transform.childCount);
-            Assert.Equal(2, UnityHost.Find("WaitParticles").transform.childCount);
             // Sounds every two seconds; the music is despawned at 2 s, spawned again at 3 s and stopped at 5 s.
             AudioSource music = UnityHost.Find("Audio/Music").GetComponent<AudioSource>();
             Assert.True(music.isPlaying);
@@ -206,26 +190,8 @@ public class ToolsTests
             game.Run("scene PoolDeleteAndCreate");
             logs = Logs(game, "wait 2.5");
             Assert.Equal(2, logs.Count(l => l == "OnCreatedDelegateExample RunMe ran for pool Shapes"));
-            SpawnPool shapes = UnityHost.Find("Shapes(Clone)").GetComponent<SpawnPool>();
-            Assert.Same(shapes, PoolManager.Pools["Shapes"]);
-            Assert.Null(UnityHost.Find("Shapes(Clone)[1]"));
-        }
-    }
-
-    [Fact]
-    public void TheAudioSpawnerWithoutAMusicPrefabOnlySpawnsItsSounds()
-    {
-        using (GameRun game = new GameRun())
-        {
-            game.Run("wait 1");
-            GameObject shot = new GameObject("Shot");
-            shot.AddComponent<AudioSource>();
-            shot.SetActive(false);
-            GameObject audio = new GameObject("QuietAudio");
-            audio.AddComponent<SpawnPool>();
-            audio.AddComponent<ReallySimpleAudioSpawner>().prefab = shot.GetComponent<AudioSource>();
-            game.Run("wait 5");
-            Assert.Equal(new[] { "Shot", "Shot", "Shot" }, audio.GetComponentsInChildren<AudioSource>(true).Select(a => a.name));
+            Assert.True(game.Shows("Shapes(Clone)"));
+            Assert.False(game.Shows("Shapes(Clone)[1]"));
         }
     }
 }

@@ -146,8 +146,9 @@ public class BattleTests
         }
     }
 
+    // J40 loop play, and J06 level up: 20 experience a clear, so the fifth clear reaches Lv.2.
     [Fact]
-    public void ALoopOnAClearedStageReplaysItWithAutoPlayUntilTheLobby()
+    public void ALoopOnAClearedStageReplaysItWithAutoPlayUntilALevelUp()
     {
         using (GameRun game = new GameRun())
         {
@@ -176,9 +177,26 @@ public class BattleTests
             Assert.Equal("MainScene", UnityHost.CurrentScene);
             Assert.Equal(0, MainSceneMgr._StageData._CurrentIndex);
             Assert.True(MainSceneMgr.Singleton._MyChar.GetComponent<Player>()._AI.gameObject.activeSelf);
-            game.Run("tap MainUIMgr TouchAutoPlayBtn OFF", "tap MainUIMgr SetPause", "tap PauseUI(Clone) GotoLobby", "wait 3");
+
+            CharData c = MyUtil.GetCurrentCharData();
+            long cash = UserMgr.Singleton._Cash;
+            for (int i = 0; i < 600 && !game.Shows("LevelUp_UI"); i++)
+                game.Run("wait 1");
+            Assert.Equal(2, (int)c._Level);
+            Assert.Equal(0, (int)c._Exp);
+            Assert.True(game.Shows("StageClearUI(Clone)/_LevelUpEffect"));
+            Assert.Equal("Lv.1", Label("LevelUp_UI/_LevelUpInfo/Before"));
+            Assert.Equal("100", Label("LevelUp_UI/_LevelUpInfo/Coin"));
+            Assert.Equal(cash + 1, (long)UserMgr.Singleton._Cash);
+            game.Run("tap LevelUp_UI DestroyUI", "tap StageClearUI(Clone) GotoLobby", "wait 3");
             Assert.Equal("LobbyScene", UnityHost.CurrentScene);
             Assert.Equal(-1, (int)MainSceneMgr._LoopAdventure);
+
+            game.Run("tap MainBtn MakeUI MyCharUI", "wait 1", "tap MyCharUI ShowLevelUpInfoUI");
+            Assert.Equal("Lv.2", Label("_LevelUpInfoUI/_CurrentLvLabel"));
+            Assert.Equal("Lv.3", Label("_LevelUpInfoUI/_List/LevelUpInfoSlot[1]/_Level"));
+            Assert.False(game.Shows("_LevelUpInfoUI/_List/LevelUpInfoSlot[0]/_LockIcon"));
+            Assert.True(game.Shows("_LevelUpInfoUI/_List/LevelUpInfoSlot[1]/_LockIcon"));
         }
     }
 

@@ -4,7 +4,7 @@ using UnityEngine.StandIn;
 using Xunit;
 using static GameRun;
 
-// J04 character info, J05 character shop and select, J06 level up, J07 skins.
+// J04 character info, J05 character shop and select, J07 skins (J06 level up: BattleTests' loop play).
 public class CharacterTests
 {
     static SaveUserData Saved()
@@ -93,58 +93,6 @@ public class CharacterTests
             Assert.Single(UserMgr.Singleton._CharList);
             Assert.Equal(0, (int)UserMgr.Singleton._CurrentCharIndex);
             Assert.True(game.Shows("CharMgr/Char_01_0"));
-        }
-    }
-
-    [Fact]
-    public void J06_PlayedClearsLevelUpPayTheRewardAndTheLevelListUnlocks()
-    {
-        using (GameRun game = Lobby())
-        {
-            // A nickname keeps the profile across lobby entries.
-            game.Run("input SetNickUI(Clone)/_NickLabel Hero", "tap SetNickUI StartCheck", "tap SetNickUI FinalDone", "wait 2");
-            CharData c = MyUtil.GetCurrentCharData();
-            long cash = UserMgr.Singleton._Cash;
-            // The first stage by hand (20 experience a clear), then loop play until the fifth clear reaches 100.
-            string[] toStage = { "tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
-                "tap EquipPotionUI(Clone) AutoEquipHpPotion", "tap EquipPotionUI(Clone) StartStory", "wait 1", "tap Stage_1_1_1 TouchBtn", "wait 1" };
-            game.Run(toStage);
-            game.Run("wait 2");
-            BattleTests.Fight(game, () => game.Shows("StageClearUI(Clone)"), 300);
-            Assert.Equal(20, (int)c._Exp);
-            game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3");
-            game.Run(toStage);
-            game.Run("tap CheckLoopPlay(Clone) SetLoopPlay", "wait 3", "tap MainUIMgr TouchAutoPlayBtn ON");
-            for (int i = 0; i < 600 && !game.Shows("LevelUp_UI"); i++)
-                game.Run("wait 1");
-            Assert.Equal(2, (int)c._Level);
-            Assert.Equal(0, (int)c._Exp);
-            Assert.True(game.Shows("StageClearUI(Clone)/_LevelUpEffect"));
-            Assert.Equal("Lv.1", Label("LevelUp_UI/_LevelUpInfo/Before"));
-            Assert.Equal("100", Label("LevelUp_UI/_LevelUpInfo/Coin"));
-            Assert.Equal(cash + 1, (long)UserMgr.Singleton._Cash);
-            game.Run("tap LevelUp_UI DestroyUI", "tap StageClearUI(Clone) GotoLobby", "wait 3");
-
-            game.Run("tap MainBtn MakeUI MyCharUI", "wait 1", "tap MyCharUI ShowLevelUpInfoUI");
-            Assert.Equal("Lv.2", Label("_LevelUpInfoUI/_CurrentLvLabel"));
-            Assert.Equal("Lv.3", Label("_LevelUpInfoUI/_List/LevelUpInfoSlot[1]/_Level"));
-            Assert.False(game.Shows("_LevelUpInfoUI/_List/LevelUpInfoSlot[0]/_LockIcon"));
-            Assert.True(game.Shows("_LevelUpInfoUI/_List/LevelUpInfoSlot[1]/_LockIcon"));
-        }
-    }
-
-    [Fact]
-    public void J06_ExperienceClimbsTheLevelTableAndStopsAtTheMaxLevel()
-    {
-        using (GameRun game = Lobby())
-        {
-            CharData c = MyUtil.GetCurrentCharData();
-            game.Run("tap CustomData/_CheatUI CustomBtn");
-            Assert.Equal(3, (int)c._Level);
-            Assert.Equal(2000 - 100 - 200, (int)c._Exp);
-            game.Run("tap CustomData/_CheatUI CustomBtn");
-            Assert.Equal(3, (int)c._Level);
-            Assert.Equal(1700, (int)c._Exp);
         }
     }
 

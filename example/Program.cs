@@ -1,7 +1,8 @@
 // The Unity player's part: registers each scene's root objects (Scenes.txt), starts the game server
 // stand-in unless GAME_SERVER_URL is set, loads TitleScene, runs frames and reads the player's
 // commands from standard input: wait <s>, tap <object> <Method> [arg], input <object> <text>,
-// key <KeyCode>, dump [object], scene <name> (opens a scene as the editor does), quit.
+// key <KeyCode>, dump [object], scene <name> [<root> {values}] (opens a scene as the editor does, with the
+// inspector values given), quit.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -78,10 +79,11 @@ public static class ExampleHost
                 Console.WriteLine(UnityHost.Dump(words.Length > 1 ? command.Trim().Substring(5) : null));
                 break;
             case "scene":
-                UnityHost.LoadScene(words[1]);
+                UnityHost.LoadScene(words[1], words.Length > 2 ? words[2] : null);
                 UnityHost.Frame();
                 break;
             case "quit":
+                UnityHost.Quit();
                 return false;
             default:
                 Console.WriteLine("Unknown command: " + words[0]);
@@ -93,7 +95,7 @@ public static class ExampleHost
     public static void Stop()
     {
         if (!UnityHost.QuitRequested)
-            Application.Quit();
+            UnityHost.Quit();
         if (_Server != null)
             _Server.Stop();
     }

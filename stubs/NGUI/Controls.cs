@@ -12,7 +12,7 @@ public class UIButtonColor : UIWidgetContainer, IBlankOnLookup
 {
 }
 
-public class UIButton : UIButtonColor
+public class UIButton : UIButtonColor, IButton
 {
     public static UIButton current;
 
@@ -58,7 +58,7 @@ public class UISlider : UIProgressBar
 {
 }
 
-public class UIPopupList : UIWidgetContainer, IBlankOnLookup, IDumpText
+public class UIPopupList : UIWidgetContainer, IBlankOnLookup, IDumpText, ITextInput
 {
     public static UIPopupList current;
 
@@ -83,6 +83,13 @@ public class UIPopupList : UIWidgetContainer, IBlankOnLookup, IDumpText
     }
 
     public string DumpText { get { return mSelected ?? ""; } }
+
+    // The player picks an item of the list.
+    public void TypeText(string text)
+    {
+        if (!items.Contains(text)) throw new System.InvalidOperationException("'" + text + "' is not an item of " + name + ".");
+        value = text;
+    }
 }
 
 // Text entry: its value is shown by the label on this object or under it; the host types through ITextInput.

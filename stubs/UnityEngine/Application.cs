@@ -23,14 +23,11 @@ namespace UnityEngine
             Engine.Broadcast("OnApplicationPause", false);
         }
 
+        // The player shuts down at the end of the frame (Engine.Shutdown).
         public static void Quit()
         {
             Engine.Log("Application.Quit");
-            if (!Engine.s_Quit)
-            {
-                Engine.s_Quit = true;
-                Engine.Broadcast("OnApplicationQuit", null);
-            }
+            Engine.s_Quit = true;
         }
 
         public static AsyncOperation LoadLevelAsync(string levelName) { return Engine.RequestScene(levelName); }

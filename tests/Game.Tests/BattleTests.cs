@@ -100,13 +100,16 @@ public class BattleTests
             game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3");
             Assert.Equal("LobbyScene", UnityHost.CurrentScene);
             Assert.Empty(MainSceneMgr._StageData._StageCodeList);
+            OpenWorldMap(game);
+            game.Run("tap Stage_1_3_1/Btn TouchBtn", "wait 1");
+            Assert.False(game.Shows("CheckLoopPlay(Clone)"));
         }
     }
 
     [Fact]
     public void DeathInATooHardStageEndsInGameOverAndTheLobby()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             for (int i = 0; i < 9; i++)
                 game.Run("tap CustomData/_CheatUI StageClear");
@@ -196,7 +199,7 @@ public class BattleTests
     [Fact]
     public void ASweepOfAClearedStageSpendsATicketAndPaysWithoutABattle()
     {
-        using (GameRun game = Lobby(nick: "Hero"))
+        using (GameRun game = Lobby(nick: "Hero").WithPanel())
         {
             game.Run("tap CustomData/_CheatUI StageClear");
             OpenWorldMap(game);
@@ -228,7 +231,7 @@ public class BattleTests
     [Fact]
     public void TheEventCutPlaysOnceBeforeItsStageAndIsRecorded()
     {
-        using (GameRun game = Lobby(nick: "Hero"))
+        using (GameRun game = Lobby(nick: "Hero").WithPanel())
         {
             game.Run("tap CustomData/_CheatUI StageClear");
             OpenWorldMap(game);

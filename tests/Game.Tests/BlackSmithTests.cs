@@ -14,7 +14,7 @@ public class BlackSmithTests
     // then MakeManyItem (100 mails) or MakeItem (one).
     static GameRun Start(params (int type, int up, bool many)[] batches)
     {
-        GameRun game = Lobby();
+        GameRun game = Lobby().WithPanel();
         game.Run("tap CustomData/_CheatUI GetMoney", "tap CustomData/_CheatUI ShowGetItemUI", "wait 1");
         foreach ((int type, int up, bool many) in batches)
         {

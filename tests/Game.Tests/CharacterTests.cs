@@ -136,7 +136,7 @@ public class CharacterTests
     [Fact]
     public void J06_ExperienceClimbsTheLevelTableAndStopsAtTheMaxLevel()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             CharData c = MyUtil.GetCurrentCharData();
             game.Run("tap CustomData/_CheatUI CustomBtn");

@@ -57,6 +57,13 @@ public sealed class GameRun : IDisposable
             Run(Nick(nick));
     }
 
+    // The lobby opened again as the designer starts it from the editor, with the developer panel's switch on.
+    public GameRun WithPanel()
+    {
+        Run("scene LobbyScene CustomData {_CheatUIOff=true}", "wait 3");
+        return this;
+    }
+
     // A nickname typed, checked and confirmed on the nickname screen; a nickname keeps the profile across lobby entries.
     public static string[] Nick(string nick = "Hero")
     {

@@ -79,7 +79,7 @@ public class InventoryTests
     [Fact]
     public void UsingBagsTicketsAndBoxesGrantsTheirContentsAndTakesOne()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             foreach (string code in new[] { "Item_000101", "Item_000201", "Item_000301", "Item_000401" })
                 Mail(game, code);
@@ -101,7 +101,7 @@ public class InventoryTests
     [Fact]
     public void BuffFillsTheItemsPointsForCoinAndRemembersAutoBuff()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             Mail(game, "Item_000401");
             TakeMailAndOpenInventory(game);
@@ -130,7 +130,7 @@ public class InventoryTests
     [Fact]
     public void MergeTurnsPiecesIntoTheirResultAndSynthesisJoinsTwoCrystals()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             Mail(game, "Item_000032", "MakeManyItem");
             Mail(game, "Crystal_010101");
@@ -158,7 +158,7 @@ public class InventoryTests
     [Fact]
     public void SellDestroyAndBatchDestroyPayCoinAndStones()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             Mail(game, "Weapon_000001");
             Mail(game, "Weapon_000001");
@@ -206,7 +206,7 @@ public class InventoryTests
     [Fact]
     public void AFullInventoryKeepsTheBoxUnopened()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             Mail(game, "Item_000401");
             Mail(game, "Weapon_000001", "MakeManyItem");
@@ -226,7 +226,7 @@ public class InventoryTests
     [Fact]
     public void BuffWithoutEnoughCoinOpensTheShopPromptAndBuffsNothing()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             Mail(game, "Item_000401");
             TakeMailAndOpenInventory(game);
@@ -249,7 +249,7 @@ public class InventoryTests
     [Fact]
     public void TooFewPiecesOrCrystalsOfTwoLevelsAreRefused()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             Mail(game, "Item_000032");
             Mail(game, "Crystal_010101");

@@ -58,7 +58,7 @@ public class LobbyTests
             Assert.True(game.Shows("LobbyMainUI/_MainUI/MakeFreePetBtn"));
             Assert.True(game.Shows("LobbyMainUI/_MainUI/MyServerTime"));
 
-            game.Run("tap CustomData/_CheatUI GetMoney", "tap MainBtn ShowMyInventory", "tap MainBtn ShowMyMessageUI", "tap LobbyBtn ShowPotalUI", "wait 1");
+            game.WithPanel().Run("tap CustomData/_CheatUI GetMoney", "tap MainBtn ShowMyInventory", "tap MainBtn ShowMyMessageUI", "tap LobbyBtn ShowPotalUI", "wait 1");
             Assert.Equal("13,000", Label("TopInfoScript/_CoinLabel"));
             Assert.True(game.Shows("MyInventory_UI(Clone)") && game.Shows("MessageUI(Clone)") && game.Shows("PotalUI(Clone)"));
 
@@ -191,7 +191,7 @@ public class LobbyTests
         {
             first = game.DataDir;
             game.Login("Saver1", "GooglePlayLogin");
-            game.Run("tap CustomData/_CheatUI GetMoney", "tap MainBtn MakeUI ETCMenuUI", "wait 1", "tap ETCMenuUI TouchCloudSave", "wait 1", "tap SystemAlert_UI TouchDone", "wait 5");
+            game.WithPanel().Run("tap CustomData/_CheatUI GetMoney", "tap MainBtn MakeUI ETCMenuUI", "wait 1", "tap ETCMenuUI TouchCloudSave", "wait 1", "tap SystemAlert_UI TouchDone", "wait 5");
             using (JsonDocument store = JsonDocument.Parse(File.ReadAllText(Path.Combine(first, "Server", "store.json"))))
                 code = store.RootElement.GetProperty("Backups").EnumerateObject().Single().Name;
         }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using JsonFx.Json;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -20,7 +19,7 @@ public class ModesTests
     [Fact]
     public void J41_DungeonTeamOrderFloorKeyClearBoxAndReset()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             // Input: a second character bought in the shop, keys and levels from the developer panel.
             game.Run("tap MainBtn MakeUI MyCharUI", "wait 1", "tap MyCharUI TouchChangeCharBtn", "wait 1",
@@ -84,7 +83,7 @@ public class ModesTests
     [Fact]
     public void J40_TheDungeonLoopSpendsAKeyPerFloorUntilTheKeysRunOut()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             game.Run("tap CustomData/_CheatUI GetKey", "tap CustomData/_CheatUI CustomBtn", "tap CustomData/_CheatUI CustomBtn");
             FirstFloor(game);
@@ -122,7 +121,7 @@ public class ModesTests
     [Fact]
     public void J39_InTheDungeonTheRunEndsOnlyWhenTheLastCharacterFalls()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             // Two characters at level 1, with keys from the developer panel.
             game.Run("tap MainBtn MakeUI MyCharUI", "wait 1", "tap MyCharUI TouchChangeCharBtn", "wait 1",
@@ -146,20 +145,11 @@ public class ModesTests
         }
     }
 
-    // The operator's seed of the PvP opponents, as LeagueMgr.ResetPvpPlayerList writes it: copies of
-    // the current player named Bot_n, in the table of league level 1.
+    // The operator's seed of the PvP opponents, with the designer's switch on the league scene: ten
+    // copies of the current player named Bot_n in the table of each league level.
     static void SeedOpponents(GameRun game)
     {
-        LeaguePlayerList bots = new LeaguePlayerList();
-        for (int i = 0; i < 9; i++)
-        {
-            ServerPlayer p = MyUtil.GetCurrentMyServerPlayer();
-            p.Nick = "Bot_" + (i + 1);
-            p._UniqueID = "bot" + i;
-            bots.List.Add(p);
-        }
-        Directory.CreateDirectory(Path.Combine(game.DataDir, "Server", "Pvp"));
-        File.WriteAllText(Path.Combine(game.DataDir, "Server", "Pvp", MyUtil.GetCountryCode() + "_1.txt"), Zipper.ZipString(JsonWriter.Serialize(bots)));
+        game.Run("scene LeagueScene LeagueMgr {_ResetServerPlayerList=true}", "wait 5");
     }
 
     // The season started on the server's day given (its last day is six days later).
@@ -177,7 +167,7 @@ public class ModesTests
         {
             SeedOpponents(game);
             // Input: levels from the developer panel after the seed, so the player outclasses the bots.
-            game.Run("tap CustomData/_CheatUI CustomBtn", "tap CustomData/_CheatUI CustomBtn");
+            game.WithPanel().Run("tap CustomData/_CheatUI CustomBtn", "tap CustomData/_CheatUI CustomBtn");
             SeasonStarted(0);
             game.Run("tap LobbyBtn ShowPotalUI", "wait 1", ToLeague, "wait 5");
             Assert.Equal("LeagueScene", UnityHost.CurrentScene);
@@ -195,10 +185,10 @@ public class ModesTests
             Assert.Equal(1, (int)d._WinCount);
             Assert.Equal(0, (int)d._LoseCount);
             Assert.Equal(20, (int)d._Exp);
-            // The match wrote the player into the opponents' table: nine bots and the player.
+            // The match wrote the player into the opponents' table of ten.
             LeaguePlayerList table = JsonReader.Deserialize<LeaguePlayerList>(Zipper.UnzipString(game.Server("Pvp/" + MyUtil.GetCountryCode() + "_1.txt")));
             Assert.Equal(10, table.List.Count);
-            Assert.Contains(table.List, p => p._UniqueID == (string)UserMgr.Singleton._UniqueId);
+            Assert.Contains(table.List, p => p.Nick == (string)UserMgr.Singleton._Nick);
 
             game.Run("tap LeagueResultUI(Clone) TouchExit", "wait 5");
             Assert.Equal("LeagueScene", UnityHost.CurrentScene);
@@ -211,7 +201,7 @@ public class ModesTests
     [Fact]
     public void J42_TitlesRankPagesAndTheSeasonEnd()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             game.Run("tap CustomData/_CheatUI GetMoney");
             SeasonStarted(6);

@@ -64,7 +64,7 @@ public class QuestTests
     [Fact]
     public void J25_BonusNewListAndGivingUp()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             // The panel's experience makes a hero strong enough for the deliveries.
             game.Run(Nick());
@@ -161,7 +161,7 @@ public class QuestTests
     [Fact]
     public void J27_CoinAchievementPaysCashAndMovesToTheNextGoal()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             MyAchievementData coins = UserMgr.Singleton._AchievementList.Single(a => a._AchievementCode == "Achievement_10");
             List<int> reward = G2U._Achievement_DB.GetRow("Achievement_10")._Reward;
@@ -230,7 +230,7 @@ public class QuestTests
     [Fact]
     public void J29_MailFromTheTestPanelMovesIntoTheInventory()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             game.Run("tap CustomData/_CheatUI ShowGetItemUI", "wait 1", "tap TestGetItemUI(Clone) MakeItem", "tap TestGetItemUI(Clone) DestroyUI");
             Assert.Equal(1, Mail("Weapon_000001"));
@@ -248,7 +248,7 @@ public class QuestTests
     [Fact]
     public void J29_AFullInventoryKeepsTheRestOfTheMail()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             game.Run("tap CustomData/_CheatUI ShowGetItemUI", "wait 1", "tap TestGetItemUI(Clone) MakeManyItem", "tap TestGetItemUI(Clone) DestroyUI");
             Assert.Equal(100, Mail("Weapon_000001"));
@@ -258,6 +258,20 @@ public class QuestTests
             Assert.Equal(0, MyUtil.GetInventoryEmptySlot());
             Assert.Equal(100 - free, Mail("Weapon_000001"));
             Assert.Equal("The inventory is full.", Label("Alert_UI(Clone)/_TextLabel"));
+        }
+    }
+
+    [Fact]
+    public void J29_MailTakenBeforeQuittingIsInTheBagAfterARestart()
+    {
+        GameRun game = Lobby(nick: "Hero").WithPanel();
+        game.Run("tap CustomData/_CheatUI ShowGetItemUI", "wait 1", "tap TestGetItemUI(Clone) MakeItem", "tap TestGetItemUI(Clone) DestroyUI");
+        int bag = Count("Weapon_000001") + 1;
+        game.Run("tap MainBtn ShowMyMessageUI", "wait 1", "tap MessageUI(Clone) AllGetMessage", "quit");
+        using (game = Lobby(game.DataDir, button: "GotoLobby"))
+        {
+            Assert.Equal(bag, Count("Weapon_000001"));
+            Assert.Empty(UserMgr.Singleton._MessageList);
         }
     }
 }

@@ -178,7 +178,7 @@ public class ShopTests
     [Fact]
     public void GoldBoxAtFullPointsAndNoDrawWithAFullMailbox()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             for (int i = 0; i < 8; i++)
                 game.Run("tap CustomData/_CheatUI GetCrystal");

@@ -18,7 +18,7 @@ public class StoryTests
     [Fact]
     public void TheStoryBeforeAThemesFirstStageIsRecordedThenTheStageStarts()
     {
-        using (GameRun game = Lobby(nick: "Hero"))
+        using (GameRun game = Lobby(nick: "Hero").WithPanel())
         {
             StageClear(game, 10);
             StageListUI._ThemeCode = string.Empty; // a delivery taken in an earlier test of this process leaves its theme
@@ -60,7 +60,7 @@ public class StoryTests
     [Fact]
     public void ALockedMenuSaysWhatToClearFirstUntilItOpens()
     {
-        using (GameRun game = Lobby(nick: "Hero"))
+        using (GameRun game = Lobby(nick: "Hero").WithPanel())
         {
             game.Run("tap PotalBtn TouchLock");
             Assert.Equal("Clear stage 1-2 first.", game.TakeAlert("wait 0.1"));
@@ -83,7 +83,7 @@ public class StoryTests
     [Fact]
     public void ASweepOnADeliveryStageIsRefused()
     {
-        using (GameRun game = Lobby(nick: "Hero"))
+        using (GameRun game = Lobby(nick: "Hero").WithPanel())
         {
             // Sweep tickets from the developer panel's item browser, by mail.
             game.Run("tap CustomData/_CheatUI ShowGetItemUI", "wait 1");

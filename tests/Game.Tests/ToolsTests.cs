@@ -46,7 +46,7 @@ public class ToolsTests
     [Fact]
     public void TheDeveloperPanelGivesWhatItsButtonsSay()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             EquipWeapon(game);
             UserMgr u = UserMgr.Singleton;
@@ -80,7 +80,7 @@ public class ToolsTests
         {
             dir = game.DataDir;
             game.Login("Alice");
-            game.Run(Panel + "GetMoney", "wait 1");
+            game.WithPanel().Run(Panel + "GetMoney", "wait 1");
             Assert.NotEqual("", ObscuredPrefs.GetString("UserData"));
             game.Run(Panel + "StartReset", "wait 1");
             Assert.True(UnityHost.QuitRequested);
@@ -97,7 +97,7 @@ public class ToolsTests
     [Fact]
     public void StartEnchantItemSkipsItemsAlreadyAtPlusTen()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             EquipWeapon(game);
             game.Run(Enumerable.Repeat(Panel + "StartEnchantItem", 10).ToArray());
@@ -123,7 +123,7 @@ public class ToolsTests
                 Assert.Equal(new[] { "One", "Two" }, logs.Where(l => l == "One" || l == "Two"));
                 UIPopupList popup = UnityHost.Find("LanguagePopup").GetComponent<UIPopupList>();
                 Assert.Equal(LocalizationManager.GetAllLanguages(), popup.items);
-                popup.value = "Japanese";
+                game.Run("input LanguagePopup Japanese");
                 Assert.Equal("Japanese", LocalizationManager.CurrentLanguage);
                 game.Run("tap dfSetLanguage OnMouseUp");
                 Assert.Equal("Korean", LocalizationManager.CurrentLanguage);

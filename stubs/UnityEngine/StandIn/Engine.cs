@@ -27,6 +27,7 @@ namespace UnityEngine.StandIn
 
         internal static string s_Scene = "";
         internal static bool s_Quit;
+        static bool s_ShutDown;
         internal static string s_DataDir = "";
         internal static string s_ServerUrl;
         internal static string s_Version = "1.0";
@@ -770,6 +771,28 @@ namespace UnityEngine.StandIn
             Coroutines.Tick(true);
             ProcessDestroys();
             LoadPendingScene();
+            if (s_Quit)
+                Shutdown();
+        }
+
+        // The player quits at the end of the frame: OnApplicationQuit to every script, then every object is disabled and destroyed.
+        internal static void Shutdown()
+        {
+            if (s_ShutDown)
+                return;
+            s_ShutDown = true;
+            Broadcast("OnApplicationQuit", null);
+            foreach (GameObject go in s_Roots.ToArray())
+                if (go.activeInHierarchy)
+                    Deactivated(go);
+            DestroyAll();
+        }
+
+        static void DestroyAll()
+        {
+            for (int guard = 0; guard < 5 && s_Roots.Count > 0; guard++)
+                foreach (GameObject go in s_Roots.ToArray())
+                    DestroyGameObject(go);
         }
 
         static void RunStarts()
@@ -778,24 +801,35 @@ namespace UnityEngine.StandIn
             {
                 bool any = false;
                 foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-                {
-                    if (mb.m_Started || !mb.m_Awake || mb.m_Destroyed || !mb.m_Enabled || !mb.m_GameObject.activeInHierarchy || DestroyPending(mb))
-                        continue;
-                    // One destroyed in its Awake (a later singleton copy) never starts.
-                    if (IndexOfRef(s_PendingDestroy, mb) >= 0 || IndexOfRef(s_PendingDestroy, mb.m_GameObject) >= 0)
-                        continue;
-                    mb.m_Started = true;
-                    any = true;
-                    MethodInfo m = Method(mb.GetType(), "Start", 0);
-                    if (m == null)
-                        continue;
-                    object r = Call(mb, m, null);
-                    if (r is IEnumerator && !mb.m_Destroyed)
-                        Coroutines.Start(mb, (IEnumerator)r, null);
-                }
+                    any |= StartOne(mb);
                 if (!any)
                     break;
             }
+        }
+
+        // What the player touches is on screen, so its scripts have had Start.
+        internal static void StartObject(GameObject go)
+        {
+            foreach (Component c in go.m_Components.ToArray())
+                if (c is MonoBehaviour)
+                    StartOne((MonoBehaviour)c);
+        }
+
+        static bool StartOne(MonoBehaviour mb)
+        {
+            if (mb.m_Started || !mb.m_Awake || mb.m_Destroyed || !mb.m_Enabled || !mb.m_GameObject.activeInHierarchy || DestroyPending(mb))
+                return false;
+            // One destroyed in its Awake (a later singleton copy) never starts.
+            if (IndexOfRef(s_PendingDestroy, mb) >= 0 || IndexOfRef(s_PendingDestroy, mb.m_GameObject) >= 0)
+                return false;
+            mb.m_Started = true;
+            MethodInfo m = Method(mb.GetType(), "Start", 0);
+            if (m == null)
+                return true;
+            object r = Call(mb, m, null);
+            if (r is IEnumerator && !mb.m_Destroyed)
+                Coroutines.Start(mb, (IEnumerator)r, null);
+            return true;
         }
 
         // As in Unity, a script whose object was destroyed before its first frame (e.g. in Awake) never gets Start.
@@ -887,9 +921,7 @@ namespace UnityEngine.StandIn
 
         internal static void Clear()
         {
-            for (int guard = 0; guard < 5 && s_Roots.Count > 0; guard++)
-                foreach (GameObject go in s_Roots.ToArray())
-                    DestroyGameObject(go);
+            DestroyAll();
             s_PendingDestroy.Clear();
             s_Roots.Clear();
             s_Behaviours.Clear();
@@ -902,7 +934,7 @@ namespace UnityEngine.StandIn
             s_Delta = 0f;
             s_TimeScale = 1f;
             s_Scene = "";
-            s_Quit = false;
+            s_Quit = s_ShutDown = false;
         }
     }
 }

@@ -10,7 +10,10 @@ namespace UnityEngine.StandIn
         string DumpText { get; }
     }
 
-    // A text field the host can type into.
+    // A button: while disabled, the host's tap on its object does nothing.
+    public interface IButton { }
+
+    // A text field or a list of choices the host can type into.
     public interface ITextInput
     {
         void TypeText(string text);

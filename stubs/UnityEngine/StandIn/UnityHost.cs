@@ -40,20 +40,33 @@ namespace UnityEngine.StandIn
             Placeholders.LoadList(Path.Combine(AppContext.BaseDirectory, "Resources", "Resources.txt"));
         }
 
-        // Destroys every object and forgets scenes, coroutines, time, input and prefs, so a test can Boot again.
+        // Forgets the prefs, destroys every object and forgets scenes, coroutines, time, input and prefs, so a test can Boot again.
         public static void Reset()
         {
+            // Prefs first: what is saved only on quit is lost when the run just stops.
+            PlayerPrefs.Unload();
             Engine.Clear();
             Placeholders.Clear();
             Input.Clear();
-            PlayerPrefs.Unload();
         }
 
         public static void RegisterScene(string name, IEnumerable<string> lines) { Placeholders.RegisterScene(name, lines); }
 
-        public static void LoadScene(string name) { Engine.RequestScene(name); }
+        // A line of inspector values, `<root>[ > <child>] {values}`, applies to that object for this load only.
+        public static void LoadScene(string name, string values = null)
+        {
+            Placeholders.ValuesForLoad(name, values);
+            Engine.RequestScene(name);
+        }
 
         public static void Frame() { Engine.Frame(); }
+
+        // The player quits now, as at the end of a frame.
+        public static void Quit()
+        {
+            Application.Quit();
+            Engine.Shutdown();
+        }
 
         public static void Advance(float seconds)
         {
@@ -117,29 +130,38 @@ namespace UnityEngine.StandIn
             return go;
         }
 
-        // What a wired NGUI button does: call that method on the first script of the object that has it.
+        // What a wired NGUI button does: call that method on the first script of the object, or of the nearest object
+        // above it, that has it; a disabled button on the object ignores the tap.
         // A GameObject argument names an active object, else a prefab of the resource list (an inspector reference).
         public static object Tap(string nameOrPath, string method, string arg = null)
         {
             GameObject go = Require(nameOrPath);
-            foreach (Component c in go.m_Components.ToArray())
+            Behaviour button = go.Find(typeof(IButton)) as Behaviour;
+            if (button != null && !button.enabled)
             {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb == null || mb.m_Destroyed)
-                    continue;
-                MethodInfo m = Engine.MethodLoose(mb.GetType(), method, arg == null ? 0 : 1);
-                if (m == null)
-                    continue;
-                object[] args = null;
-                ParameterInfo[] ps = m.GetParameters();
-                if (ps.Length == 1)
-                    args = new[] { ConvertArg(arg, ps[0].ParameterType) };
-                object r = Engine.Call(mb, m, args);
-                if (r is IEnumerator)
-                    return Coroutines.Start(mb, (IEnumerator)r, method);
-                return r;
+                Engine.Log("Tap refused: the button of '" + nameOrPath + "' is disabled.");
+                return null;
             }
-            throw new InvalidOperationException("No script on '" + nameOrPath + "' has a method '" + method + "'.");
+            Engine.StartObject(go);
+            for (Transform t = go.m_Transform; !ReferenceEquals(t, null); t = t.m_Parent)
+                foreach (Component c in t.m_GameObject.m_Components.ToArray())
+                {
+                    MonoBehaviour mb = c as MonoBehaviour;
+                    if (mb == null || mb.m_Destroyed)
+                        continue;
+                    MethodInfo m = Engine.MethodLoose(mb.GetType(), method, arg == null ? 0 : 1);
+                    if (m == null)
+                        continue;
+                    object[] args = null;
+                    ParameterInfo[] ps = m.GetParameters();
+                    if (ps.Length == 1)
+                        args = new[] { ConvertArg(arg, ps[0].ParameterType) };
+                    object r = Engine.Call(mb, m, args);
+                    if (r is IEnumerator)
+                        return Coroutines.Start(mb, (IEnumerator)r, method);
+                    return r;
+                }
+            throw new InvalidOperationException("No script on '" + nameOrPath + "' or above it has a method '" + method + "'.");
         }
 
         static object ConvertArg(string arg, Type type)
@@ -156,6 +178,7 @@ namespace UnityEngine.StandIn
         public static void Type(string nameOrPath, string text)
         {
             GameObject go = Require(nameOrPath);
+            Engine.StartObject(go);
             List<Component> list = new List<Component>();
             Engine.CollectInChildren(go, false, list);
             foreach (Component c in list)

@@ -10,7 +10,6 @@ namespace I2.Loc
     public static class LocalizationManager
     {
         public static List<ILocalizationParamsManager> ParamManagers = new List<ILocalizationParamsManager>();
-        public static event Action OnLocalizeEvent;
 
         private static List<string> mLanguages;
         private static Dictionary<string, List<string>> mTerms;
@@ -32,8 +31,6 @@ namespace I2.Loc
                 if (value == mCurrentLanguage)
                     return;
                 mCurrentLanguage = value;
-                if (OnLocalizeEvent != null)
-                    OnLocalizeEvent();
             }
         }
 

@@ -4,15 +4,7 @@ using System.Globalization;
 using UnityEngine;
 using UnityEngine.StandIn;
 
-public class UIWidgetContainer : MonoBehaviour
-{
-}
-
-public class UIButtonColor : UIWidgetContainer, IBlankOnLookup
-{
-}
-
-public class UIButton : UIButtonColor, IButton
+public class UIButton : MonoBehaviour, IBlankOnLookup, IButton
 {
     public static UIButton current;
 
@@ -28,7 +20,7 @@ public class UIButton : UIButtonColor, IButton
     }
 }
 
-public class UIProgressBar : UIWidgetContainer, IBlankOnLookup, IDumpText
+public class UIProgressBar : MonoBehaviour, IBlankOnLookup, IDumpText
 {
     public static UIProgressBar current;
 
@@ -58,7 +50,7 @@ public class UISlider : UIProgressBar
 {
 }
 
-public class UIPopupList : UIWidgetContainer, IBlankOnLookup, IDumpText, ITextInput
+public class UIPopupList : MonoBehaviour, IBlankOnLookup, IDumpText, ITextInput
 {
     public static UIPopupList current;
 
@@ -93,13 +85,11 @@ public class UIPopupList : UIWidgetContainer, IBlankOnLookup, IDumpText, ITextIn
 }
 
 // Text entry: its value is shown by the label on this object or under it; the host types through ITextInput.
-public class UIInput : UIWidgetContainer, IBlankOnLookup, IDumpText, ITextInput
+public class UIInput : MonoBehaviour, IBlankOnLookup, IDumpText, ITextInput
 {
     public static UIInput current;
 
     public UILabel label;
-
-    public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
@@ -115,7 +105,10 @@ public class UIInput : UIWidgetContainer, IBlankOnLookup, IDumpText, ITextInput
             mValue = value;
             if (label == null) label = GetComponentInChildren<UILabel>();
             if (label != null) label.text = value;
-            Fire(onChange);
+            UIInput old = current;
+            current = this;
+            try { EventDelegate.Execute(onChange); }
+            finally { current = old; }
         }
     }
 
@@ -124,15 +117,6 @@ public class UIInput : UIWidgetContainer, IBlankOnLookup, IDumpText, ITextInput
     public void TypeText(string text)
     {
         value = text;
-        Fire(onSubmit);
-    }
-
-    void Fire(List<EventDelegate> list)
-    {
-        UIInput old = current;
-        current = this;
-        try { EventDelegate.Execute(list); }
-        finally { current = old; }
     }
 }
 

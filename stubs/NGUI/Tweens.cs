@@ -145,12 +145,11 @@ public class TweenAlpha : UITweener
     }
 }
 
-// Shows the label's text a few characters at a time (charsPerSecond, unscaled game time), then fires onFinished.
+// Shows the label's text 20 characters a second (unscaled game time), then fires onFinished.
 public class TypewriterEffect : MonoBehaviour, IBlankOnLookup
 {
     public static TypewriterEffect current;
 
-    public int charsPerSecond = 20;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     UILabel mLabel;
@@ -200,7 +199,7 @@ public class TypewriterEffect : MonoBehaviour, IBlankOnLookup
             mFullText = mLabel != null ? mLabel.text : "";
             mShown = 0f;
         }
-        mShown += UITweener.DeltaTime(true) * charsPerSecond;
+        mShown += UITweener.DeltaTime(true) * 20f;
         int count = (int)mShown;
         if (count >= mFullText.Length)
         {

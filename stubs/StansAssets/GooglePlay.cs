@@ -51,7 +51,6 @@ public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
 {
     // What the game sent, for a reader of the run (never read by the game).
     public readonly List<string> UnlockedAchievements = new List<string>();
-    public readonly List<KeyValuePair<string, long>> SubmittedScores = new List<KeyValuePair<string, long>>();
 
     public void UnlockAchievementById(string achievementId)
     {
@@ -61,7 +60,6 @@ public class GooglePlayManager : SA.Common.Pattern.Singleton<GooglePlayManager>
 
     public void SubmitScore(string leaderboardName, long score)
     {
-        SubmittedScores.Add(new KeyValuePair<string, long>(leaderboardName, score));
         Debug.Log("[GooglePlay] score " + score + " submitted to leaderboard " + leaderboardName);
     }
 }

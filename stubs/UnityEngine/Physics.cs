@@ -1,4 +1,4 @@
-// Stand-in for Unity's 3D physics: Rigidbody (moves by its velocity), Box/Sphere/Capsule colliders and trigger messages.
+// Stand-in for Unity's 3D physics: Rigidbody (moves by its velocity), Box/Sphere colliders and trigger messages.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -42,22 +42,6 @@ namespace UnityEngine
 
         internal override float Radius(Vector3 scale) { return radius * MaxAbs(scale); }
         internal override Vector3 HalfSize(Vector3 scale) { float r = Radius(scale); return new Vector3(r, r, r); }
-    }
-
-    public sealed class CapsuleCollider : Collider
-    {
-        public float radius = 0.5f;
-        public float height = 2f;
-        public int direction = 1;
-
-        internal override Vector3 HalfSize(Vector3 scale)
-        {
-            float r = radius * MaxAbs(scale);
-            Vector3 h = new Vector3(r, r, r);
-            float len = Math.Max(height * 0.5f, radius) * Math.Abs(direction == 0 ? scale.x : direction == 1 ? scale.y : scale.z);
-            if (direction == 0) h.x = len; else if (direction == 1) h.y = len; else h.z = len;
-            return h;
-        }
     }
 }
 

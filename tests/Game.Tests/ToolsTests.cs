@@ -45,7 +45,7 @@ public class ToolsTests
     [Fact]
     public void TheDeveloperPanelGivesWhatItsButtonsSay()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             EquipWeapon(game);
             UserMgr u = UserMgr.Singleton;
@@ -81,7 +81,7 @@ public class ToolsTests
         {
             dir = game.DataDir;
             game.Login("Alice");
-            game.Run(Panel + "GetMoney", "wait 1");
+            game.WithPanel().Run(Panel + "GetMoney", "wait 1");
             Assert.NotEqual("", ObscuredPrefs.GetString("UserData"));
             game.Run(Panel + "StartReset", "wait 1");
             Assert.True(UnityHost.QuitRequested);
@@ -98,7 +98,7 @@ public class ToolsTests
     [Fact]
     public void StartEnchantItemSkipsItemsAlreadyAtPlusTen()
     {
-        using (GameRun game = Lobby())
+        using (GameRun game = Lobby().WithPanel())
         {
             EquipWeapon(game);
             game.Run(Enumerable.Repeat(Panel + "StartEnchantItem", 10).ToArray());
@@ -124,7 +124,7 @@ public class ToolsTests
                 Assert.Equal(new[] { "One", "Two" }, logs.Where(l => l == "One" || l == "Two"));
                 UIPopupList popup = UnityHost.Find("LanguagePopup").GetComponent<UIPopupList>();
                 Assert.Equal(LocalizationManager.GetAllLanguages(), popup.items);
-                popup.value = "Japanese";
+                game.Run("input LanguagePopup Japanese");
                 Assert.Equal("Japanese", LocalizationManager.CurrentLanguage);
                 game.Run("tap dfSetLanguage OnMouseUp");
                 Assert.Equal("Korean", LocalizationManager.CurrentLanguage);

@@ -126,7 +126,7 @@ public class BlackSmithTests
                 game.Run("tap " + List + " TouchItem " + List + "/_ItemList/ItemSlot(Clone)[" + i + "]");
             List<int> ids = UnityHost.Find(List).GetComponent<BlackSmithInfoUI>()._UniqueIDList;
             Assert.Equal(10, ids.Count);
-            Assert.Contains("No_Sel_01", game.TakeAlert());
+            Assert.Equal("You can select up to 10 items.", game.TakeAlert());
             // Level 2 (50 exp) is the smith's last: the items after it are kept.
             int exp = 0, given = 0;
             foreach (int id in ids)
@@ -322,7 +322,7 @@ public class BlackSmithTests
             game.Run("tap MainBtn MakeUI UI/BlackSmith/Evolution/EvolutionUI", "wait 1");
             int weapon = Item("Weapon_000001")._UniqueId;
             Select(game, "EvolutionUI(Clone)", weapon);
-            Assert.Contains("No_Evol_01", game.TakeAlert());
+            Assert.Equal("Enchant this item to +1 first.", game.TakeAlert());
             Assert.False(game.Shows("EvolutionDetailUI(Clone)"));
 
             // +1 costs the one stone; five are needed to evolve.

@@ -47,7 +47,8 @@ public class ModesTests
             Assert.Equal(10, (int)MainSceneMgr._StageData._Floor);
             Assert.False((bool)UserMgr.Singleton._ClearDungeonFloorIndex[0]._Floor);
             Assert.Equal(2, UserMgr.Singleton._ClearDungeonFloorIndex.Count);
-            // The floor's box (DungeonBox_01: 1-2 keys) and its sand (Item_000060 or Item_000061).
+            // The floor's box (DungeonBox_01: 1-2 keys), opened 1.5 s after the clear screen, and its sand (Item_000060 or Item_000061).
+            game.Run("wait 2");
             Assert.InRange(Count("Item_000500"), 10, 11);
             Assert.Equal(1, Count("Item_000060") + Count("Item_000061"));
 

@@ -322,13 +322,13 @@ public class ShopTests
 
             game.Run("tap MainBtn MakeUI UI/Lobby/Shop/CoinCrystalShopUI", "wait 1", "tap CoinCrystalShopUI ShowCoinList",
                 "tap CoinCrystalShopUI TouchSlot Coin_02", "tap SystemAlert_UI TouchDone", "wait 0.1");
-            Assert.Contains("NoCash_01", Alerts());
+            Assert.Contains("Not enough rubies.", Alerts());
             Assert.Equal(100, Cash);
             game.Run("wait 0.2", "tap Alert_UI(Clone)/Close OnClick");
 
             game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
                 "tap EquipPotionUI StartStory", "wait 0.1");
-            Assert.Contains("NoPotion_Alert_01", Alerts());
+            Assert.Contains("You have no potions equipped. Start anyway?", Alerts());
             Assert.False(game.Shows("StageListUI"));
             game.Run("tap SystemAlert_UI TouchDone", "wait 1");
             Assert.True(game.Shows("StageListUI"));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -71,6 +72,11 @@ public class BattleTests
         using (GameRun game = new GameRun())
         {
             ToWorldMap(game);
+            game.Run("tap StageListUI(Clone) TouchThemeLevelBtn Hard", "wait 1");
+            Assert.True(game.Shows("Stage_1001_1_1"));
+            Assert.True(game.Shows("Stage_1001_2_1"));
+            Assert.False(game.Shows("Stage_1_1_1"));
+            game.Run("tap StageListUI(Clone) TouchThemeLevelBtn Normal", "wait 1");
             Assert.False(game.Shows("Stage_1_1_1/_Lock"));
             Assert.True(game.Shows("Stage_1_2_1/_Lock"));
             CharData me = MyUtil.GetCurrentCharData();
@@ -176,7 +182,21 @@ public class BattleTests
             Assert.Equal("MainScene", UnityHost.CurrentScene);
             Assert.Equal(0, MainSceneMgr._StageData._CurrentIndex);
             Assert.True(MainSceneMgr.Singleton._MyChar.GetComponent<Player>()._AI.gameObject.activeSelf);
-            game.Run("tap MainUIMgr TouchAutoPlayBtn OFF", "tap MainUIMgr SetPause", "tap PauseUI(Clone) GotoLobby", "wait 3");
+
+            // The other plays of the ten run on by themselves, whichever door the players walk into, until the loop button is back.
+            List<string> log = new List<string>();
+            Action<string> h = log.Add;
+            UnityHost.Log += h;
+            try
+            {
+                for (int i = 0; i < 1500 && !game.Shows("_AdventureRewardUI/LoopPlay"); i++)
+                    game.Run("wait 1");
+            }
+            finally { UnityHost.Log -= h; }
+            Assert.DoesNotContain(log, l => l.StartsWith("Error"));
+            Assert.Equal(0, (int)MainSceneMgr._LoopAdventure);
+            Assert.True(game.Shows("StageClearUI(Clone)/_AdventureRewardUI/LoopPlay"));
+            game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3");
             Assert.Equal("LobbyScene", UnityHost.CurrentScene);
             Assert.Equal(-1, (int)MainSceneMgr._LoopAdventure);
         }

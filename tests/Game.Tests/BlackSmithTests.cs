@@ -300,7 +300,7 @@ public class BlackSmithTests
             Assert.Equal(1, (int)Data(weapon)._EnchantCount);
             int stones = Count(Stones), catalysts = Count(Catalysts), items = UserMgr.Singleton._Inventory.Count;
             long coin = Coins;
-            game.Run("tap EnchantDetailUI(Clone) DestroyUI", "tap MainBtn MakeUI UI/BlackSmith/Evolution/EvolutionUI", "wait 1");
+            game.Run("tap EnchantDetailUI(Clone) DestroyUI", "wait 1", "tap EnchantUI(Clone)/Close OnClick", "tap MainBtn MakeUI UI/BlackSmith/Evolution/EvolutionUI", "wait 1");
             Select(game, "EvolutionUI(Clone)", weapon);
             game.Run("tap EvolutionDetailUI(Clone) StartEvolution", "wait 8");
             Assert.Null(Data(weapon));
@@ -311,6 +311,8 @@ public class BlackSmithTests
             Assert.Equal(catalysts - 1, Count(Catalysts));
             game.Run("tap EvolutionDetailUI(Clone) DestroyUI", "wait 1");
             Assert.True(game.Shows("EvolutionUI(Clone)"));
+            game.Run("tap EvolutionUI(Clone)/Close OnClick");
+            Assert.False(game.Shows("EvolutionUI(Clone)"));
         }
     }
 
@@ -319,7 +321,15 @@ public class BlackSmithTests
     {
         using (GameRun game = Start((3, 3, false), (2, 0, true)))
         {
-            game.Run("tap MainBtn MakeUI UI/BlackSmith/Evolution/EvolutionUI", "wait 1");
+            game.Run("tap MainBtn MakeUI UI/BlackSmith/Evolution/EvolutionUI", "wait 1", "tap EvolutionUI(Clone) ShowEvolInfoUI");
+            // The info panel has a line for each level of the Evolution table, each with its enchant need.
+            Transform info = UnityHost.Find("EvolutionUI(Clone)/InfoUI/UI").transform;
+            Assert.Equal(3, info.Find("LvInfo").childCount);
+            Assert.Equal(3, info.Find("EnchantInfo").childCount);
+            Assert.All(info.GetComponentsInChildren<UILabel>(), l => Assert.NotEqual("", l.text));
+            Assert.DoesNotContain(info.GetComponentsInChildren<UILabel>(), l => l.text == "Coming Soon");
+            game.Run("wait 1", "tap EvolutionUI(Clone)/InfoUI/Close OnClick");
+            Assert.False(game.Shows("EvolutionUI(Clone)/InfoUI"));
             int weapon = Item("Weapon_000001")._UniqueId;
             Select(game, "EvolutionUI(Clone)", weapon);
             Assert.Contains("No_Evol_01", game.TakeAlert());
@@ -329,7 +339,7 @@ public class BlackSmithTests
             game.Run("tap MainBtn MakeUI UI/BlackSmith/EnchantUI", "wait 1");
             Enchant(game, weapon, 0);
             Assert.Equal(1, (int)Data(weapon)._EnchantCount);
-            game.Run("tap EnchantDetailUI(Clone) DestroyUI", "tap MainBtn MakeUI UI/BlackSmith/Evolution/EvolutionUI", "wait 1");
+            game.Run("tap EnchantDetailUI(Clone) DestroyUI", "wait 1", "tap EnchantUI(Clone)/Close OnClick", "tap MainBtn MakeUI UI/BlackSmith/Evolution/EvolutionUI", "wait 1");
             Select(game, "EvolutionUI(Clone)", weapon);
             long coin = Coins;
             game.Run("tap EvolutionDetailUI(Clone) StartEvolution", "wait 8");

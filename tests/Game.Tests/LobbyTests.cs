@@ -57,10 +57,16 @@ public class LobbyTests
             Assert.Equal("100", Label("TopInfoScript/_CashLabel"));
             Assert.True(game.Shows("LobbyMainUI/_MainUI/MakeFreePetBtn"));
             Assert.True(game.Shows("LobbyMainUI/_MainUI/MyServerTime"));
+            Assert.False(game.Shows("MyServerTime/_LockLoadingUI") || game.Shows("MyServerTime/_LoadingUI") || game.Shows("ChatUI/_Loading"));
+            Assert.False(game.Shows("LobbyBtn/DetailBtn"));
+            game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn");
+            Assert.True(game.Shows("LobbyBtn/DetailBtn"));
 
             game.Run("tap CustomData/_CheatUI GetMoney", "tap MainBtn ShowMyInventory", "tap MainBtn ShowMyMessageUI", "tap LobbyBtn ShowPotalUI", "wait 1");
             Assert.Equal("13,000", Label("TopInfoScript/_CoinLabel"));
             Assert.True(game.Shows("MyInventory_UI(Clone)") && game.Shows("MessageUI(Clone)") && game.Shows("PotalUI(Clone)"));
+            game.Run("tap MyInventory_UI(Clone)/Close OnClick", "tap MessageUI(Clone)/Close OnClick", "tap PotalUI(Clone)/Close OnClick");
+            Assert.False(game.Shows("MyInventory_UI(Clone)") || game.Shows("MessageUI(Clone)") || game.Shows("PotalUI(Clone)"));
 
             game.Run("key Escape", "wait 1", "key Escape", "wait 1");
             Assert.Equal(1, Count("LobbyMainUI/_MainUI", "GameOffUI(Clone)"));

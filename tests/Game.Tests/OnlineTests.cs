@@ -107,6 +107,8 @@ public class OnlineTests
             Assert.Equal("1.", Label("FreeBoardUI(Clone)/_List/FreeBoard_Slot(Clone)/Num"));
             Assert.Equal("First post", Label("FreeBoardUI(Clone)/_List/FreeBoard_Slot(Clone)/Text"));
             Assert.NotEqual("", game.Server("IB/TXT/FreeBoard_01_usd.txt"));
+            game.Run("tap FreeBoardUI(Clone)/Close OnClick");
+            Assert.False(game.Shows("FreeBoardUI(Clone)"));
         }
     }
 

@@ -142,6 +142,8 @@ public class QuestTests
                 game.Run("tap QuestUI(Clone) TouchReload");
             quest = UserMgr.Singleton._MyQuestData;
             Assert.Equal(MyQuestCode.Buy_Item_01, quest._QuestCode);
+            game.Run("tap QuestUI(Clone)/Close OnClick");
+            Assert.False(game.Shows("QuestUI(Clone)"));
 
             game.Run("tap MainBtn MakeUI ShopUI", "tap ShopUI(Clone) ShowPotionShopUI", "wait 1",
                      "tap PotionShopUI(Clone) ShowItemInfo PotionShopUI(Clone)/_ItemList/Item_000001");
@@ -149,11 +151,41 @@ public class QuestTests
                 game.Run("tap PotionShopUI(Clone) TouchBuyBtn");
             Assert.Equal((int)quest._Goal, (int)quest._CurrentValue);
 
-            game.Run("tap QuestUI(Clone) TouchGetRewardBtn", "wait 1");
+            game.Run("tap PotionShopUI(Clone)/Close OnClick", "tap ShopUI(Clone)/Close OnClick", "tap MainBtn MakeUI QuestUI", "wait 1",
+                     "tap QuestUI(Clone) TouchGetRewardBtn", "wait 1");
             Assert.Equal(exp + (int)quest._RewardExp, (int)MyUtil.GetCurrentCharData()._Exp);
             Assert.Equal((int)quest._RewardCount, Mail(quest._RewardItemCode));
             Assert.Equal(1, (int)UserMgr.Singleton._MyQuestData._CompleteQuestCount);
             Assert.Equal(0, (int)UserMgr.Singleton._MyQuestData._CurrentValue);
+            Assert.False(game.Shows("QuestUI(Clone)"));
+            Assert.True(game.Shows("AutoHide_Alert"));
+            game.Run("wait 2");
+            Assert.False(game.Shows("AutoHide_Alert"));
+        }
+    }
+
+    [Fact]
+    public void J26_FinishingWithCrystalsTakesTheirCostAndIsRefusedWithoutThem()
+    {
+        using (GameRun game = Lobby())
+        {
+            // Two coin bags of 50 crystals spend all 100.
+            game.Run("tap MainBtn MakeUI UI/Lobby/Shop/CoinCrystalShopUI", "wait 1", "tap CoinCrystalShopUI ShowCoinList");
+            for (int i = 0; i < 2; i++)
+                game.Run("tap CoinCrystalShopUI TouchSlot Coin_01", "tap SystemAlert_UI TouchDone", "wait 1");
+            Assert.Equal(0, Cash);
+            game.Run("tap CoinCrystalShopUI(Clone)/Close OnClick", "tap MainBtn MakeUI QuestUI", "wait 1");
+            Assert.Equal("10", Label("QuestUI(Clone)/_CashCostLabel"));
+            game.Run("tap QuestUI(Clone) TouchCashDone", "wait 1");
+            Assert.True(game.Shows("GotoShopUI(Clone)"));
+            Assert.Equal(0, (int)UserMgr.Singleton._MyQuestData._CompleteQuestCount);
+            Assert.Empty(UserMgr.Singleton._MessageList);
+
+            MyQuestData quest = UserMgr.Singleton._MyQuestData;
+            game.Run("tap GotoShopUI(Clone) DestroyUI", "tap CustomData/_CheatUI GetCrystal", "tap QuestUI(Clone) TouchCashDone", "wait 1");
+            Assert.Equal(100 - 10, Cash);
+            Assert.Equal(1, (int)UserMgr.Singleton._MyQuestData._CompleteQuestCount);
+            Assert.Equal((int)quest._RewardCount, Mail(quest._RewardItemCode));
             Assert.False(game.Shows("QuestUI(Clone)"));
         }
     }
@@ -177,6 +209,8 @@ public class QuestTests
             game.Run("tap CustomData/_CheatUI GetMoney", "tap AchievementUI(Clone) TouchAllDone");
             Assert.Equal(cash + reward[0] + reward[1], Cash);
             Assert.Equal(3, (int)coins._Lv);
+            game.Run("tap AchievementUI(Clone)/Close OnClick");
+            Assert.False(game.Shows("AchievementUI(Clone)"));
         }
     }
 
@@ -242,6 +276,14 @@ public class QuestTests
             Assert.Equal(before + 1, MyUtil.GetItemCountFromInventory("Weapon_000001"));
             Assert.Empty(UserMgr.Singleton._MessageList);
             Assert.True(game.Shows("MessageUI(Clone)/UI/NoMessage"));
+
+            // Closed and opened again, the mailbox lists the mail that came in meanwhile.
+            game.Run("tap MessageUI(Clone)/Close OnClick");
+            Assert.False(game.Shows("MessageUI(Clone)"));
+            game.Run("tap CustomData/_CheatUI ShowGetItemUI", "wait 1", "tap TestGetItemUI(Clone) MakeItem", "tap TestGetItemUI(Clone) DestroyUI",
+                     "tap MainBtn ShowMyMessageUI", "wait 1");
+            Assert.True(game.Shows("MessageUI(Clone)/_List/MessageSlot(Clone)"));
+            Assert.False(game.Shows("MessageUI(Clone)/UI/NoMessage"));
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -71,6 +72,11 @@ public class BattleTests
         using (GameRun game = new GameRun())
         {
             ToWorldMap(game);
+            game.Run("tap StageListUI(Clone) TouchThemeLevelBtn Hard", "wait 1");
+            Assert.True(game.Shows("Stage_1001_1_1"));
+            Assert.True(game.Shows("Stage_1001_2_1"));
+            Assert.False(game.Shows("Stage_1_1_1"));
+            game.Run("tap StageListUI(Clone) TouchThemeLevelBtn Normal", "wait 1");
             Assert.False(game.Shows("Stage_1_1_1/_Lock"));
             Assert.True(game.Shows("Stage_1_2_1/_Lock"));
             CharData me = MyUtil.GetCurrentCharData();
@@ -181,17 +187,32 @@ public class BattleTests
             Assert.Equal(0, MainSceneMgr._StageData._CurrentIndex);
             Assert.True(MainSceneMgr.Singleton._MyChar.GetComponent<Player>()._AI.gameObject.activeSelf);
 
+            // The other plays of the ten run on by themselves, whichever door the players walk into, until the loop button is back;
+            // the fifth clear levels up.
             CharData c = MyUtil.GetCurrentCharData();
             long cash = UserMgr.Singleton._Cash;
-            for (int i = 0; i < 600 && !game.Shows("LevelUp_UI"); i++)
-                game.Run("wait 1");
-            Assert.Equal(2, (int)c._Level);
-            Assert.Equal(0, (int)c._Exp);
-            Assert.True(game.Shows("StageClearUI(Clone)/_LevelUpEffect"));
-            Assert.Equal("Lv.1", Label("LevelUp_UI/_LevelUpInfo/Before"));
-            Assert.Equal("100", Label("LevelUp_UI/_LevelUpInfo/Coin"));
-            Assert.Equal(cash + 1, (long)UserMgr.Singleton._Cash);
-            game.Run("tap LevelUp_UI DestroyUI", "tap StageClearUI(Clone) GotoLobby", "wait 3");
+            List<string> log = new List<string>();
+            Action<string> h = log.Add;
+            UnityHost.Log += h;
+            try
+            {
+                for (int i = 0; i < 600 && !game.Shows("LevelUp_UI"); i++)
+                    game.Run("wait 1");
+                Assert.Equal(2, (int)c._Level);
+                Assert.Equal(0, (int)c._Exp);
+                Assert.True(game.Shows("StageClearUI(Clone)/_LevelUpEffect"));
+                Assert.Equal("Lv.1", Label("LevelUp_UI/_LevelUpInfo/Before"));
+                Assert.Equal("100", Label("LevelUp_UI/_LevelUpInfo/Coin"));
+                Assert.Equal(cash + 1, (long)UserMgr.Singleton._Cash);
+                game.Run("tap LevelUp_UI DestroyUI");
+                for (int i = 0; i < 1500 && !game.Shows("_AdventureRewardUI/LoopPlay"); i++)
+                    game.Run("wait 1");
+            }
+            finally { UnityHost.Log -= h; }
+            Assert.DoesNotContain(log, l => l.StartsWith("Error"));
+            Assert.Equal(0, (int)MainSceneMgr._LoopAdventure);
+            Assert.True(game.Shows("StageClearUI(Clone)/_AdventureRewardUI/LoopPlay"));
+            game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3");
             Assert.Equal("LobbyScene", UnityHost.CurrentScene);
             Assert.Equal(-1, (int)MainSceneMgr._LoopAdventure);
 

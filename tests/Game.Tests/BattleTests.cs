@@ -76,7 +76,9 @@ public class BattleTests
             Assert.True(game.Shows("Stage_1001_1_1"));
             Assert.True(game.Shows("Stage_1001_2_1"));
             Assert.False(game.Shows("Stage_1_1_1"));
-            game.Run("tap StageListUI(Clone) TouchThemeLevelBtn Normal", "wait 1");
+            game.Run("tap StageListUI(Clone) TouchThemeLevelBtn Normal", "tap StageListUI(Clone) TouchThemeBtn 2", "wait 1");
+            Assert.True(game.Shows("Stage_2_0_1"));
+            game.Run("tap StageListUI(Clone) TouchThemeBtn 1", "wait 1");
             Assert.False(game.Shows("Stage_1_1_1/_Lock"));
             Assert.True(game.Shows("Stage_1_2_1/_Lock"));
             CharData me = MyUtil.GetCurrentCharData();

@@ -25,7 +25,7 @@ public class StoryTests
             game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
                 "tap EquipPotionUI(Clone) AutoEquipHpPotion", "tap EquipPotionUI(Clone) StartStory", "wait 1");
             Assert.True(game.Shows("Stage_2_1_1/_NormalUI/Story"));
-            Assert.False(game.Shows("Stage_2_2_1"));
+            Assert.True(game.Shows("Stage_2_2_1/_Lock"));
             game.Run("tap Stage_2_1_1 TouchBtn", "wait 1", "tap WarningStageUI(Clone) TouchGoOn", "wait 1", "tap CheckLoopPlay(Clone) DestroyUI", "wait 1");
             Assert.Contains("Story_Stage_2_1_1", Codes);
             Assert.Equal("[000000]The forest ahead is full of slimes.", Label("Story_UI(Clone)/_TextLabel"));

@@ -137,9 +137,8 @@ public class DungeonFloorUI : MonoBehaviour {
 		int _SpecialIndex = MyUtil.GetSpecialDungeonIndex ();
 		for(int i=0; i<UserMgr.Singleton._ClearDungeonFloorIndex.Count; i++)
 		{
-			// Only the floor exactly at the special index is skipped here, while the cost skips
-			// every multiple of it.
-			if(i == _SpecialIndex)
+			// The same floors as the cost skips: every nonzero multiple of the special index.
+			if(i != 0 && i % _SpecialIndex == 0)
 				continue;
 
 			if(!UserMgr.Singleton._ClearDungeonFloorIndex[i]._Floor)	

@@ -131,9 +131,8 @@ public class MonthPackageUI : MonoBehaviour{
     {
         string[] _DateStrArr = MonthPackageCode.Split(',');
         System.DateTime _LateDate = System.DateTime.Parse(_DateStrArr[2]);
-        // The code is removed only on the end date itself; a claim on a later day leaves it in the
-        // list.
-        if(MyServerTime._CurrentTime.Date == _LateDate.Date)
+        // A claim on or after the end date removes the code.
+        if(MyServerTime._CurrentTime.Date >= _LateDate.Date)
         {
             UserMgr.Singleton._EventCodeList.Remove(MonthPackageCode);
         }

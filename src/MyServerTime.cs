@@ -116,10 +116,10 @@ public class MyServerTime : MonoBehaviour
         TimeSpan _GapTime = _EndTime - _CurrentTime;
         if (_GapTime <= TimeSpan.Parse("00:00:00"))
         {
-            UserMgr.Singleton.ResetDailyContents();
             // Today's date at midnight becomes the new start, so the next reset falls on the
-            // following midnight.
+            // following midnight; it is set first so the reset's save keeps it.
             UserMgr.Singleton._StartTime = DateTime.Parse(_CurrentTime.ToShortDateString()).ToString();
+            UserMgr.Singleton.ResetDailyContents();
         }
     }
 

@@ -116,7 +116,7 @@ public class PotionShopUI : MonoBehaviour {
 		{
 			ItemData _AddItemData = UserMgr.Singleton.AddItemToInventory( _ItemCode, 1);
 			
-			// A null result means the item was not added, yet the coins have already been taken.
+			// A null result means the item was not added; the coins taken are given back.
 			if( _AddItemData != null)
 			{
 				MyUtil.ShowAlertWithLocalizeKey( AlertType.AutoHide, "BuyAlert_01");
@@ -128,6 +128,8 @@ public class PotionShopUI : MonoBehaviour {
 			}
 			else
 			{
+				UserMgr.Singleton._Coin += _BuyPrice;
+				UserMgr.Singleton.LoadTopInfo();
 				MyUtil.ShowAlertWithLocalizeKey( AlertType.Red, "BuyAlert_02");
 			}
 		}

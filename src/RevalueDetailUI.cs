@@ -93,6 +93,7 @@ public class RevalueDetailUI : MonoBehaviour {
 
         // Enchant bonuses are re-applied on top of the new base stats.
         _ItemData = MyUtil.OverwriteEquipmentEnchant(_ItemData, _ItemData._EnchantCount);
+        MyUtil.OverwriteInventoryItem(_UniqueID, _ItemData);
 
         _ChangeEffectUI.SetActive(false);
         _ChangeEffectUI.SetActive(true);

@@ -84,6 +84,7 @@ public class SetNickUI : MonoBehaviour
 				// load-done screen appears.
 				text = Zipper.UnzipString(text);
 				UserMgr.Singleton.SetUserDataFromString(text);
+				UserMgr.Singleton._CloudSave = false;
 				UserMgr.Singleton.SaveUserData();
 				SimpleScript.MakeObjectWithParent("UI/Lobby/GameLoadDoneUI", MyUtil.GetMainUI());
 			}

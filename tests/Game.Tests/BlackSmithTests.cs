@@ -267,14 +267,18 @@ public class BlackSmithTests
     [Fact]
     public void J17_RevalueRerollsTheBaseStatsForCash()
     {
-        using (GameRun game = Start((0, 2, true)))
+        using (GameRun game = Start((3, 3, true), (0, 2, true), (2, 2, true)))
         {
-            game.Run("tap MainBtn MakeUI UI/BlackSmith/RevalueUI", "wait 1");
+            // A +1 weapon: its enchant bonus follows the re-rolled base stats.
             int weapon = Item("Weapon_000003")._UniqueId;
+            game.Run("tap MainBtn MakeUI UI/BlackSmith/EnchantUI", "wait 1");
+            Enchant(game, weapon, 0.3f);
+            game.Run("tap EnchantDetailUI(Clone) DestroyUI", "wait 1", "tap MainBtn MakeUI UI/BlackSmith/RevalueUI", "wait 1");
             int atk = Data(weapon)._PassiveData._ATK;
             Select(game, "RevalueUI(Clone)", weapon);
             game.Run("tap RevalueDetailUI(Clone) TouchStartBtn", "wait 3");
             Assert.NotEqual(atk, (int)Data(weapon)._PassiveData._ATK);
+            Assert.Equal((int)MyUtil.OverwriteEquipmentEnchant(Data(weapon), 1)._EnchantATK, (int)Data(weapon)._EnchantATK);
             Assert.Equal(100 - 3, (int)UserMgr.Singleton._Cash);
 
             // Tapped on until the cash runs out: the last tap is refused and opens the shop prompt.

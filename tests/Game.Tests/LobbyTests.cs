@@ -114,6 +114,7 @@ public class LobbyTests
             Assert.Equal(0, (int)UserMgr.Singleton._MyQuestData._CompleteQuestCount);
             Assert.Equal(0, (int)UserMgr.Singleton._MyDeliveryData._ResetCount);
             Assert.Equal(MyServerTime._CurrentTime.Date, DateTime.Parse(UserMgr.Singleton._StartTime).Date);
+            Assert.Equal(MyServerTime._CurrentTime.Date, DateTime.Parse(JsonDocument.Parse(Saved()).RootElement.GetProperty("_StartTime").GetString()).Date);
         }
     }
 
@@ -212,6 +213,7 @@ public class LobbyTests
             game.Run("input _CodeObj " + code, "tap SetNickUI TouchCheckCode", "wait 1");
             Assert.Equal("Saver1", (string)UserMgr.Singleton._Nick);
             Assert.Equal(13000, (int)UserMgr.Singleton._Coin);
+            Assert.False((bool)UserMgr.Singleton._CloudSave);
             Assert.True(game.Shows("GameLoadDoneUI(Clone)"));
         }
     }

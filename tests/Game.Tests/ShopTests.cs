@@ -136,6 +136,12 @@ public class ShopTests
             game.Run("wait 1");
             Assert.Equal(130, Cash);
             Assert.True(game.Shows("MonthPackageUI/_NoPackage"));
+
+            // A claim after the end date pays once more and removes the package.
+            MyServerTime._CurrentTime = MyServerTime._CurrentTime.AddDays(31);
+            SimpleScript.MakeObjectWithParent("UI/Lobby/MonthPackageUI", MyUtil.GetMainUI());
+            game.Run("wait 1");
+            Assert.DoesNotContain(User._EventCodeList, c => ((string)c).StartsWith("month_package_01,"));
         }
         // The month package is not one-time, so it does not count towards removing the banner.
         List<string> log = new List<string>();
@@ -318,6 +324,7 @@ public class ShopTests
                 "tap PotionShopUI ShowItemInfo Item_000050", "tap PotionShopUI TouchBuyBtn", "wait 0.1");
             Assert.Contains("The inventory is full.", Alerts());
             Assert.Equal(0, MyUtil.GetItemCountFromInventory("Item_000050"));
+            Assert.Equal(3000, Coins);
             game.Run("wait 0.2", "tap Alert_UI(Clone)/Close OnClick");
 
             game.Run("tap MainBtn MakeUI UI/Lobby/Shop/CoinCrystalShopUI", "wait 1", "tap CoinCrystalShopUI ShowCoinList",

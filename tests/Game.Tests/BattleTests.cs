@@ -17,8 +17,7 @@ public class BattleTests
 
     static void OpenWorldMap(GameRun game)
     {
-        game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
-            "tap EquipPotionUI(Clone) AutoEquipHpPotion", "tap EquipPotionUI(Clone) StartStory", "wait 1");
+        game.Run(StageList);
     }
 
     // Plays by hand as a player who watches the screen: steers with the arrow keys toward the

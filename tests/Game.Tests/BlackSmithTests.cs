@@ -262,7 +262,7 @@ public class BlackSmithTests
     {
         using (GameRun game = Start((3, 3, true), (0, 2, true), (2, 2, true)))
         {
-            // A +1 weapon: its enchant bonus follows the re-rolled base stats.
+            // A +1 weapon: its enchant bonus stays a tenth of the re-rolled base ATK.
             int weapon = Item("Weapon_000003")._UniqueId;
             game.Run("tap MainBtn MakeUI UI/BlackSmith/EnchantUI", "wait 1");
             Enchant(game, weapon, 0.3f);
@@ -271,7 +271,7 @@ public class BlackSmithTests
             Select(game, "RevalueUI(Clone)", weapon);
             game.Run("tap RevalueDetailUI(Clone) TouchStartBtn", "wait 3");
             Assert.NotEqual(atk, (int)Data(weapon)._PassiveData._ATK);
-            Assert.Equal((int)MyUtil.OverwriteEquipmentEnchant(Data(weapon), 1)._EnchantATK, (int)Data(weapon)._EnchantATK);
+            Assert.Equal((int)Data(weapon)._PassiveData._ATK / 10, (int)Data(weapon)._EnchantATK);
             Assert.Equal(100 - 3, (int)UserMgr.Singleton._Cash);
 
             // Tapped on until the cash runs out: the last tap is refused and opens the shop prompt.

@@ -30,11 +30,18 @@ public sealed class GameRun : IDisposable
         ExampleHost.Start();
     }
 
+    // One command a line; a string may hold several lines.
     public void Run(params string[] commands)
     {
         foreach (string c in commands)
-            ExampleHost.Run(c);
+            foreach (string line in c.Split('\n'))
+                ExampleHost.Run(line);
     }
+
+    // The lobby's board and one of its menus; the world map's loadout goes on to the stage list with the potions put on.
+    public const string QuestBoard = "tap LobbyBtn ShowMasterDetailBoard LobbyBtn\ntap LobbyBtn ShowQuestBoard\nwait 1";
+    public const string WorldMap = "tap LobbyBtn ShowMasterDetailBoard LobbyBtn\ntap LobbyBtn ShowWorldMapUI\nwait 1";
+    public const string StageList = WorldMap + "\ntap EquipPotionUI(Clone) AutoEquipHpPotion\ntap EquipPotionUI(Clone) StartStory\nwait 1";
 
     public bool Shows(string nameOrPath)
     {

@@ -119,8 +119,7 @@ public class InventoryTests
             Assert.False(game.Shows("BuffUI"));
 
             // A battle run wears the points down (11 to 20 a run); some are left, so auto buff waits.
-            game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1", "tap EquipPotionUI(Clone) AutoEquipHpPotion",
-                     "tap EquipPotionUI(Clone) StartStory", "wait 1", "tap Stage_1_1_1 TouchBtn", "wait 3");
+            game.Run(StageList, "tap Stage_1_1_1 TouchBtn", "wait 3");
             BattleTests.Fight(game, () => game.Shows("StageClearUI(Clone)"), 300);
             game.Run("wait 1");
             Assert.InRange((int)MyUtil.GetInventoryDataWithUniqueID((int)fresh._UniqueId)._ItemData._BuffPoint, 80, 89);

@@ -152,8 +152,7 @@ public class LobbyTests
             Assert.Equal(1, PlayerPrefs.GetInt("SFX"));
             Assert.True(game.Shows("ETCMenuUI(Clone)/_SFXIcon/Off"));
 
-            game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1", "tap EquipPotionUI(Clone) AutoEquipHpPotion",
-                "tap EquipPotionUI(Clone) StartStory", "wait 1", "tap Stage_1_1_1 TouchBtn", "wait 3");
+            game.Run(StageList, "tap Stage_1_1_1 TouchBtn", "wait 3");
             Assert.Equal("MainScene", UnityHost.CurrentScene);
             Assert.Equal("Theme_01", Music().clip.name);
             Assert.True(Music().isPlaying);

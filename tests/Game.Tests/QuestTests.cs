@@ -43,7 +43,7 @@ public class QuestTests
     {
         using (GameRun game = Lobby())
         {
-            game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowQuestBoard", "wait 1");
+            game.Run(QuestBoard);
             Assert.Equal(MyUtil.GetConfigDB()._MaxDeliveryCount, UnityHost.Find("DeliveryBoard_UI(Clone)/_QuestListGrid").transform.childCount);
             DeliveryData first = Deliveries[0];
             Assert.Equal(first._RewardCoin.ToString("n0"), Label("DeliverySlot(Clone)/_RewardCoinLabel"));
@@ -70,7 +70,7 @@ public class QuestTests
             game.Run(Nick());
             game.Run("tap CustomData/_CheatUI CustomBtn");
             MyDeliveryData board = UserMgr.Singleton._MyDeliveryData;
-            game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowQuestBoard", "wait 1");
+            game.Run(QuestBoard);
             int cash = Cash;
             game.Run("tap DeliveryBoard_UI(Clone) TouchCompleteBtn");
             Assert.Equal("Clear every delivery first.", Label("Alert_UI(Clone)/_TextLabel"));
@@ -88,8 +88,7 @@ public class QuestTests
             Assert.True(game.Shows("GotoShopUI(Clone)"));
             Assert.Equal(1, (int)board._ResetCount);
 
-            game.Run("tap DeliverySlot(Clone) TouchSlot", "tap DetailDeliveryPageUI(Clone) TouchAccept", "wait 1",
-                     "tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowQuestBoard", "wait 1");
+            game.Run("tap DeliverySlot(Clone) TouchSlot", "tap DetailDeliveryPageUI(Clone) TouchAccept", "wait 1", QuestBoard);
             Assert.True(game.Shows("CancelDeliveryUI(Clone)"));
             Assert.False(game.Shows("DeliveryBoard_UI(Clone)"));
             game.Run("tap CancelDeliveryUI(Clone) SetUnAccept", "wait 1");
@@ -100,8 +99,7 @@ public class QuestTests
             {
                 long coin = UserMgr.Singleton._Coin;
                 int keys = MyUtil.GetItemCountFromInventory("Item_000500");
-                game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowQuestBoard", "wait 1",
-                         "tap DeliverySlot(Clone)[" + i + "] TouchSlot", "tap DetailDeliveryPageUI(Clone) TouchAccept", "wait 1");
+                game.Run(QuestBoard, "tap DeliverySlot(Clone)[" + i + "] TouchSlot", "tap DetailDeliveryPageUI(Clone) TouchAccept", "wait 1");
                 DeliveryData d = Deliveries.Single(x => x._Accept);
                 game.Run("tap StartDeliveryUI(Clone) TouchGotoDelivery", "wait 1", "tap EquipPotionUI(Clone) AutoEquipHpPotion",
                          "tap EquipPotionUI(Clone) StartStory", "wait 1", "tap " + d._StageCode + " TouchBtn", "wait 3");
@@ -114,8 +112,7 @@ public class QuestTests
                 game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3");
             }
             cash = Cash;
-            game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowQuestBoard", "wait 1",
-                     "tap DeliveryBoard_UI(Clone) TouchCompleteBtn", "wait 1");
+            game.Run(QuestBoard, "tap DeliveryBoard_UI(Clone) TouchCompleteBtn", "wait 1");
             Assert.Equal(cash + (int)board._RewardCash, Cash);
             Assert.True(board._isDoneReward);
             Assert.False(game.Shows("DeliveryBoard_UI(Clone)/DeliveryCompleteReward"));
@@ -241,17 +238,14 @@ public class QuestTests
             Assert.NotEqual("???", grid.GetChild(0).Find("_Name").GetComponent<UILabel>().text);
             Assert.Equal("???", grid.GetChild(1).Find("_Name").GetComponent<UILabel>().text);
 
-            game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
-                     "tap EquipPotionUI(Clone) AutoEquipHpPotion", "tap EquipPotionUI(Clone) StartStory", "wait 1",
-                     "tap StageListUI(Clone) ShowMonsterBookUI", "wait 1");
+            game.Run(StageList, "tap StageListUI(Clone) ShowMonsterBookUI", "wait 1");
             Assert.True(game.Shows("MonsterBookUI(Clone)/_NoSlot"));
             Assert.Equal(0, UnityHost.Find("MonsterBookUI(Clone)/_Grid").transform.childCount);
 
             // After a battle the monsters met are listed, and a slot opens its detail.
             game.Run("tap Stage_1_1_1 TouchBtn", "wait 3");
             BattleTests.Fight(game, () => game.Shows("StageClearUI(Clone)"), 300);
-            game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3", "tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
-                     "tap EquipPotionUI(Clone) StartStory", "wait 1", "tap StageListUI(Clone) ShowMonsterBookUI", "wait 1");
+            game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3", WorldMap, "tap EquipPotionUI(Clone) StartStory", "wait 1", "tap StageListUI(Clone) ShowMonsterBookUI", "wait 1");
             Assert.Contains("Slime_01", UserMgr.Singleton._MonsterBookList.ConvertAll(x => (string)x));
             Assert.Equal(UserMgr.Singleton._MonsterBookList.Count, UnityHost.Find("MonsterBookUI(Clone)/_Grid").transform.childCount);
             Assert.False(game.Shows("MonsterBookUI(Clone)/_NoSlot"));
@@ -262,28 +256,33 @@ public class QuestTests
     }
 
     [Fact]
-    public void J29_MailFromTheTestPanelMovesIntoTheInventory()
+    public void J29_MailFromTheTestPanelMovesIntoTheInventoryAndStaysThereAfterQuitting()
     {
-        using (GameRun game = Lobby().WithPanel())
+        GameRun game = Lobby(nick: "Hero").WithPanel();
+        string[] mail = { "tap CustomData/_CheatUI ShowGetItemUI", "wait 1", "tap TestGetItemUI(Clone) MakeItem", "tap TestGetItemUI(Clone) DestroyUI" };
+        game.Run(mail);
+        Assert.Equal(1, Mail("Weapon_000001"));
+        int bag = Count("Weapon_000001");
+
+        game.Run("tap MainBtn ShowMyMessageUI", "wait 1");
+        Assert.False(game.Shows("MessageUI(Clone)/UI/NoMessage"));
+        game.Run("tap MessageSlot(Clone) TouchGetBtn");
+        Assert.Equal(bag + 1, Count("Weapon_000001"));
+        Assert.Empty(UserMgr.Singleton._MessageList);
+        Assert.True(game.Shows("MessageUI(Clone)/UI/NoMessage"));
+
+        // Closed and opened again, the mailbox lists the mail that came in meanwhile; what is taken before quitting is kept.
+        game.Run("tap MessageUI(Clone)/Close OnClick");
+        Assert.False(game.Shows("MessageUI(Clone)"));
+        game.Run(mail);
+        game.Run("tap MainBtn ShowMyMessageUI", "wait 1");
+        Assert.True(game.Shows("MessageUI(Clone)/_List/MessageSlot(Clone)"));
+        Assert.False(game.Shows("MessageUI(Clone)/UI/NoMessage"));
+        game.Run("tap MessageUI(Clone) AllGetMessage", "quit");
+        using (game = Lobby(game.DataDir, button: "GotoLobby"))
         {
-            game.Run("tap CustomData/_CheatUI ShowGetItemUI", "wait 1", "tap TestGetItemUI(Clone) MakeItem", "tap TestGetItemUI(Clone) DestroyUI");
-            Assert.Equal(1, Mail("Weapon_000001"));
-            int before = MyUtil.GetItemCountFromInventory("Weapon_000001");
-
-            game.Run("tap MainBtn ShowMyMessageUI", "wait 1");
-            Assert.False(game.Shows("MessageUI(Clone)/UI/NoMessage"));
-            game.Run("tap MessageSlot(Clone) TouchGetBtn");
-            Assert.Equal(before + 1, MyUtil.GetItemCountFromInventory("Weapon_000001"));
+            Assert.Equal(bag + 2, Count("Weapon_000001"));
             Assert.Empty(UserMgr.Singleton._MessageList);
-            Assert.True(game.Shows("MessageUI(Clone)/UI/NoMessage"));
-
-            // Closed and opened again, the mailbox lists the mail that came in meanwhile.
-            game.Run("tap MessageUI(Clone)/Close OnClick");
-            Assert.False(game.Shows("MessageUI(Clone)"));
-            game.Run("tap CustomData/_CheatUI ShowGetItemUI", "wait 1", "tap TestGetItemUI(Clone) MakeItem", "tap TestGetItemUI(Clone) DestroyUI",
-                     "tap MainBtn ShowMyMessageUI", "wait 1");
-            Assert.True(game.Shows("MessageUI(Clone)/_List/MessageSlot(Clone)"));
-            Assert.False(game.Shows("MessageUI(Clone)/UI/NoMessage"));
         }
     }
 
@@ -300,20 +299,6 @@ public class QuestTests
             Assert.Equal(0, MyUtil.GetInventoryEmptySlot());
             Assert.Equal(100 - free, Mail("Weapon_000001"));
             Assert.Equal("The inventory is full.", Label("Alert_UI(Clone)/_TextLabel"));
-        }
-    }
-
-    [Fact]
-    public void J29_MailTakenBeforeQuittingIsInTheBagAfterARestart()
-    {
-        GameRun game = Lobby(nick: "Hero").WithPanel();
-        game.Run("tap CustomData/_CheatUI ShowGetItemUI", "wait 1", "tap TestGetItemUI(Clone) MakeItem", "tap TestGetItemUI(Clone) DestroyUI");
-        int bag = Count("Weapon_000001") + 1;
-        game.Run("tap MainBtn ShowMyMessageUI", "wait 1", "tap MessageUI(Clone) AllGetMessage", "quit");
-        using (game = Lobby(game.DataDir, button: "GotoLobby"))
-        {
-            Assert.Equal(bag, Count("Weapon_000001"));
-            Assert.Empty(UserMgr.Singleton._MessageList);
         }
     }
 }

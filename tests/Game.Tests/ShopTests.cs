@@ -52,8 +52,7 @@ public class ShopTests
         {
             game.Run("tap MainBtn MakeUI ShopUI", "tap ShopUI ShowPotionShopUI", "wait 1",
                 "tap PotionShopUI ShowItemInfo Item_000050", "tap PotionShopUI TouchBuyBtn",
-                "tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
-                "tap EquipPotionUI TouchPotionSlot HpPotion",
+                WorldMap, "tap EquipPotionUI TouchPotionSlot HpPotion",
                 "tap EquipPotionUI/_ItemListUI TouchItemIcon EquipPotionUI/_ItemListUI/_ItemGrid/ItemSlot",
                 "tap EquipPotionUI/_ItemListUI EquipItem", "tap EquipPotionUI AutoEquipSkill", "wait 1");
             CharData ch = User._CharList[0];
@@ -131,16 +130,23 @@ public class ShopTests
             Assert.Equal(100 + 30, Cash);
 
             // The stored day has passed: the daily reset on the next lobby entry opens the monthly screen, which pays nothing before the next claim day.
-            game.Run("tap MonthPackageUI TouchDestroyUI", "wait 1");
-            User._StartTime = DateTime.Parse(User._StartTime).AddDays(-1).ToShortDateString();
-            game.Run("tap MainBtn TouchBlackSmithBtn", "wait 5", "tap MainBtn GoToLobby", "wait 5");
+            Action nextDay = () =>
+            {
+                game.Run("tap MonthPackageUI TouchDestroyUI", "wait 1");
+                User._StartTime = DateTime.Parse(User._StartTime).AddDays(-1).ToShortDateString();
+                game.Run("tap MainBtn TouchBlackSmithBtn", "wait 5", "tap MainBtn GoToLobby", "wait 5");
+            };
+            nextDay();
             Assert.Equal(130, Cash);
             Assert.True(game.Shows("MonthPackageUI/_NoPackage"));
 
             // A claim after the end date pays once more and removes the package.
-            MyServerTime._CurrentTime = MyServerTime._CurrentTime.AddDays(31);
-            SimpleScript.MakeObjectWithParent("UI/Lobby/MonthPackageUI", MyUtil.GetMainUI());
-            game.Run("wait 1");
+            int at = User._EventCodeList.FindIndex(c => ((string)c).StartsWith("month_package_01,"));
+            string[] code = ((string)User._EventCodeList[at]).Split(',');
+            code[1] = code[2] = MyServerTime._CurrentTime.AddDays(-1).ToShortDateString();
+            User._EventCodeList[at] = string.Join(",", code);
+            nextDay();
+            Assert.False(game.Shows("MonthPackageUI/_NoPackage"));
             Assert.DoesNotContain(User._EventCodeList, c => ((string)c).StartsWith("month_package_01,"));
         }
         // The month package is not one-time, so it does not count towards removing the banner.
@@ -227,16 +233,14 @@ public class ShopTests
             game.Run("input SetNickUI(Clone)/_NickLabel Hero", "tap SetNickUI StartCheck", "tap SetNickUI FinalDone", "wait 2",
                 "tap MakeFreePetBtn TouchBtn", "tap MakeFreePetUI RunAds", "wait 1");
             // The pet fights beside the player; each run takes one stamina: one run by hand, then loop play.
-            game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1", "tap EquipPotionUI(Clone) AutoEquipHpPotion",
-                "tap EquipPotionUI(Clone) StartStory", "wait 1", "tap Stage_1_1_1 TouchBtn", "wait 3");
+            game.Run(StageList, "tap Stage_1_1_1 TouchBtn", "wait 3");
             Pet pet = MainSceneMgr.Singleton._PetList.Single();
             Assert.Equal("BlueGon_01(Clone)", pet.name);
             Assert.True((pet.transform.position - MainSceneMgr.Singleton._MyChar.position).magnitude < 3);
             BattleTests.Fight(game, () => game.Shows("StageClearUI(Clone)"), 300);
             game.Run("wait 1");
             Assert.True(HasCode("pet_Free(9)"));
-            game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3", "tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
-                "tap EquipPotionUI(Clone) StartStory", "wait 1", "tap Stage_1_1_1 TouchBtn", "wait 1", "tap CheckLoopPlay(Clone) SetLoopPlay", "wait 3",
+            game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3", WorldMap, "tap EquipPotionUI(Clone) StartStory", "wait 1", "tap Stage_1_1_1 TouchBtn", "wait 1", "tap CheckLoopPlay(Clone) SetLoopPlay", "wait 3",
                 "tap MainUIMgr TouchAutoPlayBtn ON");
             for (int i = 0; i < 1000 && !HasCode("pet_Free(0)"); i++)
                 game.Run("wait 1");
@@ -333,8 +337,7 @@ public class ShopTests
             Assert.Equal(100, Cash);
             game.Run("wait 0.2", "tap Alert_UI(Clone)/Close OnClick");
 
-            game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
-                "tap EquipPotionUI StartStory", "wait 0.1");
+            game.Run(WorldMap, "tap EquipPotionUI StartStory", "wait 0.1");
             Assert.Contains("You have no potions equipped. Start anyway?", Alerts());
             Assert.False(game.Shows("StageListUI"));
             game.Run("tap SystemAlert_UI TouchDone", "wait 1");

@@ -22,8 +22,7 @@ public class StoryTests
         {
             StageClear(game, 10);
             StageListUI._ThemeCode = string.Empty; // a delivery taken in an earlier test of this process leaves its theme
-            game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1",
-                "tap EquipPotionUI(Clone) AutoEquipHpPotion", "tap EquipPotionUI(Clone) StartStory", "wait 1");
+            game.Run(StageList);
             Assert.True(game.Shows("Stage_2_1_1/_NormalUI/Story"));
             Assert.True(game.Shows("Stage_2_2_1/_Lock"));
             game.Run("tap Stage_2_1_1 TouchBtn", "wait 1", "tap WarningStageUI(Clone) TouchGoOn", "wait 1", "tap CheckLoopPlay(Clone) DestroyUI", "wait 1");
@@ -46,7 +45,7 @@ public class StoryTests
         {
             Assert.True(game.Shows("LobbyBtn/Tutorial_01/UI"));
             Assert.DoesNotContain("Tutorial_01", Codes);
-            game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowWorldMapUI", "wait 1");
+            game.Run(WorldMap);
             Assert.Contains("Tutorial_01", Codes);
             Assert.False(game.Shows("LobbyBtn/Tutorial_01/UI"));
 
@@ -95,8 +94,7 @@ public class StoryTests
             int tickets = MyUtil.GetItemCountFromInventory("Item_000510");
             Assert.True(tickets > 0);
 
-            game.Run("tap LobbyBtn ShowMasterDetailBoard LobbyBtn", "tap LobbyBtn ShowQuestBoard", "wait 1",
-                "tap DeliverySlot(Clone) TouchSlot", "tap DetailDeliveryPageUI(Clone) TouchAccept", "wait 1",
+            game.Run(QuestBoard, "tap DeliverySlot(Clone) TouchSlot", "tap DetailDeliveryPageUI(Clone) TouchAccept", "wait 1",
                 "tap StartDeliveryUI(Clone) TouchGotoDelivery", "wait 1",
                 "tap EquipPotionUI(Clone) AutoEquipHpPotion", "tap EquipPotionUI(Clone) StartStory", "wait 1",
                 "tap StageListUI(Clone) TouchAutoPlayKey");

@@ -12,11 +12,6 @@ public class BattleTests
     static void ToWorldMap(GameRun game)
     {
         game.Login("Hero");
-        OpenWorldMap(game);
-    }
-
-    static void OpenWorldMap(GameRun game)
-    {
         game.Run(StageList);
     }
 
@@ -107,7 +102,7 @@ public class BattleTests
             game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3");
             Assert.Equal("LobbyScene", UnityHost.CurrentScene);
             Assert.Empty(MainSceneMgr._StageData._StageCodeList);
-            OpenWorldMap(game);
+            game.Run(StageList);
             game.Run("tap Stage_1_3_1/Btn TouchBtn", "wait 1");
             Assert.False(game.Shows("CheckLoopPlay(Clone)"));
         }
@@ -120,7 +115,7 @@ public class BattleTests
         {
             for (int i = 0; i < 9; i++)
                 game.Run("tap CustomData/_CheatUI StageClear");
-            OpenWorldMap(game);
+            game.Run(StageList);
 
             game.Run("tap Stage_1_10_1 TouchBtn", "wait 1", "tap WarningStageUI(Clone) TouchGoOn", "wait 1", "tap CheckLoopPlay(Clone) DestroyUI", "wait 3");
             Assert.Equal("MainScene", UnityHost.CurrentScene);
@@ -169,7 +164,7 @@ public class BattleTests
             Assert.Equal(-1, (int)MainSceneMgr._LoopAdventure);
             Assert.Equal("Stage_1_2_1", (string)UserMgr.Singleton._NewStageCode);
 
-            OpenWorldMap(game);
+            game.Run(StageList);
             game.Run("tap Stage_1_1_1 TouchBtn", "wait 1", "tap CheckLoopPlay(Clone) SetLoopPlay", "wait 3");
             Assert.Equal(9, (int)MainSceneMgr._LoopAdventure);
             Assert.False(game.Shows("_AutoPlayUI/Hide"));
@@ -242,7 +237,7 @@ public class BattleTests
         using (GameRun game = Lobby(nick: "Hero").WithPanel())
         {
             game.Run("tap CustomData/_CheatUI StageClear");
-            OpenWorldMap(game);
+            game.Run(StageList);
             StageListUI list = UnityHost.Find("StageListUI(Clone)").GetComponent<StageListUI>();
             game.Run("tap StageListUI(Clone) TouchAutoPlayKey");
             Assert.Equal("You have no sweep tickets.", Alert());
@@ -274,7 +269,7 @@ public class BattleTests
         using (GameRun game = Lobby(nick: "Hero").WithPanel())
         {
             game.Run("tap CustomData/_CheatUI StageClear");
-            OpenWorldMap(game);
+            game.Run(StageList);
             game.Run("tap Stage_1_2_1 TouchBtn", "wait 1", "tap CheckLoopPlay(Clone) DestroyUI", "wait 3");
             Assert.True(game.Shows("Event_Cut_01(Clone)"));
             Assert.False(game.Shows("Theme_01_01(Clone)"));

@@ -39,6 +39,7 @@ public sealed class GameRun : IDisposable
     }
 
     // The lobby's board and one of its menus; the world map's loadout goes on to the stage list with the potions put on.
+    public const string CloseAlert = "wait 0.2\ntap Alert_UI(Clone)/Close OnClick";
     public const string QuestBoard = "tap LobbyBtn ShowMasterDetailBoard LobbyBtn\ntap LobbyBtn ShowQuestBoard\nwait 1";
     public const string WorldMap = "tap LobbyBtn ShowMasterDetailBoard LobbyBtn\ntap LobbyBtn ShowWorldMapUI\nwait 1";
     public const string StageList = WorldMap + "\ntap EquipPotionUI(Clone) AutoEquipHpPotion\ntap EquipPotionUI(Clone) StartStory\nwait 1";
@@ -98,7 +99,7 @@ public sealed class GameRun : IDisposable
         if (go == null)
             return null;
         string text = go.GetComponent<AlertUI>()._TextLabel.text;
-        Run("wait 0.2", "tap Alert_UI(Clone)/Close OnClick");
+        Run(CloseAlert);
         Run(then);
         return text;
     }

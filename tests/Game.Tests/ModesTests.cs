@@ -8,12 +8,6 @@ using static GameRun;
 // J39 dungeon deaths, J40 dungeon loop, J41 dungeon tower, J42 league PvP, J43 dice mini game.
 public class ModesTests
 {
-    // What an alert's close button does.
-    static void CloseAlert()
-    {
-        UnityEngine.Object.Destroy(MyUtil.GetMainUI().GetComponentInChildren<AlertUI>().gameObject);
-    }
-
     const string Floor0 = "DungeonFloorUI(Clone)/_FloorGrid/DungeonFloorSlot";
 
     [Fact]
@@ -57,17 +51,17 @@ public class ModesTests
             game.Run("tap " + Floor0 + " GoToDungeon");
             Assert.Equal("This floor is closed.", Alert());
             Assert.Equal("DungeonLobbyScene", UnityHost.CurrentScene);
-            CloseAlert();
+            game.Run(CloseAlert);
             game.Run("wait 1", "tap DungeonFloorUI(Clone) TouchResetBtn", "wait 1");
             Assert.True((bool)UserMgr.Singleton._ClearDungeonFloorIndex[0]._Floor);
             Assert.Equal(keys - 1, Count("Item_000500"));
-            CloseAlert();
+            game.Run(CloseAlert);
             game.Run("wait 1", "tap DungeonFloorUI(Clone) TouchResetBtn", "wait 1");
             Assert.Equal("No floor to reset.", Alert());
             Assert.Equal(keys - 1, Count("Item_000500"));
 
             // Broken floors up to the second special one (index 8): the reset reopens only the floors it charges for.
-            CloseAlert();
+            game.Run(CloseAlert);
             for (int i = 2; i < 9; i++)
                 UserMgr.Singleton._ClearDungeonFloorIndex.Add(new MyDungeonData { _Floor = false });
             game.Run("tap DungeonFloorUI(Clone) ReloadFloorList", "tap DungeonFloorUI(Clone) TouchResetBtn", "wait 1");
@@ -226,7 +220,7 @@ public class ModesTests
             game.Run("tap LeagueMainBtn ShowLeagueInfoUI", "wait 1", "tap LeagueInfoUI(Clone) TouchAddTitle", "wait 1");
             Assert.Equal(1, (int)UserMgr.Singleton._MyLeagueData._MaxTitleCode);
             Assert.Equal(coin - 1000, (long)UserMgr.Singleton._Coin);
-            CloseAlert();
+            game.Run(CloseAlert);
             game.Run("wait 1", "tap LeagueInfoUI(Clone) TouchChangeTitle LeagueInfoUI(Clone)/_AddTitleUI/UI/>", "tap LeagueInfoUI(Clone) SetLeagueTitle");
             Assert.Equal(1, (int)UserMgr.Singleton._MyLeagueData._TitleCode);
             Assert.Equal("Challenger", Label("LeagueInfoUI(Clone)/_TitleLabel"));
@@ -234,7 +228,7 @@ public class ModesTests
             Assert.Equal("No more titles.", Alert());
             Assert.Equal(1, (int)UserMgr.Singleton._MyLeagueData._MaxTitleCode);
             Assert.Equal(coin - 1000, (long)UserMgr.Singleton._Coin);
-            CloseAlert();
+            game.Run(CloseAlert);
 
             game.Run("wait 1", "tap LeagueMainBtn ShowAllRankUI", "wait 2");
             Assert.Equal("1~10", Label("LeagueRankUI(Clone)/_RankListLabel"));

@@ -54,7 +54,7 @@ public class OnlineTests
             long cash = (long)UserMgr.Singleton._Cash;
             game.Run("tap CouponUI(Clone) TouchDone");
             Assert.Equal("This coupon is already used.", Alert());
-            game.Run("wait 0.2", "tap Alert_UI(Clone)/Close OnClick", "wait 1", "input CouponUI(Clone)/_ValueGrid/Code NOSUCH", "tap CouponUI(Clone) TouchDone", "wait 1");
+            game.Run(CloseAlert, "wait 1", "input CouponUI(Clone)/_ValueGrid/Code NOSUCH", "tap CouponUI(Clone) TouchDone", "wait 1");
             Assert.Equal("This coupon does not exist.", Alert());
             Assert.Equal(cash, (long)UserMgr.Singleton._Cash);
             Assert.False(game.Shows("CouponUI(Clone)/_ResultUI"));

@@ -279,7 +279,7 @@ public class ShopTests
             game.Run("tap UnityAdsBox TouchBox", "wait 0.1");
             Assert.Contains("The box is not ready yet.", Alerts());
             Assert.Empty(User._MessageList);
-            game.Run("wait 0.2", "tap Alert_UI(Clone)/Close OnClick");
+            game.Run(CloseAlert);
 
             Advertisement.Ready = false;
             try { game.Run("tap MakeFreePetBtn TouchBtn", "tap MakeFreePetUI RunAds", "wait 1"); }
@@ -329,13 +329,13 @@ public class ShopTests
             Assert.Contains("The inventory is full.", Alerts());
             Assert.Equal(0, MyUtil.GetItemCountFromInventory("Item_000050"));
             Assert.Equal(3000, Coins);
-            game.Run("wait 0.2", "tap Alert_UI(Clone)/Close OnClick");
+            game.Run(CloseAlert);
 
             game.Run("tap MainBtn MakeUI UI/Lobby/Shop/CoinCrystalShopUI", "wait 1", "tap CoinCrystalShopUI ShowCoinList",
                 "tap CoinCrystalShopUI TouchSlot Coin_02", "tap SystemAlert_UI TouchDone", "wait 0.1");
             Assert.Contains("Not enough rubies.", Alerts());
             Assert.Equal(100, Cash);
-            game.Run("wait 0.2", "tap Alert_UI(Clone)/Close OnClick");
+            game.Run(CloseAlert);
 
             game.Run(WorldMap, "tap EquipPotionUI StartStory", "wait 0.1");
             Assert.Contains("You have no potions equipped. Start anyway?", Alerts());

@@ -40,7 +40,7 @@ namespace UnityEngine.StandIn
             Placeholders.LoadList(Path.Combine(AppContext.BaseDirectory, "Resources", "Resources.txt"));
         }
 
-        // Forgets the prefs, destroys every object and forgets scenes, coroutines, time, input and prefs, so a test can Boot again.
+        // Forgets the prefs, destroys every object and forgets scenes, coroutines, time and input, so a test can Boot again.
         public static void Reset()
         {
             // Prefs first: what is saved only on quit is lost when the run just stops.

@@ -89,6 +89,7 @@ public class BattleTests
 
             Fight(game, () => game.Shows("StageClearUI(Clone)"), 300);
             Assert.True(game.Shows("StageClearUI(Clone)"));
+            Assert.False(game.Shows("StageClearUI(Clone)/_LevelUpEffect"));
             Assert.Equal(1, MainSceneMgr._StageData._CurrentIndex);
             Assert.True(me._Equip_Potion.Count < potions);
             Assert.True(UserMgr.Singleton._Coin >= coin + 100);

@@ -130,10 +130,11 @@ namespace UnityEngine.StandIn
             Send(pair[1], pair[0], message);
         }
 
-        // The collider's own object and, if different, the object of the Rigidbody it belongs to.
+        // The collider's own object and, if different, the object of the Rigidbody it belongs to;
+        // none once either side was destroyed or switched off by an earlier message of the step.
         static void Send(Collider self, Collider other, string message)
         {
-            if (self.m_Destroyed)
+            if (self.m_Destroyed || other.m_Destroyed || !self.m_GameObject.activeInHierarchy || !other.m_GameObject.activeInHierarchy)
                 return;
             GameObject go = self.m_GameObject;
             SendTo(go, other, message);

@@ -108,7 +108,7 @@ public class QuestTests
                 Assert.False(d._Accept);
                 Assert.Equal(d._RewardKey.ToString(), Label("StageClearUI(Clone)/_DeliveryRewardUI/GetKey"));
                 Assert.True(UserMgr.Singleton._Coin >= coin + (int)d._RewardCoin);
-                Assert.True(MyUtil.GetItemCountFromInventory("Item_000500") >= keys + (int)d._RewardKey);
+                Assert.Equal(keys + (int)d._RewardKey, MyUtil.GetItemCountFromInventory("Item_000500"));
                 game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3");
             }
             cash = Cash;

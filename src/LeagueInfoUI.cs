@@ -155,7 +155,6 @@ public class LeagueInfoUI : MonoBehaviour {
         } else {
             _BattlePercent.text = (Percent * 100).ToString("0.0") + "%";
         }
-        _ExpProgressBar.value = Percent;
 
     }
 

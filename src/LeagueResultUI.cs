@@ -132,7 +132,7 @@ public class LeagueResultUI : MyClass
 			if (_MinusAbleValue > 0) {
 				_RealRewardValue = _RewardValue - _MinusAbleValue;
 			} else {
-				_RealRewardValue = _RewardValue + _MinusAbleValue;
+				_RealRewardValue = _RewardValue - _MinusAbleValue;
 			}
 			
 			UserMgr.Singleton._MyLeagueData._Exp += _RealRewardValue;

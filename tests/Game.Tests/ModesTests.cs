@@ -187,6 +187,7 @@ public class ModesTests
             Assert.Equal(1, (int)d._WinCount);
             Assert.Equal(0, (int)d._LoseCount);
             Assert.Equal(20, (int)d._Exp);
+            Assert.True(game.Shows("LeagueResultUI(Clone)/UI/Win") && !game.Shows("LeagueResultUI(Clone)/UI/Lose"));
             // The match wrote the player into the opponents' table of ten.
             LeaguePlayerList table = JsonReader.Deserialize<LeaguePlayerList>(Zipper.UnzipString(game.Server("Pvp/" + MyUtil.GetCountryCode() + "_1.txt")));
             Assert.Equal(10, table.List.Count);

@@ -83,6 +83,7 @@ public class StageClearUI : MonoBehaviour
 			this.ShowPlayerTalk(MainSceneMgr._StageData._StageMode);
 			MyUtil.AddAchievementValue("Achievement_06");
 			MyUtil.CheckQuestCode(MyQuestCode.Clear_Stage_01);
+			UserMgr.Singleton.SaveUserData();
 		}
 		else if (MainSceneMgr._StageData._StageMode == StageMode.Infinity)
 		{

@@ -127,7 +127,7 @@ public class QuestTests
         {
             game.Run("tap MainBtn MakeUI QuestUI", "wait 1");
             MyQuestData quest = UserMgr.Singleton._MyQuestData;
-            Assert.Equal("(0/" + (int)quest._Goal + ")", Label("QuestUI(Clone)/_CurrentValueLabel"));
+            Assert.Equal("(0/" + (int)quest._Goal + ")", Label("QuestUI(Clone)/_UI/_CurrentValueLabel"));
             int exp = (int)MyUtil.GetCurrentCharData()._Exp;
             game.Run("tap QuestUI(Clone) TouchGetRewardBtn");
             Assert.Same(quest, UserMgr.Singleton._MyQuestData);
@@ -172,7 +172,7 @@ public class QuestTests
                 game.Run("tap CoinCrystalShopUI TouchSlot Coin_01", "tap SystemAlert_UI TouchDone", "wait 1");
             Assert.Equal(0, Cash);
             game.Run("tap CoinCrystalShopUI(Clone)/Close OnClick", "tap MainBtn MakeUI QuestUI", "wait 1");
-            Assert.Equal("10", Label("QuestUI(Clone)/_CashCostLabel"));
+            Assert.Equal("10", Label("QuestUI(Clone)/_UI/_CashCostLabel"));
             game.Run("tap QuestUI(Clone) TouchCashDone", "wait 1");
             Assert.True(game.Shows("GotoShopUI(Clone)"));
             Assert.Equal(0, (int)UserMgr.Singleton._MyQuestData._CompleteQuestCount);

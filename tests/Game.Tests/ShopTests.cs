@@ -109,8 +109,10 @@ public class ShopTests
             Assert.Equal(400 + 50, Cash);
 
             game.Run("tap PackageShopUI TouchBtn PackageShopUI/_BtnList/B", "wait 1");
-            Assert.True(game.Shows("PackageShopUI/_List/B/Package_Pet_01"));
+            Assert.True(game.Shows("PackageShopUI/_List/B/pet_1"));
             Assert.False(game.Shows("PackageShopUI/_List/A"));
+            Paid(() => game.Run("tap PackageShopUI/_List/B/pet_1 TouchBuy", "wait 1"));
+            Assert.True(game.Shows("PetMgr/pet_1/RedGon_01"));
         }
     }
 

@@ -55,7 +55,7 @@ public class Monster : Unit
     {
         if (Row._Inc_Stat.Count <= Index)
             return 0;
-        return Row._Inc_Stat[Index] * (Lv - 1);
+        return Row._Inc_Stat[Index] * Mathf.Max(Lv - 1, 0);
     }
 
     public void ShowInfoUI(string Type)

@@ -36,6 +36,7 @@ public class GachaResultUI : MonoBehaviour {
 			_NewItemData._BuffPoint = MyUtil.GetConfigDB()._MaxBuffCount;
 		}
 		UserMgr.Singleton.AddItemToMessage (_NewItemData, 1);
+		UserMgr.Singleton.SaveUserData ();
 
 		GameObject _InfoUI = SimpleScript.MakeObjectWithParent ("UI/Lobby/ItemInfoUI", MyUtil.GetMainUI ());
 		_InfoUI.GetComponent<ItemInfoUI> ().SetItemData (_NewItemData);

@@ -71,6 +71,7 @@ public class SaveUserData
 	public MyLeagueData.Decryption					_MyLeagueData;
 
 	public bool										_GetUnityAdsReward;
+	public int										_UnityAdsTime;
 	public bool										_CloudSave;
 	public int 										_BuyPackageCount;
 

@@ -276,6 +276,7 @@ public class UserMgr : MyClass {
         _SaveData._MyQuestData = _MyQuestData.GetDectryption();
         _SaveData._MyLeagueData = _MyLeagueData.GetDectryption();
         _SaveData._GetUnityAdsReward = _GetUnityAdsReward;
+        _SaveData._UnityAdsTime = _UnityAdsTime;
         _SaveData._CloudSave = _CloudSave;
         _SaveData._BuyPackageCount = _BuyPackageCount;
         _SaveData._GachaPoint = _GachaPoint;
@@ -437,6 +438,7 @@ public class UserMgr : MyClass {
         }
         _MyLeagueData = _SaveData._MyLeagueData.GetEncryption();
         _GetUnityAdsReward = _SaveData._GetUnityAdsReward;
+        _UnityAdsTime = _SaveData._UnityAdsTime;
         _CloudSave = _SaveData._CloudSave;
         _BuyPackageCount = _SaveData._BuyPackageCount;
         _GachaPoint = _SaveData._GachaPoint;

@@ -232,9 +232,9 @@ public class QuestTests
             game.Run(Nick());
             game.Run("tap MainBtn ShowMyInventory", "wait 1", "tap MyInventory_UI(Clone) ShowBookUI", "wait 2");
             int all = UserMgr._AllWeaponList.Count + UserMgr._AllShieldList.Count + UserMgr._AllAccessoriList.Count;
-            Assert.Equal(all, UnityHost.Find("EquipmentBookUI(Clone)/_Grid").transform.childCount);
+            Assert.Equal(all, UnityHost.Find("EquipmentBookUI(Clone)/_List/_Grid").transform.childCount);
             Assert.Equal("[ff3333](1 / " + all + ")", Label("EquipmentBookUI(Clone)/_CurrentCount"));
-            Transform grid = UnityHost.Find("EquipmentBookUI(Clone)/_Grid").transform;
+            Transform grid = UnityHost.Find("EquipmentBookUI(Clone)/_List/_Grid").transform;
             Assert.NotEqual("???", grid.GetChild(0).Find("_Name").GetComponent<UILabel>().text);
             Assert.Equal("???", grid.GetChild(1).Find("_Name").GetComponent<UILabel>().text);
 

@@ -57,7 +57,7 @@ public class BlackSmithTests
     {
         Select(game, "EnchantUI(Clone)", uniqueId);
         if (catalystSeconds > 0)
-            game.Run("tap EnchantDetailUI(Clone) TouchStartCatalystBtn EnchantDetailUI(Clone)/UP", "wait " + catalystSeconds, "tap EnchantDetailUI(Clone) TouchEndCatalystBtn");
+            game.Run("tap EnchantDetailUI(Clone) TouchStartCatalystBtn EnchantDetailUI(Clone)/UI/UP", "wait " + catalystSeconds, "tap EnchantDetailUI(Clone) TouchEndCatalystBtn");
         game.Run("tap EnchantDetailUI(Clone) EnchantStart", "wait 2");
     }
 
@@ -167,11 +167,11 @@ public class BlackSmithTests
             game.Run("tap MainBtn MakeUI UI/BlackSmith/EnchantUI", "wait 1");
             int weapon = Item("Weapon_000003")._UniqueId;
             Select(game, "EnchantUI(Clone)", weapon);
-            game.Run("tap EnchantDetailUI(Clone) TouchStartCatalystBtn EnchantDetailUI(Clone)/UP", "wait 0.3", "tap EnchantDetailUI(Clone) TouchEndCatalystBtn");
-            Assert.Equal("2", UnityHost.Find("EnchantDetailUI(Clone)/_CatalystCountLabel").GetComponent<UILabel>().text);
-            Assert.Equal("100.0%", UnityHost.Find("EnchantDetailUI(Clone)/_EnchantPercentLabel").GetComponent<UILabel>().text);
-            int stoneCost = int.Parse(UnityHost.Find("EnchantDetailUI(Clone)/_CostStoneLabel").GetComponent<UILabel>().text);
-            int coinCost = int.Parse(UnityHost.Find("EnchantDetailUI(Clone)/_CostCoinLabel").GetComponent<UILabel>().text.Replace(",", ""));
+            game.Run("tap EnchantDetailUI(Clone) TouchStartCatalystBtn EnchantDetailUI(Clone)/UI/UP", "wait 0.3", "tap EnchantDetailUI(Clone) TouchEndCatalystBtn");
+            Assert.Equal("2", UnityHost.Find("EnchantDetailUI(Clone)/UI/_CatalystCountLabel").GetComponent<UILabel>().text);
+            Assert.Equal("100.0%", UnityHost.Find("EnchantDetailUI(Clone)/UI/_EnchantPercentLabel").GetComponent<UILabel>().text);
+            int stoneCost = int.Parse(UnityHost.Find("EnchantDetailUI(Clone)/UI/_CostStoneLabel").GetComponent<UILabel>().text);
+            int coinCost = int.Parse(UnityHost.Find("EnchantDetailUI(Clone)/UI/_CostCoinLabel").GetComponent<UILabel>().text.Replace(",", ""));
             Assert.Equal(3, stoneCost);
             Assert.True(coinCost > 0);
             int atk = Data(weapon)._EnchantATK;

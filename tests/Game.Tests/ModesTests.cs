@@ -8,7 +8,7 @@ using static GameRun;
 // J39 dungeon deaths, J40 dungeon loop, J41 dungeon tower, J42 league PvP, J43 dice mini game.
 public class ModesTests
 {
-    const string Floor0 = "DungeonFloorUI(Clone)/_FloorGrid/DungeonFloorSlot";
+    const string Floor0 = "DungeonFloorUI(Clone)/UI/_FloorGrid/DungeonFloorSlot";
 
     [Fact]
     public void J41_DungeonTeamOrderFloorKeyClearBoxAndReset()
@@ -28,7 +28,7 @@ public class ModesTests
             Assert.Equal("Char_02", (string)UserMgr.Singleton._CharList[0]._CharBaseCode);
             Assert.Equal(1, (int)UserMgr.Singleton._CurrentCharIndex);
             Assert.True(game.Shows(Floor0 + "/_Open"));
-            Assert.True(game.Shows("DungeonFloorUI(Clone)/_FloorGrid/DungeonFloorSlot[1]/_TopFloor"));
+            Assert.True(game.Shows("DungeonFloorUI(Clone)/UI/_FloorGrid/DungeonFloorSlot[1]/_TopFloor"));
 
             game.Run("tap " + Floor0 + " GoToDungeon", "wait 3");
             Assert.Equal(9, Count("Item_000500"));
@@ -139,7 +139,7 @@ public class ModesTests
 
             // On the next floor both fall: back to the dungeon's lobby, the floor not cleared.
             game.Run("wait 3", "tap StageClearUI(Clone) GoToDungenLobbyScene", "wait 3", "tap DungeonUI ShowDungeonFloorUI", "wait 3",
-                "tap DungeonFloorUI(Clone)/_FloorGrid/DungeonFloorSlot[1] GoToDungeon", "wait 3");
+                "tap DungeonFloorUI(Clone)/UI/_FloorGrid/DungeonFloorSlot[1] GoToDungeon", "wait 3");
             PlayOn(game, () => UnityHost.CurrentScene != "MainScene");
             Assert.Equal("DungeonLobbyScene", UnityHost.CurrentScene);
             Assert.Equal(0, (int)team[1]._HP);

@@ -156,7 +156,7 @@ public class OnlineTests
             game.Login("Bob");
             game.Run("wait 65");
             Assert.True(game.Shows("ActionAlarm/_UI"));
-            Assert.Equal("Alice", Label("ActionAlarm/_NickLabel"));
+            Assert.Equal("Alice", Label("ActionAlarm/_UI/_NickLabel"));
             Assert.Contains("\"_Code\":" + PlayerPrefs.GetInt("ActionAlarm") + ",", game.Server("IB/TXT/ActionAlarm_usd.txt"));
         }
         // The last shown code is not shown again.

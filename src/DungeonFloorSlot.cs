@@ -143,8 +143,8 @@ public class DungeonFloorSlot : MonoBehaviour {
 
         //특별 던전일 경우 특수 지역에 적금이 부어야 입장가능.
         int SpecialDungeonIndex = MyUtil.GetSpecialDungeonIndex();
-        // Index 0 is skipped so the loop in CheckEnter never starts below zero.
-        if(_FloorIndex != 0 && _FloorIndex % SpecialDungeonIndex == 0)
+        // The special floor ends each group of SpecialDungeonIndex + 1, as ShowReward marks it.
+        if((_FloorIndex + 1) % (SpecialDungeonIndex + 1) == 0)
         {
             if (CheckEnter() == false)
             {

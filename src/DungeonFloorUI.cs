@@ -100,16 +100,15 @@ public class DungeonFloorUI : MonoBehaviour {
 
 	void ShowResetCost()
 	{
-		// Costs one key per uncleared floor, skipping floors whose index is a nonzero multiple of
-		// the special index. Example: special index 5, floors 0 and 5 uncleared, cost 1. A special
-		// index of zero would divide by zero.
+		// Costs one key per uncleared floor, skipping the special floor that ends each group of
+		// special index + 1 floors. Example: special index 4, floors 0 and 4 uncleared, cost 1.
 		_ResetCost = 0;
 		int _SpecialIndex = MyUtil.GetSpecialDungeonIndex ();
 		for(int i=0; i<UserMgr.Singleton._ClearDungeonFloorIndex.Count; i++)
 		{
 			if(!UserMgr.Singleton._ClearDungeonFloorIndex[i]._Floor)	
 			{
-				if(i == 0 || i % _SpecialIndex != 0)
+				if((i + 1) % (_SpecialIndex + 1) != 0)
 					_ResetCost += 1;
 			}
 		}
@@ -137,8 +136,8 @@ public class DungeonFloorUI : MonoBehaviour {
 		int _SpecialIndex = MyUtil.GetSpecialDungeonIndex ();
 		for(int i=0; i<UserMgr.Singleton._ClearDungeonFloorIndex.Count; i++)
 		{
-			// The same floors as the cost skips: every nonzero multiple of the special index.
-			if(i != 0 && i % _SpecialIndex == 0)
+			// The same floors as the cost skips: the last of each group of special index + 1.
+			if((i + 1) % (_SpecialIndex + 1) == 0)
 				continue;
 
 			if(!UserMgr.Singleton._ClearDungeonFloorIndex[i]._Floor)	

@@ -155,6 +155,7 @@ public class EvolutionDetailUI : MonoBehaviour
 
     void MakeNewItem()
     {
+        MyUtil.UnEquipItem(_UniqueID);
         UserMgr.Singleton.RemoveItem(_UniqueID);
 
         string[] _ResultArr = MyUtil.RunMyGacha("Evol_" + _EvolutionCode, 1).ToArray();

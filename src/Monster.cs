@@ -107,6 +107,8 @@ public class Monster : Unit
         if (_Target == null || _IsDie)
             yield break;
 
+        // A new attack id, so a target the last swing hit is hit by the skill too.
+        ChangeUnitID();
         GameObject _Skill = SimpleScript.MakeObjectWithParent("Skill/BossSkill/" + Data._SkillCode, _transform.position);
         _Skill.transform.LookAt(_Target._transform);
 

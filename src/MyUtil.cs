@@ -2336,8 +2336,8 @@ public class MyUtil : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Restores every floor, then marks evil floors after every full group of specialDungeonIndex
-	/// entries. A special index of 0 would make the modulo divide by zero.
+	/// Restores every floor, then marks evil floors below the special floor that ends each group of
+	/// specialDungeonIndex + 1 entries.
 	/// </summary>
 	public static void ResetDungeonList()
 	{
@@ -2347,7 +2347,7 @@ public class MyUtil : MonoBehaviour
 		{
 			UserMgr.Singleton._ClearDungeonFloorIndex[i]._Floor = true;
 			UserMgr.Singleton._ClearDungeonFloorIndex[i]._EvilFloor = false;
-			if (i != 0 && i % specialDungeonIndex == 0)
+			if ((i + 1) % (specialDungeonIndex + 1) == 0)
 			{
 				SetEvilFloor(i, specialDungeonIndex);
 			}

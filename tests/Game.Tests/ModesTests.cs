@@ -60,12 +60,13 @@ public class ModesTests
             Assert.Equal("No floor to reset.", Alert());
             Assert.Equal(keys - 1, Count("Item_000500"));
 
-            // Broken floors up to the second special one (index 8): the reset reopens only the floors it charges for.
+            // Broken floors up to the second special one (index 9, floors 91-100): the reset reopens only the floors it charges for.
             game.Run(CloseAlert);
-            for (int i = 2; i < 9; i++)
+            for (int i = 2; i < 10; i++)
                 UserMgr.Singleton._ClearDungeonFloorIndex.Add(new MyDungeonData { _Floor = false });
             game.Run("tap DungeonFloorUI(Clone) ReloadFloorList", "tap DungeonFloorUI(Clone) TouchResetBtn", "wait 1");
-            Assert.False((bool)UserMgr.Singleton._ClearDungeonFloorIndex[8]._Floor);
+            Assert.True((bool)UserMgr.Singleton._ClearDungeonFloorIndex[8]._Floor);
+            Assert.False((bool)UserMgr.Singleton._ClearDungeonFloorIndex[9]._Floor);
         }
     }
 

@@ -486,7 +486,7 @@ public class MainUIMgr : MonoBehaviour {
 
 		_CurrentLvLabel.text = "Lv." + _MyPlayer._CharData._Level.ToString();
 
-		int _CurrentLvExp = MyUtil.GetCurrentMaxExp();
+		int _CurrentLvExp = G2U._Char_DB.GetRow(_MyPlayer._CharData.GetCharDBCode())._MaxExp;
 		// With 250 exp of 1000 the bar reads 0.25 and the label "25%"; Truncate keeps 99.9 from
 		// showing as 100.
 		_ExpProgress.value = (float)(int)_MyPlayer._CharData._Exp / (float)_CurrentLvExp;

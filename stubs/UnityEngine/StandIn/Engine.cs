@@ -750,6 +750,8 @@ namespace UnityEngine.StandIn
             s_Time += s_Delta;
             s_EndOfFrame = false;
             Input.BeginFrame();
+            // Scripts destroyed by any path leave the frame's list.
+            s_Behaviours.RemoveAll(mb => mb.m_Destroyed);
             RunStarts();
             int steps = 0;
             while (s_FixedTime + FixedStep <= s_Time + 1e-6 && steps < 16)

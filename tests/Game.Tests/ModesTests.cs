@@ -66,7 +66,7 @@ public class ModesTests
                 UserMgr.Singleton._ClearDungeonFloorIndex.Add(new MyDungeonData { _Floor = false });
             game.Run("tap DungeonFloorUI(Clone) ReloadFloorList", "tap DungeonFloorUI(Clone) TouchResetBtn", "wait 1");
             Assert.True((bool)UserMgr.Singleton._ClearDungeonFloorIndex[8]._Floor);
-            Assert.False((bool)UserMgr.Singleton._ClearDungeonFloorIndex[9]._Floor);
+            Assert.False((bool)UserMgr.Singleton._ClearDungeonFloorIndex[4]._Floor || (bool)UserMgr.Singleton._ClearDungeonFloorIndex[9]._Floor);
         }
     }
 

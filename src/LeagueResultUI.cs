@@ -127,13 +127,8 @@ public class LeagueResultUI : MyClass
 			string _LeagueCode = "League_Lv" + UserMgr.Singleton._MyLeagueData._Lv;
 			ObscuredInt _RewardValue = G2U._League_DB.GetRow (_LeagueCode)._GetExp [0];
 			ObscuredInt _MinusAbleValue = G2U._League_DB.GetRow (_LeagueCode)._GetExp [1];
-			ObscuredInt _RealRewardValue = 0;
-
-			if (_MinusAbleValue > 0) {
-				_RealRewardValue = _RewardValue - _MinusAbleValue;
-			} else {
-				_RealRewardValue = _RewardValue - _MinusAbleValue;
-			}
+			// The entry already added _MinusAbleValue; the win takes it back and pays the reward.
+			ObscuredInt _RealRewardValue = _RewardValue - _MinusAbleValue;
 			
 			UserMgr.Singleton._MyLeagueData._Exp += _RealRewardValue;
 

@@ -52,12 +52,13 @@ public class CPI : MonoBehaviour
         WWW www = new WWW(url);
         yield return www;
 
-        if (www.isDone)
+        if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
         {
            CPIList p_info = JsonReader.Deserialize<CPIList>(www.text);
-           cpi_list = p_info.list;
-           ShowAppList();
+           if (p_info != null && p_info.list != null)
+               cpi_list = p_info.list;
         }
+        ShowAppList();
     }
     void ShowAppList()
     {

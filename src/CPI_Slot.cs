@@ -31,11 +31,14 @@ public class CPI_Slot : MonoBehaviour
     }
     public void CheckApp()
     {
+        AndroidNativeUtility.OnPackageCheckResult -= OnPackageCheckResult;
         AndroidNativeUtility.OnPackageCheckResult += OnPackageCheckResult;
         SA.Common.Pattern.Singleton<AndroidNativeUtility>.Instance.CheckIsPackageInstalled(myCPIData.Package);
     }
     void OnPackageCheckResult(AN_PackageCheckResult res)
     {
+        if (res.packageName != myCPIData.Package)
+            return;
         if (res.IsSucceeded)
         {
             //성공했을때.?

@@ -24,7 +24,7 @@ public class CharPassiveUI : MonoBehaviour
         GetDetailUILabel("HP/Value").text = CharData._PassiveData._MaxHP.ToString("n0") + IncMaxHPString;
         // With one decimal place, 12.3 is split into "12." and "3" for two labels of different
         // style.
-        string _UniquePoint = MyUtil.GetCurrentCharDataUniquePoint().ToString("0.0");
+        string _UniquePoint = MyUtil.GetCurrentCharDataUniquePoint().ToString("0.0", System.Globalization.CultureInfo.InvariantCulture);
         GetDetailUILabel("UniquePoint/Value").text = _UniquePoint.Split('.')[0] + ".";
         GetDetailUILabel("UniquePoint/Value").transform.FindChild("Point").GetComponent<UILabel>().text = _UniquePoint.Split('.')[1];
         

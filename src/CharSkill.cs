@@ -22,6 +22,11 @@ public class CharSkill : MyClass {
 	
 	int _IncSkillLv;
 	
+	bool _MoveSpeedChanged;
+	float _SavedMoveSpeed;
+	bool _ATKChanged;
+	int _SavedATK;
+	
 	float _CurrentTimeScale;
 	float _ChangeTimeScale;
 
@@ -128,6 +133,8 @@ public class CharSkill : MyClass {
 		StartCoroutine("SetATKSpeedHit");
 		
 		_Skill.gameObject.SetActive(true);
+		_SavedATK = _SaveATK;
+		_ATKChanged = true;
 		((Player)_MyUnit)._CharData._PassiveData._ATK = (int)(_SaveATK * 0.8f);
 		
 		yield return new WaitForSeconds (MyUtil.GetSkillValueWithIncSkillLv (CharSkillType.AtkSpeedUp, _IncSkillLv));
@@ -140,6 +147,7 @@ public class CharSkill : MyClass {
 		_Skill.gameObject.SetActive(false);
 		
 		((Player)_MyUnit)._CharData._PassiveData._ATK = _SaveATK;
+		_ATKChanged = false;
 		
 		yield return StartCoroutine("StartEndEffect");
 		((Player)_MyUnit)._SkillOn = false;
@@ -235,6 +243,8 @@ public class CharSkill : MyClass {
 
 		float _MoveSpeed = _MyUnit._CharData._PassiveData._MoveSpeed;
 		// Cuts move speed to a fifth during the start effect and restores it at the end.
+		_SavedMoveSpeed = _MoveSpeed;
+		_MoveSpeedChanged = true;
 		_MyUnit._CharData._PassiveData._MoveSpeed = _MoveSpeed / 5f;
 
 		// Animator speed is multiplied by _Speed so the effect plays at normal pace while time is
@@ -252,6 +262,7 @@ public class CharSkill : MyClass {
 		_MyUnit.SetCharColor(Color.black);
 
 		_MyUnit._CharData._PassiveData._MoveSpeed = _MoveSpeed;
+		_MoveSpeedChanged = false;
 	}
 
 	IEnumerator SetCharColor() {
@@ -273,6 +284,20 @@ public class CharSkill : MyClass {
 		
 		if (_MyUnit._IsDie) {
 			_MyUnit.SetCharColor(Color.black);
+			SetTimeScale(MainSceneMgr._GameSpeed);
+			if (_MoveSpeedChanged) {
+				_MyUnit._CharData._PassiveData._MoveSpeed = _SavedMoveSpeed;
+				_MoveSpeedChanged = false;
+			}
+			if (_ATKChanged) {
+				_MyUnit._CharData._PassiveData._ATK = _SavedATK;
+				_ATKChanged = false;
+			}
+			Player _Player = _MyUnit as Player;
+			if (_Player != null) {
+				_Player._SkillOn = false;
+				_Player._AtkStop = false;
+			}
 			gameObject.SetActive (false);
 		}
 	}

@@ -71,6 +71,8 @@ public class ChatWriteUI : MonoBehaviour {
 			_Loading.SetActive(false);
 			_ChatUI.SendMessage("ShowList");
 			DestroyUI();
+		} else {
+			_Loading.SetActive(false);
 		}
 	}
 	

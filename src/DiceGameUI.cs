@@ -25,6 +25,7 @@ public class DiceGameUI : MonoBehaviour {
 	
 	int _LocalBestPoint;
 	int _Point;
+	BestMiniGamePoint _GlobalBest;
 	
 	public GameObject _RewardList;
 	public GameObject _BestPointUI;
@@ -55,6 +56,7 @@ public class DiceGameUI : MonoBehaviour {
 			
 			BestMiniGamePoint _BestMiniGamePoint = JsonFx.Json.JsonReader.Deserialize<BestMiniGamePoint>(_Text);
 			if(_BestMiniGamePoint == null) yield break;
+			_GlobalBest = _BestMiniGamePoint;
 			_BestPointUI.transform.FindChild("Loading").gameObject.SetActive(false);
 			_BestPointUI.transform.FindChild("UI").gameObject.SetActive(true);
 			_BestPointUI.transform.FindChild("UI/Nick").GetComponent<UILabel>().text = _BestMiniGamePoint.Nick;
@@ -64,6 +66,7 @@ public class DiceGameUI : MonoBehaviour {
 	
 	IEnumerator SetBestPoint() {
 		
+		if(_GlobalBest != null && _Point < _GlobalBest.Point) yield break;
 		BestMiniGamePoint _BMGP = new BestMiniGamePoint();
 		_BMGP.Nick = UserMgr.Singleton._Nick;
 		_BMGP.Point = _Point;
@@ -77,8 +80,9 @@ public class DiceGameUI : MonoBehaviour {
 		WWW _www = new WWW(_URL, _WwwForm);
 		yield return _www;
 		
+		_GameOverUI.transform.FindChild("WaitForServer").gameObject.SetActive(false);
 		if(_www.error == null) {
-			_GameOverUI.transform.FindChild("WaitForServer").gameObject.SetActive(false);
+			_GlobalBest = _BMGP;
 			_BestPointUI.transform.FindChild("UI/Nick").GetComponent<UILabel>().text = UserMgr.Singleton._Nick;
 			_BestPointUI.transform.FindChild("UI/Point").GetComponent<UILabel>().text = _Point.ToString("n0");
 		}
@@ -290,6 +294,7 @@ public class DiceGameUI : MonoBehaviour {
 			print("Do");
 		}
 		
+		_MyDiceValue = Mathf.Clamp(_MyDiceValue, 2, 20);
 		StartCoroutine("ShowMyDice", (int)_MyDiceValue);
 		CheckResult();
 	}
@@ -327,6 +332,7 @@ public class DiceGameUI : MonoBehaviour {
 			_EnemyDiceValue = Random.Range(8, 13);
 		}
 		
+		_EnemyDiceValue = Mathf.Clamp(_EnemyDiceValue, 2, 20);
 		_MyDiceValue = 0;
 		
 		StartCoroutine("ShowEnemyDice", (int)_EnemyDiceValue);

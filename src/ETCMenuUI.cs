@@ -313,7 +313,7 @@ public class ETCMenuUI : MonoBehaviour {
 
 		string _Code = string.Empty;
 		// Retries random 12-character codes until the server replies "none" for one, meaning it is
-		// unused; network errors simply retry, without limit.
+		// unused; a network or server error ends the backup.
 		while(true){
 			
 			_Code = SimpleScript.GetRandomCode(12);
@@ -331,6 +331,10 @@ public class ETCMenuUI : MonoBehaviour {
 				if(_Msg.Equals("none")){
 					break;
 				}
+			}
+			else{
+				_CloudSaveLoadingUI.SetActive(false);
+				yield break;
 			}
 		}
 		

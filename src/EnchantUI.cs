@@ -44,6 +44,7 @@ public class EnchantUI : MonoBehaviour
 	public UILabel _CatalystNameLabel; 
 	public GameObject _CatalystEffect; 
 	private ObscuredFloat _CatalystValue; 
+	private bool _IsEnchanting = false;
 
 	void Awake() 
 	{ 
@@ -202,6 +203,11 @@ public class EnchantUI : MonoBehaviour
 
 	public void EnchantStart() 
 	{
+		if (_IsEnchanting) 
+		{ 
+			return; 
+		}
+
 		// A stone cost of 0 is treated as an error, not a free enchant.
 		if ((int)_CostStone == 0) 
 		{ 
@@ -222,6 +228,7 @@ public class EnchantUI : MonoBehaviour
 			return; 
 		}
 
+		_IsEnchanting = true;
 		StartCoroutine("ShowEnchantEffect"); 
 	}
 
@@ -291,6 +298,7 @@ public class EnchantUI : MonoBehaviour
 
 		// Saved once after either outcome, so coin, stone and item changes persist together.
 		UserMgr.Singleton.SaveUserData(); 
+		_IsEnchanting = false;
 	}
 
 	

@@ -203,7 +203,9 @@ public class EquipmentListUI : MonoBehaviour {
 				
 				// The need is looked up by a row key of item type, "_Lv_" and level, so each type
 				// and level needs a row in the evolution table.
-				ObscuredInt		_NeedEnchant	= G2U._Evolution_DB.GetRow( _SelectItemData._ItemType + "_Lv_" + _SelectItemData._Level)._Need_Enchant_Value;
+				var				_EvolRow		= G2U._Evolution_DB.GetRow( _SelectItemData._ItemType + "_Lv_" + _SelectItemData._Level);
+				if ( _EvolRow == null ) return;
+				ObscuredInt		_NeedEnchant	= _EvolRow._Need_Enchant_Value;
 				if ( _SelectItemData._EnchantCount < _NeedEnchant ){ // Enchant 수치가 부족합니다.
 					MyUtil.ShowAlertWithLocalizeKey(AlertType.Red, "No_Evol_01", _NeedEnchant.ToString() );
 					return;

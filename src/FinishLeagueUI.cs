@@ -59,7 +59,7 @@ public class FinishLeagueUI : MonoBehaviour {
         string Url = "https://game-server.example/IB/Get_PVP_Rank_01.php";
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddField("countryCode", MyUtil.GetCountryCode());
-        wwwForm.AddField("startIndex", 10);
+        wwwForm.AddField("startIndex", 99);
         wwwForm.AddField("getRankCount", 1);
 
         WWW www = new WWW(Url, wwwForm);
@@ -102,9 +102,17 @@ public class FinishLeagueUI : MonoBehaviour {
             WWW www = new WWW(Url, wwwForm);
             yield return www;
 
+            if (www.error != null) {
+                _LoadingUI.SetActive(false);
+                yield break;
+            }
+
             if (www.error == null) {
                 string resultStr = www.text;
                 resultStr = resultStr.Trim();
+                if (resultStr.Equals(string.Empty)) {
+                    continue;
+                }
                 string[] ImuList = resultStr.Split('@');
                 for (int j = 0; j < ImuList.Length; j++) {
                     string ImuContent = ImuList[j].Split('$')[1];

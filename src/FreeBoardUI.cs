@@ -32,6 +32,7 @@ public class FreeBoardUI : MonoBehaviour
     public UILabel _NickLabel;
 
     MyFreeBoardData _ListData = new MyFreeBoardData();
+    bool _FetchOk = false;
 
     protected void Awake()
     {
@@ -79,6 +80,7 @@ public class FreeBoardUI : MonoBehaviour
     {
         string _Url = string.Format("https://freeboard.example/IB/TXT/FreeBoard_01_{0}.txt", MyUtil.GetCountryCode());
 
+        _FetchOk = false;
         WWW _www = new WWW(_Url);
 
         yield return _www;
@@ -89,12 +91,15 @@ public class FreeBoardUI : MonoBehaviour
 
             if (WebText.Equals(string.Empty))
             {
+                _ListData = new MyFreeBoardData();
+                _FetchOk = true;
                 yield break;
             }
 
             WebText = Zipper.UnzipString(WebText);
 
             _ListData = JsonReader.Deserialize<MyFreeBoardData>(WebText);
+            _FetchOk = true;
         }
     }
 
@@ -135,20 +140,25 @@ public class FreeBoardUI : MonoBehaviour
         {
             ShowList();
         }
+        else
+        {
+            _LoadingB.SetActive(false);
+        }
     }
 
     void ShowList()
     {
-        _ListData.List.Reverse();
+        List<MyFreeBoardSlot> _Shown = new List<MyFreeBoardSlot>(_ListData.List);
+        _Shown.Reverse();
         NGUITools.DestroyChildren(_List.transform);
 
-        for (int i = 0; i < _ListData.List.Count; ++i)
+        for (int i = 0; i < _Shown.Count; ++i)
         {
             Transform _Slot = SimpleScript.MakeObjectWithParent("UI/Lobby/FreeBoard_Slot", _List).transform;
 
-            _Slot.FindChild("Nick").GetComponent<UILabel>().text = _ListData.List[i].Nick;
-            _Slot.FindChild("Num").GetComponent<UILabel>().text = _ListData.List[i].Num + ".";
-            _Slot.FindChild("Text").GetComponent<UILabel>().text = _ListData.List[i].Text;
+            _Slot.FindChild("Nick").GetComponent<UILabel>().text = _Shown[i].Nick;
+            _Slot.FindChild("Num").GetComponent<UILabel>().text = _Shown[i].Num + ".";
+            _Slot.FindChild("Text").GetComponent<UILabel>().text = _Shown[i].Text;
 
             if (i % 2 == 0)
             {
@@ -178,7 +188,7 @@ public class FreeBoardUI : MonoBehaviour
         string _DBNick = string.Empty;
         if (_ListData.List.Count != 0)
         {
-            _DBNick = _ListData.List[0].Nick;
+            _DBNick = _ListData.List[_ListData.List.Count - 1].Nick;
         }
         
         if (_DBNick.Equals((string)UserMgr.Singleton._Nick))
@@ -195,6 +205,12 @@ public class FreeBoardUI : MonoBehaviour
         _LoadingB.SetActive(true);
 
         yield return StartCoroutine("GetFreeBoardData");
+
+        if (!_FetchOk)
+        {
+            _LoadingB.SetActive(false);
+            yield break;
+        }
 
         string _MyText = _TextLabel.text;
 

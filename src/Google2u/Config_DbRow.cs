@@ -574,10 +574,10 @@ namespace Google2u
             switch (index)
             {
                 case 0:
-                    ret = _Min_Damage.ToString();
+                    ret = string.Join(",", _Min_Damage.ToArray());
                     break;
                 case 1:
-                    ret = _Equipment_Lv_Color.ToString();
+                    ret = string.Join(",", _Equipment_Lv_Color.ToArray());
                     break;
                 case 2:
                     ret = _Free_Pet_MaxValue.ToString();
@@ -595,16 +595,16 @@ namespace Google2u
                     ret = _Max_BP_Count.ToString();
                     break;
                 case 7:
-                    ret = _Reset_League_FreeEnter_Cost.ToString();
+                    ret = string.Join(",", _Reset_League_FreeEnter_Cost.ToArray());
                     break;
                 case 8:
                     ret = _League_FreeEnter.ToString();
                     break;
                 case 9:
-                    ret = _UnityAdsTime.ToString();
+                    ret = string.Join(",", _UnityAdsTime.ToArray());
                     break;
                 case 10:
-                    ret = _Pvp_Balance.ToString();
+                    ret = string.Join(",", _Pvp_Balance.ToArray());
                     break;
                 case 11:
                     ret = _Hell_Mode_BPReward.ToString();
@@ -619,25 +619,25 @@ namespace Google2u
                     ret = _Theme_Count.ToString();
                     break;
                 case 15:
-                    ret = _Revalue_Cost.ToString();
+                    ret = string.Join(",", _Revalue_Cost.ToArray());
                     break;
                 case 16:
-                    ret = _Enchant_Coin_EquipmentLv_Cost.ToString();
+                    ret = string.Join(",", _Enchant_Coin_EquipmentLv_Cost.ToArray());
                     break;
                 case 17:
-                    ret = _Enchant_Coin_Cost.ToString();
+                    ret = string.Join(",", _Enchant_Coin_Cost.ToArray());
                     break;
                 case 18:
-                    ret = _Enchant_Success_Probability.ToString();
+                    ret = string.Join(",", _Enchant_Success_Probability.ToArray());
                     break;
                 case 19:
-                    ret = _Enchant_Lv_Grade.ToString();
+                    ret = string.Join(",", _Enchant_Lv_Grade.ToArray());
                     break;
                 case 20:
-                    ret = _Enchant_Value.ToString();
+                    ret = string.Join(",", _Enchant_Value.ToArray());
                     break;
                 case 21:
-                    ret = _Destroy_Get_Piece.ToString();
+                    ret = string.Join(",", _Destroy_Get_Piece.ToArray());
                     break;
                 case 22:
                     ret = _GachaEquipment_Range.ToString();
@@ -670,7 +670,7 @@ namespace Google2u
                     ret = _NoBuff_EquipmentValue.ToString();
                     break;
                 case 32:
-                    ret = _Reset_Delivery_Value.ToString();
+                    ret = string.Join(",", _Reset_Delivery_Value.ToArray());
                     break;
                 case 33:
                     ret = _Delivery_Done_Reward.ToString();
@@ -694,7 +694,7 @@ namespace Google2u
                     ret = _DailyQuestCount.ToString();
                     break;
                 case 40:
-                    ret = _StageBuffValue.ToString();
+                    ret = string.Join(",", _StageBuffValue.ToArray());
                     break;
             }
             return ret;
@@ -711,10 +711,10 @@ namespace Google2u
             switch (colID)
             {
                 case "_Min_Damage":
-                    ret = _Min_Damage.ToString();
+                    ret = string.Join(",", _Min_Damage.ToArray());
                     break;
                 case "_Equipment_Lv_Color":
-                    ret = _Equipment_Lv_Color.ToString();
+                    ret = string.Join(",", _Equipment_Lv_Color.ToArray());
                     break;
                 case "_Free_Pet_MaxValue":
                     ret = _Free_Pet_MaxValue.ToString();
@@ -732,16 +732,16 @@ namespace Google2u
                     ret = _Max_BP_Count.ToString();
                     break;
                 case "_Reset_League_FreeEnter_Cost":
-                    ret = _Reset_League_FreeEnter_Cost.ToString();
+                    ret = string.Join(",", _Reset_League_FreeEnter_Cost.ToArray());
                     break;
                 case "_League_FreeEnter":
                     ret = _League_FreeEnter.ToString();
                     break;
                 case "_UnityAdsTime":
-                    ret = _UnityAdsTime.ToString();
+                    ret = string.Join(",", _UnityAdsTime.ToArray());
                     break;
                 case "_Pvp_Balance":
-                    ret = _Pvp_Balance.ToString();
+                    ret = string.Join(",", _Pvp_Balance.ToArray());
                     break;
                 case "_Hell_Mode_BPReward":
                     ret = _Hell_Mode_BPReward.ToString();
@@ -756,25 +756,25 @@ namespace Google2u
                     ret = _Theme_Count.ToString();
                     break;
                 case "_Revalue_Cost":
-                    ret = _Revalue_Cost.ToString();
+                    ret = string.Join(",", _Revalue_Cost.ToArray());
                     break;
                 case "_Enchant_Coin_EquipmentLv_Cost":
-                    ret = _Enchant_Coin_EquipmentLv_Cost.ToString();
+                    ret = string.Join(",", _Enchant_Coin_EquipmentLv_Cost.ToArray());
                     break;
                 case "_Enchant_Coin_Cost":
-                    ret = _Enchant_Coin_Cost.ToString();
+                    ret = string.Join(",", _Enchant_Coin_Cost.ToArray());
                     break;
                 case "_Enchant_Success_Probability":
-                    ret = _Enchant_Success_Probability.ToString();
+                    ret = string.Join(",", _Enchant_Success_Probability.ToArray());
                     break;
                 case "_Enchant_Lv_Grade":
-                    ret = _Enchant_Lv_Grade.ToString();
+                    ret = string.Join(",", _Enchant_Lv_Grade.ToArray());
                     break;
                 case "_Enchant_Value":
-                    ret = _Enchant_Value.ToString();
+                    ret = string.Join(",", _Enchant_Value.ToArray());
                     break;
                 case "_Destroy_Get_Piece":
-                    ret = _Destroy_Get_Piece.ToString();
+                    ret = string.Join(",", _Destroy_Get_Piece.ToArray());
                     break;
                 case "_GachaEquipment_Range":
                     ret = _GachaEquipment_Range.ToString();
@@ -807,7 +807,7 @@ namespace Google2u
                     ret = _NoBuff_EquipmentValue.ToString();
                     break;
                 case "_Reset_Delivery_Value":
-                    ret = _Reset_Delivery_Value.ToString();
+                    ret = string.Join(",", _Reset_Delivery_Value.ToArray());
                     break;
                 case "_Delivery_Done_Reward":
                     ret = _Delivery_Done_Reward.ToString();
@@ -831,7 +831,7 @@ namespace Google2u
                     ret = _DailyQuestCount.ToString();
                     break;
                 case "_StageBuffValue":
-                    ret = _StageBuffValue.ToString();
+                    ret = string.Join(",", _StageBuffValue.ToArray());
                     break;
             }
             return ret;
@@ -842,28 +842,28 @@ namespace Google2u
 			// Each field appears as "{name : value} " in declaration order. A scalar that failed
 			// to parse shows up as 0.
 			string ret = string.Empty;
-			ret += "{_Min_Damage : " + _Min_Damage.ToString() + "} ";
-			ret += "{_Equipment_Lv_Color : " + _Equipment_Lv_Color.ToString() + "} ";
+			ret += "{_Min_Damage : " + string.Join(",", _Min_Damage.ToArray()) + "} ";
+			ret += "{_Equipment_Lv_Color : " + string.Join(",", _Equipment_Lv_Color.ToArray()) + "} ";
 			ret += "{_Free_Pet_MaxValue : " + _Free_Pet_MaxValue.ToString() + "} ";
 			ret += "{_MaxUseCatalystCount : " + _MaxUseCatalystCount.ToString() + "} ";
 			ret += "{_MaxGachaPoint : " + _MaxGachaPoint.ToString() + "} ";
 			ret += "{_No_Admob_Cost : " + _No_Admob_Cost.ToString() + "} ";
 			ret += "{_Max_BP_Count : " + _Max_BP_Count.ToString() + "} ";
-			ret += "{_Reset_League_FreeEnter_Cost : " + _Reset_League_FreeEnter_Cost.ToString() + "} ";
+			ret += "{_Reset_League_FreeEnter_Cost : " + string.Join(",", _Reset_League_FreeEnter_Cost.ToArray()) + "} ";
 			ret += "{_League_FreeEnter : " + _League_FreeEnter.ToString() + "} ";
-			ret += "{_UnityAdsTime : " + _UnityAdsTime.ToString() + "} ";
-			ret += "{_Pvp_Balance : " + _Pvp_Balance.ToString() + "} ";
+			ret += "{_UnityAdsTime : " + string.Join(",", _UnityAdsTime.ToArray()) + "} ";
+			ret += "{_Pvp_Balance : " + string.Join(",", _Pvp_Balance.ToArray()) + "} ";
 			ret += "{_Hell_Mode_BPReward : " + _Hell_Mode_BPReward.ToString() + "} ";
 			ret += "{_LeagueFreeEnter_Reset_Time : " + _LeagueFreeEnter_Reset_Time.ToString() + "} ";
 			ret += "{_Delivery_Reset_Time : " + _Delivery_Reset_Time.ToString() + "} ";
 			ret += "{_Theme_Count : " + _Theme_Count.ToString() + "} ";
-			ret += "{_Revalue_Cost : " + _Revalue_Cost.ToString() + "} ";
-			ret += "{_Enchant_Coin_EquipmentLv_Cost : " + _Enchant_Coin_EquipmentLv_Cost.ToString() + "} ";
-			ret += "{_Enchant_Coin_Cost : " + _Enchant_Coin_Cost.ToString() + "} ";
-			ret += "{_Enchant_Success_Probability : " + _Enchant_Success_Probability.ToString() + "} ";
-			ret += "{_Enchant_Lv_Grade : " + _Enchant_Lv_Grade.ToString() + "} ";
-			ret += "{_Enchant_Value : " + _Enchant_Value.ToString() + "} ";
-			ret += "{_Destroy_Get_Piece : " + _Destroy_Get_Piece.ToString() + "} ";
+			ret += "{_Revalue_Cost : " + string.Join(",", _Revalue_Cost.ToArray()) + "} ";
+			ret += "{_Enchant_Coin_EquipmentLv_Cost : " + string.Join(",", _Enchant_Coin_EquipmentLv_Cost.ToArray()) + "} ";
+			ret += "{_Enchant_Coin_Cost : " + string.Join(",", _Enchant_Coin_Cost.ToArray()) + "} ";
+			ret += "{_Enchant_Success_Probability : " + string.Join(",", _Enchant_Success_Probability.ToArray()) + "} ";
+			ret += "{_Enchant_Lv_Grade : " + string.Join(",", _Enchant_Lv_Grade.ToArray()) + "} ";
+			ret += "{_Enchant_Value : " + string.Join(",", _Enchant_Value.ToArray()) + "} ";
+			ret += "{_Destroy_Get_Piece : " + string.Join(",", _Destroy_Get_Piece.ToArray()) + "} ";
 			ret += "{_GachaEquipment_Range : " + _GachaEquipment_Range.ToString() + "} ";
 			ret += "{_DoubleDamageProbability : " + _DoubleDamageProbability.ToString() + "} ";
 			ret += "{_MaxMakeItemCount : " + _MaxMakeItemCount.ToString() + "} ";
@@ -874,7 +874,7 @@ namespace Google2u
 			ret += "{_MaxBuffCount : " + _MaxBuffCount.ToString() + "} ";
 			ret += "{_MaxItemMergeCount : " + _MaxItemMergeCount.ToString() + "} ";
 			ret += "{_NoBuff_EquipmentValue : " + _NoBuff_EquipmentValue.ToString() + "} ";
-			ret += "{_Reset_Delivery_Value : " + _Reset_Delivery_Value.ToString() + "} ";
+			ret += "{_Reset_Delivery_Value : " + string.Join(",", _Reset_Delivery_Value.ToArray()) + "} ";
 			ret += "{_Delivery_Done_Reward : " + _Delivery_Done_Reward.ToString() + "} ";
 			ret += "{_MaxDeliveryCount : " + _MaxDeliveryCount.ToString() + "} ";
 			ret += "{_Dungeon_Speical_Floor : " + _Dungeon_Speical_Floor.ToString() + "} ";
@@ -882,7 +882,7 @@ namespace Google2u
 			ret += "{_CostDungeonKey : " + _CostDungeonKey.ToString() + "} ";
 			ret += "{_BlackSmith_Make_Cost : " + _BlackSmith_Make_Cost.ToString() + "} ";
 			ret += "{_DailyQuestCount : " + _DailyQuestCount.ToString() + "} ";
-			ret += "{_StageBuffValue : " + _StageBuffValue.ToString() + "} ";
+			ret += "{_StageBuffValue : " + string.Join(",", _StageBuffValue.ToArray()) + "} ";
 			return ret;
 		}
 	}

@@ -185,9 +185,7 @@ namespace Google2u
 			switch(index)
 			{
 				case 0: returnStr = _PrefabName.ToString(); break;
-				// List<T>.ToString() yields the type name, not the elements, so list columns 1, 7,
-				// 9 and 10 come back as that name rather than their values.
-				case 1: returnStr = _Inc_Stat.ToString(); break;
+				case 1: returnStr = string.Join(",", _Inc_Stat.ToArray()); break;
 				case 2: returnStr = _ATK.ToString(); break;
 				case 3: returnStr = _DEF.ToString(); break;
 				case 4: returnStr = _HP.ToString(); break;
@@ -195,10 +193,10 @@ namespace Google2u
 				// from what was parsed, for example a comma as the decimal mark.
 				case 5: returnStr = _CRI.ToString(); break;
 				case 6: returnStr = _ATKSpeed.ToString(); break;
-				case 7: returnStr = _ATKTiming.ToString(); break;
+				case 7: returnStr = string.Join(",", _ATKTiming.ToArray()); break;
 				case 8: returnStr = _MoveSpeed.ToString(); break;
-				case 9: returnStr = _Skill_ATK.ToString(); break;
-				case 10: returnStr = _Skill_Prefabs.ToString(); break;
+				case 9: returnStr = string.Join(",", _Skill_ATK.ToArray()); break;
+				case 10: returnStr = string.Join(",", _Skill_Prefabs.ToArray()); break;
 				case 11: returnStr = _Skill_Cool_Time.ToString(); break;
 				case 12: returnStr = _Reward_Coin.ToString(); break;
 			}
@@ -213,16 +211,16 @@ namespace Google2u
 			switch(colID)
 			{
 				case "_PrefabName": returnStr = _PrefabName.ToString(); break;
-				case "_Inc_Stat": returnStr = _Inc_Stat.ToString(); break;
+				case "_Inc_Stat": returnStr = string.Join(",", _Inc_Stat.ToArray()); break;
 				case "_ATK": returnStr = _ATK.ToString(); break;
 				case "_DEF": returnStr = _DEF.ToString(); break;
 				case "_HP": returnStr = _HP.ToString(); break;
 				case "_CRI": returnStr = _CRI.ToString(); break;
 				case "_ATKSpeed": returnStr = _ATKSpeed.ToString(); break;
-				case "_ATKTiming": returnStr = _ATKTiming.ToString(); break;
+				case "_ATKTiming": returnStr = string.Join(",", _ATKTiming.ToArray()); break;
 				case "_MoveSpeed": returnStr = _MoveSpeed.ToString(); break;
-				case "_Skill_ATK": returnStr = _Skill_ATK.ToString(); break;
-				case "_Skill_Prefabs": returnStr = _Skill_Prefabs.ToString(); break;
+				case "_Skill_ATK": returnStr = string.Join(",", _Skill_ATK.ToArray()); break;
+				case "_Skill_Prefabs": returnStr = string.Join(",", _Skill_Prefabs.ToArray()); break;
 				case "_Skill_Cool_Time": returnStr = _Skill_Cool_Time.ToString(); break;
 				case "_Reward_Coin": returnStr = _Reward_Coin.ToString(); break;
 			}
@@ -232,16 +230,16 @@ namespace Google2u
 		{
 			string returnStr = string.Empty;
 			returnStr += "{_PrefabName : " + _PrefabName.ToString()+"} ";
-			returnStr += "{_Inc_Stat : " + _Inc_Stat.ToString()+"} ";
+			returnStr += "{_Inc_Stat : " + string.Join(",", _Inc_Stat.ToArray())+"} ";
 			returnStr += "{_ATK : " + _ATK.ToString()+"} ";
 			returnStr += "{_DEF : " + _DEF.ToString()+"} ";
 			returnStr += "{_HP : " + _HP.ToString()+"} ";
 			returnStr += "{_CRI : " + _CRI.ToString()+"} ";
 			returnStr += "{_ATKSpeed : " + _ATKSpeed.ToString()+"} ";
-			returnStr += "{_ATKTiming : " + _ATKTiming.ToString()+"} ";
+			returnStr += "{_ATKTiming : " + string.Join(",", _ATKTiming.ToArray())+"} ";
 			returnStr += "{_MoveSpeed : " + _MoveSpeed.ToString()+"} ";
-			returnStr += "{_Skill_ATK : " + _Skill_ATK.ToString()+"} ";
-			returnStr += "{_Skill_Prefabs : " + _Skill_Prefabs.ToString()+"} ";
+			returnStr += "{_Skill_ATK : " + string.Join(",", _Skill_ATK.ToArray())+"} ";
+			returnStr += "{_Skill_Prefabs : " + string.Join(",", _Skill_Prefabs.ToArray())+"} ";
 			returnStr += "{_Skill_Cool_Time : " + _Skill_Cool_Time.ToString()+"} ";
 			returnStr += "{_Reward_Coin : " + _Reward_Coin.ToString()+"} ";
 			return returnStr;

@@ -62,10 +62,10 @@ namespace Google2u {
                 ret = _Goal.ToString();
                 break;
             case 2:
-                ret = _Reward_Code.ToString();
+                ret = string.Join(",", _Reward_Code.ToArray());
                 break;
             case 3:
-                ret = _Reward_Count.ToString();
+                ret = string.Join(",", _Reward_Count.ToArray());
                 break;
             case 4:
                 ret = _Reward_Exp.ToString();
@@ -87,10 +87,10 @@ namespace Google2u {
                 ret = _Goal.ToString();
                 break;
             case "_Reward_Code":
-                ret = _Reward_Code.ToString();
+                ret = string.Join(",", _Reward_Code.ToArray());
                 break;
             case "_Reward_Count":
-                ret = _Reward_Count.ToString();
+                ret = string.Join(",", _Reward_Count.ToArray());
                 break;
             case "_Reward_Exp":
                 ret = _Reward_Exp.ToString();
@@ -102,8 +102,8 @@ namespace Google2u {
             string ret = string.Empty;
             ret += "{_Quest_Code : " + _Quest_Code.ToString() + "} ";
             ret += "{_Goal : " + _Goal.ToString() + "} ";
-            ret += "{_Reward_Code : " + _Reward_Code.ToString() + "} ";
-            ret += "{_Reward_Count : " + _Reward_Count.ToString() + "} ";
+            ret += "{_Reward_Code : " + string.Join(",", _Reward_Code.ToArray()) + "} ";
+            ret += "{_Reward_Count : " + string.Join(",", _Reward_Count.ToArray()) + "} ";
             ret += "{_Reward_Exp : " + _Reward_Exp.ToString() + "} ";
             return ret;
         }

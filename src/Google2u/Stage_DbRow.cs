@@ -188,10 +188,10 @@ namespace Google2u
 				result = _Mob_Lv.ToString();
 				break;
 				case 5:
-				result = _Wave1_Mob_List.ToString();
+				result = string.Join(",", _Wave1_Mob_List.ToArray());
 				break;
 				case 6:
-				result = _Wave2_Mob_List.ToString();
+				result = string.Join(",", _Wave2_Mob_List.ToArray());
 				break;
 				case 7:
 				result = _Start_Point.ToString();
@@ -212,10 +212,10 @@ namespace Google2u
 				result = _Drop_Item_Probability.ToString();
 				break;
 				case 13:
-				result = _Drop_Item_List.ToString();
+				result = string.Join(",", _Drop_Item_List.ToArray());
 				break;
 				case 14:
-				result = _Drop_Item_List_Probability.ToString();
+				result = string.Join(",", _Drop_Item_List_Probability.ToArray());
 				break;
 				case 15:
 				result = _Gimmick_Probability.ToString();
@@ -227,7 +227,7 @@ namespace Google2u
 				result = _Reward_Coin.ToString();
 				break;
 				case 18:
-				result = _Buff_Cost.ToString();
+				result = string.Join(",", _Buff_Cost.ToArray());
 				break;
 				case 19:
 				result = _Clear_Reward.ToString();
@@ -260,10 +260,10 @@ namespace Google2u
 				result = _Mob_Lv.ToString();
 				break;
 				case "_Wave1_Mob_List":
-				result = _Wave1_Mob_List.ToString();
+				result = string.Join(",", _Wave1_Mob_List.ToArray());
 				break;
 				case "_Wave2_Mob_List":
-				result = _Wave2_Mob_List.ToString();
+				result = string.Join(",", _Wave2_Mob_List.ToArray());
 				break;
 				case "_Start_Point":
 				result = _Start_Point.ToString();
@@ -284,10 +284,10 @@ namespace Google2u
 				result = _Drop_Item_Probability.ToString();
 				break;
 				case "_Drop_Item_List":
-				result = _Drop_Item_List.ToString();
+				result = string.Join(",", _Drop_Item_List.ToArray());
 				break;
 				case "_Drop_Item_List_Probability":
-				result = _Drop_Item_List_Probability.ToString();
+				result = string.Join(",", _Drop_Item_List_Probability.ToArray());
 				break;
 				case "_Gimmick_Probability":
 				result = _Gimmick_Probability.ToString();
@@ -299,7 +299,7 @@ namespace Google2u
 				result = _Reward_Coin.ToString();
 				break;
 				case "_Buff_Cost":
-				result = _Buff_Cost.ToString();
+				result = string.Join(",", _Buff_Cost.ToArray());
 				break;
 				case "_Clear_Reward":
 				result = _Clear_Reward.ToString();break;
@@ -318,20 +318,20 @@ namespace Google2u
 			result += "{_Map : " + _Map.ToString()  + "} ";
 			result += "{_Weather : " + _Weather.ToString()  + "} ";
 			result += "{_Mob_Lv : " + _Mob_Lv.ToString()  + "} ";
-			result += "{_Wave1_Mob_List : " + _Wave1_Mob_List.ToString()  + "} ";
-			result += "{_Wave2_Mob_List : " + _Wave2_Mob_List.ToString()  + "} ";
+			result += "{_Wave1_Mob_List : " + string.Join(",", _Wave1_Mob_List.ToArray())  + "} ";
+			result += "{_Wave2_Mob_List : " + string.Join(",", _Wave2_Mob_List.ToArray())  + "} ";
 			result += "{_Start_Point : " + _Start_Point.ToString()  + "} ";
 			result += "{_Bullet_Time : " + _Bullet_Time.ToString()  + "} ";
 			result += "{_Homing_Bullet_Time : " + _Homing_Bullet_Time.ToString()  + "} ";
 			result += "{_Max_Homing_Bullet_Count : " + _Max_Homing_Bullet_Count.ToString()  + "} ";
 			result += "{_Reward_Exp : " + _Reward_Exp.ToString()  + "} ";
 			result += "{_Drop_Item_Probability : " + _Drop_Item_Probability.ToString()  + "} ";
-			result += "{_Drop_Item_List : " + _Drop_Item_List.ToString()  + "} ";
-			result += "{_Drop_Item_List_Probability : " + _Drop_Item_List_Probability.ToString()  + "} ";
+			result += "{_Drop_Item_List : " + string.Join(",", _Drop_Item_List.ToArray())  + "} ";
+			result += "{_Drop_Item_List_Probability : " + string.Join(",", _Drop_Item_List_Probability.ToArray())  + "} ";
 			result += "{_Gimmick_Probability : " + _Gimmick_Probability.ToString()  + "} ";
 			result += "{_Reward_BP : " + _Reward_BP.ToString()  + "} ";
 			result += "{_Reward_Coin : " + _Reward_Coin.ToString()  + "} ";
-			result += "{_Buff_Cost : " + _Buff_Cost.ToString()  + "} ";
+			result += "{_Buff_Cost : " + string.Join(",", _Buff_Cost.ToArray())  + "} ";
 			result += "{_Clear_Reward : " + _Clear_Reward.ToString()  +"} ";
 			return result;
 		}

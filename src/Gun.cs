@@ -55,12 +55,12 @@ public class Gun : MyClass
 
         // Needs a comma-separated pair or at least two list entries. Otherwise index 1 does not
         // exist.
-        if (!_CustomATKTiming.Equals(String.Empty) || _MyUnit._ATKTiming.Count > 0)
+        if (!_CustomATKTiming.Equals(String.Empty) || _MyUnit._ATKTiming.Count > 1)
         {
             if (!_CustomATKTiming.Equals(String.Empty))
             {
-                _ATKTiming_A = float.Parse(_CustomATKTiming.ToString().Split(',')[0]);
-                _ATKTiming_B = float.Parse(_CustomATKTiming.ToString().Split(',')[1]);
+                _ATKTiming_A = float.Parse(_CustomATKTiming.ToString().Split(',')[0], System.Globalization.CultureInfo.InvariantCulture);
+                _ATKTiming_B = float.Parse(_CustomATKTiming.ToString().Split(',')[1], System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {

@@ -95,7 +95,6 @@ public class Hit : MyClass
                 SimpleScript.CheckProbability(MyUtil.GetConfigDB()._DoubleDamageProbability))
             {
                 int DoubleDamage = SimpleScript.ConvertInt(Damage * ((float)_MyUnit._CharData._PassiveData._DoubleDamage * 0.01f));
-                DoubleDamage = 10;
                 DoubleDamage = Math.Max(DoubleDamage, 1);
 
                 AttackerData DoubleAttackerData = new AttackerData();

@@ -10,9 +10,10 @@ public class LobbyBtn : MonoBehaviour
 	
 	public void ShowQuestBoard()
 	{
-		// _MasterDetailBtn is only set by ShowMasterDetailBoard, so this throws if that was never
+		// _MasterDetailBtn is only set by ShowMasterDetailBoard, so it may still be null if that was never
 		// called first.
-		_MasterDetailBtn.SetActive( false );
+		if( _MasterDetailBtn != null )
+			_MasterDetailBtn.SetActive( false );
 		SimpleScript.MakeObjectWithParent( "UI/Lobby/DeliveryBoard/DeliveryBoard_UI", LobbyMainUI.Singleton._MainUI );
 	}
 	
@@ -30,7 +31,8 @@ public class LobbyBtn : MonoBehaviour
 	
 	public void ShowWorldMapUI()
 	{
-		_MasterDetailBtn.SetActive( false );
+		if( _MasterDetailBtn != null )
+			_MasterDetailBtn.SetActive( false );
 		GameObject _StageList = SimpleScript.MakeObjectWithParent( "UI/Lobby/StageListUI/EquipPotionUI", LobbyMainUI.Singleton._MainUI );
 	}
 	

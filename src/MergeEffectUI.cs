@@ -14,6 +14,8 @@ public class MergeEffectUI : MonoBehaviour
 
     public UILabel _ResultName;
 
+    private bool _ReloadPending;
+
     private void Start()
     {
     }
@@ -54,6 +56,7 @@ public class MergeEffectUI : MonoBehaviour
 
         // The coroutine is started by name, so renaming ReloadInventory breaks it without a
         // compile error.
+        _ReloadPending = true;
         StartCoroutine("ReloadInventory");
     }
 
@@ -61,12 +64,19 @@ public class MergeEffectUI : MonoBehaviour
     {
         // The 2.5 second wait lets the effect play before the list is rebuilt.
         yield return new WaitForSeconds(2.5f);
+        _ReloadPending = false;
         MyInventoryUI MyInventoryUI = MyUtil.GetMainUI().GetComponentInChildren<MyInventoryUI>();
         MyInventoryUI.ReloadItemList();
     }
 
     public void HideUI()
     {
+        if (_ReloadPending)
+        {
+            _ReloadPending = false;
+            StopCoroutine("ReloadInventory");
+            MyUtil.GetMainUI().GetComponentInChildren<MyInventoryUI>().ReloadItemList();
+        }
         Destroy(gameObject);
     }
 }

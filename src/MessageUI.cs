@@ -98,7 +98,7 @@ public class MessageUI : MonoBehaviour
 			GameObject _MessageSlot = SimpleScript.MakeObjectWithParent( "UI/Lobby/MessageUI/MessageSlot", _List );
 			MessageSlot _MessageSlotScript = _MessageSlot.GetComponent<MessageSlot>();
 			
-			_MessageSlotScript.SetMessageData( UserMgr.Singleton._MessageList[ i ] );
+			_MessageSlotScript.SetMessageData( _SaveMessageDataList[ i ] );
 			i++;
 		}
 		

@@ -28,9 +28,9 @@ public class MonsterMaker : MyClass {
 		
 		List<string> _MobCodeList = new List<string>();
 		if ( MainSceneMgr.Singleton._Wave == 1 ) {
-			_MobCodeList = _Stage_DbRow._Wave1_Mob_List;
+			_MobCodeList = new List<string>( _Stage_DbRow._Wave1_Mob_List );
 		} else {
-			_MobCodeList = _Stage_DbRow._Wave2_Mob_List;
+			_MobCodeList = new List<string>( _Stage_DbRow._Wave2_Mob_List );
 		}
 		
 		switch ( MainSceneMgr._StageData._StageMode ) {

@@ -121,7 +121,7 @@ public class MyInventoryUI : MyClass
     {
         if (_DestroyMode)
         {
-            _DestroyMode = false;
+            SetDestroyMode(false);
         }
     }
 
@@ -282,6 +282,14 @@ public class MyInventoryUI : MyClass
             }
 
             _DestroyModeSprite.SetActive(false);
+
+            for (int i = 0; i < _ItemList.transform.childCount; i++)
+            {
+                _ItemList.transform.GetChild(i).FindChild("V").gameObject.SetActive(false);
+            }
+
+            _BatchDestroyList.Clear();
+
             ResetActionBtn();
             StartSort("All");
             // Runs after the re-sort, because StartSort clears the selection. When nothing is

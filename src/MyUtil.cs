@@ -339,7 +339,7 @@ public class MyUtil : MonoBehaviour
 	public static void ResetMyLeagueData()
 	{
 		string text = MyServerTime._CurrentTime.ToShortDateString();
-		int num = int.Parse(text.Split(new char[] { '/' })[1]);
+		int num = MyServerTime._CurrentTime.Day;
 		int num2 = MyServerTime._DayOfTheWeek;
 		if (num2 == 0)
 		{
@@ -458,7 +458,7 @@ public class MyUtil : MonoBehaviour
 			for (int j = 0; j < charData._Equip_Item.Count; j++)
 			{
 				ItemData itemDataWithUniqueID = GetItemDataWithUniqueID((int)charData._Equip_Item[j]._UniqueId);
-				if ((int)itemDataWithUniqueID._BuffPoint == 0)
+				if (itemDataWithUniqueID != null && (int)itemDataWithUniqueID._BuffPoint == 0)
 				{
 					int equipItemBuffCost = GetEquipItemBuffCost(itemDataWithUniqueID);
 					if (!UserMgr.Singleton.SubCoinNoUI(equipItemBuffCost))
@@ -509,7 +509,7 @@ public class MyUtil : MonoBehaviour
 		List<ObscuredInt> list = new List<ObscuredInt>();
 		for (int i = 0; i < 3; i++)
 		{
-			int item = int.Parse(G2U._Stage_DB.GetRow(StageCode)._Buff_Cost[i].ToString("n0"));
+			int item = int.Parse(G2U._Stage_DB.GetRow(StageCode)._Buff_Cost[i].ToString("0"));
 			list.Add(item);
 		}
 		return list;
@@ -1774,6 +1774,10 @@ public class MyUtil : MonoBehaviour
 			for (int j = 0; j < charData._Equip_Item.Count; j++)
 			{
 				ItemData itemDataWithUniqueID = GetItemDataWithUniqueID((int)charData._Equip_Item[j]._UniqueId);
+				if (itemDataWithUniqueID == null)
+				{
+					continue;
+				}
 				itemDataWithUniqueID._BuffPoint = (int)itemDataWithUniqueID._BuffPoint - (UnityEngine.Random.Range(10, 20) + 1);
 				itemDataWithUniqueID._BuffPoint = Math.Max((int)itemDataWithUniqueID._BuffPoint, 0);
 			}
@@ -2283,7 +2287,7 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static bool CheckQuestCode(MyQuestCode QuestCode)
 	{
-		if ((int)UserMgr.Singleton._MyQuestData._CompleteQuestCount >= GetConfigDB()._DailyQuestCount)
+		if (UserMgr.Singleton._MyQuestData != null && (int)UserMgr.Singleton._MyQuestData._CompleteQuestCount >= GetConfigDB()._DailyQuestCount)
 		{
 			return false;
 		}

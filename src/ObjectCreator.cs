@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 [System.Serializable]
 public class BulletData
@@ -79,13 +80,13 @@ public class BulletMaker : MyClass
 
 		if (_ConversionString.Split('~').Length == 1)
 		{
-			_TimeArr[0] = float.Parse(_ConversionString);
+			_TimeArr[0] = float.Parse(_ConversionString, CultureInfo.InvariantCulture);
 			_TimeArr[1] = _TimeArr[0];
 		}
 		else
 		{
-			_TimeArr[0] = float.Parse(_ConversionString.Split('~')[0]);
-			_TimeArr[1] = float.Parse(_ConversionString.Split('~')[1]);
+			_TimeArr[0] = float.Parse(_ConversionString.Split('~')[0], CultureInfo.InvariantCulture);
+			_TimeArr[1] = float.Parse(_ConversionString.Split('~')[1], CultureInfo.InvariantCulture);
 		}
 		
 		return _TimeArr;

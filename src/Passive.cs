@@ -150,7 +150,7 @@ public class Passive  {
             _IncCoin = p1._IncCoin * value,
             _BossAddDamage = SimpleScript.ConvertInt(p1._BossAddDamage * value),
             _DecBulletDamage = p1._DecBulletDamage * value,
-            _DoubleDamage = SimpleScript.ConvertInt(p1._DoubleDamage * value),
+            _DoubleDamage = p1._DoubleDamage * value,
             _Penetration = p1._Penetration * value,
             _Miss = p1._Miss * value,
             _IncCRIDamage = p1._IncCRIDamage * value,

@@ -67,7 +67,9 @@ public class PlayerMaker : MyClass {
 		
 		SimpleScript.ShuffleList( _LeaguePlayerList.List );
 		
-		_LeaguePlayerList.List.RemoveRange ( 10 , _LeaguePlayerList.List.Count - 10 );
+		if ( _LeaguePlayerList.List.Count > 10 ) {
+			_LeaguePlayerList.List.RemoveRange ( 10 , _LeaguePlayerList.List.Count - 10 );
+		}
 		
 		string _Url = "https://game-server.example/IB/Set_Pvp_Player_01.php";
 		string _Data = JsonWriter.Serialize( _LeaguePlayerList );

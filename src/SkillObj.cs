@@ -40,7 +40,7 @@ public class SkillObj : MyClass
 
     private void SetHit()
     {
-        _Hit = GetComponentInChildren<Hit>();
+        _Hit = GetComponentsInChildren<Hit>(true)[0];
         _HitObj = _Hit.gameObject;
         _HitObj.SetActive(false);
     }

@@ -46,6 +46,8 @@ public class StageClearUI : MonoBehaviour
 
 	public UILabel _BPLabel;
 
+	private GameObject _ItemListRewardUI;
+
 	private void Start()
 	{
 		var instance = Singleton<GooglePlayManager>.Instance;
@@ -77,7 +79,7 @@ public class StageClearUI : MonoBehaviour
 		{
 			this.GetBP();
 			this._DeliveryRewardUI.SetActive(true);
-			this.ShowGetItemList(this._AdventureRewardUI);
+			this.ShowGetItemList(this._DeliveryRewardUI);
 			this.MakeHero();
 			this.GetDeliveryReward();
 			this.ShowPlayerTalk(MainSceneMgr._StageData._StageMode);
@@ -174,6 +176,10 @@ public class StageClearUI : MonoBehaviour
 					base.StartCoroutine("SetThemeBestChar");
 				}
 			}
+		}
+		else
+		{
+			this._InfinityUI.transform.FindChild("Loading").gameObject.SetActive(false);
 		}
 	}
 
@@ -410,12 +416,13 @@ public class StageClearUI : MonoBehaviour
 		{
 			gameObject3.SetActive(false);
 		}
+		this._ItemListRewardUI = RewardUI;
 		base.StartCoroutine("ItemListOn");
 	}
 
 	private IEnumerator ItemListOn()
 	{
-		GameObject _GetItemGrid = this._AdventureRewardUI.transform.FindChild("FindItemList/Grid").gameObject;
+		GameObject _GetItemGrid = this._ItemListRewardUI.transform.FindChild("FindItemList/Grid").gameObject;
 		yield return new WaitForSeconds(0.5f);
 		int i = 0;
 		while (i < _GetItemGrid.transform.childCount)

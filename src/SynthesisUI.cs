@@ -161,10 +161,11 @@ public class SynthesisUI : MonoBehaviour {
         if (_SelectItemData == null)
             return;
 
-        // Once the first slot is filled, the second crystal must share its level.
-        if (_EquipItemCode[0] != string.Empty) {
+        // Once either slot is filled, the next crystal must share its level.
+        string equippedCode = _EquipItemCode[0] != string.Empty ? _EquipItemCode[0] : _EquipItemCode[1];
+        if (equippedCode != string.Empty) {
 
-            int lv1 = GetCrystalLv(_EquipItemCode[0]);
+            int lv1 = GetCrystalLv(equippedCode);
             int lv2 = GetCrystalLv(_SelectItemData._ItemCode);
 
             if (lv1 != lv2) {

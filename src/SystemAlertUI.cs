@@ -14,6 +14,8 @@ public class SystemAlertUI : MonoBehaviour
     public static event SystemAlertEventHandler DoneMethod;
     public static event SystemAlertEventHandler CancleMethod;
 
+    private bool _handlersCleared;
+
     public void SetSystemAlert(string Title, string Text)
     {
         _Title.text = Title;
@@ -22,9 +24,13 @@ public class SystemAlertUI : MonoBehaviour
 
     public void TouchDone()
     {
-        if(DoneMethod != null)
+        SystemAlertEventHandler done = DoneMethod;
+        DoneMethod = null;
+        CancleMethod = null;
+        _handlersCleared = true;
+        if(done != null)
         {
-            DoneMethod();
+            done();
         }
 
         // Handlers run before the alert is destroyed.
@@ -33,9 +39,13 @@ public class SystemAlertUI : MonoBehaviour
 
     public void TouchCancle()
     {
-        if(CancleMethod != null)
+        SystemAlertEventHandler cancle = CancleMethod;
+        DoneMethod = null;
+        CancleMethod = null;
+        _handlersCleared = true;
+        if(cancle != null)
         {
-            CancleMethod();
+            cancle();
         }
 
         Destroy(gameObject);
@@ -43,8 +53,11 @@ public class SystemAlertUI : MonoBehaviour
 
     protected void OnDestroy()
     {
-        // Destroying any alert clears all handlers, including ones added for a newer alert.
-        DoneMethod = null;
-        CancleMethod = null;
+        // A touched alert cleared the handlers before running them; otherwise clear them here.
+        if(!_handlersCleared)
+        {
+            DoneMethod = null;
+            CancleMethod = null;
+        }
     }
 }

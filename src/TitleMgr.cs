@@ -137,9 +137,14 @@ public class TitleMgr : MonoBehaviour {
         {
             string _WWWText = _Www.text.Trim();
 
-            // The response is "text$date"; a reply without '$' or with an unparsable date throws
-            // here.
-            DateTime _date = DateTime.Parse(_WWWText.Split('$')[1]);
+            // The response is "text$date"; a reply without '$' or with an unparsable date is
+            // ignored here.
+            string[] _Parts = _WWWText.Split('$');
+            DateTime _date;
+            if (_Parts.Length < 2 || !DateTime.TryParse(_Parts[1], out _date))
+            {
+                yield break;
+            }
 
             string _Text = _WWWText.Split('$')[0];
 

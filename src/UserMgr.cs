@@ -139,13 +139,13 @@ public class UserMgr : MyClass {
             
             // The counter only climbs until it reaches the current cap. The cap is the first
             // config value until the daily ad reward is taken, and the second value after that.
-            if (_MaxTime > _UnityAdsTime)
+            if (Time.timeScale > 0f && _MaxTime > _UnityAdsTime)
             {
                 _UnityAdsTime++;
             }
             // Each tick waits Time.timeScale seconds of scaled time, which comes to about one real
             // second per tick at any scale above zero. At timeScale 0 the wait is zero, so the
-            // loop ticks every frame.
+            // loop runs every frame without raising the counter.
             yield return new WaitForSeconds(Time.timeScale);
         }
 
@@ -551,7 +551,7 @@ public class UserMgr : MyClass {
     public bool AddExp(int Exp) //Exp 경험치가 추가된 후 레벨업 했다면 true 리턴. 아니라면 false 리턴.
     {
         // No experience is granted at or above the max level, so it cannot pile up past the cap.
-        // This check runs once before the loop, so the loop itself can still raise the level past
+        // The loop checks the level again on each pass, so it never raises the level past
         // _MaxCharLv.
         if(MyUtil.GetCurrentCharData()._Level >= _MaxCharLv)
         {
@@ -565,6 +565,7 @@ public class UserMgr : MyClass {
             
 
             CharData _Char = MyUtil.GetCurrentCharData();
+            if (_Char._Level >= _MaxCharLv) { break; }
             int _MaxExp = MyUtil.GetCurrentMaxExp();
             if(_Char._Exp>= _MaxExp)
             {
@@ -878,7 +879,8 @@ public class UserMgr : MyClass {
             // second. Sixty ticks add one to _PlayTime, which means the stored value counts
             // minutes.
             yield return new WaitForSeconds(Time.timeScale);
-            _CheckTime++;
+            if (Time.timeScale > 0f)
+                _CheckTime++;
             if (_CheckTime >= 60)
             {
                 // _PlayTime is kept as a decimal string. long.Parse throws on any non-numeric

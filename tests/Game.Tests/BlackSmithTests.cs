@@ -175,7 +175,8 @@ public class BlackSmithTests
             Assert.Equal(3, stoneCost);
             Assert.True(coinCost > 0);
             int atk = Data(weapon)._EnchantATK;
-            game.Run("tap EnchantDetailUI(Clone) EnchantStart", "wait 2");
+            // A second tap during the effect starts no second enchant.
+            game.Run("tap EnchantDetailUI(Clone) EnchantStart", "tap EnchantDetailUI(Clone) EnchantStart", "wait 2");
             Assert.Equal(1, (int)Data(weapon)._EnchantCount);
             Assert.True(Data(weapon)._EnchantATK > atk);
             Assert.Equal(13000 - coinCost, Coins);

@@ -190,7 +190,7 @@ public class InventoryTests
     }
 
     [Fact]
-    public void SortingDuringBatchDestroyIsRefused()
+    public void BatchDestroyRefusesSortingAndStartsUnmarked()
     {
         using (GameRun game = Lobby())
         {
@@ -199,6 +199,11 @@ public class InventoryTests
             game.Run("tap MyInventory_UI ItemSort MyInventory_UI/_TitleBtn/Consume");
             Assert.Equal("Finish the batch destroy first.", Alert());
             Assert.False(UnityHost.Find(weapon + "/ItemIcon").GetComponent<ItemIcon>()._HalfHideOn);
+
+            // Leaving the mode clears the marks, so the next batch starts unmarked.
+            game.Run("tap MyInventory_UI TouchItem " + weapon, "tap MyInventory_UI TouchDestroyModeBtn", "tap MyInventory_UI TouchDestroyModeBtn");
+            game.Run("tap MyInventory_UI TouchItem " + Slot("Weapon_000001"));
+            Assert.Single(UnityHost.Find("MyInventory_UI").GetComponent<MyInventoryUI>()._BatchDestroyList);
         }
     }
 
@@ -265,6 +270,9 @@ public class InventoryTests
             Assert.Equal("Only crystals of one level can be joined.", Alert());
             Assert.Equal(1, Count("Crystal_010101") + Count("Crystal_010102"));
             Assert.False(game.Shows("SynthesisUI/_StartUI"));
+            // A tap on the filled pipe slot gives its crystal back.
+            game.Run("tap SynthesisUI/0 TouchPipeSlot SynthesisUI/0");
+            Assert.Equal(2, Count("Crystal_010101") + Count("Crystal_010102"));
         }
     }
 

@@ -107,6 +107,7 @@ public class QuestTests
                 Assert.True(d._Clear);
                 Assert.False(d._Accept);
                 Assert.Equal(d._RewardKey.ToString(), Label("StageClearUI(Clone)/_DeliveryRewardUI/GetKey"));
+                Assert.Equal(MainSceneMgr._GetItemList.Count, UnityHost.Find("StageClearUI(Clone)/_DeliveryRewardUI/FindItemList/Grid").transform.childCount);
                 Assert.True(UserMgr.Singleton._Coin >= coin + (int)d._RewardCoin);
                 Assert.Equal(keys + (int)d._RewardKey, MyUtil.GetItemCountFromInventory("Item_000500"));
                 game.Run("tap StageClearUI(Clone) GotoLobby", "wait 3");

@@ -44,12 +44,11 @@ public class MyCharUI : MonoBehaviour  {
   
   void ShowPlayTime()	{
     // Throws if the stored play time is empty or not a whole number.
-    long PlayTimeSeconds = long.Parse((string) UserMgr.Singleton._PlayTime);
+    long PlayTimeMinutes = long.Parse((string) UserMgr.Singleton._PlayTime);
     
-    // Divides seconds by 60, so "Hour" is really whole minutes and "Minute" is leftover seconds;
-    // 3725 gives 62 and 5.
-    long Hour = PlayTimeSeconds/60;
-    long Minute = PlayTimeSeconds%60;
+    // The stored play time counts minutes, so 125 gives 2 hours and 5 minutes.
+    long Hour = PlayTimeMinutes/60;
+    long Minute = PlayTimeMinutes%60;
     
     string HourText = MyUtil.GetLocalizeTextWithKey("Hour_01");
     string MinText = MyUtil.GetLocalizeTextWithKey("Min_01");

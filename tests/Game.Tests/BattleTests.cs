@@ -152,7 +152,7 @@ public class BattleTests
         }
     }
 
-    // J40 loop play, and J06 level up: 20 experience a clear, so the fifth clear reaches Lv.2.
+    // Loop play, and the level up: 20 experience a clear, so the fifth clear reaches Lv.2.
     [Fact]
     public void ALoopOnAClearedStageReplaysItWithAutoPlayUntilALevelUp()
     {

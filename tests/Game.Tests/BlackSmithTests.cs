@@ -4,7 +4,7 @@ using UnityEngine.StandIn;
 using Xunit;
 using static GameRun;
 
-// Blacksmith jobs J13-J18: crafting, smith level, enchant, reforge, revalue, evolution.
+// Blacksmith jobs: crafting, smith level, enchant, reforge, revalue, evolution.
 public class BlackSmithTests
 {
     const string BP = "Item_000020", Stones = "Item_000031", Catalysts = "Item_000040";
@@ -62,7 +62,7 @@ public class BlackSmithTests
     }
 
     [Fact]
-    public void J13_CraftingPaysCoinAndStonesAndMakesTheItem()
+    public void CraftingPaysCoinAndStonesAndMakesTheItem()
     {
         using (GameRun game = Start((3, 1, true)))
         {
@@ -95,7 +95,7 @@ public class BlackSmithTests
     }
 
     [Fact]
-    public void J13_CraftingIsRefusedOnAFullInventoryOrTooFewStones()
+    public void CraftingIsRefusedOnAFullInventoryOrTooFewStones()
     {
         using (GameRun game = Start((3, 1, true), (2, 0, true)))
         {
@@ -116,7 +116,7 @@ public class BlackSmithTests
     }
 
     [Fact]
-    public void J14_HandingOverTenItemsLevelsTheSmithUp()
+    public void HandingOverTenItemsLevelsTheSmithUp()
     {
         const string List = "BlackSmithEquipmentListUI(Clone)";
         using (GameRun game = Start((0, 2, true)))
@@ -140,7 +140,7 @@ public class BlackSmithTests
     }
 
     [Fact]
-    public void J14_TheSmithRefusesAnEquippedItemAndAnEmptyHandOver()
+    public void TheSmithRefusesAnEquippedItemAndAnEmptyHandOver()
     {
         const string List = "BlackSmithEquipmentListUI(Clone)";
         using (GameRun game = Start((3, 1, true)))
@@ -160,7 +160,7 @@ public class BlackSmithTests
     }
 
     [Fact]
-    public void J15_EnchantWithCatalystsRaisesTheItemByOne()
+    public void EnchantWithCatalystsRaisesTheItemByOne()
     {
         using (GameRun game = Start((3, 3, true), (0, 2, true), (2, 2, true)))
         {
@@ -189,7 +189,7 @@ public class BlackSmithTests
     }
 
     [Fact]
-    public void J15_FailureCostsOnlyStonesAndTheMaximumClosesTheScreen()
+    public void FailureCostsOnlyStonesAndTheMaximumClosesTheScreen()
     {
         using (GameRun game = Start((3, 3, true), (0, 2, true), (2, 0, true)))
         {
@@ -229,7 +229,7 @@ public class BlackSmithTests
     }
 
     [Fact]
-    public void J16_ReforgeSetsTheCrystalsPassiveInTheSlot()
+    public void ReforgeSetsTheCrystalsPassiveInTheSlot()
     {
         const string List = "ReforgeUI(Clone)";
         using (GameRun game = Start((4, 0, false), (1, 0, true)))
@@ -259,7 +259,7 @@ public class BlackSmithTests
     }
 
     [Fact]
-    public void J17_RevalueRerollsTheBaseStatsForCash()
+    public void RevalueRerollsTheBaseStatsForCash()
     {
         using (GameRun game = Start((3, 3, true), (0, 2, true), (2, 2, true)))
         {
@@ -288,7 +288,7 @@ public class BlackSmithTests
     }
 
     [Fact]
-    public void J18_EvolutionReplacesTheItemWithTheNextOne()
+    public void EvolutionReplacesTheItemWithTheNextOne()
     {
         using (GameRun game = Start((3, 3, true), (0, 2, true), (2, 0, true)))
         {
@@ -315,7 +315,7 @@ public class BlackSmithTests
     }
 
     [Fact]
-    public void J18_EvolutionNeedsTheEnchantAndBothMaterials()
+    public void EvolutionNeedsTheEnchantAndBothMaterials()
     {
         using (GameRun game = Start((3, 3, false), (2, 0, true)))
         {

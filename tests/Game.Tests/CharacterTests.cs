@@ -4,7 +4,7 @@ using UnityEngine.StandIn;
 using Xunit;
 using static GameRun;
 
-// J04 character info, J05 character shop and select, J07 skins (J06 level up: BattleTests' loop play).
+// Character info, the character shop and select, skins (the level up: BattleTests' loop play).
 public class CharacterTests
 {
     static SaveUserData Saved()
@@ -16,7 +16,7 @@ public class CharacterTests
     const string TouchFirst = "tap _ItemListUI TouchItemIcon _ItemListUI/_ItemGrid/ItemSlot";
 
     [Fact]
-    public void J04_CharacterInfoEquipsAndTakesOffAWeaponAndSavesOnClose()
+    public void CharacterInfoEquipsAndTakesOffAWeaponAndSavesOnClose()
     {
         using (GameRun game = Lobby())
         {
@@ -44,7 +44,7 @@ public class CharacterTests
     }
 
     [Fact]
-    public void J04_TakingOffAnItemNotWornChangesNothing()
+    public void TakingOffAnItemNotWornChangesNothing()
     {
         using (GameRun game = Lobby())
         {
@@ -56,7 +56,7 @@ public class CharacterTests
     }
 
     [Fact]
-    public void J05_CharacterShopBuysAndSelectsACharacter()
+    public void CharacterShopBuysAndSelectsACharacter()
     {
         using (GameRun game = Lobby())
         {
@@ -81,7 +81,7 @@ public class CharacterTests
     }
 
     [Fact]
-    public void J05_TooLittleCashOpensTheCrystalShopAndAForeignCharacterCannotBeSelected()
+    public void TooLittleCashOpensTheCrystalShopAndAForeignCharacterCannotBeSelected()
     {
         using (GameRun game = Lobby())
         {
@@ -97,7 +97,7 @@ public class CharacterTests
     }
 
     [Fact]
-    public void J07_SkinsAreBoughtWithCoinAndWorn()
+    public void SkinsAreBoughtWithCoinAndWorn()
     {
         using (GameRun game = Lobby())
         {
@@ -118,7 +118,7 @@ public class CharacterTests
     }
 
     [Fact]
-    public void J07_TooLittleCoinBuysNoSkin()
+    public void TooLittleCoinBuysNoSkin()
     {
         using (GameRun game = Lobby())
         {

@@ -5,7 +5,7 @@ using UnityEngine.StandIn;
 using Xunit;
 using static GameRun;
 
-// J08-J12: inventory, consumables, equipment buff, merge and synthesis, destroy and sell.
+// Inventory, consumables, equipment buff, merge and synthesis, destroy and sell.
 // Items come as the developer panel gives them: TestGetItemUI mails them, the mailbox hands them over.
 public class InventoryTests
 {

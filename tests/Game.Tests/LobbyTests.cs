@@ -7,7 +7,7 @@ using UnityEngine.StandIn;
 using Xunit;
 using static GameRun;
 
-// J02 first character and nickname, J03 lobby hub, J49 server time and daily reset, J50 sound.
+// First character and nickname, the lobby hub, server time and daily reset, sound.
 public class LobbyTests
 {
     static readonly string[] ToBlackSmithAndBack = { "tap MainBtn TouchBlackSmithBtn", "wait 5", "tap MainBtn GoToLobby", "wait 5" };
@@ -29,7 +29,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void J02_FirstLobbyEntryAsksANicknameThatTheServerStores()
+    public void FirstLobbyEntryAsksANicknameThatTheServerStores()
     {
         using (GameRun game = Lobby())
         {
@@ -45,7 +45,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void J03_LobbyHubOpensItsMenusAndItsSaveIsWhatARestartLoads()
+    public void LobbyHubOpensItsMenusAndItsSaveIsWhatARestartLoads()
     {
         string dir;
         int items;
@@ -99,7 +99,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void J49_ServerTimeTicksAndANewDayResetsTheDailyContents()
+    public void ServerTimeTicksAndANewDayResetsTheDailyContents()
     {
         using (GameRun game = Lobby())
         {
@@ -125,7 +125,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void J50_MusicFollowsTheSceneAndTheSoundSettings()
+    public void MusicFollowsTheSceneAndTheSoundSettings()
     {
         using (GameRun game = Lobby())
         {

@@ -5,13 +5,13 @@ using UnityEngine.StandIn;
 using Xunit;
 using static GameRun;
 
-// J39 dungeon deaths, J40 dungeon loop, J41 dungeon tower, J42 league PvP, J43 dice mini game.
+// Dungeon deaths, dungeon loop, dungeon tower, league PvP, dice mini game.
 public class ModesTests
 {
     const string Floor0 = "DungeonFloorUI(Clone)/UI/_FloorGrid/DungeonFloorSlot";
 
     [Fact]
-    public void J41_DungeonTeamOrderFloorKeyClearBoxAndReset()
+    public void DungeonTeamOrderFloorKeyClearBoxAndReset()
     {
         using (GameRun game = Lobby().WithPanel())
         {
@@ -84,7 +84,7 @@ public class ModesTests
     }
 
     [Fact]
-    public void J40_TheDungeonLoopSpendsAKeyPerFloorUntilTheKeysRunOut()
+    public void TheDungeonLoopSpendsAKeyPerFloorUntilTheKeysRunOut()
     {
         using (GameRun game = Lobby().WithPanel())
         {
@@ -122,7 +122,7 @@ public class ModesTests
     }
 
     [Fact]
-    public void J39_InTheDungeonTheRunEndsOnlyWhenTheLastCharacterFalls()
+    public void InTheDungeonTheRunEndsOnlyWhenTheLastCharacterFalls()
     {
         using (GameRun game = Lobby().WithPanel())
         {
@@ -164,7 +164,7 @@ public class ModesTests
     const string ToLeague = "tap PotalUI(Clone) TouchLeagueBtn";
 
     [Fact]
-    public void J42_LeagueMatchAgainstStoredPlayersTurnsTheStartLossIntoAWin()
+    public void LeagueMatchAgainstStoredPlayersTurnsTheStartLossIntoAWin()
     {
         using (GameRun game = Lobby())
         {
@@ -203,7 +203,7 @@ public class ModesTests
     }
 
     [Fact]
-    public void J42_TitlesRankPagesAndTheSeasonEnd()
+    public void TitlesRankPagesAndTheSeasonEnd()
     {
         using (GameRun game = Lobby().WithPanel())
         {
@@ -243,7 +243,7 @@ public class ModesTests
     const string OpenDice = "tap PotalUI(Clone) TouchMiniGameBtn";
 
     [Fact]
-    public void J43_DiceGamePaysEachWinAndKeepsTheBestScore()
+    public void DiceGamePaysEachWinAndKeepsTheBestScore()
     {
         using (GameRun game = Lobby())
         {
@@ -271,7 +271,7 @@ public class ModesTests
     }
 
     [Fact]
-    public void J43_AfterThreeCashRewardsNoSlotOffersCash()
+    public void AfterThreeCashRewardsNoSlotOffersCash()
     {
         using (GameRun game = Lobby())
         {

@@ -5,7 +5,7 @@ using UnityEngine.StandIn;
 using Xunit;
 using static GameRun;
 
-// J25 deliveries, J26 daily quest, J27 achievements, J28 books, J29 mailbox.
+// Deliveries, daily quest, achievements, books, mailbox.
 public class QuestTests
 {
     static int Cash { get { return (int)UserMgr.Singleton._Cash; } }
@@ -39,7 +39,7 @@ public class QuestTests
     }
 
     [Fact]
-    public void J25_AcceptADeliveryAndEnterItsStage()
+    public void AcceptADeliveryAndEnterItsStage()
     {
         using (GameRun game = Lobby())
         {
@@ -62,7 +62,7 @@ public class QuestTests
     }
 
     [Fact]
-    public void J25_BonusNewListAndGivingUp()
+    public void BonusNewListAndGivingUp()
     {
         using (GameRun game = Lobby().WithPanel())
         {
@@ -122,7 +122,7 @@ public class QuestTests
     }
 
     [Fact]
-    public void J26_ABoughtPotionQuestPaysExpAndMail()
+    public void ABoughtPotionQuestPaysExpAndMail()
     {
         using (GameRun game = Lobby())
         {
@@ -163,7 +163,7 @@ public class QuestTests
     }
 
     [Fact]
-    public void J26_FinishingWithCrystalsTakesTheirCostAndIsRefusedWithoutThem()
+    public void FinishingWithCrystalsTakesTheirCostAndIsRefusedWithoutThem()
     {
         using (GameRun game = Lobby().WithPanel())
         {
@@ -189,7 +189,7 @@ public class QuestTests
     }
 
     [Fact]
-    public void J27_CoinAchievementPaysCashAndMovesToTheNextGoal()
+    public void CoinAchievementPaysCashAndMovesToTheNextGoal()
     {
         using (GameRun game = Lobby().WithPanel())
         {
@@ -213,7 +213,7 @@ public class QuestTests
     }
 
     [Fact]
-    public void J27_NothingToClaimIsRefused()
+    public void NothingToClaimIsRefused()
     {
         using (GameRun game = Lobby())
         {
@@ -226,7 +226,7 @@ public class QuestTests
     }
 
     [Fact]
-    public void J28_BooksShowTheEquipmentOwnedAndTheMonstersMetInABattle()
+    public void BooksShowTheEquipmentOwnedAndTheMonstersMetInABattle()
     {
         using (GameRun game = Lobby())
         {
@@ -257,7 +257,7 @@ public class QuestTests
     }
 
     [Fact]
-    public void J29_MailFromTheTestPanelMovesIntoTheInventoryAndStaysThereAfterQuitting()
+    public void MailFromTheTestPanelMovesIntoTheInventoryAndStaysThereAfterQuitting()
     {
         GameRun game = Lobby(nick: "Hero").WithPanel();
         string[] mail = { "tap CustomData/_CheatUI ShowGetItemUI", "wait 1", "tap TestGetItemUI(Clone) MakeItem", "tap TestGetItemUI(Clone) DestroyUI" };
@@ -288,7 +288,7 @@ public class QuestTests
     }
 
     [Fact]
-    public void J29_AFullInventoryKeepsTheRestOfTheMail()
+    public void AFullInventoryKeepsTheRestOfTheMail()
     {
         using (GameRun game = Lobby().WithPanel())
         {

@@ -8,7 +8,7 @@ using UnityEngine.StandIn;
 using Xunit;
 using static GameRun;
 
-// J19-J24, J46, J47: potion shop, battle loadout, coin/crystal shop, packages, gacha, pets, ad rewards, offers.
+// Potion shop, battle loadout, coin/crystal shop, packages, gacha, pets, ad rewards, offers.
 public class ShopTests
 {
     // The texts of every alert and confirm box under the main UI.

@@ -4,7 +4,7 @@ using UnityEngine.StandIn;
 using Xunit;
 using static GameRun;
 
-// J44 story, tutorials and feature locks (the event cut is in BattleTests); J35's sweep on a delivery stage.
+// Story, tutorials and feature locks (the event cut is in BattleTests); the sweep on a delivery stage.
 public class StoryTests
 {
     static void StageClear(GameRun game, int times)

@@ -76,9 +76,9 @@ public class EquipmentListUI : MonoBehaviour {
 				_NoItem			= false;
 				GameObject		ItemSlotObj		= SimpleScript.MakeObjectWithParent("UI/BlackSmith/ItemSlot", _ItemList);
 				
-				EventDelegate	StartBtnScriptUP	= new EventDelegate( this, "TouchItem" );
-				StartBtnScriptUP.parameters[0]		= SimpleScript.MakeNguiParameter( ItemSlotObj, typeof(GameObject) );
-				EventDelegate.Add(ItemSlotObj.GetComponent<UIButton>().onClick, StartBtnScriptUP);
+				EventDelegate	TouchItemDelegate	= new EventDelegate( this, "TouchItem" );
+				TouchItemDelegate.parameters[0]		= SimpleScript.MakeNguiParameter( ItemSlotObj, typeof(GameObject) );
+				EventDelegate.Add(ItemSlotObj.GetComponent<UIButton>().onClick, TouchItemDelegate);
 				
 				GameObject			ItemObj			= SimpleScript.MakeObjectWithParent("Item/ItemIcon", ItemSlotObj);
 				ItemIcon			_ItemIcon		= ItemObj.GetComponent<ItemIcon>();
@@ -160,11 +160,12 @@ public class EquipmentListUI : MonoBehaviour {
 		_InfoLabel.SetActive(false);
 		
 		if ( _Type.Equals( "BlackSmithEquipment" ) ){
-			// When BlackSmithInfoUI accepts the item, the selection display is cleared and the
-			// slot's Select mark hidden; otherwise the mark is shown.
-			bool	_CalmPossible	=  GetComponent<BlackSmithInfoUI>().SetUniqueID( _SelectUniqueID );
+			// BlackSmithInfoUI returns true when it refuses the item or unpicks one already
+			// picked: the selection display is then cleared and the slot's Select mark hidden.
+			// When it adds the item (false) the mark is shown.
+			bool	_Unpicked	=  GetComponent<BlackSmithInfoUI>().SetUniqueID( _SelectUniqueID );
 			
-			if ( _CalmPossible ){
+			if ( _Unpicked ){
 				_SelectItemSprite.SetActive(false);
 				_ItemDetailInfo.SetActive(false);
 				
@@ -230,9 +231,9 @@ public class EquipmentListUI : MonoBehaviour {
 		for ( int i = 0; i<_TempLvInfo.GetChildCount(); ++i ){
 			GameObject		_TempUI		= _TempLvInfo.GetChild( i ).gameObject;
 			// Each child's name is used as the level in the text key.
-			string			_TextKeyLv	= MyUtil.GetLocalizeTextWithKey(  "Item_Lv" + _TempUI.name );
+			string			_LvText	= MyUtil.GetLocalizeTextWithKey(  "Item_Lv" + _TempUI.name );
 			
-			_TempUI.GetComponent<UILabel>().text = MyUtil.GetLocalizeTextWithKey( "Info_Evol_01", _TextKeyLv);
+			_TempUI.GetComponent<UILabel>().text = MyUtil.GetLocalizeTextWithKey( "Info_Evol_01", _LvText);
 		}
 		
 		Transform		_TempEnchant	= _TempInfoUI.FindChild("UI/EnchantInfo");

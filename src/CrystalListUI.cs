@@ -93,11 +93,11 @@ public class CrystalListUI : MonoBehaviour {
 				_NoItem			= false;
 				GameObject		ItemSlotObj		= SimpleScript.MakeObjectWithParent("UI/BlackSmith/ItemSlot", _ItemList);
 			
-				EventDelegate	StartBtnScriptUP	= new EventDelegate( this, "TouchItem" );
+				EventDelegate	TouchItemDelegate	= new EventDelegate( this, "TouchItem" );
 				// Each slot passes itself to TouchItem, which reads the crystal from the icon
 				// under it.
-				StartBtnScriptUP.parameters[0]		= SimpleScript.MakeNguiParameter( ItemSlotObj, typeof(GameObject) );
-				EventDelegate.Add(ItemSlotObj.GetComponent<UIButton>().onClick, StartBtnScriptUP);
+				TouchItemDelegate.parameters[0]		= SimpleScript.MakeNguiParameter( ItemSlotObj, typeof(GameObject) );
+				EventDelegate.Add(ItemSlotObj.GetComponent<UIButton>().onClick, TouchItemDelegate);
 			
 				GameObject			ItemObj			= SimpleScript.MakeObjectWithParent("Item/ItemIcon", ItemSlotObj);
 				ItemIcon			_ItemIcon		= ItemObj.GetComponent<ItemIcon>();

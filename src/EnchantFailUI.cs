@@ -25,8 +25,8 @@ public class EnchantFailUI : MonoBehaviour
 
 	public void ReStartEnchant() 
 	{ 
-        // Reopens item selection and then closes the whole enchant screen that contains this
-        // popup.
+        // Opens a fresh enchant screen for the item still selected in the equipment list, then
+        // closes the enchant screen that holds this popup.
         BlackSmithUI.Singleton._MainUI.GetComponentInChildren<EquipmentListUI>().TouchSelectItemBtn();
 		Destroy(GetComponentInParent<EnchantUI>().gameObject); 
 	}

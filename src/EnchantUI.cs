@@ -76,8 +76,9 @@ public class EnchantUI : MonoBehaviour
         ShowMaxCatalystCount();
         ShowCurrentStoneCount();
 
-        // The cost is calculated on a fresh count-1 copy that keeps only the code and enchant
-        // count, so any per-instance data on the real item does not change the price.
+        // The cost is calculated on a fresh copy at the top of the stat range (the 1 is the
+        // Range, not a count) that carries only the enchant count, so any per-instance data on
+        // the real item does not change the price.
         ItemData tempItem = MyUtil.MakeNewItemData(_ItemData._ItemCode, 1);
         tempItem._EnchantCount = _ItemData._EnchantCount;
 
@@ -122,13 +123,13 @@ public class EnchantUI : MonoBehaviour
     {
         while (true)
         {
-            CatalysUP();
+            CatalystUp();
             // While the button is held, the count changes once every 0.2 seconds.
             yield return new WaitForSeconds(0.2f);
         }
     }
 
-    void CatalysUP()
+    void CatalystUp()
     {
         // Two limits apply: the config cap on catalysts per enchant, and the number the player
         // owns (_MaxCatalystCount).
@@ -158,7 +159,7 @@ public class EnchantUI : MonoBehaviour
         MyAudioMgr.instance.PlaySound("Potal_01");
     }
 
-    void CatalysDOWN()
+    void CatalystDown()
     {
         _UseCatalystCount--;
         _UseCatalystCount = Mathf.Min((int)_UseCatalystCount, (int)_MaxCatalystCount);
@@ -180,7 +181,7 @@ public class EnchantUI : MonoBehaviour
     {
         while (true)
         {
-            CatalysDOWN();
+            CatalystDown();
             yield return new WaitForSeconds(0.2f);
         }
     }
@@ -276,12 +277,12 @@ public class EnchantUI : MonoBehaviour
 			ItemData newItemData = MyUtil.GetEnchantItemDataWithItemData(_ItemData);
 			_EnchantSuccessUI.SetActive(true); 
 			_EnchantSuccessUI.GetComponent<EnchantSuccessUI>().SetItemData(newItemData); 
-			// Stones and catalysts are spent only on success. On failure, only stones are spent.
+			// Catalysts are spent only on success; stones are spent either way.
 			MyUtil.OverwriteInventoryItem( _UniqueID, newItemData);
 			UserMgr.Singleton.RemoveItem(_EnchantStoneCode,(int)_CostStone); 
 			UserMgr.Singleton.RemoveItem(_CatalystItemCode,(int)_UseCatalystCount); 
-			// The equipment list is destroyed and the enchant screen is rebuilt so both show the
-			// enchanted item.
+			// The enchant list (the EquipmentListUI of UI/BlackSmith/EnchantUI) is destroyed and
+			// made anew so it lists the enchanted item.
 			Destroy(BlackSmithUI.Singleton._MainUI.GetComponentInChildren<EquipmentListUI>().gameObject); 
 			SimpleScript.MakeObjectWithParent("UI/BlackSmith/EnchantUI",BlackSmithUI.Singleton._MainUI); 
 			MyUtil.ReloadCharStat();

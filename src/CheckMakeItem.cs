@@ -35,18 +35,18 @@ public class CheckMakeItem : MonoBehaviour {
 
         int MaxValue = (int)UserMgr.Singleton._MakeItemData._MaxBP;
 
-        float a = (float)HaveValue / (float)MaxValue * 100f;
+        float percent = (float)HaveValue / (float)MaxValue * 100f;
 
         // Capped at 100, e.g. 150 held against a maximum of 100 still shows 100%.
-        a = Math.Min(a, 100);
+        percent = Math.Min(percent, 100);
 
         _MakeItemAlert.SetActive(true);
-        _MakeItemAlert.transform.FindChild("Value").GetComponent<UILabel>().text = a.ToString("n0") + "%";
+        _MakeItemAlert.transform.FindChild("Value").GetComponent<UILabel>().text = percent.ToString("n0") + "%";
 
         StopCoroutine("HideObj");
 
         // Below 100% the alert hides after 10 seconds; at 100% it stays.
-        if (a < 100)
+        if (percent < 100)
             StartCoroutine("HideObj", _MakeItemAlert);
     }
 

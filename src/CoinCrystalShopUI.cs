@@ -74,14 +74,14 @@ public class CoinCrystalShopUI : MonoBehaviour
 		if (sender.name.IndexOf("Coin") != -1)
 		{
 			this._SelectObject = sender;
-			GameObject gameObject = SimpleScript.MakeObjectWithParent("UI/SystemAlert_UI", MyUtil.GetMainUI());
-			string localizedText = MyUtil.GetLocalizeTextWithKey("구입 확인");
+			GameObject alert = SimpleScript.MakeObjectWithParent("UI/SystemAlert_UI", MyUtil.GetMainUI());
+			string title = MyUtil.GetLocalizeTextWithKey("구입 확인");
 			string text = this.GetCoinValue(this._SelectObject).ToString("n0");
-			string localizedText2 = MyUtil.GetLocalizeTextWithKey("BuyCoin_02", new string[]
+			string message = MyUtil.GetLocalizeTextWithKey("BuyCoin_02", new string[]
 			{
 				text
 			});
-			gameObject.GetComponent<SystemAlertUI>().SetSystemAlert(localizedText, localizedText2);
+			alert.GetComponent<SystemAlertUI>().SetSystemAlert(title, message);
 			SystemAlertUI.DoneMethod += new SystemAlertUI.SystemAlertEventHandler(this.GetCoin);
 		}
 		else
@@ -96,9 +96,9 @@ public class CoinCrystalShopUI : MonoBehaviour
 	/// </summary>
 	private ObscuredInt GetCoinValue(GameObject Slot)
 	{
-		int num2 = this.ConvertValue(Slot.transform.FindChild("Value").gameObject);
-		int num3 = this.ConvertValue(Slot.transform.FindChild("Bonus").gameObject);
-		return num2 + num3;
+		int baseCoins = this.ConvertValue(Slot.transform.FindChild("Value").gameObject);
+		int bonusCoins = this.ConvertValue(Slot.transform.FindChild("Bonus").gameObject);
+		return baseCoins + bonusCoins;
 	}
 
 	/// <summary>
@@ -124,12 +124,12 @@ public class CoinCrystalShopUI : MonoBehaviour
 		text = text.Replace(",", string.Empty);
 		text = text.Replace("+", string.Empty);
 		text = text.Replace(" ", string.Empty);
-		int num = int.Parse(text);
-		if (!this.CheckCash(num))
+		int cost = int.Parse(text);
+		if (!this.CheckCash(cost))
 		{
 			return;
 		}
-		UserMgr.Singleton.SubCash(num);
+		UserMgr.Singleton.SubCash(cost);
 		UserMgr.Singleton.AddCoin(this.GetCoinValue(this._SelectObject));
 		MyUtil.ShowAlertWithLocalizeKey("BuyCoin_01", new string[0]);
 		UserMgr.Singleton.SaveUserData();

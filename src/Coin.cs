@@ -43,26 +43,26 @@ public class Coin : JumpMoveItem {
 		}
 		if (sender.CompareTag("Character")) {
 			Unit _SenderUnit = sender.GetComponent<BodyCollider>().GetUnitComponent();	
-			if ((int)_SenderUnit._Type != (int)MyCharType.Player && (int)_SenderUnit._Type != (int)MyCharType.Pet) {
+			if (_SenderUnit._Type != MyCharType.Player && _SenderUnit._Type != MyCharType.Pet) {
 				return;
 			}
-			if ((int)_SenderUnit._Type == (int)MyCharType.Player && MainSceneMgr.Singleton._MyChar != _SenderUnit._transform) {
+			if (_SenderUnit._Type == MyCharType.Player && MainSceneMgr.Singleton._MyChar != _SenderUnit._transform) {
 				return;
 			} 
-			if (_SenderUnit._Type == MyCharType.Pet && (int)((Pet)_SenderUnit)._PetType != (int)PetType.Coin) {
+			if (_SenderUnit._Type == MyCharType.Pet && ((Pet)_SenderUnit)._PetType != PetType.Coin) {
 				return;
 			}
 			if (_SenderUnit._Type == MyCharType.Pet || MainSceneMgr.Singleton._MyChar == _SenderUnit._transform) {
 				MyAudioMgr.instance.PlaySound("GetCoin");
 				
-				int _GetCoin = ApplyIncCoinPassive(MyUtil.GetCurrentCharData(), this._GetCoin);
+				int _GainedCoin = ApplyIncCoinPassive(MyUtil.GetCurrentCharData(), this._GetCoin);
 
-				UserMgr.Singleton.AddCoin(_GetCoin);
-				MainSceneMgr._GetCoin += _GetCoin;
+				UserMgr.Singleton.AddCoin(_GainedCoin);
+				MainSceneMgr._GetCoin += _GainedCoin;
 
 				Transform _CoinEffect = MainSceneMgr.Singleton._UIPool.Spawn(_GetCoinEffect);
 				_CoinEffect.GetComponent<SetWorldPostionToUIScreenScript>().SetTarget(_SenderUnit.gameObject);
-				_CoinEffect.GetComponent<GetCoinEffect>().SetGetCoinEffect(_GetCoin);
+				_CoinEffect.GetComponent<GetCoinEffect>().SetGetCoinEffect(_GainedCoin);
 			}
 			Despawn();
 		}

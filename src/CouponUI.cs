@@ -83,8 +83,7 @@ public class CouponUI : MonoBehaviour {
 	
 	//로딩 보여주기
 	GameObject ShowLoading() {
-		GameObject NewObj = SimpleScript.MakeObjectWithParent("UI/Lobby/LoadingUI", MyUtil.GetMainUI());
-		return NewObj;
+		return SimpleScript.MakeObjectWithParent("UI/Lobby/LoadingUI", MyUtil.GetMainUI());
 	}
 	
 	public void TouchDestroyUI() {
@@ -109,16 +108,16 @@ public class CouponUI : MonoBehaviour {
 		RewardCode = RewardCode.Replace(")", string.Empty);
 		string[] TempSep = RewardCode.Split(new char[] {','});
 		for (int i=0; i<TempSep.Length; i++) {
-			string Sender = TempSep[i].Split(new char[] {'('})[0];
+			string RewardName = TempSep[i].Split(new char[] {'('})[0];
 			int Count = int.Parse(TempSep[i].Split(new char[] {'('})[1]);
-			if (Sender.Equals("Cash")) {
+			if (RewardName.Equals("Cash")) {
 				UserMgr.Singleton.AddCash(Count);
-				ShowSlot(Sender, Count);
-			} else if (Sender.Equals("Coin")) {
+				ShowSlot(RewardName, Count);
+			} else if (RewardName.Equals("Coin")) {
 				UserMgr.Singleton.AddCoin(Count);
-				ShowSlot(Sender, Count);
+				ShowSlot(RewardName, Count);
 			} else {
-				ItemData CouponItemData = MyUtil.MakeNewItemData(Sender, MyUtil.GetMakeItemNormalRange());
+				ItemData CouponItemData = MyUtil.MakeNewItemData(RewardName, MyUtil.GetMakeItemNormalRange());
 				UserMgr.Singleton.AddItemToMessage(CouponItemData, Count);
 				ShowSlot(CouponItemData, Count);
 			}

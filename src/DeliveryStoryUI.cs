@@ -18,7 +18,7 @@ public class DeliveryStoryUI : MonoBehaviour {
 
 
     public Animator[] _AnimatorList;
-    private float _SaveSpeed;
+    private float _SavedTimeScale;
 
     public UILabel _TextLabel;
 
@@ -36,7 +36,7 @@ public class DeliveryStoryUI : MonoBehaviour {
         _MyCharSprite = _MyCharObj.transform.FindChild("Char").GetComponent<UISprite>();
         _HeroSprite = _HeroObj.transform.FindChild("Char").GetComponent<UISprite>();
 
-        _SaveSpeed = Time.timeScale;
+        _SavedTimeScale = Time.timeScale;
         // Time is nearly stopped rather than set to zero; the animators are sped up by the inverse
         // factor, 0.00001 × 100000 = 1, so they play at their normal speed.
         Time.timeScale = 0.00001f;
@@ -66,9 +66,9 @@ public class DeliveryStoryUI : MonoBehaviour {
 		_Index ++;
 		// Lines are keyed "<story>_01", "<story>_02" and so on; the first missing key ends the
 		// story.
-		string _StoryText = _StoryCode + "_" + _Index.ToString("00");
+		string _StoryKey = _StoryCode + "_" + _Index.ToString("00");
 
-        string _Text = I2.Loc.ScriptLocalization.Get(_Code + _StoryText);
+        string _Text = I2.Loc.ScriptLocalization.Get(_Code + _StoryKey);
 		
 		if(_Text.Equals(string.Empty)){
 			DestroyUI();
@@ -86,12 +86,12 @@ public class DeliveryStoryUI : MonoBehaviour {
     }
     void SetText(string Text , string Target) {
         
-        string _Rt = Text;
+        string _Colored = Text;
 		// Text in parentheses is tinted grey; the rest is black.
-		_Rt = _Rt.Replace("(", "[9f9f9f]("); //회색으로 바꿔주기
-        _Rt = _Rt.Replace(")", ")[-]");
+		_Colored = _Colored.Replace("(", "[9f9f9f]("); //회색으로 바꿔주기
+        _Colored = _Colored.Replace(")", ")[-]");
 
-        _TextLabel.text = "[000000]" + _Rt;
+        _TextLabel.text = "[000000]" + _Colored;
 
         SetTalkTarget(Target);
     }
@@ -137,7 +137,7 @@ public class DeliveryStoryUI : MonoBehaviour {
     void DestroyUI() {
 
         // Must run before the delivery starts, or time stays frozen.
-        Time.timeScale = _SaveSpeed;
+        Time.timeScale = _SavedTimeScale;
         gameObject.SetActive(false);
 
         DeliveryType _Type = MainSceneMgr._StageData._DeliveryData._DeliveryType;

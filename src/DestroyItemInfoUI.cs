@@ -30,8 +30,8 @@ public class DestroyItemInfoUI : MonoBehaviour
 			// one slot.
 			NGUITools.DestroyChildren(t); 
 
-			GameObject Slot = SimpleScript.MakeObjectWithParent("Item/ItemIcon", t.gameObject); 
-			Slot.GetComponent<ItemIcon>().SetItemIconWithItemCode(MyItemIconType.SpriteWithCount,pieceCode,pieceCount); 
+			GameObject Icon = SimpleScript.MakeObjectWithParent("Item/ItemIcon", t.gameObject); 
+			Icon.GetComponent<ItemIcon>().SetItemIconWithItemCode(MyItemIconType.SpriteWithCount,pieceCode,pieceCount); 
 
 			UILabel nameLabel = _SlotList[i].transform.FindChild("Name").GetComponent<UILabel>(); 
 			nameLabel.text = MyUtil.GetItemName(pieceCode); 

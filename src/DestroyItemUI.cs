@@ -49,10 +49,10 @@ public class DestroyItemUI : MonoBehaviour
 		NGUITools.DestroyChildren(Slot.transform); 
 		UILabel nameLabel = _SourceItemSlot.transform.FindChild("Name").GetComponent<UILabel>(); 
 
-		GameObject ItemSlot = SimpleScript.MakeObjectWithParent("Item/ItemIcon", Slot); 
-		ItemSlot.GetComponent<ItemIcon>().SetItemIconWithItemData(MyItemIconType.Sprite,_ItemData); 
+		GameObject IconObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", Slot); 
+		IconObj.GetComponent<ItemIcon>().SetItemIconWithItemData(MyItemIconType.Sprite,_ItemData); 
 		nameLabel.text = MyUtil.GetItemName(_ItemData); 
-		ItemSlot.GetComponent<ItemIcon>().HideBuffSprite(); 
+		IconObj.GetComponent<ItemIcon>().HideBuffSprite(); 
 	}
 
 	void ShowStoneSlot() 
@@ -69,8 +69,8 @@ public class DestroyItemUI : MonoBehaviour
 		GameObject Slot = _StoneItemSlot.transform.FindChild("Slot").gameObject; 
 		NGUITools.DestroyChildren(Slot.transform); 
 
-		GameObject ItemSlot = SimpleScript.MakeObjectWithParent("Item/ItemIcon", Slot); 
-		ItemSlot.GetComponent<ItemIcon>().SetItemIconWithItemCode(MyItemIconType.Sprite,_PieceCode); 
+		GameObject IconObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", Slot); 
+		IconObj.GetComponent<ItemIcon>().SetItemIconWithItemCode(MyItemIconType.Sprite,_PieceCode); 
 
 		UILabel nameLabel = _StoneItemSlot.transform.FindChild("Name").GetComponent<UILabel>(); 
 		nameLabel.text = MyUtil.GetItemName(_PieceCode); 

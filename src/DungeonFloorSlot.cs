@@ -94,9 +94,9 @@ public class DungeonFloorSlot : MonoBehaviour {
         bool isOk = true;
         // Converts the index to a real floor number, e.g. index 2 with 10 floors per boss gives
         // floor 30.
-        int FloorIndex = _FloorIndex * MyUtil.GetConfigDB()._BossDungeonFloor + MyUtil.GetConfigDB()._BossDungeonFloor;
+        int FloorNumber = _FloorIndex * MyUtil.GetConfigDB()._BossDungeonFloor + MyUtil.GetConfigDB()._BossDungeonFloor;
         //Special 아이템 루팅이 가능한 던전 인덱스
-        if (FloorIndex % MyUtil.GetConfigDB()._Dungeon_Speical_Floor == 0)
+        if (FloorNumber % MyUtil.GetConfigDB()._Dungeon_Speical_Floor == 0)
         {
             _Open.transform.FindChild("Normal").gameObject.SetActive(false);
             _Open.transform.FindChild("Special").gameObject.SetActive(true);
@@ -196,10 +196,10 @@ public class DungeonFloorSlot : MonoBehaviour {
 
         // Builds a readable stage label from the second and third parts of the stage code, e.g.
         // "X_2_5" becomes "2-5".
-        string stageCode = needStageCode.Split('_')[1] + "-" + needStageCode.Split('_')[2];
+        string stageLabel = needStageCode.Split('_')[1] + "-" + needStageCode.Split('_')[2];
 
         if (isHave == false)
-            MyUtil.ShowAlertWithLocalizeKey(AlertType.Red , "Err_16" , stageCode);
+            MyUtil.ShowAlertWithLocalizeKey(AlertType.Red , "Err_16" , stageLabel);
 
         return isHave;
     }

@@ -64,8 +64,7 @@ public class EvolutionDetailUI : MonoBehaviour
 
     bool SetEvolutionCode()
     {
-        MyItemType _MyItemType = _ItemData._ItemType;
-        _EvolutionCode = _MyItemType.ToString() + "_Lv_" + _ItemData._Level;
+        _EvolutionCode = _ItemData._ItemType.ToString() + "_Lv_" + _ItemData._Level;
 
         if (G2U._Evolution_DB.GetRow(_EvolutionCode) == null) {
             MyUtil.ShowAlertWithLocalizeKey(AlertType.Normal, "No_Evol_03");
@@ -161,17 +160,17 @@ public class EvolutionDetailUI : MonoBehaviour
         string[] _ResultArr = MyUtil.RunMyGacha("Evol_" + _EvolutionCode, 1).ToArray();
 
         ObscuredFloat _UniqueValue = MyUtil.GetMakeItemNormalRange();
-        ItemData _ItemData = MyUtil.MakeNewItemData(_ResultArr[0], _UniqueValue);
+        ItemData _NewItemData = MyUtil.MakeNewItemData(_ResultArr[0], _UniqueValue);
 
         GameObject _InventoryItem = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _ResultItemPos);
-        UserMgr.Singleton.AddItemToInventory(_ItemData, 1);
+        UserMgr.Singleton.AddItemToInventory(_NewItemData, 1);
         ItemIcon _ItemIcon = _InventoryItem.GetComponent<ItemIcon>();
-        _ItemIcon.SetItemIconWithItemData(MyItemIconType.Sprite, _ItemData);
+        _ItemIcon.SetItemIconWithItemData(MyItemIconType.Sprite, _NewItemData);
         _ItemIcon.HideBuffSprite();
         _ItemIcon.HideAdditivePassiveIcon();
         _ItemIcon.HideUnique();
 
-        _ResultItemPos.transform.FindChild("Name").GetComponent<UILabel>().text = MyUtil.GetItemName(_ItemData);
+        _ResultItemPos.transform.FindChild("Name").GetComponent<UILabel>().text = MyUtil.GetItemName(_NewItemData);
 
         UserMgr.Singleton.SaveUserData();
     }

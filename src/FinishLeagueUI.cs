@@ -113,13 +113,13 @@ public class FinishLeagueUI : MonoBehaviour {
                 if (resultStr.Equals(string.Empty)) {
                     continue;
                 }
-                string[] ImuList = resultStr.Split('@');
-                for (int j = 0; j < ImuList.Length; j++) {
-                    string ImuContent = ImuList[j].Split('$')[1];
-                    string ImuContent2 = Zipper.UnzipString(ImuContent);
-                    ServerPlayer mServerPlayer = JsonFx.Json.JsonReader.Deserialize<ServerPlayer>(ImuContent2);
+                string[] RankEntries = resultStr.Split('@');
+                for (int j = 0; j < RankEntries.Length; j++) {
+                    string ZippedPlayer = RankEntries[j].Split('$')[1];
+                    string PlayerJson = Zipper.UnzipString(ZippedPlayer);
+                    ServerPlayer mServerPlayer = JsonFx.Json.JsonReader.Deserialize<ServerPlayer>(PlayerJson);
 
-                    string TargetUniqueId = ImuList[j].Split('$')[0].Trim();
+                    string TargetUniqueId = RankEntries[j].Split('$')[0].Trim();
                     if (mServerPlayer.RankPoint > 0 && UserMgr.Singleton._UniqueId == TargetUniqueId) {
                         int MyRank = ((i * (100 / CheckCount)) + 1) + j;
 
@@ -192,12 +192,12 @@ public class FinishLeagueUI : MonoBehaviour {
 
     int ConvertRankPoint(string sender) {
         int LastRankPoint = 0;
-        string[] ImuContentList = sender.Split('@');
-        for (int i = 0; i < ImuContentList.Length; i++) {
-            string ImuContent = ImuContentList[i].Split('$')[1];
-            string ImuContent2 = Zipper.UnzipString(ImuContent);
-            ServerPlayer mServerPlayer = JsonFx.Json.JsonReader.Deserialize<ServerPlayer>(ImuContent2);
-            mServerPlayer._UniqueID =  ImuContentList[i].Split('$')[0].Trim();
+        string[] RankEntries = sender.Split('@');
+        for (int i = 0; i < RankEntries.Length; i++) {
+            string ZippedPlayer = RankEntries[i].Split('$')[1];
+            string PlayerJson = Zipper.UnzipString(ZippedPlayer);
+            ServerPlayer mServerPlayer = JsonFx.Json.JsonReader.Deserialize<ServerPlayer>(PlayerJson);
+            mServerPlayer._UniqueID =  RankEntries[i].Split('$')[0].Trim();
 
             if (LastRankPoint <= mServerPlayer.RankPoint) {
                 LastRankPoint = mServerPlayer.RankPoint;

@@ -46,9 +46,9 @@ public class CustomGanZi : MonoBehaviour
 			_75 = MyUtil.GetUniquePointWithItemData(MyUtil.MakeNewItemData(_KeyValue, .75f)).ToString();
 			_100 = MyUtil.GetUniquePointWithItemData(MyUtil.MakeNewItemData(_KeyValue, 1f)).ToString();
 			
-			string _AppandText = _KeyValue + "," + _1 + "," + _25 + "," + _50 + "," + _75 + "," + _100 + "\n";
+			string _AppendText = _KeyValue + "," + _1 + "," + _25 + "," + _50 + "," + _75 + "," + _100 + "\n";
 			
-			_ResultText =_ResultText + _AppandText;
+			_ResultText =_ResultText + _AppendText;
 		}
 		
 		for (int i = 0; i < 20; i++)
@@ -61,9 +61,9 @@ public class CustomGanZi : MonoBehaviour
 			_75 = MyUtil.GetUniquePointWithItemData(MyUtil.MakeNewItemData(_KeyValue, .75f)).ToString();
 			_100 = MyUtil.GetUniquePointWithItemData(MyUtil.MakeNewItemData(_KeyValue, 1f)).ToString();
 			
-			string _AppandText = _KeyValue + "," + _1 + "," + _25 + "," + _50 + "," + _75 + "," + _100 + "\n";
+			string _AppendText = _KeyValue + "," + _1 + "," + _25 + "," + _50 + "," + _75 + "," + _100 + "\n";
 			
-			_ResultText =_ResultText + _AppandText;
+			_ResultText =_ResultText + _AppendText;
 		}
 		
 		for (int i = 0; i < 12; i++)
@@ -76,9 +76,9 @@ public class CustomGanZi : MonoBehaviour
 			_75 = MyUtil.GetUniquePointWithItemData(MyUtil.MakeNewItemData(_KeyValue, .75f)).ToString();
 			_100 = MyUtil.GetUniquePointWithItemData(MyUtil.MakeNewItemData(_KeyValue, 1f)).ToString();
 			
-			string _AppandText = _KeyValue + "," + _1 + "," + _25 + "," + _50 + "," + _75 + "," + _100 + "\n";
+			string _AppendText = _KeyValue + "," + _1 + "," + _25 + "," + _50 + "," + _75 + "," + _100 + "\n";
 			
-			_ResultText =_ResultText + _AppandText;
+			_ResultText =_ResultText + _AppendText;
 		}
 		
 		// The whole report goes out as one log entry.

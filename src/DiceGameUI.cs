@@ -67,22 +67,22 @@ public class DiceGameUI : MonoBehaviour {
 	IEnumerator SetBestPoint() {
 		
 		if(_GlobalBest != null && _Point < _GlobalBest.Point) yield break;
-		BestMiniGamePoint _BMGP = new BestMiniGamePoint();
-		_BMGP.Nick = UserMgr.Singleton._Nick;
-		_BMGP.Point = _Point;
+		BestMiniGamePoint _NewBest = new BestMiniGamePoint();
+		_NewBest.Nick = UserMgr.Singleton._Nick;
+		_NewBest.Point = _Point;
 		_GameOverUI.transform.FindChild("WaitForServer").gameObject.SetActive(true);
 		
 		string _URL = "https://minigame-scores.example/IB/set_text.php"; 
 		WWWForm _WwwForm = new WWWForm();
 		_WwwForm.AddField("file","TXT/DiceGame_Player.txt");
-		_WwwForm.AddField("data", JsonFx.Json.JsonWriter.Serialize(_BMGP));
+		_WwwForm.AddField("data", JsonFx.Json.JsonWriter.Serialize(_NewBest));
 		
 		WWW _www = new WWW(_URL, _WwwForm);
 		yield return _www;
 		
 		_GameOverUI.transform.FindChild("WaitForServer").gameObject.SetActive(false);
 		if(_www.error == null) {
-			_GlobalBest = _BMGP;
+			_GlobalBest = _NewBest;
 			_BestPointUI.transform.FindChild("UI/Nick").GetComponent<UILabel>().text = UserMgr.Singleton._Nick;
 			_BestPointUI.transform.FindChild("UI/Point").GetComponent<UILabel>().text = _Point.ToString("n0");
 		}
@@ -122,15 +122,15 @@ public class DiceGameUI : MonoBehaviour {
 		_PointLabel.text = _Point.ToString("n0");
 	}
 	
-	IEnumerator ShowEnemyDice(int Count) {
+	IEnumerator ShowEnemyDice(int Total) {
 		
 		_LockObj.SetActive(true);
 		
 		_EnemyDiceNumLabel.text = "??";
-		Count = Mathf.Max(Count, 2);
-		Count = Mathf.Min(Count, 20);
+		Total = Mathf.Max(Total, 2);
+		Total = Mathf.Min(Total, 20);
 		List<GameObject> _DiceA_List = GetNumList(_EnemyDice[0]);
-		int _Count = Random.Range(20, 40);
+		int _RollCount = Random.Range(20, 40);
 		List<GameObject> _DiceB_List = GetNumList(_EnemyDice[1]);
 		
 		for(int i=0; i<_DiceA_List.Count; ++i) {
@@ -141,7 +141,7 @@ public class DiceGameUI : MonoBehaviour {
 			_DiceB_List[i].SetActive(false);
 		}
 		
-		for(int i=0; i<_Count; ++i) {
+		for(int i=0; i<_RollCount; ++i) {
 			
 			int _A_RandomIndex = Random.Range(0, _DiceA_List.Count - 1);
 			_DiceA_List[_A_RandomIndex].SetActive(true);
@@ -158,24 +158,24 @@ public class DiceGameUI : MonoBehaviour {
 			int A = Random.Range(0, 10) + 1;
 			int B = Random.Range(0, 10) + 1;
 			
-			if(A + B == Count) {
+			if(A + B == Total) {
 				_DiceA_List[A-1].SetActive(true);
 				_DiceB_List[B-1].SetActive(true);
 				break;
 			}
 		}
 		
-		_EnemyDiceNumLabel.text = Count.ToString("n0");
+		_EnemyDiceNumLabel.text = Total.ToString("n0");
 		
 		_LockObj.SetActive(false);
 	}
 	
-	IEnumerator ShowMyDice(int Count) {
+	IEnumerator ShowMyDice(int Total) {
 		
 		_LockObj.SetActive(true);
 		StopCoroutine("RollingMyDice");
-		Count = Mathf.Max(Count, 2);
-		Count = Mathf.Min(Count, 20);
+		Total = Mathf.Max(Total, 2);
+		Total = Mathf.Min(Total, 20);
 		
 		List<GameObject> _DiceA_List = GetNumList(_MyDice[0]);
 		List<GameObject> _DiceB_List = GetNumList(_MyDice[1]);
@@ -193,14 +193,14 @@ public class DiceGameUI : MonoBehaviour {
 			int A = Random.Range(0, 10) + 1;
 			int B = Random.Range(0, 10) + 1;
 			
-			if(A + B == Count) {
+			if(A + B == Total) {
 				_DiceA_List[A-1].SetActive(true);
 				_DiceB_List[B-1].SetActive(true);
 				break;
 			}
 		}
 		
-		_MyDiceNumLabel.text = Count.ToString("n0");
+		_MyDiceNumLabel.text = Total.ToString("n0");
 		
 		yield return new WaitForSeconds(1);
 	}
@@ -383,11 +383,11 @@ public class DiceGameUI : MonoBehaviour {
 	
 	List<GameObject> GetNumList(GameObject Dice) {
 		
-		Transform _NumParnet = Dice.transform.FindChild("Num");
+		Transform _NumParent = Dice.transform.FindChild("Num");
 		List<GameObject> _NumList = new List<GameObject>();
 		
-		for(int i=0; i<_NumParnet.childCount; ++i) {
-			_NumList.Add(_NumParnet.GetChild(i).gameObject);
+		for(int i=0; i<_NumParent.childCount; ++i) {
+			_NumList.Add(_NumParent.GetChild(i).gameObject);
 		}
 		
 		return _NumList;

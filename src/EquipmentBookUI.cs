@@ -29,9 +29,9 @@ public class EquipmentBookUI : MonoBehaviour
 
         _CurrentCount.text = "[ff3333]" + "(" + CurrentEquipmentCount.ToString("n0") + " / " + (WeaponCount + ShieldCount + AccessoriCount).ToString("n0") + ")";
 
-        float Init = CurrentEquipmentCount * 1.0f;
+        float CurrentCount = CurrentEquipmentCount * 1.0f;
         float Max = WeaponCount + ShieldCount + AccessoriCount;
-        float Percent = Init / Max * 100.0f;
+        float Percent = CurrentCount / Max * 100.0f;
 
         Percent = System.Math.Max(Percent, 0.01f);
 

@@ -147,14 +147,14 @@ public class FirstCharData : MonoBehaviour
     {
         /////////DAILY 
         string QuestCode = "Quest_01";
-        Google2u.Quest_DbRow QuestDB = G2U._Quest_DB.GetRow(QuestCode);
+        Google2u.Quest_DbRow QuestRow = G2U._Quest_DB.GetRow(QuestCode);
 
         MyQuestData _MyQuestData = new MyQuestData();
 
-        _MyQuestData._QuestCode = (MyQuestCode)System.Enum.Parse(typeof(MyQuestCode), QuestDB._Quest_Code);
-        _MyQuestData._RewardExp = SimpleScript.RangeConvertToInt(QuestDB._Reward_Exp);
+        _MyQuestData._QuestCode = (MyQuestCode)System.Enum.Parse(typeof(MyQuestCode), QuestRow._Quest_Code);
+        _MyQuestData._RewardExp = SimpleScript.RangeConvertToInt(QuestRow._Reward_Exp);
 
-        _MyQuestData._Goal = SimpleScript.RangeConvertToInt(QuestDB._Goal);
+        _MyQuestData._Goal = SimpleScript.RangeConvertToInt(QuestRow._Goal);
 
         _MyQuestData._RewardItemCode = "Item_000051";
         _MyQuestData._RewardCount = 2;

@@ -69,11 +69,9 @@ public class DetailDeliveryPageUI : MonoBehaviour {
 		SimpleScript.MakeObjectWithParent("UI/Lobby/DeliveryBoard/StartDeliveryUI" , MyUtil.GetMainUI());
 
 		// The stage code must contain '_' with the theme as its second part.
-		string _ThemeCode = _DeliveryData._StageCode.Split('_')[1];
-		StageListUI._ThemeCode = _ThemeCode;
+		StageListUI._ThemeCode = _DeliveryData._StageCode.Split('_')[1];
 
-		GameObject _DeliveryBoard = MyUtil.GetMainUI().GetComponentInChildren<DeliveryBoardUI>().gameObject;
-		Destroy(_DeliveryBoard);
+		Destroy(MyUtil.GetMainUI().GetComponentInChildren<DeliveryBoardUI>().gameObject);
 		Destroy(gameObject);
 	}
 

@@ -23,7 +23,7 @@ public class DungeonFloorUI : MonoBehaviour {
 	// Use this for initialization
 	IEnumerator Start () {
 		ShowResetCost ();
-		MyServerTime _MyServerTime = MyUtil.CheckServerTime (true, true);
+		MyUtil.CheckServerTime (true, true);
 
 
 		// Polls once per frame; if the check never completes, the UI stays hidden.

@@ -67,7 +67,7 @@ public class DungeonUI : MonoBehaviour {
 		_EquipPotionUI.SetStageMode(StageMode.Dungeon);
 	}
 	public void ShowDungeonFloorUI() {
-			GameObject _MyObj = SimpleScript.MakeObjectWithParent("UI/Dungeon/DungeonFloorUI",MyUtil.GetMainUI());
+			SimpleScript.MakeObjectWithParent("UI/Dungeon/DungeonFloorUI",MyUtil.GetMainUI());
 	}
 	/// <summary>
 	/// The first call creates the inventory; later calls toggle the same object rather than making

@@ -243,8 +243,6 @@ public class FreeBoardUI : MonoBehaviour
 
         MyFreeBoardSlot _LastSlot = _ListData.List[_ListData.List.Count - 1];
 
-        int _ConverNum = int.Parse(_LastSlot.Num);
-
-        return _ConverNum;
+        return int.Parse(_LastSlot.Num);
     }
 }

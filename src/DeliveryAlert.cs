@@ -18,7 +18,7 @@ public class DeliveryAlert : MonoBehaviour {
 		int _ResetTime = MyUtil.GetConfigDB()._Delivery_Reset_Time;
 		System.DateTime _StartTime = System.DateTime.Parse(UserMgr.Singleton._MyDeliveryData._StartTime);
 		System.TimeSpan _LateTime = (_StartTime.AddHours(_ResetTime) - MyServerTime._CurrentTime);
-		if (_LateTime <= System.TimeSpan.Parse("00:00:00")) {
+		if (_LateTime <= System.TimeSpan.Zero) {
 			_Alert.SetActive(true);
 		}
 	}

@@ -37,7 +37,7 @@ public class DeliveryTimerMgr : MonoBehaviour {
 			_CurrentLateTime = _LateTime.ToString() ;
 
 			// Reset is assumed to restart _StartTime; otherwise this would fire every second.
-			if(_LateTime <= TimeSpan.Parse("00:00:00")){
+			if(_LateTime <= TimeSpan.Zero){
 				_CheckReset = true;
 				MyUtil.ResetDeliveryList();
 				UserMgr.Singleton.SaveUserData();

@@ -60,8 +60,8 @@ namespace Google2u
       Debug.LogError("Failed To Convert _GetPassive_Value string: "+ __GetPassive_Value + " to float");
     }
       int _CashPrice_out;
-      // An integer cell such as "3.0" fails the int parse even with NumberStyles.Any, so it is
-      // logged and the field stays 0.
+      // An integer cell such as "3.0" still parses as 3 under NumberStyles.Any; only a real
+      // fraction such as "3.5" fails, is logged and leaves the field at 0.
       if( int.TryParse(__CashPrice, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out _CashPrice_out) ){ //Parse INT Succeeded PASS
       _CashPrice=_CashPrice_out;
       }else{ // Parse INT FAILED LOG Error

@@ -99,7 +99,8 @@ namespace Google2u
 			{
 				float temp;
 				// InvariantCulture means a decimal point is always '.', whatever the device
-				// locale; "0.5" gives 0.5 and "0,5" fails.
+				// locale; "0.5" gives 0.5; "0,5" does not fail but reads the comma as a
+				// thousands separator and gives 5.
 				if(float.TryParse(__CRI, NumberStyles.Any, CultureInfo.InvariantCulture, out temp)){
 					_CRI = temp;
 				}else{

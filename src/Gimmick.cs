@@ -61,9 +61,9 @@ public class Gimmick : MyClass
     void SetDamage()
     {
         Player _Player = MainSceneMgr.Singleton._MyChar.GetComponent<Player>();
-        float Percent = _DamagePerHP;
+        float Ratio = _DamagePerHP;
         // Max HP is truncated to an int first, then the product is truncated again.
-        _Damage = (int)((int)_Player._CharData._PassiveData._MaxHP * Percent);
+        _Damage = (int)((int)_Player._CharData._PassiveData._MaxHP * Ratio);
     }
 
     protected void OnEnable()

@@ -29,11 +29,11 @@ public class GetItemUI : MonoBehaviour
         string _ItemName = MyUtil.GetItemName(sender);
         _TextLabel.text = MyUtil.GetLocalizeTextWithKey("Get_Item_01", _ItemName);
 
-        GameObject _ItemIcon = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _ItemPos);
-        ItemIcon _Item = _ItemIcon.GetComponent<ItemIcon>();
+        GameObject _IconObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _ItemPos);
+        ItemIcon _ItemIcon = _IconObj.GetComponent<ItemIcon>();
 
-        _Item.SetItemIconWithItemData(MyItemIconType.SpriteWithCount, sender);
-        _Item.HideBuffSprite();
+        _ItemIcon.SetItemIconWithItemData(MyItemIconType.SpriteWithCount, sender);
+        _ItemIcon.HideBuffSprite();
     }
 
     public void SetItemCode(string ItemCode, int Count)
@@ -41,10 +41,10 @@ public class GetItemUI : MonoBehaviour
         string _ItemName = MyUtil.GetItemName(ItemCode);
         _TextLabel.text = MyUtil.GetLocalizeTextWithKey("Get_Item_01", _ItemName);
 
-        GameObject _ItemIcon = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _ItemPos);
-        ItemIcon _Item = _ItemIcon.GetComponent<ItemIcon>();
+        GameObject _IconObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _ItemPos);
+        ItemIcon _ItemIcon = _IconObj.GetComponent<ItemIcon>();
 
-        _Item.SetItemIconWithItemCode(MyItemIconType.SpriteWithCount, ItemCode, Count);
-        _Item.HideBuffSprite();
+        _ItemIcon.SetItemIconWithItemCode(MyItemIconType.SpriteWithCount, ItemCode, Count);
+        _ItemIcon.HideBuffSprite();
     }
 }

@@ -23,8 +23,7 @@ public class GachaResultUI : MonoBehaviour {
 	public void GetBonus()
 	{
 		//1개 추가.
-		List<string> _Result_CodeList = MyUtil.RunMyGacha ("Gacha_01", 1);
-		string _ResultCode = _Result_CodeList [0];
+		string _ResultCode = MyUtil.RunMyGacha ("Gacha_01", 1) [0];
 
 		string _Range = MyUtil.GetConfigDB()._GachaEquipment_Range;
 		// No +1 here, unlike the main draw, so bonus values come out 0.01 lower.

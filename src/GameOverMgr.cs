@@ -48,8 +48,7 @@ public class GameOverMgr : MonoBehaviour {
 	}
 	public void MakeCharObj() {
 		CharData _CharData = MyUtil.GetCurrentCharData();
-		string _CharCode = _CharData.GetCharCode(); 
-		_MyChar = SimpleScript.MakeObjectWithParent("Character/MyChar/"+_CharCode,_CharPosition);
+		_MyChar = SimpleScript.MakeObjectWithParent("Character/MyChar/"+_CharData.GetCharCode(),_CharPosition);
 		Player _Player = _MyChar.GetComponent<Player>();
 		_Player.SetCharDataWithCharType(_CharData,MyCharType.Player);
 		_Player._Go = false;

@@ -26,8 +26,7 @@ public class GetItemUI : MonoBehaviour
 
     public void SetItemData(ItemData sender)
     {
-        string _ItemName = MyUtil.GetItemName(sender);
-        _TextLabel.text = MyUtil.GetLocalizeTextWithKey("Get_Item_01", _ItemName);
+        _TextLabel.text = MyUtil.GetLocalizeTextWithKey("Get_Item_01", MyUtil.GetItemName(sender));
 
         GameObject _IconObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _ItemPos);
         ItemIcon _ItemIcon = _IconObj.GetComponent<ItemIcon>();
@@ -38,8 +37,7 @@ public class GetItemUI : MonoBehaviour
 
     public void SetItemCode(string ItemCode, int Count)
     {
-        string _ItemName = MyUtil.GetItemName(ItemCode);
-        _TextLabel.text = MyUtil.GetLocalizeTextWithKey("Get_Item_01", _ItemName);
+        _TextLabel.text = MyUtil.GetLocalizeTextWithKey("Get_Item_01", MyUtil.GetItemName(ItemCode));
 
         GameObject _IconObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _ItemPos);
         ItemIcon _ItemIcon = _IconObj.GetComponent<ItemIcon>();

@@ -25,8 +25,8 @@ public class MakeFreePetUI : MonoBehaviour
 			return;
 		}
 		
-		Transform _MainUnityAdsBoxTr = MyUtil.GetMainUI().transform.FindChild( "MakeFreePetBtn" );
-		Destroy( _MainUnityAdsBoxTr.gameObject );
+		Transform _FreePetBtnTr = MyUtil.GetMainUI().transform.FindChild( "MakeFreePetBtn" );
+		Destroy( _FreePetBtnTr.gameObject );
 		
 		GameObject _UnityAdsLoading = SimpleScript.MakeObjectWithParent( "UI/Lobby/UnityAdsLoading", MyUtil.GetMainUI() );
 		_UnityAdsLoading.name = "UnityAdsLoading";
@@ -48,9 +48,9 @@ public class MakeFreePetUI : MonoBehaviour
 			PetMgr.Singleton.MakePet();
 		}
 
-		Transform _MainUnityAdsBoxTr = MyUtil.GetMainUI().transform.FindChild( "UnityAdsLoading" );
-		if( _MainUnityAdsBoxTr != null )
-			Destroy( _MainUnityAdsBoxTr.gameObject );
+		Transform _LoadingTr = MyUtil.GetMainUI().transform.FindChild( "UnityAdsLoading" );
+		if( _LoadingTr != null )
+			Destroy( _LoadingTr.gameObject );
 		Destroy( gameObject );
 		
 		// Saves in every case, including after the button was removed without a reward.

@@ -162,16 +162,16 @@ public class MyCharUI : MonoBehaviour  {
       GameObject _SlotObj = null;
       
       if(_CharData._Equip_Item[i]._ItemType == MyItemType.Weapon)	{
-        GameObject _WeaponObj = _EquipItemUI.transform.FindChild("Weapon").gameObject;
-        _SlotObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _WeaponObj);
+        GameObject _ParentObj = _EquipItemUI.transform.FindChild("Weapon").gameObject;
+        _SlotObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _ParentObj);
       }
       else if(_CharData._Equip_Item[i]._ItemType == MyItemType.Shield)	{
-        GameObject _WeaponObj = _EquipItemUI.transform.FindChild("Shield").gameObject;
-        _SlotObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _WeaponObj);
+        GameObject _ParentObj = _EquipItemUI.transform.FindChild("Shield").gameObject;
+        _SlotObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _ParentObj);
       }
       else if(_CharData._Equip_Item[i]._ItemType == MyItemType.Accessori)	{
-        GameObject _WeaponObj = _EquipItemUI.transform.FindChild("Accessori").gameObject;
-        _SlotObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _WeaponObj);
+        GameObject _ParentObj = _EquipItemUI.transform.FindChild("Accessori").gameObject;
+        _SlotObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _ParentObj);
       }      
 
       // An item type other than weapon, shield or accessory leaves _SlotObj null and throws here.

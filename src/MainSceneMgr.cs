@@ -331,9 +331,9 @@ public class MainSceneMgr : MonoBehaviour {
 		CharData _CharData = _MyChar.GetComponent<Unit>()._CharData;
 		// Bullet damage is a third of total max HP, then cut by the passive percentage; e.g. max
 		// HP 900 plus 0 gives 300, and 20 percent reduction removes 60, leaving 240.
-		int _BulletDamage = (_CharData._PassiveData._MaxHP + _CharData._PassiveData._IncMaxHP) / 3;
-		_BulletDamage -= SimpleScript.ConvertInt(_BulletDamage * (float)_CharData._PassiveData._DecBulletDamage * 0.01f);
-		this._BulletDamage = _BulletDamage;
+		int _Damage = (_CharData._PassiveData._MaxHP + _CharData._PassiveData._IncMaxHP) / 3;
+		_Damage -= SimpleScript.ConvertInt(_Damage * (float)_CharData._PassiveData._DecBulletDamage * 0.01f);
+		_BulletDamage = _Damage;
 	}
 
 	private Delivery_DbRow GetDeliveryDB() {
@@ -637,17 +637,17 @@ public class MainSceneMgr : MonoBehaviour {
 		}
 	}
 
-	public void SetDoor(bool sender) {
+	public void SetDoor(bool Open) {
 		MyAudioMgr.instance.PlaySound("Potal_01");
 		Transform _A = _Potal.transform.FindChild("A");
 		Transform _B = _Potal.transform.FindChild("B");
-		_A.FindChild("On").gameObject.SetActive(sender);
-		_A.FindChild("Off").gameObject.SetActive(!sender);
-		_A.FindChild("Lock").gameObject.SetActive(!sender);
-		_B.FindChild("On").gameObject.SetActive(sender);
-		_B.FindChild("Off").gameObject.SetActive(!sender);
-		_B.FindChild("Lock").gameObject.SetActive(!sender);
-		if(sender ==  true) {
+		_A.FindChild("On").gameObject.SetActive(Open);
+		_A.FindChild("Off").gameObject.SetActive(!Open);
+		_A.FindChild("Lock").gameObject.SetActive(!Open);
+		_B.FindChild("On").gameObject.SetActive(Open);
+		_B.FindChild("Off").gameObject.SetActive(!Open);
+		_B.FindChild("Lock").gameObject.SetActive(!Open);
+		if(Open ==  true) {
 			// Opening the doors turns both on, then closes and locks the start portal again so
 			// only the finish portal stays open.
 			_StartPotal.FindChild("On").gameObject.SetActive(false);
@@ -1008,9 +1008,9 @@ public class MainSceneMgr : MonoBehaviour {
 	/// </summary>
 	public IEnumerator PlayerDie(GameObject Player) {
 		Vector3 _Pos = Player.transform.position;
-		Vector3 _TmpMyPos = _Pos;
-		_TmpMyPos.x += 3;
-		GameObject _MasterChar = SimpleScript.MakeObjectWithParent("Character/MyChar/Master_01", _TmpMyPos);
+		Vector3 _MasterPos = _Pos;
+		_MasterPos.x += 3;
+		GameObject _MasterChar = SimpleScript.MakeObjectWithParent("Character/MyChar/Master_01", _MasterPos);
 		_MasterChar.GetComponent<Master>().Talk();
 		SimpleScript.MakeObjectWithParent("Effect/MainScene/Char_Spawn_Effect_01", _MasterChar.transform.position);
 		MyAudioMgr.instance.PlaySound("Lightning");

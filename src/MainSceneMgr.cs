@@ -317,7 +317,7 @@ public class MainSceneMgr : MonoBehaviour {
 				GameObject _LeagueResultUI = SimpleScript.MakeObjectWithParent("UI/League/LeagueResultUI", MyUtil.GetMainUI());
 				_LeagueResultUI.GetComponent<LeagueResultUI>()._CustomLose = true;
 			} else {
-				GameObject _GameOverUI = SimpleScript.MakeObjectWithParent("UI/MainScene/TimeOverUI", MyUtil.GetMainUI());
+				SimpleScript.MakeObjectWithParent("UI/MainScene/TimeOverUI", MyUtil.GetMainUI());
 			}
 			for(int i=0; i<_PlayerList.Count; i++) {
 				_PlayerList[i]._Go = false;
@@ -338,8 +338,7 @@ public class MainSceneMgr : MonoBehaviour {
 
 	private Delivery_DbRow GetDeliveryDB() {
 		string _DBKey = "Delivery_Lv_" + _StageData._DeliveryData._Level;
-		Delivery_DbRow _DB = G2U._Delivery_DB.GetRow(_DBKey);
-		return _DB;
+		return G2U._Delivery_DB.GetRow(_DBKey);
 	}
 
 	#region 맵 이름 라벨 유아이
@@ -707,8 +706,7 @@ public class MainSceneMgr : MonoBehaviour {
             _PlayerList[i]._Go = false;
             _PlayerList[i]._AtkStop = true;
         }
-        GameObject _PlayerCam = GameObject.Find("PlayerCam");
-        AutoCam _AutoCam = _PlayerCam.GetComponent<AutoCam>();
+        AutoCam _AutoCam = GameObject.Find("PlayerCam").GetComponent<AutoCam>();
         _AutoCam.SetTarget(_BossChar.transform);
         yield return new WaitForSeconds(3f);
         _AutoCam.SetTarget(_MyChar);
@@ -729,8 +727,7 @@ public class MainSceneMgr : MonoBehaviour {
 			_PlayerList[i]._AtkStop = true;
 		}
 		MyUtil.HoldAllHero();
-		GameObject _PlayerCam = GameObject.Find("PlayerCam");
-		AutoCam _AutoCam = _PlayerCam.GetComponent<AutoCam>();
+		AutoCam _AutoCam = GameObject.Find("PlayerCam").GetComponent<AutoCam>();
 		_AutoCam.SetTarget(null);
 		float CamMoveTime = 1f;
         iTween.MoveTo(_AutoCam.gameObject, _BossChar.position, CamMoveTime);
@@ -798,8 +795,7 @@ public class MainSceneMgr : MonoBehaviour {
 		}
 		yield return null;
 		yield return new WaitForSeconds(1);
-		GameObject _PlayerCam = GameObject.Find("PlayerCam");
-		AutoCam _AutoCam = _PlayerCam.GetComponent<AutoCam>();
+		AutoCam _AutoCam = GameObject.Find("PlayerCam").GetComponent<AutoCam>();
 		_AutoCam.SetTarget(null);
 		float CamMoveTime = 2.5f;
 		iTween.MoveTo(_AutoCam.gameObject, _FinishPotal.position, CamMoveTime);
@@ -1090,8 +1086,7 @@ public class MainSceneMgr : MonoBehaviour {
 	}
 
 	public Player GetMyCharPlayer() {
-		Player _Player = _MyChar.GetComponent<Player>();
-		return _Player;
+		return _MyChar.GetComponent<Player>();
 	}
 
 	public void AddCombo() {

@@ -656,8 +656,8 @@ public class MainSceneMgr : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Destroy events fire before anything else, so listeners are cleared out before the next phase
-	/// starts.
+	/// After the clear log, raises MyDestroyObject and MyDestroyBullet so bullets, gimmicks, arrows
+	/// and skills are removed before the next phase starts.
 	/// </summary>
 	public void StageClear() {
 		MainUIMgr.Singleton.ShowLog(MyLogType.System, MyUtil.GetLocalizeTextWithKey("Log_Text_01"));
@@ -934,9 +934,9 @@ public class MainSceneMgr : MonoBehaviour {
 
 	private void SetDoorSprite() {
 		if(_StageData._StageMode == StageMode.Dungeon) {
-			// Dungeon floors whose remainder modulo 5 is 4 get a boss door on the finish portal,
-			// so floors 4, 9, 14 lead into a boss floor; every other floor shows normal doors on
-			// both ends.
+			// Dungeon floors whose remainder modulo 5 is 4 (4, 9, 14, ...) get a boss door on the
+			// finish portal and every other floor shows normal doors on both ends; the literal 5
+			// does not follow the boss floor check (_Floor % _BossDungeonFloor == 0).
 			if(_StageData._Floor % 5 == 4) {
 				_StartPotal.FindChild("Off/Normal_Door").gameObject.SetActive(true);
 				_FinishPotal.FindChild("Off/Boss_Door").gameObject.SetActive(true);

@@ -29,7 +29,7 @@ public class MergeItemUI : MyClass
 
 	private string _MergeResultItemCode;
 
-	float _Speed = 0.08f;
+	float _RepeatDelay = 0.08f;
 
 	private void Start()
 	{
@@ -43,9 +43,8 @@ public class MergeItemUI : MyClass
 		else if (sender.name.Equals("After"))
 			ItemData = MyUtil.MakeNewItemData(_MergeResultItemCode);
 
-		GameObject obj = SimpleScript.MakeObjectWithParent("UI/Lobby/ItemInfoUI", LobbyMainUI.Singleton._MainUI.gameObject);
-		ItemInfoUI ItemInfoUI = obj.GetComponent<ItemInfoUI>();
-		ItemInfoUI.SetItemData(ItemData);
+		GameObject _ItemInfoObj = SimpleScript.MakeObjectWithParent("UI/Lobby/ItemInfoUI", LobbyMainUI.Singleton._MainUI.gameObject);
+		_ItemInfoObj.GetComponent<ItemInfoUI>().SetItemData(ItemData);
 	}
 
 	public void SetItemData(ItemData ItemData, int UniqueID)
@@ -140,9 +139,9 @@ public class MergeItemUI : MyClass
 	public void BtnRelease(GameObject sender)
 	{
 		// Stopping by string only works because these coroutines were started by string. Resetting
-		// _Speed keeps the next hold from starting fast.
+		// _RepeatDelay keeps the next hold from starting fast.
 		StopCoroutine("SpeedUP");
-		_Speed = 0.08f;
+		_RepeatDelay = 0.08f;
 
 		StopCoroutine("AutoPlus");
 		StopCoroutine("AutoMinus");
@@ -166,7 +165,7 @@ public class MergeItemUI : MyClass
 		while (true)
 		{
 			MergeCountMinus();
-			yield return new WaitForSeconds(_Speed);
+			yield return new WaitForSeconds(_RepeatDelay);
 		}
 	}
 
@@ -178,14 +177,14 @@ public class MergeItemUI : MyClass
 		while (true)
 		{
 			MergeCountPlus();
-			yield return new WaitForSeconds(_Speed);
+			yield return new WaitForSeconds(_RepeatDelay);
 		}
 	}
 
 	IEnumerator SpeedUP()
 	{
 		yield return new WaitForSeconds(2.0f);
-		_Speed = 0.01f;
+		_RepeatDelay = 0.01f;
 	}
 
 	public void StartMerge()

@@ -147,8 +147,8 @@ public class Monster : Unit
             yield return new WaitForSeconds(0.1f);
             _HitGameObj.SetActive(false);
 
-            float _Speed = 1 / _CharData._PassiveData._ATKSpeed;
-            yield return new WaitForSeconds(_Speed);
+            float _AtkDelay = 1 / _CharData._PassiveData._ATKSpeed;
+            yield return new WaitForSeconds(_AtkDelay);
         }
     }
 

@@ -180,7 +180,7 @@ public class MonsterMaker : MyClass {
 			_Monster.ShowBodyEffectWithGameObject( "Effect/Monster_Spawn_Effect_01" );// 몬스터 등장 이펙트
 			_Monster.SetTopViewAngle();
 			
-			int _MonsterIndex = (MainSceneMgr._StageData._Floor / MyUtil.GetConfigDB()._BossDungeonFloor) + 1;
+			int _MobLv = (MainSceneMgr._StageData._Floor / MyUtil.GetConfigDB()._BossDungeonFloor) + 1;
 			if ( MainSceneMgr._StageData._Floor % MyUtil.GetConfigDB()._BossDungeonFloor == 0 
 			    && i == _MobCount - 1 ) {
 				
@@ -192,13 +192,13 @@ public class MonsterMaker : MyClass {
 				MainUIMgr.Singleton.ShowLog( MyLogType.System , MyUtil.GetLocalizeTextWithKey("Log_Text_04") );
 				MainUIMgr.Singleton.StartCoroutine( "ShowWarningUI" );
 				
-				_Monster.SetMobCode( _MonsterIndex + 1 , _MobCode , MyCharType.Boss );
+				_Monster.SetMobCode( _MobLv + 1 , _MobCode , MyCharType.Boss );
 				_Monster._CharData._HP = (int)( _Monster._CharData._HP * 2.5f );
 				_Monster._CharData._PassiveData._MaxHP = _Monster._CharData._HP;
 				_Monster.ShowInfoUI( "Boss" );
 			} else {
 				_MobPrefab.name = _MobCode;
-				_Monster.SetMobCode( _MonsterIndex , _MobCode , MyCharType.Monster );
+				_Monster.SetMobCode( _MobLv , _MobCode , MyCharType.Monster );
 				_Monster.ShowInfoUI( "Monster" );
 			}
 			

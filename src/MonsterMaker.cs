@@ -13,8 +13,7 @@ public class MonsterMaker : MyClass {
 
 	void Awake () {
 		for ( int i = 0 ; i < _transform.childCount ; i++ ) {
-			Transform _Trans = _transform.GetChild( i );
-			_PositionList.Add( _Trans );
+			_PositionList.Add( _transform.GetChild( i ) );
 		}
 		_MobList = GameObject.Find( "MobList" ).transform;
 	}
@@ -110,8 +109,7 @@ public class MonsterMaker : MyClass {
 	/// ==========================================================
 	public IEnumerator ShowRandomInfinityMonster( List<string> MobList ) {
 		int _InfinityStageIndex = MainSceneMgr._StageData._InfinityStageIndex;
-		string _MobCountStr = "3~5";
-		int _MobCount = SimpleScript.RangeConvertToInt( _MobCountStr );
+		int _MobCount = SimpleScript.RangeConvertToInt( "3~5" );
 		List<int> _RandomPos = GetRandomPosition( _MobCount );
 		yield return null;
 		

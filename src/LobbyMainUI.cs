@@ -9,7 +9,8 @@ public class LobbyMainUI : MonoBehaviour
 	/// </summary>
 	static public LobbyMainUI Singleton = null;
 	/// <summary>
-	/// Set by MainBtn.GoToLobby so the lobby plays a fade-in once, then it is cleared.
+	/// Set by MainBtn.GoToLobby, LeagueMainBtn.GotoLobby and TimeOverUI.GotoLobbyScene so the lobby
+	/// plays a fade-in once, then it is cleared.
 	/// </summary>
 	static public bool _FadeIn = false;
 	static public bool _RemovePlayer = false;
@@ -121,9 +122,9 @@ public class LobbyMainUI : MonoBehaviour
 	void OnDoveEffect()
 	{
 		// All dove particle systems share one seed so their patterns match.
-		int _ID = Random.Range( 0, 100 );
+		int _Seed = Random.Range( 0, 100 );
 		for( int i = 0; i < _DoveEffect.Length; i++ )
-			_DoveEffect[ i ].randomSeed = ( uint )_ID;
+			_DoveEffect[ i ].randomSeed = ( uint )_Seed;
 		
 		_DoveEffect[ 0 ].gameObject.SetActive( true );
 	}

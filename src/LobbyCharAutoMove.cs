@@ -37,7 +37,7 @@ public class LobbyCharAutoMove : MyClass
 			_ToPosition.x += Random.Range( -0.5f, 0.5f );
 			_ToPosition.y += Random.Range( -0.5f, 0.5f );
 			_TP.to = _ToPosition;
-			_transform.localScale = SetCharWay( _TP.from, _TP.to );
+			_transform.localScale = GetFacingScale( _TP.from, _TP.to );
 			// With _MoveTime 5 a walk lasts 6 to 11 seconds; the wait after it adds up to 5
 			// seconds of idling.
 			_TP.duration = Random.Range( _MoveTime, _MoveTime * 2 ) + 1.0f;
@@ -50,7 +50,7 @@ public class LobbyCharAutoMove : MyClass
 	/// <summary>
 	/// Facing is by scale sign: moving left gives +1, moving right gives -1.
 	/// </summary>
-	Vector3 SetCharWay( Vector3 CurrentPos, Vector3 ToPos )
+	Vector3 GetFacingScale( Vector3 CurrentPos, Vector3 ToPos )
 	{
 		if( CurrentPos.x > ToPos.x )
 			return new Vector3( 1, 1, 1 );

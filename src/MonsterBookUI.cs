@@ -30,9 +30,9 @@ public class MonsterBookUI : MonoBehaviour{
         }
         for(int i = 0; i < allCount; i++)
         {
-            GameObject t = SimpleScript.MakeObjectWithParent("UI/Lobby/MonsterBookSlot", _Grid);
-            MonsterBookSlot scr = t.GetComponent<MonsterBookSlot>();
-            scr.SetMonsterPrefabName((string)UserMgr.Singleton._MonsterBookList[i]);
+            GameObject _SlotObj = SimpleScript.MakeObjectWithParent("UI/Lobby/MonsterBookSlot", _Grid);
+            MonsterBookSlot _Slot = _SlotObj.GetComponent<MonsterBookSlot>();
+            _Slot.SetMonsterPrefabName((string)UserMgr.Singleton._MonsterBookList[i]);
         }
         _Grid.GetComponent<UIGrid>().Reposition();
     }
@@ -92,44 +92,44 @@ public class MonsterBookUI : MonoBehaviour{
     {
         List<string> TmpList = new List<string>();
         int ThemeCount = MyUtil.GetConfigDB()._Theme_Count;
-        int NormalSelectCount = 0;
-        int HardSelectCount = 0;
+        int StageNum = 0;
+        int Difficulty = 0;
 
         for (int i = 0; i < ThemeCount; i++)
         {
             while(true)
             {
-                NormalSelectCount++;
-                string _StageConvertCode = "Stage_" + (i + 1) + "_" + NormalSelectCount + "_1";
+                StageNum++;
+                string _StageConvertCode = "Stage_" + (i + 1) + "_" + StageNum + "_1";
                 if(G2U._Stage_DB.GetRow(_StageConvertCode) == null)
                 {
                     // Both counters reset so the next theme starts again at stage 1, difficulty 1.
-                    NormalSelectCount = 0;
-                    HardSelectCount = 0;
+                    StageNum = 0;
+                    Difficulty = 0;
                     break;
                 }
                 while(true)
                 {
-                    HardSelectCount++;
-                    string _HardStageConvertCode = "Stage_" +(i + 1)+ "_" + NormalSelectCount + "_" +HardSelectCount;
+                    Difficulty++;
+                    string _HardStageConvertCode = "Stage_" +(i + 1)+ "_" + StageNum + "_" +Difficulty;
                     if(G2U._Stage_DB.GetRow(_HardStageConvertCode) != null)
                     {
                         List<string> _Wave01List = G2U._Stage_DB.GetRow(_HardStageConvertCode)._Wave1_Mob_List;
                         List<string> _Wave02List = G2U._Stage_DB.GetRow(_HardStageConvertCode)._Wave2_Mob_List;
                         if(CheckMonsterList(_Wave01List, MonsterPrefabName) || CheckMonsterList(_Wave02List, MonsterPrefabName))
                         {
-                            string _StageConvertCo = "Stage_" + (i + 1) + "_" + NormalSelectCount + "_" + 1;
+                            string _StageConvertCo = "Stage_" + (i + 1) + "_" + StageNum + "_" + 1;
                             TmpList.Add(_StageConvertCo);
 
                             // Stop at the first match so a stage is added at most once even if
                             // several difficulties contain the monster.
-                            HardSelectCount = 0;
+                            Difficulty = 0;
                             break;
                         }
                     }
                     else
                     {
-                        HardSelectCount = 0;
+                        Difficulty = 0;
                         break;
                     }
                 }

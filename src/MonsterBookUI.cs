@@ -80,7 +80,7 @@ public class MonsterBookUI : MonoBehaviour{
         _DetailGrid.SetActive(true);
         _Loading.SetActive(false);
         _DetailGrid.GetComponent<UIGrid>().Reposition();
-        ((UIScrollView)_DetailGrid.GetComponentInParent<UIScrollView>()).ResetPosition();
+        _DetailGrid.GetComponentInParent<UIScrollView>().ResetPosition();
 	}
 
     /// <summary>
@@ -118,8 +118,7 @@ public class MonsterBookUI : MonoBehaviour{
                         List<string> _Wave02List = G2U._Stage_DB.GetRow(_HardStageConvertCode)._Wave2_Mob_List;
                         if(CheckMonsterList(_Wave01List, MonsterPrefabName) || CheckMonsterList(_Wave02List, MonsterPrefabName))
                         {
-                            string _StageConvertCo = "Stage_" + (i + 1) + "_" + StageNum + "_" + 1;
-                            TmpList.Add(_StageConvertCo);
+                            TmpList.Add("Stage_" + (i + 1) + "_" + StageNum + "_" + 1);
 
                             // Stop at the first match so a stage is added at most once even if
                             // several difficulties contain the monster.

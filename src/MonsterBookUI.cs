@@ -39,8 +39,8 @@ public class MonsterBookUI : MonoBehaviour{
 
 	public void ShowDetailUI(string MonsterPrefabName)
 	{
-        // Started by name so it can take one argument; it cannot be stopped by reference, and a
-        // second touch starts a second run that shares the same grid.
+        // Started by name with one argument; nothing stops it, so a second touch starts a second
+        // run that shares the same grid.
         StartCoroutine("ShowList", MonsterPrefabName);
 	}
 

@@ -305,16 +305,16 @@ public class MainUIMgr : MonoBehaviour {
 
 	}
 
-	void SetAutoPlayMode (bool sender) {
+	void SetAutoPlayMode (bool IsOn) {
 
 		// The "ON" button is visible when auto-play is off and "OFF" when it is on; each button
 		// shows the action it performs.
-		_AutoPlayUI.transform.FindChild("ON").gameObject.SetActive(!sender);
-		_AutoPlayUI.transform.FindChild("OFF").gameObject.SetActive(sender);
-		_AutoPlayInfo.SetActive(sender);
+		_AutoPlayUI.transform.FindChild("ON").gameObject.SetActive(!IsOn);
+		_AutoPlayUI.transform.FindChild("OFF").gameObject.SetActive(IsOn);
+		_AutoPlayInfo.SetActive(IsOn);
 
-		MainSceneMgr.Singleton._MyChar.GetComponent<Player>()._AI._gameObject.SetActive(sender);
-		MainSceneMgr._isAutoPlay = sender;
+		MainSceneMgr.Singleton._MyChar.GetComponent<Player>()._AI._gameObject.SetActive(IsOn);
+		MainSceneMgr._isAutoPlay = IsOn;
 	}
 
 	public void TouchAutoPlayBtn (GameObject sender) {
@@ -486,10 +486,10 @@ public class MainUIMgr : MonoBehaviour {
 
 		_CurrentLvLabel.text = "Lv." + _MyPlayer._CharData._Level.ToString();
 
-		int _CurrentLvExp = G2U._Char_DB.GetRow(_MyPlayer._CharData.GetCharDBCode())._MaxExp;
+		int _MaxExp = G2U._Char_DB.GetRow(_MyPlayer._CharData.GetCharDBCode())._MaxExp;
 		// With 250 exp of 1000 the bar reads 0.25 and the label "25%"; Truncate keeps 99.9 from
 		// showing as 100.
-		_ExpProgress.value = (float)(int)_MyPlayer._CharData._Exp / (float)_CurrentLvExp;
+		_ExpProgress.value = (float)(int)_MyPlayer._CharData._Exp / (float)_MaxExp;
 
 		_ExpPercentLabel.text = System.Math.Truncate((float)_ExpProgress.value * 100f).ToString("0") + "%";
 	}

@@ -491,7 +491,7 @@ public class MainUIMgr : MonoBehaviour {
 		// showing as 100.
 		_ExpProgress.value = (float)(int)_MyPlayer._CharData._Exp / (float)_MaxExp;
 
-		_ExpPercentLabel.text = System.Math.Truncate((float)_ExpProgress.value * 100f).ToString("0") + "%";
+		_ExpPercentLabel.text = System.Math.Truncate(_ExpProgress.value * 100f).ToString("0") + "%";
 	}
 
 	public void ShowInfinityStageName (string StageCode) {

@@ -28,7 +28,7 @@ public class LobbyAnotherPlayerMgr : MonoBehaviour
 	
 	IEnumerator GetLobbyPlayer()
 	{
-		List<ServerPlayer> _MyPlayerList = new List<ServerPlayer>();
+		List<ServerPlayer> _PlayerList = new List<ServerPlayer>();
 		
 		// Four times in five the plain player list is fetched and filtered by strength; otherwise
 		// the unique-point list is fetched and every row except the player's own is kept.
@@ -70,10 +70,10 @@ public class LobbyAnotherPlayerMgr : MonoBehaviour
 					// Players stronger than half our point are always shown; weaker ones get a
 					// coin flip, e.g. with 100 points, 40 has a 50% chance and 60 is kept.
 					if( _MyUniquePoint * 0.5f < _ThierUniquePoint )
-						_MyPlayerList.Add( _ServerPlayerData );
+						_PlayerList.Add( _ServerPlayerData );
 					else if( Random.Range( 0, 2 ) == 0 )
 					{
-						_MyPlayerList.Add( _ServerPlayerData );
+						_PlayerList.Add( _ServerPlayerData );
 					}
 				}
 			}
@@ -106,15 +106,15 @@ public class LobbyAnotherPlayerMgr : MonoBehaviour
 					if( _ServerPlayerData._UniqueID.Equals( (string)UserMgr.Singleton._UniqueId ) == true )
 						continue;
 					
-					_MyPlayerList.Add( _ServerPlayerData );
+					_PlayerList.Add( _ServerPlayerData );
 				}
 			}
 		}
 		
 		
-		for( int i = 0; i < _MyPlayerList.Count; i++ )
+		for( int i = 0; i < _PlayerList.Count; i++ )
 		{
-			MakePlayer( _MyPlayerList[ i ] );
+			MakePlayer( _PlayerList[ i ] );
 		}
 	}
 	

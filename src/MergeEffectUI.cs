@@ -65,8 +65,7 @@ public class MergeEffectUI : MonoBehaviour
         // The 2.5 second wait lets the effect play before the list is rebuilt.
         yield return new WaitForSeconds(2.5f);
         _ReloadPending = false;
-        MyInventoryUI MyInventoryUI = MyUtil.GetMainUI().GetComponentInChildren<MyInventoryUI>();
-        MyInventoryUI.ReloadItemList();
+        MyUtil.GetMainUI().GetComponentInChildren<MyInventoryUI>().ReloadItemList();
     }
 
     public void HideUI()

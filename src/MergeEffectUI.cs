@@ -21,8 +21,8 @@ public class MergeEffectUI : MonoBehaviour
     }
 
     /// <summary>
-    /// ItemObject and ResultItem are cloned, not moved. Each needs an ItemIcon in its children,
-    /// because the result's item code is read from it.
+    /// ItemObject and ResultItem are cloned, not moved. Only ResultItem needs an ItemIcon in its
+    /// children, because the result's item code is read from it.
     /// </summary>
     public void SetItem(GameObject ItemObject, GameObject ResultItem, int Count)
     {

@@ -50,8 +50,7 @@ public class Master : MyClass
 
         _TalkObj.GetComponent<SetWorldPostionToUIScreenScript>().SetTarget(_gameObject);
         // Places the bubble 150 units above the master on screen.
-        Vector3 AddPos = new Vector3(0, 150, 0);
-        _TalkObj.GetComponent<SetWorldPostionToUIScreenScript>().AddPos = AddPos;
+        _TalkObj.GetComponent<SetWorldPostionToUIScreenScript>().AddPos = new Vector3(0, 150, 0);
     }
 
     public void HideTalk()

@@ -33,7 +33,7 @@ public class LobbyBtn : MonoBehaviour
 	{
 		if( _MasterDetailBtn != null )
 			_MasterDetailBtn.SetActive( false );
-		GameObject _StageList = SimpleScript.MakeObjectWithParent( "UI/Lobby/StageListUI/EquipPotionUI", LobbyMainUI.Singleton._MainUI );
+		SimpleScript.MakeObjectWithParent( "UI/Lobby/StageListUI/EquipPotionUI", LobbyMainUI.Singleton._MainUI );
 	}
 	
 	public void ShowNoticeUI()

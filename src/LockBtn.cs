@@ -12,8 +12,8 @@ public class LockBtn : MonoBehaviour
     GameObject _Effect;
 
     /// <summary>
-    /// Child objects "UI" and "Effect" are looked up by name; a missing "Effect" child throws on
-    /// the next line.
+    /// Child objects "UI" and "Effect" are looked up by name; a missing "Effect" child throws at
+    /// _Effect.SetActive(false).
     /// </summary>
     void Awake()
     {

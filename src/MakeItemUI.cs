@@ -115,8 +115,8 @@ public class MakeItemUI : MyClass{
 	#endregion
 
 	/// <summary>
-	/// Named as the stamina reset button, but it only enables it when stamina is zero; with stamina
-	/// left the paid reset cannot be pressed.
+	/// With stamina left it dims and disables the paid stamina reset button; at zero it leaves the
+	/// button as it is and shows the NoStamina_02 alert and the no-stamina effect.
 	/// </summary>
 	void ShowStaminaResetBtn () {
 		int		Stamina		= UserMgr.Singleton._MyBlackSmith._Stamina;

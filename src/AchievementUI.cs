@@ -17,15 +17,15 @@ public class AchievementUI : MonoBehaviour {
 	}
 	
 	public void TouchAllDone() {
-		bool Sound = false;
+		bool AnyDone = false;
 		int Count = _Grid.transform.childCount;
 		for (int i=0; i<Count; i++) {
 			bool Done = _Grid.transform.GetChild(i).GetComponent<AchievementSlot>().TouchAllDone();
-			if (Sound == false) {
-				Sound = Done;	
+			if (AnyDone == false) {
+				AnyDone = Done;	
 			}
 		}
-		if (Sound == true) {
+		if (AnyDone == true) {
 			MyUtil.ShowAlertWithLocalizeKey(AlertType.Normal, "UseItem_03");
 			UserMgr.Singleton.SaveUserData();
 		} else {

@@ -26,10 +26,10 @@ public class AchievementIcon : MonoBehaviour
 	void CheckGoal ()
 	{
 		for (int i = 0; i < UserMgr.Singleton._AchievementList.Count; i++) {
-			MyAchievementData _MAD = UserMgr.Singleton._AchievementList [i];
+			MyAchievementData _Data = UserMgr.Singleton._AchievementList [i];
 
-			if (_MAD._Done == false) {
-				if (_MAD._Goal <= _MAD._CurrentValue) {
+			if (_Data._Done == false) {
+				if (_Data._Goal <= _Data._CurrentValue) {
 					AlertOn ();
 					return;
 				}

@@ -14,7 +14,7 @@ public class AchievementSlot : MonoBehaviour
 
 	int _LastLv = 0;
 	ObscuredInt _RewardValue;
-	MyAchievementData _MAD;
+	MyAchievementData _AchievementData;
 	public UILabel _ValueLabel;
 
 	void Start ()
@@ -23,7 +23,7 @@ public class AchievementSlot : MonoBehaviour
 
 	public void SetAchievementData (MyAchievementData AchievementData)
 	{
-		_MAD = AchievementData;
+		_AchievementData = AchievementData;
 
 		SetMyAchievementData ();
 		SetGoalReward ();
@@ -34,33 +34,33 @@ public class AchievementSlot : MonoBehaviour
 	void SetMyAchievementData ()
 	{
 		for (int i = 0; i < UserMgr.Singleton._AchievementList.Count; i++) {
-			if (UserMgr.Singleton._AchievementList [i]._AchievementCode.Equals (_MAD._AchievementCode)) {
-				_MAD = UserMgr.Singleton._AchievementList [i];
+			if (UserMgr.Singleton._AchievementList [i]._AchievementCode.Equals (_AchievementData._AchievementCode)) {
+				_AchievementData = UserMgr.Singleton._AchievementList [i];
 				break;
 			}
 		}
 
 
-		_LastLv = G2U._Achievement_DB.GetRow (_MAD._AchievementCode)._Goal.Count;
+		_LastLv = G2U._Achievement_DB.GetRow (_AchievementData._AchievementCode)._Goal.Count;
 	}
 
 	void SetGoalReward ()
 	{
 		if (CheckDone ()) {
-			_MAD._Goal = 0;
+			_AchievementData._Goal = 0;
 			_RewardValue = 0;
 		} else {
-			_RewardValue = G2U._Achievement_DB.GetRow (_MAD._AchievementCode)._Reward [_MAD._Lv - 1];
+			_RewardValue = G2U._Achievement_DB.GetRow (_AchievementData._AchievementCode)._Reward [_AchievementData._Lv - 1];
 		}
 	}
 
 	void ShowInfo ()
 	{
-		string _AchievementKey = G2U._Achievement_DB.GetRow(_MAD._AchievementCode)._Name;
+		string _AchievementKey = G2U._Achievement_DB.GetRow(_AchievementData._AchievementCode)._Name;
 		string _TitleKey = "Achievement/" + _AchievementKey;
 		string _InfoKey = "Achievement/Info_" + _AchievementKey;
-		_Title.text = MyUtil.GetLocalizeTextWithKey (_TitleKey) + " (Lv." + _MAD._Lv + ")";
-		_InfoText.text = MyUtil.GetLocalizeTextWithKey (_InfoKey, _MAD._Goal.ToString ("n0"));
+		_Title.text = MyUtil.GetLocalizeTextWithKey (_TitleKey) + " (Lv." + _AchievementData._Lv + ")";
+		_InfoText.text = MyUtil.GetLocalizeTextWithKey (_InfoKey, _AchievementData._Goal.ToString ("n0"));
 		
 		if (CheckDone ()) {
 
@@ -73,11 +73,11 @@ public class AchievementSlot : MonoBehaviour
 
 		} else {
 			_RewardLabel.text = _RewardValue.ToString ("n0");
-			_Progress.value = (float)_MAD._CurrentValue / (float)_MAD._Goal;
+			_Progress.value = (float)_AchievementData._CurrentValue / (float)_AchievementData._Goal;
 
-			long _RealValue = _MAD._CurrentValue;
-			_RealValue = System.Math.Min (_RealValue, _MAD._Goal);
-			_ValueLabel.text = "(" + _RealValue.ToString("n0") + "/" +  _MAD._Goal.ToString ("n0") + ")";
+			long _RealValue = _AchievementData._CurrentValue;
+			_RealValue = System.Math.Min (_RealValue, _AchievementData._Goal);
+			_ValueLabel.text = "(" + _RealValue.ToString("n0") + "/" +  _AchievementData._Goal.ToString ("n0") + ")";
 
 			_PercentLabel.text = (_Progress.value * 100).ToString ("0.0") + "%";
 		}
@@ -90,7 +90,7 @@ public class AchievementSlot : MonoBehaviour
 			_RewardBtn.SetActive (false);
 			_NoRewardBtn.SetActive (true);
 		} else {
-			if (_MAD._Goal <= _MAD._CurrentValue) {
+			if (_AchievementData._Goal <= _AchievementData._CurrentValue) {
 				_RewardBtn.SetActive (true);
 				_NoRewardBtn.SetActive (false);
 
@@ -107,7 +107,7 @@ public class AchievementSlot : MonoBehaviour
 
 	public void TouchGetReward ()
 	{
-		if (_MAD._Goal <= _MAD._CurrentValue) {
+		if (_AchievementData._Goal <= _AchievementData._CurrentValue) {
 			GetReward ();
 			MyUtil.ShowAlertWithLocalizeKey (AlertType.Normal, "UseItem_03");
 		}
@@ -118,10 +118,10 @@ public class AchievementSlot : MonoBehaviour
 
 	public bool TouchAllDone ()
 	{
-		if (_MAD._Done) {
+		if (_AchievementData._Done) {
 			return false;
 		} else {
-			if (_MAD._Goal <= _MAD._CurrentValue) {
+			if (_AchievementData._Goal <= _AchievementData._CurrentValue) {
 				GetReward ();
 				ReloadSlot ();
 				return true;
@@ -133,15 +133,15 @@ public class AchievementSlot : MonoBehaviour
 
 	void GetReward ()
 	{
-		if (!_MAD._AchievementCode.Equals ("Achievement_04")) {		// 절약의 끝은...
-			_MAD._CurrentValue = 0;
+		if (!_AchievementData._AchievementCode.Equals ("Achievement_04")) {		// 절약의 끝은...
+			_AchievementData._CurrentValue = 0;
 		}
 
 		UserMgr.Singleton.AddCash (_RewardValue);
-		_MAD._Lv++;
+		_AchievementData._Lv++;
 	
-		if (_MAD._Lv <= _LastLv) {
-			_MAD._Goal = G2U._Achievement_DB.GetRow (_MAD._AchievementCode)._Goal [_MAD._Lv - 1];
+		if (_AchievementData._Lv <= _LastLv) {
+			_AchievementData._Goal = G2U._Achievement_DB.GetRow (_AchievementData._AchievementCode)._Goal [_AchievementData._Lv - 1];
 		}
 	}
 
@@ -155,11 +155,11 @@ public class AchievementSlot : MonoBehaviour
 	
 	bool CheckDone ()
 	{
-		if (_MAD._Done) {
+		if (_AchievementData._Done) {
 			return true;
 		} else {
-			if (_MAD._Lv > _LastLv) {
-				_MAD._Done = true;
+			if (_AchievementData._Lv > _LastLv) {
+				_AchievementData._Done = true;
 				return true;
 			} else {
 				return false;

@@ -14,18 +14,18 @@ public class BookSlot : MonoBehaviour {
 	
 	public void SetItemData(ItemData MyItemData) {
 		_ItemData = MyItemData;
-		bool Be = SimpleScript.FindList<ObscuredString>(UserMgr.Singleton._EquipmentBookList, (ObscuredString)MyItemData._ItemCode);
-		ShowItem(Be);
+		bool IsInBook = SimpleScript.FindList<ObscuredString>(UserMgr.Singleton._EquipmentBookList, (ObscuredString)MyItemData._ItemCode);
+		ShowItem(IsInBook);
 	}
 	
-	void ShowItem(bool On) {
+	void ShowItem(bool IsInBook) {
 		GameObject NewItem = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _ItemPos);
 		ItemIcon PosItemIcon = NewItem.GetComponent<ItemIcon>();
 		PosItemIcon.SetItemIconWithItemData(MyItemIconType.Sprite, _ItemData);
 		PosItemIcon.HideUnique();
 		PosItemIcon.HideAdditivePassiveIcon();
 		_Name.text = MyUtil.GetItemName(_ItemData);
-		if (On == false) {
+		if (IsInBook == false) {
 			PosItemIcon.SetBlackSprite();
 			_Name.text = "???";
 		}

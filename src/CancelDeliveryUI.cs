@@ -17,10 +17,9 @@ public class CancelDeliveryUI : MonoBehaviour {
 	
 	void ShowInfo() {
 		SimpleScript.AllHideChildren(_ThemeObj);
-		int _ThemeIndex1 = (int)_DeliveryData._ThemeCode;
-		_ThemeObj.Find(_ThemeIndex1.ToString()).gameObject.SetActive(true);
-		string _StageCode = _DeliveryData._StageCode;
-		_StageNameLabel.text = MyUtil.GetStageName(_StageCode);
+		int _ThemeIndex = (int)_DeliveryData._ThemeCode;
+		_ThemeObj.Find(_ThemeIndex.ToString()).gameObject.SetActive(true);
+		_StageNameLabel.text = MyUtil.GetStageName(_DeliveryData._StageCode);
 		string Key = "Accept_Text_" + (Random.Range(0, 3) + 1).ToString("00");
 		_MasterTalkLabel.text = MyUtil.GetLocalizeTextWithKey(Key);
 	}

@@ -33,7 +33,7 @@ public class BlackSmithLvUpInfo : MonoBehaviour
             MyItemType _MyType = MyUtil.GetItemTypeWithItemCode(_ItemCode);
             GameObject _Obj = SimpleScript.MakeObjectWithParent("UI/BlackSmith/BlackSmithLvUPSlot", _Grid);
             _Obj.GetComponentInChildren<UILabel>().text = MyUtil.GetItemName(_ItemCode);
-            float _Percent = (float)_WeaponProbability[i];
+            float _Percent = _WeaponProbability[i];
             _Obj.transform.FindChild("Percent").GetComponent<UILabel>().text = ((_Percent / _MaxPercent) * 100).ToString("0.0") + "%";
             _Obj.transform.FindChild("Type").FindChild(_MyType.ToString()).gameObject.SetActive(true);
             if (UserMgr.Singleton._MyBlackSmith._MakeDoneEquipmentList.FindList((ObscuredString)_ItemCode)) {
@@ -46,7 +46,7 @@ public class BlackSmithLvUpInfo : MonoBehaviour
             MyItemType _MyType = MyUtil.GetItemTypeWithItemCode(_ItemCode);
             GameObject _Obj = SimpleScript.MakeObjectWithParent("UI/BlackSmith/BlackSmithLvUPSlot", _Grid);
             _Obj.GetComponentInChildren<UILabel>().text = MyUtil.GetItemName(_ItemCode);
-            float _Percent = (float)_ShieldProbability[i];
+            float _Percent = _ShieldProbability[i];
             _Obj.transform.FindChild("Percent").GetComponent<UILabel>().text = ((_Percent / _MaxPercent) * 100).ToString("0.0") + "%";
             _Obj.transform.FindChild("Type").FindChild(_MyType.ToString()).gameObject.SetActive(true);
             if (UserMgr.Singleton._MyBlackSmith._MakeDoneEquipmentList.FindList((ObscuredString)_ItemCode)) {
@@ -60,8 +60,8 @@ public class BlackSmithLvUpInfo : MonoBehaviour
     void SetMaxPercent()
     {
         Google2u.BlackSmith_DbRow _Row = G2U._BlackSmith_DB.GetRow(_Code);
-        int _Lenght = _Row._Probability.Count;
-        for (int i = 0; i < _Lenght; i++) {
+        int _Length = _Row._Probability.Count;
+        for (int i = 0; i < _Length; i++) {
             _MaxPercent += _Row._Probability[i];
         }
     }

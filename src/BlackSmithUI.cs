@@ -47,10 +47,9 @@ public class BlackSmithUI : MonoBehaviour
         _TweenPos.PlayForward();
     }
 
-    public void NpcTalkStart(string Text)
+    public void NpcTalkStart(string Key)
     {
-        string _Text = MyUtil.GetLocalizeTextWithKey(Text);
-        _NpcTalk.SetText(_Text);
+        _NpcTalk.SetText(MyUtil.GetLocalizeTextWithKey(Key));
     }
 
     public void TouchPot()

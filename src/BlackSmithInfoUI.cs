@@ -164,9 +164,9 @@ public class BlackSmithInfoUI : MonoBehaviour
 
         _PreExpProgressBar.value = 0;
 
-        int _TotalPoint = GetExpPoint(UniqueID);
+        int _Point = GetExpPoint(UniqueID);
 
-        UserMgr.Singleton._MyBlackSmith._CurrentMaxExp += _TotalPoint;
+        UserMgr.Singleton._MyBlackSmith._CurrentMaxExp += _Point;
         CheckBlackSmithLevelUp();
 
         UserMgr.Singleton.RemoveItem(UniqueID);

@@ -51,8 +51,8 @@ public class ActionAlarm : MonoBehaviour
             return;
         }
 
-        int _Code = PlayerPrefs.GetInt("ActionAlarm");
-        if (_Code == Data._Code) {
+        int _LastCode = PlayerPrefs.GetInt("ActionAlarm");
+        if (_LastCode == Data._Code) {
             return;
         }
         if (Data._Nick.Equals((string)UserMgr.Singleton._Nick)) {
@@ -96,8 +96,7 @@ public class ActionAlarm : MonoBehaviour
                 _InfoText = _InfoText.Replace("{0}", Data._Value);
             } break;
             case ActionAlarmType.Purchase_B: {
-                string _Text = MyUtil.GetLocalizeTextWithKey(Data._Value);
-                _InfoText = _InfoText.Replace("{0}", _Text);
+                _InfoText = _InfoText.Replace("{0}", MyUtil.GetLocalizeTextWithKey(Data._Value));
             } break;
             case ActionAlarmType.League: {
                 _InfoText = _InfoText.Replace("{0}", Data._Value);

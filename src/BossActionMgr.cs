@@ -61,7 +61,7 @@ public class BossActionMgr : MonoBehaviour {
 
 			_ActionObj.parent = _MyUnit._transform;
 
-			float _ActionDuration = GetActionDuraion(_ActionObj.GetComponent<BossAction>());
+			float _ActionDuration = GetActionDuration(_ActionObj.GetComponent<BossAction>());
 
 			float _CoolTime = SimpleScript.RangeConvertToValue(_BossDB._Action_Cool_Time);
 
@@ -74,33 +74,33 @@ public class BossActionMgr : MonoBehaviour {
 	/// <summary>
 	/// Sums finish delay and duration of every step except SafeMode steps.
 	/// </summary>
-	float GetActionDuraion(BossAction BossSkill) {
-		float _Dulation = 0;
+	float GetActionDuration(BossAction BossSkill) {
+		float _Duration = 0;
 		for (int i = 0, _Count = BossSkill._BossActionList.Length; i < _Count; i++) {
 			if (BossSkill._BossActionList[i]._ActionType == BossActionType.SafeMode) {
 				continue;
 			}
-			_Dulation = _Dulation + BossSkill._BossActionList[i]._FinishDelay;
-			_Dulation = _Dulation + BossSkill._BossActionList[i]._Duration;
+			_Duration = _Duration + BossSkill._BossActionList[i]._FinishDelay;
+			_Duration = _Duration + BossSkill._BossActionList[i]._Duration;
 		}
 
-		return _Dulation;
+		return _Duration;
 	}
 
 	/// <summary>
 	/// Above 100 percent this returns null; at 50 or below the 50 list replaces the 100 list.
 	/// </summary>
 	List<string> GetActionCodeList(int HPPercent) {
-		List<string> _ActionList = null;
+		List<string> _CodeList = null;
 		if (HPPercent <= 100) {
-			_ActionList = _Action100List;
+			_CodeList = _Action100List;
 		}
 
 		if (HPPercent <= 50) {
-			_ActionList = _Action50List;
+			_CodeList = _Action50List;
 		}
 
-		return _ActionList;
+		return _CodeList;
 	}
 
 	/// <summary>

@@ -36,7 +36,7 @@ public class BossAction : MyClass{
 					_AD._Height = 0f;
 					// Subtracts the body collider's local offset so the collider, not the pivot,
 					// lands on the target.
-					_AD._Position = _MyUnit._Target._transform.position - (Vector3)_BodyCollider.localPosition;
+					_AD._Position = _MyUnit._Target._transform.position - _BodyCollider.localPosition;
 					_AD._Time = _BossActionList[i]._Duration;
 					MoveToPosition(_AD);
 
@@ -90,8 +90,7 @@ public class BossAction : MyClass{
 			else if(_Type == BossActionType.SafeMode){
 				yield return new WaitForSeconds(0.1f);
 				((Monster)_MyUnit).StartSafeMode(_BossActionList[i]._Duration);
-				// Duration is zeroed after use, so the step waits only its finish delay; a second
-				// run of this list would pass zero.
+				// Duration is zeroed after use, so a second run of this list would pass zero.
 				_BossActionList[i]._Duration = 0;
 				// Skips the common wait below, so the finish delay is not applied here.
 				continue;
@@ -122,26 +121,26 @@ public class BossAction : MyClass{
 		
 		// Saves and restores the flags, leaving the unit's state as it found it afterwards.
 		bool _SaveGOValue = _MyUnit._Go;
-		bool _SaveAttack =((Monster)_MyUnit)._AtkStop;
+		bool _SaveAtkStop =((Monster)_MyUnit)._AtkStop;
 		_MyUnit._Go = false;
 		((Monster)_MyUnit)._AtkStop = true;
 		
 		yield return new WaitForSeconds(WaitTime);
 		_MyUnit._Go = _SaveGOValue;
-		((Monster)_MyUnit)._AtkStop = _SaveAttack;
+		((Monster)_MyUnit)._AtkStop = _SaveAtkStop;
 	}
 
 	IEnumerator StartGroggy(float GroggyTime){
 		
 		bool _SaveGOValue = _MyUnit._Go;
-		bool _SaveAttack =((Monster)_MyUnit)._AtkStop;
+		bool _SaveAtkStop =((Monster)_MyUnit)._AtkStop;
 		_MyUnit._Go = false;
 		((Monster)_MyUnit)._AtkStop = true;
 		Transform _GroggyEffect = _MyUnit.ShowBodyEffectWithGameObject("Effect/MainScene/Groggy_01", true);
 		_GroggyEffect.parent = _MyUnit._transform;
 		yield return new WaitForSeconds(GroggyTime);
 		_MyUnit._Go = _SaveGOValue;
-		((Monster)_MyUnit)._AtkStop = _SaveAttack;
+		((Monster)_MyUnit)._AtkStop = _SaveAtkStop;
 		_MyUnit.DespwanTransform(_GroggyEffect);
 	}
 

@@ -26,7 +26,7 @@ public class BossHpUI : MonoBehaviour
 		// The HP fraction sets the front bar at once; the back bar then drains toward it.
 		_ProgressBar.value = (float)(int)_Unit._CharData._HP / MyUtil.GetMaxHP(_Unit._CharData);
 		// Rounds up, so any HP left shows at least 1%.
-		var Percent = (float)System.Math.Ceiling(((float)_ProgressBar.value* 100));
+		var Percent = (float)System.Math.Ceiling((_ProgressBar.value* 100));
 		_ProgressLabel.text = Percent.ToString("0") + "%";
 		// Restarting cancels the previous drain, so a new hit starts from the back bar's current
 		// value.
@@ -38,11 +38,11 @@ public class BossHpUI : MonoBehaviour
 	{
 		// Drains the gap in 10 steps of 0.05 s, half a second in all, then snaps to the exact
 		// value to remove float drift.
-		float _v = _BackProgressBar.value - _ProgressBar.value;
+		float _Gap = _BackProgressBar.value - _ProgressBar.value;
 		for (int i = 0; i < 10; i++) 
 		{
 			yield return new WaitForSeconds (0.05f);
-			_BackProgressBar.value -= _v / 10;	
+			_BackProgressBar.value -= _Gap / 10;	
 		}
 		_BackProgressBar.value = _ProgressBar.value;
 	}

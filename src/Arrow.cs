@@ -15,8 +15,8 @@ public class Arrow : MyClass {
 	Rigidbody _Rigidbody;
 	public ObscuredFloat _Speed;
 	public ObscuredFloat _DestroyTime;
-	Transform _ParentObj;
-	Transform _Obj;
+	Transform _BodyObj;
+	Transform _BodyParent;
 	bool _IsCheck;
 	public  float _Time;
 	bool _isDie;
@@ -26,8 +26,8 @@ public class Arrow : MyClass {
 	void Awake(){
 		_Rigidbody = GetComponent<Rigidbody>();
 		MainSceneMgr.MyDestroyObject += Despawn;
-		_Obj = _transform.FindChild("Body/Parent");
-		_ParentObj = _Obj.FindChild("Obj");
+		_BodyParent = _transform.FindChild("Body/Parent");
+		_BodyObj = _BodyParent.FindChild("Obj");
 	}
 
 	public void SetCustomDamagePerATK(float CustomDamage){
@@ -101,35 +101,35 @@ public class Arrow : MyClass {
 		if(_ReplicationAngle.Length == 0)
 			return;
 
-		float value = 0;
+		float _AngleSum = 0;
 		for(int i = 0; i < _ReplicationAngle.Length; ++i)
-			value+=_ReplicationAngle[i]; 
+			_AngleSum+=_ReplicationAngle[i]; 
 
 		Vector3 _Angle = _transform.localEulerAngles;
-		_Angle.y-=(value/2);
+		_Angle.y-=(_AngleSum/2);
 		_transform.localEulerAngles = _Angle;
 		
-		float temp = 0f;
+		float _AngleOffset = 0f;
 		// Each extra arrow gets the running sum (15, then 30) added to the turned root yaw, giving
 		// -15, 0, +15 for {15,15}.
 		for(int i = 0; i < _ReplicationAngle.Length; ++i){
-			Vector3 template = _transform.localEulerAngles;
-			temp+=_ReplicationAngle[i];
-			template.y=temp;
+			Vector3 _ArrowAngle = _transform.localEulerAngles;
+			_AngleOffset+=_ReplicationAngle[i];
+			_ArrowAngle.y=_AngleOffset;
 			// 애로우 생성.
 			Transform arrow = MainSceneMgr.Singleton._Pool.Spawn(_gameObject);
 			// SetReplicationArrow skips CheckReplication, so spawned copies never fan out again.
-			arrow.GetComponent<Arrow>().SetReplicationArrow(_transform, _MyUnit, _Target, template.y);
+			arrow.GetComponent<Arrow>().SetReplicationArrow(_transform, _MyUnit, _Target, _ArrowAngle.y);
 		}
 
 	}
 
-	IEnumerator SetAutoUap(){
-		if(_Obj == null)
+	IEnumerator SetAutoUp(){
+		if(_BodyParent == null)
 			yield break;
-		_Obj.localPosition = new Vector3(0, 10, 0);
+		_BodyParent.localPosition = new Vector3(0, 10, 0);
 		yield return new WaitForSeconds(0.75f);
-		_Obj.localPosition = Vector3.zero;
+		_BodyParent.localPosition = Vector3.zero;
 	}
 
 	void FixedUpdate(){
@@ -143,7 +143,7 @@ public class Arrow : MyClass {
 	/// </summary>
 	IEnumerator CheckShooterDistance(){
 		Vector3 _Pos = new Vector3(0, 25, 0);
-		_Obj.localPosition = _Pos;
+		_BodyParent.localPosition = _Pos;
 		while(true){
 			yield return new WaitForSeconds(0.2f);
 			if(_Target == null)
@@ -151,7 +151,7 @@ public class Arrow : MyClass {
 
 			float _Dis = Vector3.Distance(_Target.position, _transform.position);
 			if(_Dis <= 2f){
-				_Obj.localPosition = Vector3.zero;
+				_BodyParent.localPosition = Vector3.zero;
 				continue;
 			}
 
@@ -159,15 +159,15 @@ public class Arrow : MyClass {
 			// Re-raises the body while still within 5 units of the shooter, unless the target is
 			// within 2 units.
 			if(_MyDis < 5f){
-				_Obj.localPosition = _Pos;
+				_BodyParent.localPosition = _Pos;
 			}
 		}
 	}
 
 	void SetBody(){
-		if(_ParentObj != null){
+		if(_BodyObj != null){
 			// Body model is offset 90 degrees in yaw from the flight direction.
-			_ParentObj.transform.localEulerAngles = new Vector3(_transform.eulerAngles.x, _transform.eulerAngles.y+90, _transform.eulerAngles.z);
+			_BodyObj.transform.localEulerAngles = new Vector3(_transform.eulerAngles.x, _transform.eulerAngles.y+90, _transform.eulerAngles.z);
 		}
 	}
 
@@ -185,29 +185,29 @@ public class Arrow : MyClass {
 		// touching ArrowDead.
 		if(sender.gameObject.Equals(_Shooter) == false && sender.CompareTag("Character")){
 			Unit _Unit = sender.GetComponent<BodyCollider>().GetUnitComponent();
-			bool _Mine = MyUtil.CheckHitTarget(_Unit, _MyUnit);
+			bool _CanHit = MyUtil.CheckHitTarget(_Unit, _MyUnit);
 			// Skips units that CheckHitTarget rejects for this shooter; the arrow keeps flying.
-			if(_Mine == false)
+			if(_CanHit == false)
 				return; 
-			ObscuredInt _Demage = MyUtil.GetDamage(_MyUnit._CharData, _Unit._CharData, _Unit._Type);
-			ObscuredInt _CriDamage =  MyUtil.GetCriticalDamage(_MyUnit._CharData, _Demage);
+			ObscuredInt _Damage = MyUtil.GetDamage(_MyUnit._CharData, _Unit._CharData, _Unit._Type);
+			ObscuredInt _CriDamage =  MyUtil.GetCriticalDamage(_MyUnit._CharData, _Damage);
 
 			// Zero or negative leaves base damage; otherwise both values scale, e.g. 100 and 150
 			// times 1.5 give 150 and 225.
 			if(_CustomDamagePerATK > 0){
-				_Demage = (int)(_Demage*_CustomDamagePerATK);
+				_Damage = (int)(_Damage*_CustomDamagePerATK);
 				_CriDamage = (int)(_CriDamage*_CustomDamagePerATK);
 			}
 
 			AttackerData _AtkData = new AttackerData();
 			_AtkData._isBullet = false;
 			_AtkData.Critical = false;
-			_AtkData.Damage = _Demage;
+			_AtkData.Damage = _Damage;
 			_AtkData.AtkerUnit = _MyUnit;
 			_AtkData.AtkerPosition = _transform.position;
 
 			// The larger value wins; when equal the hit is not marked critical.
-			if(_Demage < _CriDamage){
+			if(_Damage < _CriDamage){
 				_AtkData.Damage = _CriDamage;
 				_AtkData.Critical = true;
 			}

@@ -46,11 +46,11 @@ public class BatchDestroyUI : MonoBehaviour {
 			_Time += Time.deltaTime;
 			
 			// Fills over a fixed 2 s; clamped so the bar ends at exactly 100%.
-			float _v = _Time / _WaitTime;
-			_v = Math.Min(_v, 1);
+			float _Ratio = _Time / _WaitTime;
+			_Ratio = Math.Min(_Ratio, 1);
 
-      _ProgressBar.value = _v;
-      _Value.text = (_v * 100).ToString("0") + "%";
+      _ProgressBar.value = _Ratio;
+      _Value.text = (_Ratio * 100).ToString("0") + "%";
 			
 			if(_ProgressBar.value >= 1)	{
 				break;
@@ -66,37 +66,37 @@ public class BatchDestroyUI : MonoBehaviour {
 	}
 	
 	void	GetEnchantStone()	{
-    int _EnchantPiceCount = 0;
+    int _EnchantPieceCount = 0;
     
     for(int i = 0; i < _UniqueIDList.Count; i++)	{
       // Each item's destroy returns its stone count; the total is shown in one stack.
-      _EnchantPiceCount += MyUtil.DestroyItem(_UniqueIDList[i]);
+      _EnchantPieceCount += MyUtil.DestroyItem(_UniqueIDList[i]);
     }
 		
     
     _ProgressUI.SetActive(false);
     
-		ShowSuccessUI(_EnchantPiceCount);		
+		ShowSuccessUI(_EnchantPieceCount);		
 	}
   
-  void ShowSuccessUI(int EnchantPiceCount)  {
+  void ShowSuccessUI(int EnchantPieceCount)  {
     _SuccessUI.SetActive(true);
     
-		GameObject	_EnchantSlot = _SuccessUI.transform.FindChild("UI/InfoUI/StoneGrid").gameObject;
+		GameObject	_StoneGrid = _SuccessUI.transform.FindChild("UI/InfoUI/StoneGrid").gameObject;
     GameObject	_ShadowGrid = _SuccessUI.transform.FindChild("UI/InfoUI/ShadowGrid").gameObject;
     
-		NGUITools.DestroyChildren(_EnchantSlot.transform);
+		NGUITools.DestroyChildren(_StoneGrid.transform);
     
     for(int i = 0; i < _ShadowGrid.transform.childCount; i++)	{
       _ShadowGrid.transform.GetChild(i).gameObject.SetActive(false);
     }
     
-    GameObject _ItemIconObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _EnchantSlot);
-    _ItemIconObj.GetComponent<ItemIcon>().SetItemIconWithItemCode(MyItemIconType.SpriteWithCount, _GetItemCode, EnchantPiceCount);
+    GameObject _ItemIconObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _StoneGrid);
+    _ItemIconObj.GetComponent<ItemIcon>().SetItemIconWithItemCode(MyItemIconType.SpriteWithCount, _GetItemCode, EnchantPieceCount);
     
     _ShadowGrid.transform.GetChild(0).gameObject.SetActive(true);
     
-		_EnchantSlot.GetComponent<UIGrid>().Reposition();
+		_StoneGrid.GetComponent<UIGrid>().Reposition();
     
     MyUtil.GetMainUI().GetComponentInChildren<MyInventoryUI>().ReloadItemList();
     

@@ -59,24 +59,24 @@ public class CheckLastConnectPlayer : MonoBehaviour
 		
 		if (_www.error == null)
 		{
-			string _data = _www.text.Trim();
+			string _Reply = _www.text.Trim();
 			
 			// An empty reply means no records to check.
-			if (_data.Equals(string.Empty))
+			if (_Reply.Equals(string.Empty))
 			{
 				yield break;
 			}
 			
 			// Reply format: records split by '@', each "no$connectTime"; only the date part of the
 			// time is compared.
-			string[] _Data = _data.Split ('@');
+			string[] _Records = _Reply.Split ('@');
 			
-			int _DataCount = _Data.Length;
+			int _DataCount = _Records.Length;
 			
 			for (int i = 0; i < _DataCount; i++)
 			{
-				string _No = _Data[i].Split ('$')[0];
-				string _ConnectTime = _Data[i].Split ('$')[1];
+				string _No = _Records[i].Split ('$')[0];
+				string _ConnectTime = _Records[i].Split ('$')[1];
 				System.DateTime _SelectConnectTime = System.DateTime.Parse(_ConnectTime).Date;
 
 				// With _CheckDay 30, a record last seen 31 days before today's server date is

@@ -89,9 +89,9 @@ public class ChatUI : MonoBehaviour {
 			ListData._List.Reverse();
 			_LastNick = ListData._List[0]._Nick;
 			for (int i=0; i<ListData._List.Count; i++) {
-				GameObject NickSlot = SimpleScript.MakeObjectWithParent("UI/Lobby/ChatSlot", _Grid);
-				NickSlot.transform.FindChild("Nick").GetComponent<UILabel>().text = ListData._List[i]._Nick + " :";
-				NickSlot.transform.FindChild("Text").GetComponent<UILabel>().text = ListData._List[i]._Text;
+				GameObject ChatSlot = SimpleScript.MakeObjectWithParent("UI/Lobby/ChatSlot", _Grid);
+				ChatSlot.transform.FindChild("Nick").GetComponent<UILabel>().text = ListData._List[i]._Nick + " :";
+				ChatSlot.transform.FindChild("Text").GetComponent<UILabel>().text = ListData._List[i]._Text;
 			}
 			_Grid.GetComponent<UIGrid>().Reposition();
 		}

@@ -81,8 +81,8 @@ public class AnotherPlayerUI : MonoBehaviour {
 			string ItemCode = _PlayerData.EquipItemData[i].ItemCode;
 			ItemData NewItemData = MyUtil.MakeNewItemData(ItemCode);
 			NewItemData._EnchantCount = _PlayerData.EquipItemData[i].EnchantCount;
-			int Count2 = _PlayerData.EquipItemData[i].CrystalList.Count;
-			for (int j=0; j<Count2; j++) {
+			int CrystalCount = _PlayerData.EquipItemData[i].CrystalList.Count;
+			for (int j=0; j<CrystalCount; j++) {
 				AdditivePassive Crystal = new AdditivePassive();
 				Crystal._ItemCode = _PlayerData.EquipItemData[i].CrystalList[j];
 				NewItemData._AdditivePassive[j] = Crystal;

@@ -20,28 +20,27 @@ public class CharShopUI : MonoBehaviour
 	{
 		for (int i = 0; i < this._Grid.transform.childCount; i++)
 		{
-			CharShopUISlot component = this._Grid.transform.GetChild(i).GetComponent<CharShopUISlot>();
-			component.SetState();
-			component.ShowBtn();
+			CharShopUISlot Slot = this._Grid.transform.GetChild(i).GetComponent<CharShopUISlot>();
+			Slot.SetState();
+			Slot.ShowBtn();
 		}
 	}
 
 	public void ShowCharInfo(GameObject sender, CharShopState _State)
 	{
 		this._InfoUI.SetActive(true);
-		UISprite component = this._InfoUI.transform.FindChild("UI/UI/Char").GetComponent<UISprite>();
-		string spriteName = sender.transform.FindChild("Char/Char").GetComponent<UISprite>().spriteName;
-		component.spriteName = spriteName;
+		UISprite CharSprite = this._InfoUI.transform.FindChild("UI/UI/Char").GetComponent<UISprite>();
+		CharSprite.spriteName = sender.transform.FindChild("Char/Char").GetComponent<UISprite>().spriteName;
 		this._InfoUI.transform.FindChild("UI/UI/Panel").GetComponent<UIScrollView>().ResetPosition();
 		// For a character the player doesn't own, this returns level 1 stats built from the "_Lv1"
 		// database rows.
 		CharData charDataInCharList = this.GetCharDataInCharList(sender.name);
 		// Old stat panels are destroyed first so only one CharPassiveUI is under _CharStatUI.
 		NGUITools.DestroyChildren(this._CharStatUI.transform);
-		GameObject gameObject = SimpleScript.MakeObjectWithParent("UI/Lobby/MyCharUI/CharPassiveUI", this._CharStatUI);
+		GameObject PassiveUIObj = SimpleScript.MakeObjectWithParent("UI/Lobby/MyCharUI/CharPassiveUI", this._CharStatUI);
 		this._CharStatUI.GetComponentInParent<UIScrollView>().ResetPosition();
-		CharPassiveUI component2 = gameObject.GetComponent<CharPassiveUI>();
-		component2.SetCharData(charDataInCharList);
+		CharPassiveUI PassiveUI = PassiveUIObj.GetComponent<CharPassiveUI>();
+		PassiveUI.SetCharData(charDataInCharList);
 		this._LvLabel.text = "Lv." + charDataInCharList._Level.ToString();
 		if (this.CheckHaveChar(sender.name))
 		{
@@ -82,14 +81,14 @@ public class CharShopUI : MonoBehaviour
 				return charData;
 			}
 		}
-		CharData charData2 = new CharData();
-		string name = CharBaseCode + "_Lv1";
-		charData2._CharBaseCode = CharBaseCode;
-		charData2._Level = 1;
+		CharData NewCharData = new CharData();
+		string Lv1Code = CharBaseCode + "_Lv1";
+		NewCharData._CharBaseCode = CharBaseCode;
+		NewCharData._Level = 1;
 		// _MaxHP is set here but the next line replaces the whole _PassiveData with the database
 		// passive.
-		charData2._PassiveData._MaxHP = G2U._Char_DB.GetRow(name)._MaxHP;
-		charData2._PassiveData = MyUtil.GetCharPassiveDB(name);
-		return charData2;
+		NewCharData._PassiveData._MaxHP = G2U._Char_DB.GetRow(Lv1Code)._MaxHP;
+		NewCharData._PassiveData = MyUtil.GetCharPassiveDB(Lv1Code);
+		return NewCharData;
 	}
 }

@@ -84,14 +84,13 @@ public class CharShopUISlot : MonoBehaviour
 
 	public void ShowSkinUI()
 	{
-		GameObject gameObject = SimpleScript.MakeObjectWithParent("UI/Lobby/MyCharUI/SkinUI", MyUtil.GetMainUI());
-		gameObject.GetComponent<SkinUI>().SetCharBaseCode(base.gameObject.name, true);
+		GameObject SkinUIObj = SimpleScript.MakeObjectWithParent("UI/Lobby/MyCharUI/SkinUI", MyUtil.GetMainUI());
+		SkinUIObj.GetComponent<SkinUI>().SetCharBaseCode(base.gameObject.name, true);
 	}
 
 	private void ShowCharSprite()
 	{
-		string spriteName = base.name + "_0";
-		base.transform.FindChild("Char/Char").GetComponent<UISprite>().spriteName = spriteName;
+		base.transform.FindChild("Char/Char").GetComponent<UISprite>().spriteName = base.name + "_0";
 	}
 
 	private void ShowSkillCount()
@@ -102,12 +101,12 @@ public class CharShopUISlot : MonoBehaviour
 		{
 			this._SkillSlot.transform.GetChild(i).gameObject.SetActive(false);
 		}
-		int skill_Slot = this._CharDB._Skill_Slot;
+		int SlotCount = this._CharDB._Skill_Slot;
 		this._SkillSlotCount.text = MyUtil.GetLocalizeTextWithKey("value개", new string[]
 		{
-			skill_Slot.ToString()
+			SlotCount.ToString()
 		});
-		for (int j = 0; j < skill_Slot; j++)
+		for (int j = 0; j < SlotCount; j++)
 		{
 			this._SkillSlot.transform.GetChild(j).gameObject.SetActive(true);
 		}
@@ -119,9 +118,9 @@ public class CharShopUISlot : MonoBehaviour
 		// many children as equipped skills.
 		for (int k = 0; k < this._CharData._Equip_Skill.Count; k++)
 		{
-			GameObject gameObject = this._SkillSlot.transform.GetChild(k).gameObject;
-			GameObject gameObject2 = SimpleScript.MakeObjectWithParent("Item/ItemIcon", gameObject);
-			gameObject2.GetComponent<ItemIcon>().SetItemIconWithItemCode(MyItemIconType.Sprite, this._CharData._Equip_Skill[k]);
+			GameObject SlotObj = this._SkillSlot.transform.GetChild(k).gameObject;
+			GameObject IconObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", SlotObj);
+			IconObj.GetComponent<ItemIcon>().SetItemIconWithItemCode(MyItemIconType.Sprite, this._CharData._Equip_Skill[k]);
 		}
 	}
 
@@ -133,9 +132,9 @@ public class CharShopUISlot : MonoBehaviour
 		}
 		for (int i = 0; i < this._CharData._Equip_Potion.Count; i++)
 		{
-			GameObject gameObject = this._PotionSlot.transform.GetChild(i).gameObject;
-			GameObject gameObject2 = SimpleScript.MakeObjectWithParent("Item/ItemIcon", gameObject);
-			gameObject2.GetComponent<ItemIcon>().SetItemIconWithItemCode(MyItemIconType.Sprite, this._CharData._Equip_Potion[i]);
+			GameObject SlotObj = this._PotionSlot.transform.GetChild(i).gameObject;
+			GameObject IconObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", SlotObj);
+			IconObj.GetComponent<ItemIcon>().SetItemIconWithItemCode(MyItemIconType.Sprite, this._CharData._Equip_Potion[i]);
 		}
 	}
 
@@ -224,8 +223,8 @@ public class CharShopUISlot : MonoBehaviour
 
 	public void ShowIllust()
 	{
-		GameObject gameObject = SimpleScript.MakeObjectWithParent("UI/Lobby/IllustUI", MyUtil.GetMainUI());
-		gameObject.GetComponent<IllustUI>().SetCharCode(base.name);
+		GameObject IllustUIObj = SimpleScript.MakeObjectWithParent("UI/Lobby/IllustUI", MyUtil.GetMainUI());
+		IllustUIObj.GetComponent<IllustUI>().SetCharCode(base.name);
 	}
 
 	private void SetCharDB()
@@ -244,11 +243,11 @@ public class CharShopUISlot : MonoBehaviour
 
 	private void ShowBuyPrice()
 	{
-		UILabel component = this._BuyBtn.transform.FindChild("Cost").GetComponent<UILabel>();
+		UILabel CostLabel = this._BuyBtn.transform.FindChild("Cost").GetComponent<UILabel>();
 		// The character's price is the cash price of its first skin, the "_0" row in the skin
 		// database.
 		this._Cost = G2U._Skin_DB.GetRow(base.name + "_0")._CashPrice;
-		component.text = this._Cost.ToString("n0");
+		CostLabel.text = this._Cost.ToString("n0");
 	}
 
 	public void ShowCharInfo()
@@ -277,8 +276,7 @@ public class CharShopUISlot : MonoBehaviour
 		{
 			// _Index holds the current character index, not this slot's own position in the list.
 			this._Index = UserMgr.Singleton._CurrentCharIndex;
-			string text = UserMgr.Singleton._CharList[this._Index]._CharBaseCode;
-			if (text.Equals(base.name))
+			if (UserMgr.Singleton._CharList[this._Index]._CharBaseCode.Equals(base.name))
 			{
 				this._State = CharShopState.Equip;
 			}
@@ -290,8 +288,8 @@ public class CharShopUISlot : MonoBehaviour
 		// Waits one frame so the grid has laid out its children before centering on the equipped
 		// character.
 		yield return null;
-		CharData _CharData = MyUtil.GetCurrentCharData();
-		if (_CharData._CharBaseCode.Equals(base.name))
+		CharData _CurrentCharData = MyUtil.GetCurrentCharData();
+		if (_CurrentCharData._CharBaseCode.Equals(base.name))
 		{
 			base.transform.parent.GetComponent<UICenterOnChild>().CenterOn(base.transform);
 		}

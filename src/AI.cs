@@ -21,7 +21,7 @@ public class AI : MyClass
 
 	private int _UseSkillCount;
 
-	private readonly string[] _SKillItemCodeList = new string[]
+	private readonly string[] _SkillItemCodeList = new string[]
 	{
 		"Item_000050",
 		"Item_000051",
@@ -50,14 +50,14 @@ public class AI : MyClass
 		{
 			_MyUnit._Go = true;
 			_MyController = _MyUnit.GetComponent<MyController>();
-			string name = _transform.parent.name;
+			string Lv1Code = _transform.parent.name;
 			// Keeps the first two '_'-separated parts of the parent's name and appends "_Lv1", so
 			// "A_B_Lv3" becomes "A_B_Lv1". The name must have at least two parts or the index
 			// throws.
-			name = name.Split(new char[1] { '_' })[0] + "_" + name.Split(new char[1] { '_' })[1] + "_" + "Lv1";
-			if (G2U._Char_DB.GetRow(name) != null)
+			Lv1Code = Lv1Code.Split(new char[1] { '_' })[0] + "_" + Lv1Code.Split(new char[1] { '_' })[1] + "_" + "Lv1";
+			if (G2U._Char_DB.GetRow(Lv1Code) != null)
 			{
-				_SkillSlotCount = G2U._Char_DB.GetRow(name)._Skill_Slot;
+				_SkillSlotCount = G2U._Char_DB.GetRow(Lv1Code)._Skill_Slot;
 			}
 			// MainSceneMgr's own character never gets random wandering.
 			if (MainSceneMgr.Singleton != null && _MyUnit._transform != MainSceneMgr.Singleton._MyChar)
@@ -183,20 +183,20 @@ public class AI : MyClass
 			if (MainSceneMgr._StageData._IsItemMode && Random.Range(0, 5) == 0)
 			{
 				_UseSkillCount++;
-				string text = _SKillItemCodeList[Random.Range(0, _SKillItemCodeList.Length)];
-				((Player)_MyUnit).UseSkill(text);
+				string SkillItemCode = _SkillItemCodeList[Random.Range(0, _SkillItemCodeList.Length)];
+				((Player)_MyUnit).UseSkill(SkillItemCode);
 			}
 		}
 		// The coroutine may be started every frame at or below 75% HP. _ItemCoolTime makes extra
 		// starts exit at once.
-		float num = (float)(int)_MyUnit._CharData._HP / (float)(int)_MyUnit._CharData._PassiveData._MaxHP;
-		if (MainSceneMgr._StageData._IsItemMode && num <= 0.75f)
+		float HpRatio = (float)(int)_MyUnit._CharData._HP / (float)(int)_MyUnit._CharData._PassiveData._MaxHP;
+		if (MainSceneMgr._StageData._IsItemMode && HpRatio <= 0.75f)
 		{
 			StartCoroutine("UseHpPotionInPvp");
 		}
 		// Below 65% HP dodging stops and tracked bullets are dropped. At 65% or above it turns
 		// back on.
-		if (num < 0.65f)
+		if (HpRatio < 0.65f)
 		{
 			if (_DodgeBullet)
 			{
@@ -265,11 +265,11 @@ public class AI : MyClass
 		List<Transform> monsterList = MainSceneMgr.Singleton._MonsterList;
 		if (monsterList.Count != 0)
 		{
-			Transform transform = monsterList[Random.Range(0, monsterList.Count)];
+			Transform Monster = monsterList[Random.Range(0, monsterList.Count)];
 			// A destroyed entry leaves the target empty until the next frame's pick.
-			if (!(transform == null))
+			if (!(Monster == null))
 			{
-				_MyUnit._Target = transform.GetComponent<Unit>();
+				_MyUnit._Target = Monster.GetComponent<Unit>();
 			}
 		}
 	}
@@ -309,33 +309,33 @@ public class AI : MyClass
 		{
 			return;
 		}
-		float num = float.MaxValue;
-		Transform transform = null;
-		float num2 = Random.Range(-10f, 10f);
-		Vector3 vector = Vector3.zero;
+		float NearestDistance = float.MaxValue;
+		Transform NearestBullet = null;
+		float TurnSpeed = Random.Range(-10f, 10f);
+		Vector3 BulletDir = Vector3.zero;
 		for (int i = 0; i < _TargetBullet.Count; i++)
 		{
-			vector += _TargetBullet[i].position - _transform.position;
+			BulletDir += _TargetBullet[i].position - _transform.position;
 			if (i >= 1)
 			{
-				vector /= 2f;
+				BulletDir /= 2f;
 			}
 			float distance = SimpleScript.GetDistance(_TargetBullet[i], _transform);
-			if (distance < num)
+			if (distance < NearestDistance)
 			{
-				num = distance;
-				transform = _TargetBullet[i];
+				NearestDistance = distance;
+				NearestBullet = _TargetBullet[i];
 			}
 		}
 		// Turns away from the nearest bullet within 3 units. The Slerp factor is 5–9 × deltaTime,
 		// about 0.08–0.15 per frame at 60 fps.
-		if (num <= 3f)
+		if (NearestDistance <= 3f)
 		{
-			vector = transform.position - _MyUnit._transform.position;
-			num2 = Random.Range(5, 10);
-			Quaternion quaternion = Quaternion.LookRotation(vector * -1f, Vector3.up);
-			Quaternion quatSender = Quaternion.Slerp(_transform.rotation, quaternion, num2 * Time.deltaTime);
-			_MyUnit.SetRotate(quatSender);
+			BulletDir = NearestBullet.position - _MyUnit._transform.position;
+			TurnSpeed = Random.Range(5, 10);
+			Quaternion AwayRotation = Quaternion.LookRotation(BulletDir * -1f, Vector3.up);
+			Quaternion NewRotation = Quaternion.Slerp(_transform.rotation, AwayRotation, TurnSpeed * Time.deltaTime);
+			_MyUnit.SetRotate(NewRotation);
 		}
 	}
 
@@ -381,15 +381,15 @@ public class AI : MyClass
 		// _AddBulletLv is 0, Random.Range(0, 0) returns 0, so nothing is added.
 		if (Random.Range(0, _AddBulletLv) != 0)
 		{
-			bool flag = true;
+			bool IsNew = true;
 			for (int i = 0; i < _TargetBullet.Count; i++)
 			{
 				if (sender == _TargetBullet[i])
 				{
-					flag = false;
+					IsNew = false;
 				}
 			}
-			if (flag)
+			if (IsNew)
 			{
 				_TargetBullet.Add(sender);
 			}
@@ -399,11 +399,11 @@ public class AI : MyClass
 	private void CheckBulletList()
 	{
 		// Walks backwards so RemoveAt does not shift unvisited entries.
-		for (int num = _TargetBullet.Count; num > 0; num--)
+		for (int i = _TargetBullet.Count; i > 0; i--)
 		{
-			if (!_TargetBullet[num - 1].gameObject.activeSelf)
+			if (!_TargetBullet[i - 1].gameObject.activeSelf)
 			{
-				_TargetBullet.RemoveAt(num - 1);
+				_TargetBullet.RemoveAt(i - 1);
 			}
 		}
 	}

@@ -33,7 +33,7 @@ public class CharSkill : MyClass {
 	/// <summary>
 	/// Slow motion divisor; League mode uses 5 so time slows far less than the default 100.
 	/// </summary>
-	float _Speed = 100f;
+	float _SlowDivisor = 100f;
 
 	void Awake() {
 		_CurrentTimeScale = Time.timeScale;
@@ -46,7 +46,7 @@ public class CharSkill : MyClass {
 
 	void Start() {
 		if (MainSceneMgr._StageData._StageMode == StageMode.League) {
-			_Speed = 5f;
+			_SlowDivisor = 5f;
 		}
 		SetUnit();
 		// The coroutine is started by the enum name, so each CharSkillType value must match a
@@ -98,9 +98,9 @@ public class CharSkill : MyClass {
 		for (int i = 0; i < _PosList.Count; i++) {
 			GameObject _SkillObj = SimpleScript.MakeObjectWithParent("Skill/CharSkill/Char_Skill_03_1" ,_PosList[i]);
 			
-			CharSkillElement _CSE = _SkillObj.GetComponent<CharSkillElement>();
-			_CSE.SetMyUnit(_MyUnit);
-			_CSE.SetMultyDamage(MyUtil.GetSkillValueWithIncSkillLv(CharSkillType.ChainAttack, _IncSkillLv));
+			CharSkillElement _Element = _SkillObj.GetComponent<CharSkillElement>();
+			_Element.SetMyUnit(_MyUnit);
+			_Element.SetMultyDamage(MyUtil.GetSkillValueWithIncSkillLv(CharSkillType.ChainAttack, _IncSkillLv));
 			// Random gaps of 0.01 to 0.5 seconds stagger the strikes.
 			yield return new WaitForSeconds(Random.Range(0.01f, 0.5f));
 		}
@@ -199,10 +199,10 @@ public class CharSkill : MyClass {
 		
 		yield return new WaitForSeconds (0.1f);
 		
-		// Slows time to 1/_Speed for a wait that is also divided by _Speed, so the pause lasts
-		// about 0.25 real seconds.
-		SetTimeScale(_CurrentTimeScale / _Speed);
-		yield return new WaitForSeconds(0.25f / _Speed);
+		// Slows time to 1/_SlowDivisor for a wait that is also divided by _SlowDivisor, so the pause
+		// lasts about 0.25 real seconds.
+		SetTimeScale(_CurrentTimeScale / _SlowDivisor);
+		yield return new WaitForSeconds(0.25f / _SlowDivisor);
 		SetTimeScale(MainSceneMgr._GameSpeed);
 		
 		yield return new WaitForSeconds (0.16666667f);
@@ -219,9 +219,9 @@ public class CharSkill : MyClass {
 	/// Changes timeScale only when the game speed equals the scale seen at Awake, so a changed game
 	/// speed is left alone.
 	/// </summary>
-	void SetTimeScale(float Speed) {
+	void SetTimeScale(float Scale) {
 		if (MainSceneMgr._GameSpeed == _CurrentTimeScale) {
-			Time.timeScale = Speed;
+			Time.timeScale = Scale;
 		}
 	}
 
@@ -233,12 +233,12 @@ public class CharSkill : MyClass {
 	IEnumerator ShowStartEffect() {
 		_StartEffect.SetActive (true);
 		Animator _StartEffectAnimator = _StartEffect.GetComponent<Animator> ();
-		SetTimeScale(_CurrentTimeScale / _Speed);
+		SetTimeScale(_CurrentTimeScale / _SlowDivisor);
 
 		StartCoroutine("SetCharColor");
 
 		if (_StartEffectAnimator != null) {
-			_StartEffectAnimator.speed = _StartEffectAnimator.speed * _Speed;
+			_StartEffectAnimator.speed = _StartEffectAnimator.speed * _SlowDivisor;
 		}
 
 		float _MoveSpeed = _MyUnit._CharData._PassiveData._MoveSpeed;
@@ -247,9 +247,9 @@ public class CharSkill : MyClass {
 		_MoveSpeedChanged = true;
 		_MyUnit._CharData._PassiveData._MoveSpeed = _MoveSpeed / 5f;
 
-		// Animator speed is multiplied by _Speed so the effect plays at normal pace while time is
-		// slowed.
-		yield return new WaitForSeconds (0.5f / _Speed);
+		// Animator speed is multiplied by _SlowDivisor so the effect plays at normal pace while time
+		// is slowed.
+		yield return new WaitForSeconds (0.5f / _SlowDivisor);
 
 
 		if (_StartEffectAnimator != null) {

@@ -79,8 +79,7 @@ public class AutoTalk : MyClass{
             SetWorldPostionToUIScreenScript _SetWorldPostionToUIScreenScript = _TalkObj.GetComponent<SetWorldPostionToUIScreenScript>();
 			_SetWorldPostionToUIScreenScript.SetTarget(this._gameObject);
             // Raises the bubble 150 units above the target's screen position.
-            Vector3 _AddPos = new Vector3(0.0f, 150.0f, 0.0f);
-			_SetWorldPostionToUIScreenScript.AddPos = _AddPos;
+			_SetWorldPostionToUIScreenScript.AddPos = new Vector3(0.0f, 150.0f, 0.0f);
 		}
         
     }

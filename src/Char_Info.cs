@@ -45,8 +45,7 @@ public class Char_Info : MyClass
 		if (HpUIPos == null)
 			return;
 		// Y grows with the square of the anchor's local z, times 0.8; e.g. z 2 gives y 3.2.
-		Vector3 _v = new Vector3 (_transform.localPosition.x, HpUIPos.localPosition.z*HpUIPos.localPosition.z*0.8f, HpUIPos.localPosition.z);
-		_UI.transform.position = _v;
+		_UI.transform.position = new Vector3 (_transform.localPosition.x, HpUIPos.localPosition.z*HpUIPos.localPosition.z*0.8f, HpUIPos.localPosition.z);
 	}
 
     public void HideHpLabel()

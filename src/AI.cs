@@ -265,11 +265,11 @@ public class AI : MyClass
 		List<Transform> monsterList = MainSceneMgr.Singleton._MonsterList;
 		if (monsterList.Count != 0)
 		{
-			Transform Monster = monsterList[Random.Range(0, monsterList.Count)];
+			Transform MonsterObj = monsterList[Random.Range(0, monsterList.Count)];
 			// A destroyed entry leaves the target empty until the next frame's pick.
-			if (!(Monster == null))
+			if (!(MonsterObj == null))
 			{
-				_MyUnit._Target = Monster.GetComponent<Unit>();
+				_MyUnit._Target = MonsterObj.GetComponent<Unit>();
 			}
 		}
 	}

@@ -76,14 +76,14 @@ public class StageListUI : MonoBehaviour
 
 	public void ShowMonsterBookUI()
 	{
-		GameObject MonsterBookUI = SimpleScript.MakeObjectWithParent("UI/Lobby/MonsterBookUI", MyUtil.GetMainUI() );
+		SimpleScript.MakeObjectWithParent("UI/Lobby/MonsterBookUI", MyUtil.GetMainUI() );
 		
 	}
 
 	void ShowHere()
 	{
-		int HereCount = MyUtil.GetItemCountFromInventory("Item_000510");
-		if(HereCount > 0)
+		int KeyCount = MyUtil.GetItemCountFromInventory("Item_000510");
+		if(KeyCount > 0)
 		{
 			_AutoPlayKeyHere.SetActive(true);
 			_KeyEffect.SetActive(true);
@@ -146,8 +146,7 @@ public class StageListUI : MonoBehaviour
 
 	public void TouchThemeBtn(GameObject sender)
 	{
-		string ThemeCode = (sender.name);
-		ShowStageList(ThemeCode);
+		ShowStageList(sender.name);
 	}
 
 	public void ReloadStageLevel()
@@ -199,14 +198,14 @@ public class StageListUI : MonoBehaviour
 	{
         _CurrentThemeCode = int.Parse(ThemeCode);
         // 노멀,하드 모드 변경 체크 버튼
-        bool IsInfinityTheme = false;
+        bool IsHardTheme = false;
         // A code of 1000 or more is a hard theme and switches the level marker, the hard mode
         // object and the label to Hard.
         if (_CurrentThemeCode >= 1000)
         {
 			_CurrentLevel = "Hard";
 			_HardMode.SetActive(true);
-			IsInfinityTheme = true;
+			IsHardTheme = true;
 			
 
 			SetLevelBtn("Hard");
@@ -229,22 +228,22 @@ public class StageListUI : MonoBehaviour
 		int StageCount = GetStageCount(ThemeCode);
 		for (int i = 0; i < StageCount; i++) 
 		{
-			GameObject StageSlotPrefab = SimpleScript.MakeObjectWithParent("UI/Lobby/StageListUI/StageSlot", _StageList.gameObject);
-			StageSlot StageSlot = StageSlotPrefab.GetComponent<StageSlot>();
+			GameObject StageSlotObj = SimpleScript.MakeObjectWithParent("UI/Lobby/StageListUI/StageSlot", _StageList.gameObject);
+			StageSlot StageSlot = StageSlotObj.GetComponent<StageSlot>();
 			
 			string StageCode = "Stage_"+ThemeCode+"_"+(i+1)+"_1";
-			StageSlotPrefab.name = StageCode;
+			StageSlotObj.name = StageCode;
 			StageSlot.SetStageCode(StageCode);
 			StageSlot.ShowStageLevel();
 			
 			if(StageSlot._isOpen)
 			{
-				_LastOpenStage = StageSlotPrefab;
+				_LastOpenStage = StageSlotObj;
 			}
 
 			if(StageSlot._isDeliveryStage)
 			{
-				_DeliveryStage = StageSlotPrefab;				
+				_DeliveryStage = StageSlotObj;				
 			}
 		}
 
@@ -268,19 +267,19 @@ public class StageListUI : MonoBehaviour
 		// 인피니티 적용
 		if(int.Parse( ThemeCode ) < 1000)
 		{
-			GameObject StageSlotPrefab = SimpleScript.MakeObjectWithParent("UI/Lobby/StageListUI/StageSlot", _StageList.gameObject);
-			StageSlotPrefab.name = ThemeCode;
-			StageSlot StageSlot = StageSlotPrefab.GetComponent<StageSlot>();
+			GameObject StageSlotObj = SimpleScript.MakeObjectWithParent("UI/Lobby/StageListUI/StageSlot", _StageList.gameObject);
+			StageSlotObj.name = ThemeCode;
+			StageSlot StageSlot = StageSlotObj.GetComponent<StageSlot>();
 			
 			string StageCode = "Stage_"+ThemeCode+"_0"+"_1";
-			StageSlotPrefab.name = StageCode;
+			StageSlotObj.name = StageCode;
 			StageSlot.SetStageCode(StageCode);
 			StageSlot.SetInfinityMode(StageCode);
 			
 			if(StageSlot._isOpen)
 			{
-				StartCoroutine( ShowThemeBestChar( StageSlotPrefab ) );
-				_LastOpenStage = StageSlotPrefab;
+				StartCoroutine( ShowThemeBestChar( StageSlotObj ) );
+				_LastOpenStage = StageSlotObj;
 			}
 		}
 
@@ -293,20 +292,20 @@ public class StageListUI : MonoBehaviour
 	{
 		string[] ArrStageCode = Slot.name.Split('_');
 		// The theme is taken from the slot name, e.g. "Stage_3_0_1" gives "3".
-		string _ThemeCode = ArrStageCode[1];
+		string ThemeCode = ArrStageCode[1];
 
         string _url =
-				"https://gamedata.example/IB/TXT/Theme_" + _ThemeCode + "_BestChar_" + MyUtil.GetCountryCode() + ".txt";
+				"https://gamedata.example/IB/TXT/Theme_" + ThemeCode + "_BestChar_" + MyUtil.GetCountryCode() + ".txt";
 			WWW _www = new WWW(_url);
 
 			yield return _www;
 
 			if(_www.error == null)
 			{
-				string _MyData = _www.text.Trim();
+				string _ZippedData = _www.text.Trim();
 				// The downloaded text is compressed; it is trimmed, unzipped, then deserialized,
 				// and a null result ends the routine without touching the display.
-				MyThemeBestCharData MyData = JsonReader.Deserialize<MyThemeBestCharData>( Zipper.UnzipString(_MyData) );
+				MyThemeBestCharData MyData = JsonReader.Deserialize<MyThemeBestCharData>( Zipper.UnzipString(_ZippedData) );
 				if(MyData == null)
 					yield break;
 

@@ -179,8 +179,7 @@ public class Unit : MyClass {
 		SetWorldPostionToUIScreenScript _SetWorldPostionToUIScreenScript = _TalkObj.GetComponent<SetWorldPostionToUIScreenScript>();
 		_SetWorldPostionToUIScreenScript.SetTarget(_gameObject);
 	
-		Vector3 AddPos = new Vector3(0, 150, 0);
-		_SetWorldPostionToUIScreenScript.AddPos = AddPos;
+		_SetWorldPostionToUIScreenScript.AddPos = new Vector3(0, 150, 0);
 		_DontTalk = true;
 	}
 
@@ -206,10 +205,10 @@ public class Unit : MyClass {
 		return _Effect;
 	}
 
-	void SetEffectParent(Transform Effect, bool SetPivotPotion)
+	void SetEffectParent(Transform Effect, bool SetPivotPoint)
 	{
 		Effect.position = _EffectPos.transform.position;
-		if(SetPivotPotion)
+		if(SetPivotPoint)
 		{
 			// With the pivot flag the effect sits at the unit origin instead of the effect anchor.
 			Effect.position = _transform.position;
@@ -238,14 +237,14 @@ public class Unit : MyClass {
 	}
 	private void SetCharMat()
 	{
-		SpriteRenderer[] tempMaterial = _transform.GetComponentsInChildren<SpriteRenderer>(true);
-		for( int i = 0; i < tempMaterial.Length; i++ )
+		SpriteRenderer[] renderers = _transform.GetComponentsInChildren<SpriteRenderer>(true);
+		for( int i = 0; i < renderers.Length; i++ )
 		 {
 			 // Only materials using this shader are collected, because SetCharColor writes their
 			 // _AddColor property.
-			 if( tempMaterial[i].material.shader.name.Equals ("Custom/Transparent Cutout") )
+			 if( renderers[i].material.shader.name.Equals ("Custom/Transparent Cutout") )
 			 {
-				 _CharMat.Add( tempMaterial[i].material );
+				 _CharMat.Add( renderers[i].material );
 			 }
 		 }
 	}
@@ -389,20 +388,20 @@ public class Unit : MyClass {
 			return;
 		}
 
-		Color _DamageColor;
+		Color _LabelColor;
 		if(_Type == MyCharType.Monster)
 		{
-			_DamageColor = Color.white;
+			_LabelColor = Color.white;
 		}
 		else
 		{
-			_DamageColor = (Color.white);
+			_LabelColor = (Color.white);
 		}
 
 		Transform _DamageLabel_Clone = MainSceneMgr.Singleton._UIPool.Spawn(Resources.Load("UI/MainScene/MissLabel") as GameObject);
 		_DamageLabel_Clone.GetComponent<SetWorldPostionToUIScreenScript>().SetTarget(_gameObject);
 		
-		_DamageLabel_Clone.GetComponentInChildren<UILabel>().color = _DamageColor;
+		_DamageLabel_Clone.GetComponentInChildren<UILabel>().color = _LabelColor;
 
 	}
 
@@ -413,23 +412,24 @@ public class Unit : MyClass {
 			return;
 		}
 
-		Color _DamageColor;
+		Color _LabelColor;
 
 		if(_Type == MyCharType.Monster)
-			_DamageColor = Color.red;
+			_LabelColor = Color.red;
 		else
-			_DamageColor = Color.white;
+			_LabelColor = Color.white;
 
-		// A critical hit swaps the colour used for players. Monsters stay red either way.
+		// The critical branch ends with the same colours as the non-critical one: monsters red,
+		// everyone else white.
 		if(AD.Critical == true)		// Critical일 때는 색 반전.
 		{
-			_DamageColor = Color.white;
+			_LabelColor = Color.white;
 			if(_Type == MyCharType.Monster)
-				_DamageColor = Color.red;
+				_LabelColor = Color.red;
 		}
 
 		Transform _DamageLabel_Clone = MainSceneMgr.Singleton._UIPool.Spawn(Resources.Load("UI/MainScene/DamageLabel") as GameObject);
-		_DamageLabel_Clone.GetComponent<DamageLabel>().SetDamageLabel(AD.Damage, _DamageColor, _gameObject, AD.Critical);
+		_DamageLabel_Clone.GetComponent<DamageLabel>().SetDamageLabel(AD.Damage, _LabelColor, _gameObject, AD.Critical);
 	}
 
 	public void ShowInvincibleLabel()
@@ -541,13 +541,13 @@ public class Unit : MyClass {
 
 
 
-	void Push(Vector3 FromPostion)
+	void Push(Vector3 FromPosition)
 	{
 		// Units that cannot move, such as speed 0, are never pushed. Otherwise they move 0.35
 		// units sideways, away from the attacker's x position.
 		if(_CharData._PassiveData._MoveSpeed <= 0)	return;
 
-		if(_transform.position.x <= FromPostion.x)
+		if(_transform.position.x <= FromPosition.x)
 		{
 			_transform.position = _transform.position + new Vector3(-0.35f, 0, 0);
 

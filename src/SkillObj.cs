@@ -4,7 +4,7 @@ using System.Collections;
 public class SkillObj : MyClass
 {
     //이펙트를 천천히 사라지게 한다.
-    private SpriteRenderer[] _MarkMat;
+    private SpriteRenderer[] _MarkRenderers;
 
     [HideInInspector]
     public Hit _Hit;
@@ -26,10 +26,10 @@ public class SkillObj : MyClass
         StartCoroutine("StartSkill");
     }
 
-    private void SetMarkMat()
+    private void SetMarkRenderers()
     {
         Transform _Mark = transform.FindChild("Mark");
-        _MarkMat = _Mark.GetComponentsInChildren<SpriteRenderer>();
+        _MarkRenderers = _Mark.GetComponentsInChildren<SpriteRenderer>();
     }
 
     private void SetSkillObj()
@@ -47,7 +47,7 @@ public class SkillObj : MyClass
 
     /// <summary>
     /// Must be called before OnEnable starts StartSkill. Otherwise _HideTime is 0 and _SkillObj is
-    /// null at line 729.
+    /// null when StartSkill switches it on.
     /// </summary>
     public void SetSkillTime(float HideMarkTime, float HitStartDelay, float HitDuration, bool ShakeCam, float ATKSpeed)
     {
@@ -59,7 +59,7 @@ public class SkillObj : MyClass
         if (_HitObj != null)
             _HitObj.SetActive(false);
 
-        SetMarkMat();
+        SetMarkRenderers();
         SetHit();
         SetSkillObj();
 
@@ -98,11 +98,11 @@ public class SkillObj : MyClass
         // 0.96, so the mark never reaches full opacity.
         while (_AlphaValue <= 1.0f)
         {
-            for (int i = 0; i < _MarkMat.Length; i++)
+            for (int i = 0; i < _MarkRenderers.Length; i++)
             {
-                Color _Color = _MarkMat[i].color;
+                Color _Color = _MarkRenderers[i].color;
                 _Color.a = _AlphaValue;
-                _MarkMat[i].color = _Color;
+                _MarkRenderers[i].color = _Color;
             }
 
             _AlphaValue += 0.08f;
@@ -116,11 +116,11 @@ public class SkillObj : MyClass
 
         while (_AlphaValue >= 0.0f)
         {
-            for (int i = 0; i < _MarkMat.Length; i++)
+            for (int i = 0; i < _MarkRenderers.Length; i++)
             {
-                Color _Color = _MarkMat[i].color;
+                Color _Color = _MarkRenderers[i].color;
                 _Color.a = _AlphaValue;
-                _MarkMat[i].color = _Color;
+                _MarkRenderers[i].color = _Color;
             }
 
             _AlphaValue -= 0.08f;
@@ -129,11 +129,11 @@ public class SkillObj : MyClass
 
         // The loop stops with the alpha slightly above 0, so this pass forces the mark fully
         // transparent.
-        for (int i = 0; i < _MarkMat.Length; i++)
+        for (int i = 0; i < _MarkRenderers.Length; i++)
         {
-            Color _Color = _MarkMat[i].color;
+            Color _Color = _MarkRenderers[i].color;
             _Color.a = 0;
-            _MarkMat[i].color = _Color;
+            _MarkRenderers[i].color = _Color;
         }
     }
     //===============================

@@ -31,8 +31,8 @@ public class UnityAdsBox : MonoBehaviour
 			return;
 		}	
         // The loading overlay is named so HandleShowResult can find and destroy it by name.
-        GameObject SimpleVelvetScroll = SimpleScript.MakeObjectWithParent("UI/Lobby/UnityAdsLoading", MyUtil.GetMainUI());
-        SimpleVelvetScroll.name = "UnityAdsLoading";
+        GameObject LoadingObj = SimpleScript.MakeObjectWithParent("UI/Lobby/UnityAdsLoading", MyUtil.GetMainUI());
+        LoadingObj.name = "UnityAdsLoading";
         ShowOptions options = new ShowOptions();
         options.resultCallback = HandleShowResult;
         Advertisement.Show("rewardedVideo", options);
@@ -87,10 +87,10 @@ public class UnityAdsBox : MonoBehaviour
         }
         SA.Common.Pattern.Singleton<GooglePlayManager>.Instance.UnlockAchievementById("ACHIEVEMENT_ID_PLACEHOLDER");
 
-        var VelvetScroll = MyUtil.GetMainUI().transform.FindChild("UnityAdsLoading");
-        if (VelvetScroll != null)
+        var LoadingObj = MyUtil.GetMainUI().transform.FindChild("UnityAdsLoading");
+        if (LoadingObj != null)
         {
-            Destroy(VelvetScroll.gameObject);
+            Destroy(LoadingObj.gameObject);
         }
         // Claim state and cooldown are saved before the timer restarts, so it picks up the longer
         // slot-1 time.
@@ -103,17 +103,16 @@ public class UnityAdsBox : MonoBehaviour
 
     void GetRandomItem()
     {
-        List<string> ItemName = MyUtil.RunMyGacha("UnityAdsBox_01", 1);
+        List<string> GachaResult = MyUtil.RunMyGacha("UnityAdsBox_01", 1);
 
         // Gacha results are expected as "Name(count)"; the part inside the parentheses is turned
         // into an int by RangeConvertToInt.
-        string OnlyItemName = ItemName[0].Split('(')[0];
-        int ItemCount = SimpleScript.RangeConvertToInt(ItemName[0].Split('(')[1].Replace(")", string.Empty));
+        string OnlyItemName = GachaResult[0].Split('(')[0];
+        int ItemCount = SimpleScript.RangeConvertToInt(GachaResult[0].Split('(')[1].Replace(")", string.Empty));
 
         // The reward goes to the message box, not straight into the inventory.
         ItemData TargetItemData =  UserMgr.Singleton.AddItemToMessage(OnlyItemName, ItemCount);
 
-		string tmpItemName =MyUtil.GetItemName(TargetItemData);
-		MyUtil.ShowAlertWithLocalizeKey(AlertType.Normal, "Get_Item_02", tmpItemName);
+		MyUtil.ShowAlertWithLocalizeKey(AlertType.Normal, "Get_Item_02", MyUtil.GetItemName(TargetItemData));
     }
 }

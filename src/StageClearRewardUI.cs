@@ -43,8 +43,8 @@ public class StageClearRewardUI : MonoBehaviour {
 
 		ItemData _OrgData = MyUtil.MakeNewItemData(_ItemCode);
 
-		GameObject _Tmp = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _ItemIconTarget);
-		_Tmp.GetComponent<ItemIcon>().SetItemIconWithItemData(MyItemIconType.SpriteWithCount, _OrgData, _Count);
+		GameObject _IconObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _ItemIconTarget);
+		_IconObj.GetComponent<ItemIcon>().SetItemIconWithItemData(MyItemIconType.SpriteWithCount, _OrgData, _Count);
 
 		_ItemInfoLabel.SetActive(true);
 	}

@@ -103,8 +103,8 @@ public class UserMgr : MyClass {
 
     void ShowNoticeUI()
     {
-        int _Rate = PlayerPrefs.GetInt("NewNotice");
-        if(_Rate == 1)
+        int _NewNotice = PlayerPrefs.GetInt("NewNotice");
+        if(_NewNotice == 1)
         {
             SimpleScript.MakeObjectWithParent("UI/Lobby/NoticeUI", MyUtil.GetMainUI());
         }
@@ -284,9 +284,7 @@ public class UserMgr : MyClass {
         _SaveData._hasFreePet = _hasFreePet;
         _SaveData._PurchaseValue = _PurchaseValue;
 
-        string _Data = JsonWriter.Serialize(_SaveData);
-        
-        return _Data;
+        return JsonWriter.Serialize(_SaveData);
         
     }
 
@@ -633,9 +631,8 @@ public class UserMgr : MyClass {
     //아이템을 인벤토리에 추가.
     public ItemData AddItemToInventory(string ItemCode, int Count)
     {
-        Item_Db _ItemDB = G2U._Item_DB;
         // Item codes missing from the table are refused with null before any ItemData is built.
-        Item_DbRow _Row = _ItemDB.GetRow(ItemCode);
+        Item_DbRow _Row = G2U._Item_DB.GetRow(ItemCode);
         if(_Row == null)
         {
             Debug.Log("존재하지 않는 아이템입니다.");
@@ -867,7 +864,7 @@ public class UserMgr : MyClass {
 
     IEnumerator CheckPlayTime()
     {
-        int _CheckTime = 0;
+        int _TickCount = 0;
         if(Singleton._PlayTime.Equals(string.Empty))
         {
             Singleton._PlayTime = "0";
@@ -880,16 +877,16 @@ public class UserMgr : MyClass {
             // minutes.
             yield return new WaitForSeconds(Time.timeScale);
             if (Time.timeScale > 0f)
-                _CheckTime++;
-            if (_CheckTime >= 60)
+                _TickCount++;
+            if (_TickCount >= 60)
             {
                 // _PlayTime is kept as a decimal string. long.Parse throws on any non-numeric
                 // text, which would end this coroutine. An empty value was turned into "0" before
                 // the loop starts.
-                long _Check = long.Parse(Singleton._PlayTime);
-                _Check++;
-                Singleton._PlayTime = _Check.ToString();
-                _CheckTime = 0;
+                long _PlayMinutes = long.Parse(Singleton._PlayTime);
+                _PlayMinutes++;
+                Singleton._PlayTime = _PlayMinutes.ToString();
+                _TickCount = 0;
             }
         }
     }

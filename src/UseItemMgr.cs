@@ -92,8 +92,7 @@ public class UseItemMgr : MonoBehaviour
         SlotLock(UseItemSlotType.Hp);
         ReloadAllTitleIcon();
 
-        string _LogStr = MyUtil.GetLocalizeTextWithKey("Log_05");
-        MainUIMgr.Singleton.ShowLog(MyLogType.System, _LogStr);
+        MainUIMgr.Singleton.ShowLog(MyLogType.System, MyUtil.GetLocalizeTextWithKey("Log_05"));
         UserMgr.Singleton.SaveUserData();
     }
 
@@ -266,7 +265,7 @@ public class UseItemMgr : MonoBehaviour
         LockObj.SetActive(true);
 
         UISprite _LockSprite    = LockObj.GetComponentInChildren<UISprite>();
-        UILabel  _LockLCount    = LockObj.GetComponentInChildren<UILabel>();
+        UILabel  _LockCountLabel = LockObj.GetComponentInChildren<UILabel>();
         float    _MaxTime       = 3f;
         float    _Time          = _MaxTime;
 
@@ -276,7 +275,7 @@ public class UseItemMgr : MonoBehaviour
             yield return null;
             _Time -= Time.deltaTime;
 
-            _LockLCount.text = _Time.ToString("0.0");
+            _LockCountLabel.text = _Time.ToString("0.0");
             _LockSprite.fillAmount = _Time / _MaxTime;
 
             // Hiding the overlay is what allows UsePotion and UseSkill to run again.

@@ -71,10 +71,10 @@ public class StoryUI : MonoBehaviour
     void ShowChar(int Index)
     {
         string StoryCode = GetStoryCode(Index);
-        string Char = MyUtil.GetLocalizeTextWithKey("Story/" + StoryCode);
+        string StoryLine = MyUtil.GetLocalizeTextWithKey("Story/" + StoryCode);
 
-        string LeftCode = Char.Split('/') [0];
-        string RightCode = Char.Split('/') [1];
+        string LeftCode = StoryLine.Split('/') [0];
+        string RightCode = StoryLine.Split('/') [1];
 
         string LeftChar = ConvertCharSpriteName(LeftCode);
         string RightChar = ConvertCharSpriteName(RightCode);
@@ -90,15 +90,15 @@ public class StoryUI : MonoBehaviour
         }
         else
         {
-            Transform LCO = _LeftChar.FindChild("Panel/CharObj");
-            LCO.gameObject.SetActive(true);
-            GameObject LN = _LeftChar.FindChild("Panel/Name").gameObject;
-            LN.gameObject.SetActive(true);
+            Transform LeftCharObj = _LeftChar.FindChild("Panel/CharObj");
+            LeftCharObj.gameObject.SetActive(true);
+            GameObject LeftNameObj = _LeftChar.FindChild("Panel/Name").gameObject;
+            LeftNameObj.gameObject.SetActive(true);
 
             // All portraits are hidden first, so only the one for this line stays visible.
-            SimpleScript.AllHideChildren(LCO);
-            LCO.FindChild(LeftChar).gameObject.SetActive(true);
-            LN.GetComponent<UILabel>().text = LeftCharName;
+            SimpleScript.AllHideChildren(LeftCharObj);
+            LeftCharObj.FindChild(LeftChar).gameObject.SetActive(true);
+            LeftNameObj.GetComponent<UILabel>().text = LeftCharName;
         }
 
         if (SimpleScript.FindString(RightCode, "None") == true)
@@ -108,14 +108,14 @@ public class StoryUI : MonoBehaviour
         }
         else
         {
-            Transform RCO = _RightChar.FindChild("Panel/CharObj");
-            RCO.gameObject.SetActive(true);
-            GameObject RN = _RightChar.FindChild("Panel/Name").gameObject;
-            RN.gameObject.SetActive(true);
+            Transform RightCharObj = _RightChar.FindChild("Panel/CharObj");
+            RightCharObj.gameObject.SetActive(true);
+            GameObject RightNameObj = _RightChar.FindChild("Panel/Name").gameObject;
+            RightNameObj.gameObject.SetActive(true);
 
-            SimpleScript.AllHideChildren(RCO);
-            RCO.FindChild(RightChar).gameObject.SetActive(true);
-            RN.GetComponent<UILabel>().text = RightCharName;
+            SimpleScript.AllHideChildren(RightCharObj);
+            RightCharObj.FindChild(RightChar).gameObject.SetActive(true);
+            RightNameObj.GetComponent<UILabel>().text = RightCharName;
         }
     }
 
@@ -171,9 +171,9 @@ public class StoryUI : MonoBehaviour
         return Text;
     }
 
-    string ConvertColorCode(string sender)
+    string ConvertColorCode(string Text)
     {
-        string ResultValue = sender;
+        string ResultValue = Text;
 
         ResultValue = ResultValue.Replace("[gray]", "[9f9f9f]");
         ResultValue = ResultValue.Replace("[red]", "[ff6f6f]");
@@ -185,7 +185,7 @@ public class StoryUI : MonoBehaviour
     /// <summary>
     /// Returns the first active child, or null if none is active.
     /// </summary>
-    GameObject GetOnEnableObj(GameObject Target)
+    GameObject GetActiveChild(GameObject Target)
     {
         int Count = Target.transform.childCount;
         for (int i = 0; i < Count; i++)
@@ -205,8 +205,8 @@ public class StoryUI : MonoBehaviour
     {
         string StoryCode = GetStoryCode(_CurrentIndex);
 
-        string Char = MyUtil.GetLocalizeTextWithKey("Story/" + StoryCode);
-        string Pos = Char.Split('/') [2];
+        string StoryLine = MyUtil.GetLocalizeTextWithKey("Story/" + StoryCode);
+        string Pos = StoryLine.Split('/') [2];
         _LeftArrow.SetActive(false);
         _RightArrow.SetActive(false);
 
@@ -223,7 +223,7 @@ public class StoryUI : MonoBehaviour
 
             {
                 GameObject RightOnCharIcon = _RightChar.transform.FindChild("Panel/CharObj").gameObject;
-                GameObject TargetIcon = GetOnEnableObj(RightOnCharIcon);
+                GameObject TargetIcon = GetActiveChild(RightOnCharIcon);
 
                 if (TargetIcon != null)
                 {
@@ -232,7 +232,7 @@ public class StoryUI : MonoBehaviour
                 }
 
                 GameObject LeftOnCharIcon = _LeftChar.transform.FindChild("Panel/CharObj").gameObject;
-                GameObject TargetIcon2 = GetOnEnableObj(LeftOnCharIcon);
+                GameObject TargetIcon2 = GetActiveChild(LeftOnCharIcon);
 
                 if (TargetIcon2 != null)
                 {
@@ -250,7 +250,7 @@ public class StoryUI : MonoBehaviour
 
             {
                 GameObject RightOnCharIcon = _RightChar.transform.FindChild("Panel/CharObj").gameObject;
-                GameObject TargetIcon = GetOnEnableObj(RightOnCharIcon);
+                GameObject TargetIcon = GetActiveChild(RightOnCharIcon);
 
                 if (TargetIcon != null)
                 {
@@ -259,7 +259,7 @@ public class StoryUI : MonoBehaviour
                 }
 
                 GameObject LeftOnCharIcon = _LeftChar.transform.FindChild("Panel/CharObj").gameObject;
-                GameObject TargetIcon2 = GetOnEnableObj(LeftOnCharIcon);
+                GameObject TargetIcon2 = GetActiveChild(LeftOnCharIcon);
 
                 if (TargetIcon2 != null)
                 {
@@ -271,7 +271,7 @@ public class StoryUI : MonoBehaviour
         else if(SimpleScript.FindString(Pos, "-") == true)
         {
             GameObject RightOnCharIcon = _RightChar.transform.FindChild("Panel/CharObj").gameObject;
-            GameObject TargetIcon = GetOnEnableObj(RightOnCharIcon);
+            GameObject TargetIcon = GetActiveChild(RightOnCharIcon);
 
             if (TargetIcon != null)
             {
@@ -280,7 +280,7 @@ public class StoryUI : MonoBehaviour
             }
 
             GameObject LeftOnCharIcon = _LeftChar.transform.FindChild("Panel/CharObj").gameObject;
-            GameObject TargetIcon2 = GetOnEnableObj(LeftOnCharIcon);
+            GameObject TargetIcon2 = GetActiveChild(LeftOnCharIcon);
 
             if (TargetIcon2 != null)
             {
@@ -292,9 +292,7 @@ public class StoryUI : MonoBehaviour
 
     string GetStoryCode(int Index)
     {
-        string StoryCode = _BaseStoryCode + "_" + Index.ToString();
-
-        return StoryCode;
+        return _BaseStoryCode + "_" + Index.ToString();
     }
 
     public void TouchBtn()

@@ -262,27 +262,24 @@ public class StageSlot : MonoBehaviour
     {
         float ResultValue = 0;
 
-        string Mc = MobCode;
-        int Mv = MobLv;
-
         if (StatCode.Equals("ATK") == true)
         {
-            ResultValue = G2U._Monster_DB.GetRow(Mc)._ATK;
+            ResultValue = G2U._Monster_DB.GetRow(MobCode)._ATK;
 
-            if (G2U._Monster_DB.GetRow(Mc)._Inc_Stat.Count != 0)
+            if (G2U._Monster_DB.GetRow(MobCode)._Inc_Stat.Count != 0)
             {
                 // For example, base 50 with an increase of 5 at level 4 gives 50 + 5*3 = 65.
-                ResultValue += G2U._Monster_DB.GetRow(Mc)._Inc_Stat[0] * (Mv - 1);
+                ResultValue += G2U._Monster_DB.GetRow(MobCode)._Inc_Stat[0] * (MobLv - 1);
             }
         }
 
         if (StatCode.Equals("DEF") == true)
         {
-            ResultValue = G2U._Monster_DB.GetRow(Mc)._DEF;
+            ResultValue = G2U._Monster_DB.GetRow(MobCode)._DEF;
 
-            if (G2U._Monster_DB.GetRow(Mc)._Inc_Stat.Count != 0)
+            if (G2U._Monster_DB.GetRow(MobCode)._Inc_Stat.Count != 0)
             {
-                ResultValue += G2U._Monster_DB.GetRow(Mc)._Inc_Stat[1] * (Mv - 1);
+                ResultValue += G2U._Monster_DB.GetRow(MobCode)._Inc_Stat[1] * (MobLv - 1);
             }
         }
 
@@ -316,15 +313,15 @@ public class StageSlot : MonoBehaviour
 
     void ShowStageInfo()
     {
-        string PreRmCode = _StageCode.Replace("Stage_", string.Empty);
-        string ThemeNumCode = PreRmCode.Split('_') [0];
+        string CodeBody = _StageCode.Replace("Stage_", string.Empty);
+        string ThemeNumCode = CodeBody.Split('_') [0];
 
         int ThemeNum = int.Parse(ThemeNumCode);
 
         ThemeNum = ThemeNum % 1000;
 
         // The label reads "<theme>-<stage>". For example, Stage_1003_05_1 shows "3-05".
-        _StageCodeName.text = string.Format("{0}-{1}", ThemeNum.ToString(), PreRmCode.Split('_') [1]);
+        _StageCodeName.text = string.Format("{0}-{1}", ThemeNum.ToString(), CodeBody.Split('_') [1]);
 
         _StageName.text = MyUtil.GetStageName(_StageCode);
 

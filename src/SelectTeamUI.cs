@@ -42,10 +42,10 @@ public class SelectTeamUI : MonoBehaviour
 		// swap.
 		for (int j = 0; j < count; j++)
 		{
-			GameObject gameObject = SimpleScript.MakeObjectWithParent("UI/Lobby/PotalUI/PotalCharSlot", this._CharGrid, false);
-			gameObject.name = (string)UserMgr.Singleton._CharList[j]._CharBaseCode;
-			gameObject.GetComponent<PotalCharSlot>().SetCharBaseCode(j);
-			this._Slotlist.Add(gameObject.transform);
+			GameObject slotObj = SimpleScript.MakeObjectWithParent("UI/Lobby/PotalUI/PotalCharSlot", this._CharGrid, false);
+			slotObj.name = (string)UserMgr.Singleton._CharList[j]._CharBaseCode;
+			slotObj.GetComponent<PotalCharSlot>().SetCharBaseCode(j);
+			this._Slotlist.Add(slotObj.transform);
 		}
 		this._CharGrid.GetComponent<UIGrid>().Reposition();
 		this.MoveSlotList("Move");

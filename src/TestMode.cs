@@ -128,9 +128,9 @@ public class TestMode : MonoBehaviour
 	{
 		// Stage codes are read as "Stage_A_B_C"; the last opened code decides the next one, so the
 		// list must not be empty.
-		string TempCode = (string)UserMgr.Singleton._OpenStageList [UserMgr.Singleton._OpenStageList.Count - 1];
-		int first = int.Parse (TempCode.Split ('_') [1]);
-		int Second = int.Parse (TempCode.Split ('_') [2]);
+		string LastStageCode = (string)UserMgr.Singleton._OpenStageList [UserMgr.Singleton._OpenStageList.Count - 1];
+		int first = int.Parse (LastStageCode.Split ('_') [1]);
+		int Second = int.Parse (LastStageCode.Split ('_') [2]);
 		Second++;
 		// First tries the next stage of the same chapter, e.g. Stage_1001_3_1 gives
 		// Stage_1001_4_1.
@@ -148,8 +148,7 @@ public class TestMode : MonoBehaviour
 				// When neither exists, falls back to the first stage, added only if not already in
 				// the list.
 				string FirstStageCode = "Stage_1001_1_1";
-				bool isTrue = SimpleScript.FindList (UserMgr.Singleton._OpenStageList, FirstStageCode);
-				if (!isTrue) {
+				if (!SimpleScript.FindList (UserMgr.Singleton._OpenStageList, FirstStageCode)) {
 					UserMgr.Singleton._OpenStageList.Add (FirstStageCode);
 				}
 			}

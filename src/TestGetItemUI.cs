@@ -93,9 +93,9 @@ public class TestGetItemUI : MonoBehaviour
 	/// Steps up or down to the next existing code, yielding every 50 numbers. Going up wraps to 1
 	/// at 999999. Going down stops at 1, even if no item exists there.
 	/// </summary>
-	IEnumerator CheckStart(string C)
+	IEnumerator CheckStart(string Direction)
 	{
-		if(C == "UP")
+		if(Direction == "UP")
 		{
 			_CurrentNum ++;
 		}
@@ -116,7 +116,7 @@ public class TestGetItemUI : MonoBehaviour
 
 			if(G2U._Item_DB.GetRow(Check) == null)
 			{
-				if(C == "UP")
+				if(Direction == "UP")
 				{
 					_CurrentNum++;
 

@@ -50,12 +50,12 @@ public class SetNickUI : MonoBehaviour
 	public void TouchCheckCode()
 	{
 		int childCount = this._CodeObj.transform.GetChildCount();
-		string text = string.Empty;
+		string backupCode = string.Empty;
 		for (int i = 0; i < childCount; i++)
 		{
-			text += this._CodeObj.transform.GetChild(i).FindChild("Value").GetComponent<UILabel>().text;
+			backupCode += this._CodeObj.transform.GetChild(i).FindChild("Value").GetComponent<UILabel>().text;
 		}
-		base.StartCoroutine("StartCheckCode", text);
+		base.StartCoroutine("StartCheckCode", backupCode);
 	}
 
 	private IEnumerator StartCheckCode(string BackupCode)
@@ -70,11 +70,11 @@ public class SetNickUI : MonoBehaviour
 		// On a request error nothing is shown; the loading overlay is simply hidden again.
 		if (_CheckCode.error == null)
 		{
-			string text = _CheckCode.text;
-			text = text.Trim();
+			string reply = _CheckCode.text;
+			reply = reply.Trim();
 			// The server answers the literal "none" when the code is unknown; anything else is
 			// treated as zipped user data.
-			if (text.Equals("none"))
+			if (reply.Equals("none"))
 			{
 				MyUtil.ShowAlertWithLocalizeKey(AlertType.Red, "NoCode_01");
 			}
@@ -82,8 +82,8 @@ public class SetNickUI : MonoBehaviour
 			{
 				// Restored data overwrites the local user data and is saved at once, before the
 				// load-done screen appears.
-				text = Zipper.UnzipString(text);
-				UserMgr.Singleton.SetUserDataFromString(text);
+				reply = Zipper.UnzipString(reply);
+				UserMgr.Singleton.SetUserDataFromString(reply);
 				UserMgr.Singleton._CloudSave = false;
 				UserMgr.Singleton.SaveUserData();
 				SimpleScript.MakeObjectWithParent("UI/Lobby/GameLoadDoneUI", MyUtil.GetMainUI());
@@ -96,30 +96,29 @@ public class SetNickUI : MonoBehaviour
 	public void StartCheck()
 	{
 		this._Nick = this._NickLabel.text;
-		string nickStr = this._Nick;
-		string text = string.Empty;
-		char[] array = nickStr.ToCharArray();
+		string filteredNick = string.Empty;
+		char[] array = this._Nick.ToCharArray();
 		for (int i = 0; i < array.Length; i++)
 		{
 			char c = array[i];
 			if (c >= 'a' && c <= 'z')
 			{
-				text += c;
+				filteredNick += c;
 			}
 			else if (c >= 'A' && c <= 'Z')
 			{
-				text += c;
+				filteredNick += c;
 			}
 			else if (c >= '0' && c <= '9')
 			{
-				text += c;
+				filteredNick += c;
 			}
 			else if (c >= '가' && c <= '\uD7AF')
 			{
-				text += c;
+				filteredNick += c;
 			}
 		}
-		this._Nick = text;
+		this._Nick = filteredNick;
 		this._Nick = this._Nick.Replace(" ", string.Empty);
 		// These substring checks run on the filtered nickname, so "Ad min" is caught once its
 		// space is removed.
@@ -160,15 +159,15 @@ public class SetNickUI : MonoBehaviour
 			this._CheckUI.SetActive(true);
 			// The confirmation shows the filtered nickname, which is also what gets sent in
 			// CheckNick.
-			this._CheckUI.transform.FindChild("UI/Nick").GetComponent<UILabel>().text = text;
+			this._CheckUI.transform.FindChild("UI/Nick").GetComponent<UILabel>().text = filteredNick;
 		}
 	}
 
 	private void ShowCloudLoadUI()
 	{
 		// The cloud load button is shown only when the stored login type is exactly "GooglePlay".
-		string @string = PlayerPrefs.GetString("LoginType");
-		if (!@string.Equals("GooglePlay"))
+		string loginType = PlayerPrefs.GetString("LoginType");
+		if (!loginType.Equals("GooglePlay"))
 		{
 			base.transform.FindChild("CloudLoad").gameObject.SetActive(false);
 		}
@@ -211,11 +210,11 @@ public class SetNickUI : MonoBehaviour
 		yield return _www_A;
 		if (_www_A.error == null)
 		{
-			string text = _www_A.text;
-			text = text.Trim();
+			string reply = _www_A.text;
+			reply = reply.Trim();
 			// Any non-empty reply from the check means the nickname is unavailable; an empty reply
 			// means it is free.
-			if (!text.Equals(string.Empty))
+			if (!reply.Equals(string.Empty))
 			{
 				this._Loading.SetActive(false);
 				MyUtil.ShowAlertWithLocalizeKey(AlertType.Red, "No_Nick_01");
@@ -263,10 +262,10 @@ public class SetNickUI : MonoBehaviour
 		}
 		else
 		{
-			GameObject gameObject = SimpleScript.MakeObjectWithParent("UI/SystemAlert_UI", MyUtil.GetMainUI());
-			string localizedText = MyUtil.GetLocalizeTextWithKey("System Massage");
-			string localizedText2 = MyUtil.GetLocalizeTextWithKey("Cloud_02");
-			gameObject.GetComponent<SystemAlertUI>().SetSystemAlert(localizedText, localizedText2);
+			GameObject alertObj = SimpleScript.MakeObjectWithParent("UI/SystemAlert_UI", MyUtil.GetMainUI());
+			string title = MyUtil.GetLocalizeTextWithKey("System Massage");
+			string message = MyUtil.GetLocalizeTextWithKey("Cloud_02");
+			alertObj.GetComponent<SystemAlertUI>().SetSystemAlert(title, message);
 			// The confirmation's DoneMethod event starts the cloud load only when the player
 			// confirms.
 			SystemAlertUI.DoneMethod += new SystemAlertUI.SystemAlertEventHandler(this.StartCloudLoad);

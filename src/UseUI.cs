@@ -33,11 +33,11 @@ public class UseUI : MonoBehaviour
 
 	private void ShowItemSprite()
 	{
-		GameObject gameObject = SimpleScript.MakeObjectWithParent("Item/ItemIcon", this._ItemPos, false);
+		GameObject iconObj = SimpleScript.MakeObjectWithParent("Item/ItemIcon", this._ItemPos, false);
 		// Item data is looked up by unique ID, so the icon reflects this exact instance rather
 		// than a generic item code.
 		ItemData itemDataWithUniqueID = MyUtil.GetItemDataWithUniqueID(this._UniqueID);
-		gameObject.GetComponent<ItemIcon>().SetItemIconWithItemData(MyItemIconType.Sprite, itemDataWithUniqueID);
+		iconObj.GetComponent<ItemIcon>().SetItemIconWithItemData(MyItemIconType.Sprite, itemDataWithUniqueID);
 	}
 
 	private void ShowItemInfo()
@@ -47,8 +47,7 @@ public class UseUI : MonoBehaviour
 
 	private void ShowItemName()
 	{
-		string itemName = MyUtil.GetItemName(this._UniqueID);
-		this._NameLabel.text = itemName;
+		this._NameLabel.text = MyUtil.GetItemName(this._UniqueID);
 	}
 
 	private void ShowItemCount()
@@ -71,13 +70,13 @@ public class UseUI : MonoBehaviour
 		ItemData itemDataWithUniqueID = MyUtil.GetItemDataWithUniqueID(this._UniqueID);
 		// The item table's Etc_Value is the amount granted by coin, cash and key items, truncated
 		// to int.
-		int num = (int)G2U._Item_DB.GetRow(itemDataWithUniqueID._ItemCode)._Etc_Value;
+		int amount = (int)G2U._Item_DB.GetRow(itemDataWithUniqueID._ItemCode)._Etc_Value;
 		if (itemDataWithUniqueID._ItemType == MyItemType.Consume)
 		{
 			if (itemDataWithUniqueID._ItemCode.Equals("Item_000101") || itemDataWithUniqueID._ItemCode.Equals("Item_000102"))
 			{
-				UserMgr.Singleton.AddCoin(num);
-				this.ShowResult("Coin", num);
+				UserMgr.Singleton.AddCoin(amount);
+				this.ShowResult("Coin", amount);
 			}
 			else if (itemDataWithUniqueID._ItemCode.Equals("Item_000201") || itemDataWithUniqueID._ItemCode.Equals("Item_000202"))
 			{
@@ -87,13 +86,13 @@ public class UseUI : MonoBehaviour
 				{
 					return;
 				}
-				UserMgr.Singleton.AddItemToInventory("Item_000510", num);
-				this.ShowResult("Item_000510", num);
+				UserMgr.Singleton.AddItemToInventory("Item_000510", amount);
+				this.ShowResult("Item_000510", amount);
 			}
 			else if (itemDataWithUniqueID._ItemCode.Equals("Item_000301") || itemDataWithUniqueID._ItemCode.Equals("Item_000302"))
 			{
-				UserMgr.Singleton.AddCash(num);
-				this.ShowResult("Cash", num);
+				UserMgr.Singleton.AddCash(amount);
+				this.ShowResult("Cash", amount);
 			}
 			else if (itemDataWithUniqueID._ItemCode.Equals("Item_000401") || itemDataWithUniqueID._ItemCode.Equals("Item_000402") || itemDataWithUniqueID._ItemCode.Equals("Item_000403"))
 			{
@@ -109,10 +108,10 @@ public class UseUI : MonoBehaviour
 				{
 					return;
 				}
-				// Range(0, 30) yields 0..29, so num2 is 1..30 and the range passed on is
+				// Range(0, 30) yields 0..29, so percent is 1..30 and the range passed on is
 				// 0.01..0.30.
-				int num2 = UnityEngine.Random.Range(0, 30) + 1;
-				this.OpenItemBoxTypeAA(itemDataWithUniqueID._ItemCode, (float)num2 * 0.01f);
+				int percent = UnityEngine.Random.Range(0, 30) + 1;
+				this.OpenItemBoxTypeAA(itemDataWithUniqueID._ItemCode, (float)percent * 0.01f);
 			}
 		}
 		// Every path that reaches this point consumes the item, including consume codes that match
@@ -132,8 +131,7 @@ public class UseUI : MonoBehaviour
 	private bool CheckInventoryEmptySlot()
 	{
 		// Zero or negative means no free slot.
-		int inventoryEmptySlot = MyUtil.GetInventoryEmptySlot();
-		if (inventoryEmptySlot <= 0)
+		if (MyUtil.GetInventoryEmptySlot() <= 0)
 		{
 			MyUtil.ShowAlertWithLocalizeKey(AlertType.Red, "NoInven_01", new object[0]);
 			return false;
@@ -143,10 +141,10 @@ public class UseUI : MonoBehaviour
 
 	private void OpenItemBoxTypeA(string ItemCode)
 	{
-		string textWithKey = G2U._Item_DB.GetRow(ItemCode)._Name_SpriteName;
+		string gachaCode = G2U._Item_DB.GetRow(ItemCode)._Name_SpriteName;
 		// The box's sprite-name column is used as the gacha table key; only the first drawn code
 		// is used.
-		List<string> itemListRandomBox = MyUtil.RunMyGacha(textWithKey, 1);
+		List<string> itemListRandomBox = MyUtil.RunMyGacha(gachaCode, 1);
 		ItemData itemData = MyUtil.MakeNewItemData(itemListRandomBox[0], (float)MyUtil.GetMakeItemNormalRange());
 		UserMgr.Singleton.AddItemToInventory(itemData, 1);
 		this.ShowResult(itemData);
@@ -154,8 +152,8 @@ public class UseUI : MonoBehaviour
 
 	private void OpenItemBoxTypeAA(string ItemCode, float Range)
 	{
-		string textWithKey = G2U._Item_DB.GetRow(ItemCode)._Name_SpriteName;
-		List<string> itemListRandomBox = MyUtil.RunMyGacha(textWithKey, 1);
+		string gachaCode = G2U._Item_DB.GetRow(ItemCode)._Name_SpriteName;
+		List<string> itemListRandomBox = MyUtil.RunMyGacha(gachaCode, 1);
 		ItemData itemData = MyUtil.MakeNewItemData(itemListRandomBox[0], Range);
 		UserMgr.Singleton.AddItemToInventory(itemData, 1);
 		this.ShowResult(itemData);
@@ -163,20 +161,20 @@ public class UseUI : MonoBehaviour
 
 	private void OpenItemBoxtTypeB(string ItemCode)
 	{
-		string textWithKey = G2U._Item_DB.GetRow(ItemCode)._Name_SpriteName;
-		List<string> itemListRandomBox = MyUtil.RunMyGacha(textWithKey, 1);
+		string gachaCode = G2U._Item_DB.GetRow(ItemCode)._Name_SpriteName;
+		List<string> itemListRandomBox = MyUtil.RunMyGacha(gachaCode, 1);
 		// Gacha entries here take the form "code(range)": the part before '(' is the item code and
 		// the part inside the brackets is the count range.
 		string itemCode = itemListRandomBox[0].Split(new char[]
 		{
 			'('
 		})[0];
-		string text = itemListRandomBox[0].Split(new char[]
+		string countRange = itemListRandomBox[0].Split(new char[]
 		{
 			'('
 		})[1];
-		text = text.Replace(")", string.Empty);
-		int count = SimpleScript.RangeConvertToInt(text);
+		countRange = countRange.Replace(")", string.Empty);
+		int count = SimpleScript.RangeConvertToInt(countRange);
 		ItemData itemData = MyUtil.MakeNewItemData(itemCode, (float)MyUtil.GetMakeItemNormalRange());
 		UserMgr.Singleton.AddItemToInventory(itemData, count);
 		this.ShowResult(itemData);
@@ -184,21 +182,21 @@ public class UseUI : MonoBehaviour
 
 	private void ShowResult(string sender, int Count)
 	{
-		GameObject gameObject = SimpleScript.MakeObjectWithParent("UI/Lobby/GetItemUI", MyUtil.GetMainUI(), false);
+		GameObject getItemUIObj = SimpleScript.MakeObjectWithParent("UI/Lobby/GetItemUI", MyUtil.GetMainUI(), false);
 		// "Cash" and "Coin" are currency names; any other sender is treated as an item code.
 		if (sender.Equals("Cash") || sender.Equals("Coin"))
 		{
-			gameObject.GetComponent<GetItemUI>().SetCashAndCoin(sender, Count);
+			getItemUIObj.GetComponent<GetItemUI>().SetCashAndCoin(sender, Count);
 		}
 		else
 		{
-			gameObject.GetComponent<GetItemUI>().SetItemCode(sender, Count);
+			getItemUIObj.GetComponent<GetItemUI>().SetItemCode(sender, Count);
 		}
 	}
 
 	private void ShowResult(ItemData ResultItemData)
 	{
-		GameObject gameObject = SimpleScript.MakeObjectWithParent("UI/Lobby/GetItemUI", MyUtil.GetMainUI(), false);
-		gameObject.GetComponent<GetItemUI>().SetItemData(ResultItemData);
+		GameObject getItemUIObj = SimpleScript.MakeObjectWithParent("UI/Lobby/GetItemUI", MyUtil.GetMainUI(), false);
+		getItemUIObj.GetComponent<GetItemUI>().SetItemData(ResultItemData);
 	}
 }

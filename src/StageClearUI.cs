@@ -50,8 +50,7 @@ public class StageClearUI : MonoBehaviour
 
 	private void Start()
 	{
-		var instance = Singleton<GooglePlayManager>.Instance;
-		instance.UnlockAchievementById("CgkIpYao-NQGEAIQBA");
+		Singleton<GooglePlayManager>.Instance.UnlockAchievementById("CgkIpYao-NQGEAIQBA");
 		NextMapMgr._LoadingOn = true;
 		Time.timeScale = 1f;
 		this.HoldAllMonster();
@@ -99,9 +98,9 @@ public class StageClearUI : MonoBehaviour
 			this._DungeonRewardUI.SetActive(true);
 			if (MainSceneMgr._LoopDungeonIndex != -1)
 			{
-				Transform transform = this._DungeonRewardUI.transform.FindChild("LoopPlay");
-				transform.GetComponent<UISprite>().alpha = 0.5f;
-				transform.GetComponent<UIButton>().enabled = false;
+				Transform loopPlayBtn = this._DungeonRewardUI.transform.FindChild("LoopPlay");
+				loopPlayBtn.GetComponent<UISprite>().alpha = 0.5f;
+				loopPlayBtn.GetComponent<UIButton>().enabled = false;
 			}
 			MyUtil.AddAchievementValue("Achievement_04");
 			this.GetDungeonSpecialReward();
@@ -149,12 +148,12 @@ public class StageClearUI : MonoBehaviour
 	private IEnumerator GetThemeBestChar()
 	{
 		this._InfinityUI.transform.FindChild("Loading").gameObject.SetActive(true);
-		string text = (string)MainSceneMgr._StageData._StageCodeList[0];
-		int num = int.Parse(text.Split(new char[]
+		string stageCode = MainSceneMgr._StageData._StageCodeList[0];
+		int themeNum = int.Parse(stageCode.Split(new char[]
 		{
 			'_'
 		})[1]);
-		string url = "https://game-data.example/IB/TXT/Theme_" + num.ToString() + "_BestChar_" + MyUtil.GetCountryCode() + ".txt";
+		string url = "https://game-data.example/IB/TXT/Theme_" + themeNum.ToString() + "_BestChar_" + MyUtil.GetCountryCode() + ".txt";
 		WWW www = new WWW(url);
 		yield return www;
 		if (www.error == null)
@@ -165,8 +164,8 @@ public class StageClearUI : MonoBehaviour
 			}
 			else
 			{
-				string jsonString = www.text.Trim();
-				MyThemeBestCharData myThemeBestCharData = JsonReader.Deserialize<MyThemeBestCharData>(Zipper.UnzipString(jsonString));
+				string zippedText = www.text.Trim();
+				MyThemeBestCharData myThemeBestCharData = JsonReader.Deserialize<MyThemeBestCharData>(Zipper.UnzipString(zippedText));
 				if (myThemeBestCharData._PotalNum >= MainSceneMgr._StageData._InfinityStageIndex)
 				{
 					this._InfinityUI.transform.FindChild("Loading").gameObject.SetActive(false);
@@ -197,8 +196,8 @@ public class StageClearUI : MonoBehaviour
 			_MyData._EquipItemCode.Add(itemCode);
 		}
 		_MyData._UniquePoint = MyUtil.GetCurrentCharDataUniquePoint();
-		string text = (string)MainSceneMgr._StageData._StageCodeList[0];
-		int _Theme = int.Parse(text.Split(new char[]
+		string stageCode = MainSceneMgr._StageData._StageCodeList[0];
+		int _Theme = int.Parse(stageCode.Split(new char[]
 		{
 			'_'
 		})[1]);
@@ -236,22 +235,22 @@ public class StageClearUI : MonoBehaviour
 		int floor = MainSceneMgr._StageData._Floor;
 		string dungeonDBCode = MyUtil.GetDungeonDBCode(floor);
 		int specialReward = G2U._Dungeon_DB.GetRow(dungeonDBCode)._Special_Reward;
-		ObscuredString[] array = new ObscuredString[]
+		ObscuredString[] sandCodes = new ObscuredString[]
 		{
 			"Item_000060",
 			"Item_000061"
 		};
-		ObscuredString itemCode = array[UnityEngine.Random.Range(0, array.Length)];
-		GameObject gameObject = this._DungeonRewardUI.transform.FindChild("RewardSand/Slot").gameObject;
+		ObscuredString itemCode = sandCodes[UnityEngine.Random.Range(0, sandCodes.Length)];
+		GameObject slotObj = this._DungeonRewardUI.transform.FindChild("RewardSand/Slot").gameObject;
 		ItemData itemData = UserMgr.Singleton.AddItemToInventory((string)itemCode, specialReward);
 		if (itemData == null)
 		{
 			return;
 		}
-		GameObject gameObject2 = SimpleScript.MakeObjectWithParent("Item/Itemicon", gameObject);
-		gameObject2.GetComponent<ItemIcon>().SetItemIconWithItemData(MyItemIconType.SpriteWithCount, itemData, specialReward);
-		UILabel component = this._DungeonRewardUI.transform.FindChild("RewardSand/Name").GetComponent<UILabel>();
-		component.text = MyUtil.GetItemName(itemData);
+		GameObject iconObj = SimpleScript.MakeObjectWithParent("Item/Itemicon", slotObj);
+		iconObj.GetComponent<ItemIcon>().SetItemIconWithItemData(MyItemIconType.SpriteWithCount, itemData, specialReward);
+		UILabel nameLabel = this._DungeonRewardUI.transform.FindChild("RewardSand/Name").GetComponent<UILabel>();
+		nameLabel.text = MyUtil.GetItemName(itemData);
 	}
 
 	private IEnumerator GetDungeonReward()
@@ -325,13 +324,13 @@ public class StageClearUI : MonoBehaviour
 
 	private void DungeonClear()
 	{
-		int num = (int)MainSceneMgr._StageData._Floor / MyUtil.GetConfigDB()._BossDungeonFloor - 1;
-		UserMgr.Singleton._ClearDungeonFloorIndex[num]._Floor = false;
-		UserMgr.Singleton._ClearDungeonFloorIndex[num]._EvilFloor = false;
-		if (num == UserMgr.Singleton._ClearDungeonFloorIndex.Count - 1)
+		int floorIndex = (int)MainSceneMgr._StageData._Floor / MyUtil.GetConfigDB()._BossDungeonFloor - 1;
+		UserMgr.Singleton._ClearDungeonFloorIndex[floorIndex]._Floor = false;
+		UserMgr.Singleton._ClearDungeonFloorIndex[floorIndex]._EvilFloor = false;
+		if (floorIndex == UserMgr.Singleton._ClearDungeonFloorIndex.Count - 1)
 		{
 			UserMgr.Singleton._ClearDungeonFloorIndex.Add(new MyDungeonData());
-			Manager.Client.SendEventHit("DungeonClear", num * MyUtil.GetConfigDB()._BossDungeonFloor + "F", string.Empty, 1, false);
+			Manager.Client.SendEventHit("DungeonClear", floorIndex * MyUtil.GetConfigDB()._BossDungeonFloor + "F", string.Empty, 1, false);
 		}
 		ActionAlarm.Singleton.SetActionAlarm(ActionAlarmType.Dungeon, MainSceneMgr._StageData._Floor.ToString("n0"));
 		UserMgr.Singleton.SaveUserData();
@@ -339,35 +338,35 @@ public class StageClearUI : MonoBehaviour
 
 	private void GetDeliveryReward()
 	{
-		UILabel component = this._DeliveryRewardUI.transform.FindChild("GetCoin").GetComponent<UILabel>();
-		UILabel component2 = this._DeliveryRewardUI.transform.FindChild("GetKey").GetComponent<UILabel>();
+		UILabel coinLabel = this._DeliveryRewardUI.transform.FindChild("GetCoin").GetComponent<UILabel>();
+		UILabel keyLabel = this._DeliveryRewardUI.transform.FindChild("GetKey").GetComponent<UILabel>();
 		UserMgr.Singleton.AddCoin((int)MainSceneMgr._StageData._DeliveryData._RewardCoin);
 		UserMgr.Singleton.AddKey((int)MainSceneMgr._StageData._DeliveryData._RewardKey);
 		MainSceneMgr._StageData._DeliveryData._Clear = true;
 		MainSceneMgr._StageData._DeliveryData._Accept = false;
-		component.text = MainSceneMgr._StageData._DeliveryData._RewardCoin.ToString("n0");
-		component2.text = MainSceneMgr._StageData._DeliveryData._RewardKey.ToString("n0");
+		coinLabel.text = MainSceneMgr._StageData._DeliveryData._RewardCoin.ToString("n0");
+		keyLabel.text = MainSceneMgr._StageData._DeliveryData._RewardKey.ToString("n0");
 	}
 
 	private void MakePlayer()
 	{
 		CharData currentCharData = MyUtil.GetCurrentCharData();
 		string charCode = currentCharData.GetCharCode();
-		GameObject gameObject = SimpleScript.MakeObjectWithParent("Character/MyChar/" + charCode, this._PlayerSlot);
-		Player component = gameObject.GetComponent<Player>();
-		component.SetCharDataWithCharType(currentCharData, MyCharType.Player);
-		component.SetJustSprite();
-		component._AtkStop = true;
-		gameObject.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-		gameObject.transform.localPosition = Vector3.zero;
+		GameObject playerObj = SimpleScript.MakeObjectWithParent("Character/MyChar/" + charCode, this._PlayerSlot);
+		Player player = playerObj.GetComponent<Player>();
+		player.SetCharDataWithCharType(currentCharData, MyCharType.Player);
+		player.SetJustSprite();
+		player._AtkStop = true;
+		playerObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+		playerObj.transform.localPosition = Vector3.zero;
 	}
 
 	private void MakeHero()
 	{
-		string text = MainSceneMgr._StageData._DeliveryData._HeroList[0];
+		string heroCode = MainSceneMgr._StageData._DeliveryData._HeroList[0];
 		GameObject gameObject = SimpleScript.MakeObjectWithParent("Character/Hero/Hero_01", this._HeroSlot);
 		gameObject.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-		gameObject.GetComponent<Hero>().SetHeroSprtie(text);
+		gameObject.GetComponent<Hero>().SetHeroSprtie(heroCode);
 		gameObject.GetComponent<Hero>().SetJustSprite();
 		this.ShowHeroTalk();
 	}
@@ -377,9 +376,9 @@ public class StageClearUI : MonoBehaviour
 		this._PlayerTalk.SetActive(true);
 		if (MyStageMode == StageMode.Adventure)
 		{
-			int num = UnityEngine.Random.Range(0, 5) + 1;
-			string text = "StageClear_Player_Adventure_Talk_" + num.ToString();
-			this._PlayerTalk.GetComponentInChildren<UILabel>().text = MyUtil.GetLocalizeTextWithKey("TalkDB/" + text);
+			int talkIndex = UnityEngine.Random.Range(0, 5) + 1;
+			string talkKey = "StageClear_Player_Adventure_Talk_" + talkIndex.ToString();
+			this._PlayerTalk.GetComponentInChildren<UILabel>().text = MyUtil.GetLocalizeTextWithKey("TalkDB/" + talkKey);
 		}
 		else if (MyStageMode == StageMode.Delivery)
 		{
@@ -392,29 +391,29 @@ public class StageClearUI : MonoBehaviour
 	private void ShowHeroTalk()
 	{
 		this._HeroTalk.SetActive(true);
-		int num = UnityEngine.Random.Range(0, 5) + 1;
-		string text = "StageClear_Hero_Talk_" + num.ToString();
-		this._HeroTalk.GetComponentInChildren<UILabel>().text = MyUtil.GetLocalizeTextWithKey("TalkDB/" + text);
+		int talkIndex = UnityEngine.Random.Range(0, 5) + 1;
+		string talkKey = "StageClear_Hero_Talk_" + talkIndex.ToString();
+		this._HeroTalk.GetComponentInChildren<UILabel>().text = MyUtil.GetLocalizeTextWithKey("TalkDB/" + talkKey);
 	}
 
 	private void ShowGetItemList(GameObject RewardUI)
 	{
-		GameObject gameObject = RewardUI.transform.FindChild("FindItemList/Grid").gameObject;
+		GameObject grid = RewardUI.transform.FindChild("FindItemList/Grid").gameObject;
 		for (int i = 0; i < MainSceneMgr._GetItemList.Count; i++)
 		{
 			ItemData itemData = MainSceneMgr._GetItemList[i];
-			GameObject gameObject2 = SimpleScript.MakeObjectWithParent("UI/MainScene/GetItemSlot", gameObject);
-			gameObject2.GetComponent<GetItemSlot>().SetItemData(itemData);
+			GameObject slotObj = SimpleScript.MakeObjectWithParent("UI/MainScene/GetItemSlot", grid);
+			slotObj.GetComponent<GetItemSlot>().SetItemData(itemData);
 		}
-		gameObject.GetComponent<UIGrid>().Reposition();
-		GameObject gameObject3 = RewardUI.transform.FindChild("NoGetItemInfo").gameObject;
+		grid.GetComponent<UIGrid>().Reposition();
+		GameObject noItemInfo = RewardUI.transform.FindChild("NoGetItemInfo").gameObject;
 		if (MainSceneMgr._GetItemList.Count == 0)
 		{
-			gameObject3.SetActive(true);
+			noItemInfo.SetActive(true);
 		}
 		else
 		{
-			gameObject3.SetActive(false);
+			noItemInfo.SetActive(false);
 		}
 		this._ItemListRewardUI = RewardUI;
 		base.StartCoroutine("ItemListOn");
@@ -438,9 +437,9 @@ public class StageClearUI : MonoBehaviour
 		this._PlayTimeLabel.text = SimpleScript.ConvertToTime(MainSceneMgr._PlayTime);
 		this._GetCoinLabel.text = ((int)MainSceneMgr._StageData._RewardCoin + MainSceneMgr._GetCoin).ToString("n0");
 		UserMgr.Singleton.AddCoin(MainSceneMgr._StageData._RewardCoin);
-		int num = MainSceneMgr._StageData._RewardExp;
-		this._GetExpLabel.text = num.ToString("n0");
-		if (UserMgr.Singleton.AddExp(num))
+		int rewardExp = MainSceneMgr._StageData._RewardExp;
+		this._GetExpLabel.text = rewardExp.ToString("n0");
+		if (UserMgr.Singleton.AddExp(rewardExp))
 		{
 			base.StartCoroutine("ShowLevelUI");
 			this._LevelUpEffect.SetActive(true);
@@ -470,45 +469,45 @@ public class StageClearUI : MonoBehaviour
 
 	private void AddInfinityStageIndex()
 	{
-		string text = (string)MainSceneMgr._StageData._StageCodeList[0];
-		int num = int.Parse(text.Split(new char[]
+		string stageCode = MainSceneMgr._StageData._StageCodeList[0];
+		int themeNum = int.Parse(stageCode.Split(new char[]
 		{
 			'_'
 		})[1]);
-		UserMgr.Singleton._ClearInfinityStageIndex[num - 1]++;
-		ActionAlarm.Singleton.SetActionAlarm(ActionAlarmType.PotalClear, num.ToString() + "@" + ((int)UserMgr.Singleton._ClearInfinityStageIndex[num - 1] - 1).ToString("n0"));
+		UserMgr.Singleton._ClearInfinityStageIndex[themeNum - 1]++;
+		ActionAlarm.Singleton.SetActionAlarm(ActionAlarmType.PotalClear, themeNum.ToString() + "@" + ((int)UserMgr.Singleton._ClearInfinityStageIndex[themeNum - 1] - 1).ToString("n0"));
 	}
 
 	private void AddClearStageCode()
 	{
-		string text = (string)MainSceneMgr._StageData._StageCodeList[0];
-		string text2 = MyUtil.GetNextStageCode(text);
-		int num = int.Parse(text.Split(new char[]
+		string stageCode = MainSceneMgr._StageData._StageCodeList[0];
+		string nextStageCode = MyUtil.GetNextStageCode(stageCode);
+		int themeNum = int.Parse(stageCode.Split(new char[]
 		{
 			'_'
 		})[1]);
-		int num2 = int.Parse(text.Split(new char[]
+		int stageNum = int.Parse(stageCode.Split(new char[]
 		{
 			'_'
 		})[2]);
-		if (!SimpleScript.FindList<ObscuredString>(UserMgr.Singleton._OpenStageList, text2))
+		if (!SimpleScript.FindList<ObscuredString>(UserMgr.Singleton._OpenStageList, nextStageCode))
 		{
-			Manager.Client.SendEventHit("StageClear", text2, string.Empty, 1, false);
-			if (G2U._Stage_DB.GetRow(text2) != null)
+			Manager.Client.SendEventHit("StageClear", nextStageCode, string.Empty, 1, false);
+			if (G2U._Stage_DB.GetRow(nextStageCode) != null)
 			{
-				UserMgr.Singleton._OpenStageList.Add(text2);
-				UserMgr.Singleton._NewStageCode = text2;
+				UserMgr.Singleton._OpenStageList.Add(nextStageCode);
+				UserMgr.Singleton._NewStageCode = nextStageCode;
 			}
 			else
 			{
 				MyUtil.ShowAlertWithLocalizeKey("NoStage_01");
 				UserMgr.Singleton._NewStageCode = "none";
 			}
-			if (num < 1000 && num2 == 10)
+			if (themeNum < 1000 && stageNum == 10)
 			{
 				MyUtil.AddEventCode("Clear_" + MainSceneMgr._StageData._StageCodeList[0]);
-				string localizeTextWithKey = MyUtil.GetLocalizeTextWithKey("Theme_" + num.ToString());
-				MyUtil.ShowAlertWithLocalizeKey(AlertType.Normal, "New_InfinityPotal_01", localizeTextWithKey);
+				string themeName = MyUtil.GetLocalizeTextWithKey("Theme_" + themeNum.ToString());
+				MyUtil.ShowAlertWithLocalizeKey(AlertType.Normal, "New_InfinityPotal_01", themeName);
 			}
 			this.GetStageClearReward();
 		}
@@ -516,23 +515,23 @@ public class StageClearUI : MonoBehaviour
 
 	private void GetStageClearReward()
 	{
-		string text = (string)MainSceneMgr._StageData._StageCodeList[0];
-		string text2 = G2U._Stage_DB.GetRow(text)._Clear_Reward;
-		if (text2.Equals(string.Empty))
+		string stageCode = MainSceneMgr._StageData._StageCodeList[0];
+		string clearReward = G2U._Stage_DB.GetRow(stageCode)._Clear_Reward;
+		if (clearReward.Equals(string.Empty))
 		{
 			return;
 		}
-		text2 = text2.Replace(")", string.Empty);
-		string itemCode = text2.Split(new char[]
+		clearReward = clearReward.Replace(")", string.Empty);
+		string itemCode = clearReward.Split(new char[]
 		{
 			'('
 		})[0];
-		int num = int.Parse(text2.Split(new char[]
+		int count = int.Parse(clearReward.Split(new char[]
 		{
 			'('
 		})[1]);
 		GameObject gameObject = SimpleScript.MakeObjectWithParent("UI/MainScene/StageClearRewardUI", MyUtil.GetMainUI());
-		gameObject.GetComponent<StageClearRewardUI>().SetItemCodeWithCount(itemCode, num);
+		gameObject.GetComponent<StageClearRewardUI>().SetItemCodeWithCount(itemCode, count);
 	}
 
 	private void OpenHardStageCode()
@@ -591,7 +590,7 @@ public class StageClearUI : MonoBehaviour
 		this._DungeonRewardUI.transform.FindChild("LoopPlay").gameObject.SetActive(false);
 		GameObject _WaitLoopPlayObj = this._DungeonRewardUI.transform.FindChild("WaitLoopPlay").gameObject;
 		_WaitLoopPlayObj.SetActive(true);
-		UIProgressBar _UIP = _WaitLoopPlayObj.transform.FindChild("Progress").GetComponent<UIProgressBar>();
+		UIProgressBar _ProgressBar = _WaitLoopPlayObj.transform.FindChild("Progress").GetComponent<UIProgressBar>();
 		UILabel _TimeLabel = _WaitLoopPlayObj.transform.FindChild("Time").GetComponent<UILabel>();
 		float _MaxTime = 5f;
 		float _Time = _MaxTime;
@@ -601,7 +600,7 @@ public class StageClearUI : MonoBehaviour
 			{
 				break;
 			}
-			_UIP.value = (_MaxTime - _Time) / _MaxTime;
+			_ProgressBar.value = (_MaxTime - _Time) / _MaxTime;
 			yield return null;
 			_Time -= Time.deltaTime;
 			_TimeLabel.text = _Time.ToString("0.0");
@@ -612,16 +611,16 @@ public class StageClearUI : MonoBehaviour
 
     private void StartLoopDungeonPlay()
     {
-        int num = MainSceneMgr._StageData._Floor / MyUtil.GetConfigDB()._BossDungeonFloor - 1;
-        num++;
-        if (!UserMgr.Singleton._ClearDungeonFloorIndex[num]._Floor)
+        int floorIndex = MainSceneMgr._StageData._Floor / MyUtil.GetConfigDB()._BossDungeonFloor - 1;
+        floorIndex++;
+        if (!UserMgr.Singleton._ClearDungeonFloorIndex[floorIndex]._Floor)
         {
             MainSceneMgr._LoopDungeonIndex = -1;
             MyUtil.ShowAlertWithLocalizeKey(AlertType.Red, "No_Dungeon_02");
         }
         else
         {
-            MainSceneMgr._LoopDungeonIndex = num;
+            MainSceneMgr._LoopDungeonIndex = floorIndex;
             int itemCountFromInventory = MyUtil.GetItemCountFromInventory("Item_000500");
             if (itemCountFromInventory < MyUtil.GetConfigDB()._CostDungeonKey)
             {
@@ -635,7 +634,7 @@ public class StageClearUI : MonoBehaviour
                 MainSceneMgr._GetCoin = 0;
                 MainSceneMgr._GetItemList.Clear();
                 MainSceneMgr._StageData.Clear();
-                MainSceneMgr._StageData = MyUtil.GetNewDungeonStageData(num);
+                MainSceneMgr._StageData = MyUtil.GetNewDungeonStageData(floorIndex);
                 for (int i = 0; i < UserMgr.Singleton._CharList.Count; i++)
                 {
                     MyUtil.AutoEquipPotion(i);
@@ -658,7 +657,7 @@ public class StageClearUI : MonoBehaviour
 		_WaitLoopAdventure.SetActive(true);
 		float _MaxTime = 5f;
 		float _Time = _MaxTime;
-		UIProgressBar _UIP = _WaitLoopAdventure.transform.FindChild("Progress").GetComponent<UIProgressBar>();
+		UIProgressBar _ProgressBar = _WaitLoopAdventure.transform.FindChild("Progress").GetComponent<UIProgressBar>();
 		UILabel _TimeLabel = _WaitLoopAdventure.transform.FindChild("Time").GetComponent<UILabel>();
 		UILabel _LateCountLabel = _WaitLoopAdventure.transform.FindChild("Late").GetComponent<UILabel>();
 		if (MainSceneMgr._LoopAdventure == 0)
@@ -674,7 +673,7 @@ public class StageClearUI : MonoBehaviour
 			{
 				break;
 			}
-			_UIP.value = (_MaxTime - _Time) / _MaxTime;
+			_ProgressBar.value = (_MaxTime - _Time) / _MaxTime;
 			yield return null;
 			_Time -= Time.deltaTime;
 			_TimeLabel.text = _Time.ToString("0.0");

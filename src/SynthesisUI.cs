@@ -70,7 +70,7 @@ public class SynthesisUI : MonoBehaviour {
             InventoryData obj = UserMgr.Singleton._Inventory[i];
             // Only crystals are listed; one slot and one shadow slot are created per crystal stack
             // so the two grids stay the same length.
-            MyItemType type = (MyItemType)obj._ItemData._ItemType;
+            MyItemType type = obj._ItemData._ItemType;
 
             if (type == MyItemType.Crystal)
             {
@@ -289,8 +289,7 @@ public class SynthesisUI : MonoBehaviour {
     /// second part of "23" gives level 3.
     /// </summary>
     int GetCrystalLv(string ItemCode) {
-        int lv = int.Parse(ItemCode.Split('_')[1]) % 10;
-        return lv;
+        return int.Parse(ItemCode.Split('_')[1]) % 10;
     }
 
     IEnumerator StartSynthesisEvent() {

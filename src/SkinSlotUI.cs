@@ -171,16 +171,14 @@ public class SkinSlotUI : MyClass {
     // currency can differ from the price SetPrice displayed.
     if(_CoinPrice != 0)	{
       // Buying stops without a purchase when the subtraction reports false.
-      bool _IsCoin = UserMgr.Singleton.SubCoin(_CoinPrice);
-      if(_IsCoin == false)	{
+      if(UserMgr.Singleton.SubCoin(_CoinPrice) == false)	{
         return;
       }
       
       BuySkin();
     }
     else	{
-      bool _IsCash = UserMgr.Singleton.SubCash(_CashPrice);
-      if(_IsCash == false)	{
+      if(UserMgr.Singleton.SubCash(_CashPrice) == false)	{
         return;
       }
       

@@ -51,7 +51,7 @@ public class SkillParent:MonoBehaviour
 
     void OnEnable()
     {
-        AllSkilObjHide();
+        AllSkillObjHide();
 
         StartCoroutine("OnSkillMark");
     }
@@ -61,7 +61,7 @@ public class SkillParent:MonoBehaviour
         SetRandomRotate();
     }
 
-    void AllSkilObjHide()
+    void AllSkillObjHide()
     {
         for (int i = 0; i < _SkillObjList.Length; i++)
         {

@@ -116,7 +116,7 @@ public class Skill_ObjectOn : MyClass
     {
         //자동 타겟이 설정되어있으면 타겟의 좌표로 이동한다.
         CheckAutoTarget();
-        CheckLoaclAngle();
+        CheckLocalAngle();
         StartCoroutine("StartSkill");
 
         //일정 시간 후 삭제
@@ -144,7 +144,7 @@ public class Skill_ObjectOn : MyClass
     //=========================================
     //나의 각도를 시전자에 맞춘다..
     //=========================================
-    private void CheckLoaclAngle()
+    private void CheckLocalAngle()
     {
         if (_LocalAngle && _Shooter != null)
         {

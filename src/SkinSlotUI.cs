@@ -61,7 +61,7 @@ public class SkinSlotUI : MyClass {
     
     SetSkinPassive();
     
-    ShowSKinInfo();
+    ShowSkinInfo();
     ShowSkinPassiveInfo();
     
     ShowButton();
@@ -206,7 +206,7 @@ public class SkinSlotUI : MyClass {
 	MyUtil.GetMainUI().GetComponentInChildren<MyCharUI>().ReloadMyCharUI();
   }
   
-  void ShowSKinInfo()	{
+  void ShowSkinInfo()	{
     
     _CharSprite.spriteName = _SkinCode;
     

@@ -14,7 +14,7 @@ public class StageItem : JumpMoveItem {
 	bool _GetItem;
 	public GameObject _Obj;
 	
-	Unit _EatterUnit;
+	Unit _EaterUnit;
 	
 	// Use this for initialization
 	void Start () {
@@ -74,7 +74,7 @@ public class StageItem : JumpMoveItem {
 			return;
 		
 		Unit _TargetUnit = sender.GetComponent<BodyCollider>().GetUnitComponent();
-		_EatterUnit = _TargetUnit;
+		_EaterUnit = _TargetUnit;
 		
 		if(_TargetUnit._Type != MyCharType.MyChar && _TargetUnit._Type != MyCharType.Pet)
 			return;
@@ -104,7 +104,7 @@ public class StageItem : JumpMoveItem {
 			FindItemUI _FindItemUI = _FindItemUIObj.GetComponent<FindItemUI>();
 			_FindItemUI.SetItemData(ItemData);
 			SetWorldPostionToUIScreenScript _SetWorldPostionToUIScreenScript = _FindItemUIObj.GetComponent<SetWorldPostionToUIScreenScript>();
-			_SetWorldPostionToUIScreenScript.SetTarget(_EatterUnit._gameObject);
+			_SetWorldPostionToUIScreenScript.SetTarget(_EaterUnit._gameObject);
 			
 			MainUIMgr.Singleton.ShowLog(MyLogType.GetItem, MyUtil.GetLocalizeTextWithKey("GetItem_01"));
 		

@@ -159,7 +159,7 @@ public class UseUI : MonoBehaviour
 		this.ShowResult(itemData);
 	}
 
-	private void OpenItemBoxtTypeB(string ItemCode)
+	private void OpenItemBoxTypeB(string ItemCode)
 	{
 		string gachaCode = G2U._Item_DB.GetRow(ItemCode)._Name_SpriteName;
 		List<string> itemListRandomBox = MyUtil.RunMyGacha(gachaCode, 1);

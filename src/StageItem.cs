@@ -103,8 +103,7 @@ public class StageItem : JumpMoveItem {
 			GameObject _FindItemUIObj = SimpleScript.MakeObjectWithParent("UI/MainScene/FindItemUI", MainUIMgr.Singleton._EffectUI);
 			FindItemUI _FindItemUI = _FindItemUIObj.GetComponent<FindItemUI>();
 			_FindItemUI.SetItemData(ItemData);
-			SetWorldPostionToUIScreenScript _SetWorldPostionToUIScreenScript = _FindItemUIObj.GetComponent<SetWorldPostionToUIScreenScript>();
-			_SetWorldPostionToUIScreenScript.SetTarget(_EaterUnit._gameObject);
+			_FindItemUIObj.GetComponent<SetWorldPostionToUIScreenScript>().SetTarget(_EaterUnit._gameObject);
 			
 			MainUIMgr.Singleton.ShowLog(MyLogType.GetItem, MyUtil.GetLocalizeTextWithKey("GetItem_01"));
 		

@@ -94,7 +94,7 @@ public class SkillParent:MonoBehaviour
 
         // The loop also waits after the last piece. With 4 pieces, _RandomSkillOn 0.5 and
         // _HideTime 1, the skill hides 2 + 2 + 1 = 5 seconds after enabling.
-        yield return new WaitForSeconds(2.0f + _HideTime);
+        yield return new WaitForSeconds(_MarkSpriteHideTime + _HideTime);
 
         this.gameObject.SetActive(false);
 

@@ -93,8 +93,7 @@ public class ItemListUI : MyClass{
         // Only gear equipping reloads the character screen, which must be a parent in that mode.
         if(_Type == ItemListUIType.EquipItem)
         {
-            MyCharUI _MyCharUI01 = _gameObject.GetComponentInParent<MyCharUI>();
-            _MyCharUI01.ReloadMyCharUI();
+            _gameObject.GetComponentInParent<MyCharUI>().ReloadMyCharUI();
         }
         _gameObject.SetActive(false);
     }
@@ -104,7 +103,7 @@ public class ItemListUI : MyClass{
 	public void ShowItemList(MyItemType ItemType)
 	{
 
-        ((UIScrollView)_ItemGrid.GetComponentInParent<UIScrollView>()).ResetPosition();
+        _ItemGrid.GetComponentInParent<UIScrollView>().ResetPosition();
 
         _SelectItemIcon.SetActive(false);
         _SelectItem = null;
@@ -233,12 +232,12 @@ public class ItemListUI : MyClass{
         }
     }
 
-    public void TouchItemIcon(GameObject ItemIcon)
+    public void TouchItemIcon(GameObject Slot)
     {
-        ShowDetailUI(ItemIcon.GetComponentInChildren<ItemIcon>()._ItemData);
+        ShowDetailUI(Slot.GetComponentInChildren<ItemIcon>()._ItemData);
 
         // The icon is the slot's first child, made right after the slot.
-        _SelectItem = ItemIcon.transform.GetChild(0).gameObject;
+        _SelectItem = Slot.transform.GetChild(0).gameObject;
         _SelectItemIcon.SetActive(true);
         _SelectItemIcon.transform.position = _SelectItem.transform.position;
 

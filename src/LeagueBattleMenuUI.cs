@@ -49,15 +49,15 @@ public class LeagueBattleMenuUI : MonoBehaviour {
     }
 
     IEnumerator RandomSlot() {
-        int Code = 0;
+        int Index = 0;
         while(true) {
             for(int i=0;i<_List.Length;i++) {
                 _List[i].SetActive(false);
             }
-            _List[Code].SetActive(true);
-            Code++;
-            if(Code >= _List.Length-1) {
-                Code = 0;
+            _List[Index].SetActive(true);
+            Index++;
+            if(Index >= _List.Length-1) {
+                Index = 0;
             }
 
             yield return new WaitForSeconds(.075f);
@@ -65,8 +65,7 @@ public class LeagueBattleMenuUI : MonoBehaviour {
     }
 
     public void ResetFreeEnter() {
-        bool SubResult = UserMgr.Singleton.SubCash(_ResetCost);
-        if (!SubResult) {
+        if (!UserMgr.Singleton.SubCash(_ResetCost)) {
             return;
         }
         UserMgr.Singleton._MyLeagueData._FreeEnterCount = MyUtil.GetConfigDB()._League_FreeEnter;
@@ -138,27 +137,26 @@ public class LeagueBattleMenuUI : MonoBehaviour {
         yield return new WaitForSeconds(2f);
         for (int i = 0; i < _List.Length; i++) {
             if (_List[i].activeSelf) {
-                GameObject Game = _List[i];
-                SetLeagueCode(Game.name);
+                SetLeagueCode(_List[i].name);
             }
         }
     }
 
-    void SetLeagueCode(string sender) {
+    void SetLeagueCode(string SlotName) {
         StageData sd = null;
-        if (sender.Equals("1vs1")) {
+        if (SlotName.Equals("1vs1")) {
             sd = MyUtil.GetLeagueStageData(MyLeagueMode.OneVsOne, true);
-        } else if (sender.Equals("FreeForAll")) {
+        } else if (SlotName.Equals("FreeForAll")) {
             sd = MyUtil.GetLeagueStageData(MyLeagueMode.FreeForAll, true);
-        } else if (sender.Equals("2vs2")) {
+        } else if (SlotName.Equals("2vs2")) {
             sd = MyUtil.GetLeagueStageData(MyLeagueMode.TwoVsTwo, true);
         }
 
-        if (sender.Equals("1vs1_NoItem")) {
+        if (SlotName.Equals("1vs1_NoItem")) {
             sd = MyUtil.GetLeagueStageData(MyLeagueMode.OneVsOne, false);
-        } else if (sender.Equals("FreeForAll_NoItem")) {
+        } else if (SlotName.Equals("FreeForAll_NoItem")) {
             sd = MyUtil.GetLeagueStageData(MyLeagueMode.FreeForAll, false);
-        } else if (sender.Equals("2vs2_NoItem")) {
+        } else if (SlotName.Equals("2vs2_NoItem")) {
             sd = MyUtil.GetLeagueStageData(MyLeagueMode.TwoVsTwo, false);
         }
 

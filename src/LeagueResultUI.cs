@@ -101,9 +101,9 @@ public class LeagueResultUI : MyClass
 
 	void AllCharHold ()
 	{
-		ObscuredInt _Count = MainSceneMgr.Singleton._PlayerList.Count;
+		ObscuredInt _PlayerCount = MainSceneMgr.Singleton._PlayerList.Count;
 
-		for (int i = 0; i < _Count; i++) {
+		for (int i = 0; i < _PlayerCount; i++) {
 			MainSceneMgr.Singleton._PlayerList [i].Hold ();
 		}
 	}
@@ -181,9 +181,9 @@ public class LeagueResultUI : MyClass
 		}
 	}
 	
-	public void SetResult (string sender)
+	public void SetResult (string Result)
 	{
-		_Result = sender;
+		_Result = Result;
 	}
 	
 	bool CheckWin ()
@@ -201,11 +201,11 @@ public class LeagueResultUI : MyClass
 				return true;
 			}
 		} else if (MainSceneMgr._StageData._LeagueMode == MyLeagueMode.TwoVsTwo) {	// 2vs2에서 승리
-			ObscuredInt _Count = MainSceneMgr.Singleton._PlayerList.Count;
+			ObscuredInt _PlayerCount = MainSceneMgr.Singleton._PlayerList.Count;
 			ObscuredInt _MyTeamCount = 0;
 			ObscuredInt _EnemyTeamCount = 0;
 			
-			for (int i = 0; i < _Count; i++) {
+			for (int i = 0; i < _PlayerCount; i++) {
 				if (MainSceneMgr.Singleton._PlayerList [i]._IsDie) {
 					
 					if (MainSceneMgr.Singleton._PlayerList [i]._Type == MyCharType.My) {

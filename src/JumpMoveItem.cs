@@ -66,13 +66,13 @@ public class JumpMoveItem : MyClass
     {
         // This local value is rolled separately from the field, so the visual arc can end before
         // or after the stop.
-        float _JumpTime = UnityEngine.Random.Range(0.5f, 0.7f); ;
+        float _ArcTime = UnityEngine.Random.Range(0.5f, 0.7f); ;
         // Rises to local z 1 in the first half of the time, then falls back to 0 in the second
         // half.
-        iTween.MoveTo(_JumpObj.gameObject, iTween.Hash("z", 1, "time", (_JumpTime / 2), "islocal", true, "movetopath", false, "easeType", iTween.EaseType.linear));
-        yield return new WaitForSeconds(_JumpTime / 2);
+        iTween.MoveTo(_JumpObj.gameObject, iTween.Hash("z", 1, "time", (_ArcTime / 2), "islocal", true, "movetopath", false, "easeType", iTween.EaseType.linear));
+        yield return new WaitForSeconds(_ArcTime / 2);
 
-        iTween.MoveTo(_JumpObj.gameObject, iTween.Hash("z", 0, "time", (_JumpTime / 2), "islocal", true, "movetopath", false, "easeType", iTween.EaseType.linear));
+        iTween.MoveTo(_JumpObj.gameObject, iTween.Hash("z", 0, "time", (_ArcTime / 2), "islocal", true, "movetopath", false, "easeType", iTween.EaseType.linear));
     }
 
     IEnumerator SetTrigger()

@@ -43,11 +43,11 @@ public class Gun : MyClass
     {
         // Rate is shots per second, so the delay between shots is its reciprocal. For example, 2
         // gives 0.5 s.
-        ObscuredFloat _ATKSpeed = 1 / _MyUnit._CharData._PassiveData._ATKSpeed;
+        ObscuredFloat _ATKDelay = 1 / _MyUnit._CharData._PassiveData._ATKSpeed;
 
         if (_CustomATKSpeed > 0)
         {
-            _ATKSpeed = 1 / _CustomATKSpeed;
+            _ATKDelay = 1 / _CustomATKSpeed;
         }
 
         ObscuredFloat _ATKTiming_A = 0;
@@ -114,7 +114,7 @@ public class Gun : MyClass
             // A new unit ID lets each arrow count as a separate hit for the target's damage-ID
             // check.
             _MyUnit.ChangeUnitID();
-            yield return new WaitForSeconds(_ATKSpeed);
+            yield return new WaitForSeconds(_ATKDelay);
         }
     }
 

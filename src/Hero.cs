@@ -74,8 +74,8 @@ public class Hero : Unit
 
     public void SetHeroSprtie(string SpriteName)
     {
-        Texture2D PurityTexture = Resources.Load("Character/Hero/" + SpriteName) as Texture2D;
-        _HeroSprite.sprite = PurityTexture.ToSprite();
+        Texture2D HeroTexture = Resources.Load("Character/Hero/" + SpriteName) as Texture2D;
+        _HeroSprite.sprite = HeroTexture.ToSprite();
     }
     public void SetName(string Name)
     {

@@ -146,8 +146,7 @@ public class Hero : Unit
             _HitGameObj.SetActive(false);
 
             // Reread every swing, so speed changes take effect on the next attack.
-            float _Speed = 1 / _CharData._PassiveData._ATKSpeed;
-            yield return new WaitForSeconds(_Speed);
+            yield return new WaitForSeconds(1 / _CharData._PassiveData._ATKSpeed);
         }
     }
 }

@@ -110,12 +110,12 @@ public class HeroMaker : MyClass
         List<GameObject> _Pos = new List<GameObject>();
         List<int> _MakeList = new List<int>();
 
-        bool _Find = true;
+        bool _AllDistinct = true;
 
         while (true)
         {
             _MakeList.Clear();
-            _Find = true;
+            _AllDistinct = true;
 
             for (int i = 0; i < Count; i++)
             {
@@ -133,13 +133,13 @@ public class HeroMaker : MyClass
                     {
                         i = 999;
                         j = 999;
-                        _Find = false;
+                        _AllDistinct = false;
                         break;
                     }
                 }
             }
 
-            if (_Find)
+            if (_AllDistinct)
                 break;
         }
 

@@ -42,8 +42,7 @@ public class HeroMaker : MyClass
             _Pos.x += Random.Range(-3.0f, 3.0f);
             _Pos.z += Random.Range(-3.0f, 3.0f);
 
-            string _Name = "Character/MyChar/" + _CharCode;
-            GameObject _NewChar = SimpleScript.MakeObjectWithParent(_Name, _Pos);
+            GameObject _NewChar = SimpleScript.MakeObjectWithParent("Character/MyChar/" + _CharCode, _Pos);
 
             Player _MyTeam = _NewChar.GetComponent<Player>();
             

@@ -19,10 +19,10 @@ public class LeagueMainBtn : MonoBehaviour {
     }
 
     public void ShowLeagueBattleUI() {
-        GameObject Game = SimpleScript.MakeObjectWithParent("UI/Lobby/StageListUI/EquipPotionUI", MyUtil.GetMainUI());
+        GameObject _EquipPotionUIObj = SimpleScript.MakeObjectWithParent("UI/Lobby/StageListUI/EquipPotionUI", MyUtil.GetMainUI());
 
-        EquipPotionUI base_Script = Game.GetComponent<EquipPotionUI>();
-        base_Script.SetStageMode(StageMode.League);
+        EquipPotionUI _EquipPotionUI = _EquipPotionUIObj.GetComponent<EquipPotionUI>();
+        _EquipPotionUI.SetStageMode(StageMode.League);
     }
 
     public void ShowMyInventory() {

@@ -92,8 +92,7 @@ public class ItemIcon : MyClass
 
 	public void SetItemIconWithItemCode( MyItemIconType IconType, string ItemCode ) 
 	{ 
-		ItemData _ItemData = MyUtil.GetItemDataWithItemCode(ItemCode); 
-		SetItemIconWithItemData(IconType,_ItemData); 
+		SetItemIconWithItemData(IconType,MyUtil.GetItemDataWithItemCode(ItemCode)); 
 	}
 
 	public void SetItemIconWithItemCode(MyItemIconType IconType, string ItemCode, int Count ) 

@@ -225,8 +225,7 @@ public class ItemIcon : MyClass
 			return; 
 		}
 
-		string _Count = string.Format("[999999]x[-]{0}",_ItemCount.ToString("n0")); 
-		_ItemCountLabel.text = _Count; 
+		_ItemCountLabel.text = string.Format("[999999]x[-]{0}",_ItemCount.ToString("n0")); 
 	}
 
 	public void HideEnchantCount() 
@@ -239,8 +238,7 @@ public class ItemIcon : MyClass
 		if((int)_ItemData._EnchantCount == 0) 
 			return; 
 
-		string _Count = string.Format("+{0}",_ItemData._EnchantCount.ToString("n0")); 
-		_ItemEnchantLabel.text = _Count; 
+		_ItemEnchantLabel.text = string.Format("+{0}",_ItemData._EnchantCount.ToString("n0")); 
 	}
 
 	void ShowItemLevel() 

@@ -55,7 +55,6 @@ public class HeroSight : MyClass
     string GetRandomTalkCode(string TalkCode, int Count)
     {
         // Picks a key suffix from 1 to Count. If Count is 0, the result is always suffix 1.
-        string Result = "TalkDB/" + TalkCode + (UnityEngine.Random.Range(0, Count) + 1).ToString();
-        return Result;
+        return "TalkDB/" + TalkCode + (UnityEngine.Random.Range(0, Count) + 1).ToString();
     }
 }

@@ -258,10 +258,7 @@ public class ItemDetailInfo : MyClass
 		DetailUI.GetComponentInParent<UIScrollView> ().ResetPosition ();
 	}
 		string GetItemLvTitle(int Level) {
-			string Pre = string.Empty;
-			string Key = "Item_Lv" + Level.ToString ();
-			Pre = MyUtil.GetLocalizeTextWithKey (Key);
-			return Pre;
+			return MyUtil.GetLocalizeTextWithKey ("Item_Lv" + Level.ToString ());
 		}
 		/// <summary>
 		/// Shows the named slot when Value is non-zero and hides it when Value is 0. A slot name

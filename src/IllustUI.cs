@@ -32,8 +32,7 @@ public class IllustUI : MonoBehaviour
 
             _CharTransform.gameObject.SetActive(true);
 
-            string Key = "Name_" + CharCode;
-            _NameLabel.text = MyUtil.GetLocalizeTextWithKey(Key);
+            _NameLabel.text = MyUtil.GetLocalizeTextWithKey("Name_" + CharCode);
 
             if (CheckHave() == false)
             {

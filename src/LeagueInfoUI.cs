@@ -77,8 +77,7 @@ public class LeagueInfoUI : MonoBehaviour {
             MyUtil.ShowAlertWithLocalizeKey(AlertType.Red, "NoTitle_01");
             return;
         }
-        bool Result = UserMgr.Singleton.SubCoin(_AddTitleCost);
-        if(Result) {
+        if(UserMgr.Singleton.SubCoin(_AddTitleCost)) {
             UserMgr.Singleton._MyLeagueData._MaxTitleCode++;
             string LocalizeText = MyUtil.GetLeagueTitle(UserMgr.Singleton._MyLeagueData._MaxTitleCode);
             MyUtil.ShowAlertWithLocalizeKey(AlertType.Normal, "LeagueTitle_01", LocalizeText);
@@ -132,8 +131,7 @@ public class LeagueInfoUI : MonoBehaviour {
     }
 
     public void TouchResetWinCount() {
-        bool Result = UserMgr.Singleton.SubCash(10);
-        if (Result) {
+        if (UserMgr.Singleton.SubCash(10)) {
             UserMgr.Singleton._MyLeagueData._WinCount = 0;
             UserMgr.Singleton._MyLeagueData._LoseCount = 0;
             ShowWinInfo();

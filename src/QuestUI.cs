@@ -50,8 +50,8 @@ public class QuestUI : MyClass
 
 	public void TouchReload()
 	{
-		GameObject gameObject = SimpleScript.MakeObjectWithParent("UI/Lobby/UnityAdsLoading", MyUtil.GetMainUI(), false);
-		gameObject.name = "UnityAdsLoading";
+		GameObject _Loading = SimpleScript.MakeObjectWithParent("UI/Lobby/UnityAdsLoading", MyUtil.GetMainUI(), false);
+		_Loading.name = "UnityAdsLoading";
 		ShowOptions showOptions = new ShowOptions();
 		showOptions.resultCallback = new Action<ShowResult>(this.HandleShowResult);
 		// Resets the quest only when the rewarded video plays to the end.
@@ -68,10 +68,10 @@ public class QuestUI : MyClass
 			SA.Analytics.Google.Manager.Client.SendEventHit("Ads", "UnityAds", string.Empty, 1, false);
 		}
 		// The loading overlay is removed and data is saved whatever the ad result was.
-		Transform transform = MyUtil.GetMainUI().transform.FindChild("UnityAdsLoading");
-		if (transform != null)
+		Transform _Loading = MyUtil.GetMainUI().transform.FindChild("UnityAdsLoading");
+		if (_Loading != null)
 		{
-			GameObject.Destroy(transform.gameObject);
+			GameObject.Destroy(_Loading.gameObject);
 		}
 		UserMgr.Singleton.SaveUserData();
 	}
@@ -130,8 +130,8 @@ public class QuestUI : MyClass
 			}
 			UserMgr.Singleton.AddItemToMessage((string)myQuestData._RewardItemCode, (int)myQuestData._RewardCount);
 			MyAudioMgr.instance.PlaySound("GetItem");
-			// The reward name is read after ResetQuest from the same data object, so it may show
-			// the next quest's reward.
+			// ResetQuest installs a new MyQuestData, so myQuestData still holds the finished quest
+			// and the alert names the reward just given.
 			MyUtil.ResetQuest();
 			SimpleScript.MakeObjectWithParent("Effect/LobbyScene/WhiteEffect_01", MyUtil.GetMainUI(), false);
 			string itemName = MyUtil.GetItemName((string)myQuestData._RewardItemCode);
@@ -163,24 +163,24 @@ public class QuestUI : MyClass
 		myQuestData._CurrentValue = Math.Min((int)myQuestData._CurrentValue, (int)myQuestData._Goal);
 		this._RewardExpLabel.text = "+" + myQuestData._RewardExp.ToString("n0");
 		this._RewardCountLabel.text = "x" + myQuestData._RewardCount.ToString("n0");
-		string str = myQuestData._CurrentValue.ToString("n0");
-		string str2 = myQuestData._Goal.ToString("n0");
-		this._CurrentValueLabel.text = "(" + str + "/" + str2 + ")";
+		string _CurrentText = myQuestData._CurrentValue.ToString("n0");
+		string _GoalText = myQuestData._Goal.ToString("n0");
+		this._CurrentValueLabel.text = "(" + _CurrentText + "/" + _GoalText + ")";
 		// A goal of zero gives a division by zero here, which produces NaN or infinity.
 		this._Progress.value = (float)(int)myQuestData._CurrentValue / (float)(int)myQuestData._Goal;
 		this._PercentLabel.text = (this._Progress.value * 100f).ToString("0.0") + "%";
 		this._TitleLabel.text = this.GetQuestTitle(myQuestData);
-		GameObject gameObject = this._RewardCodeObj.transform.FindChild("ItemIcon").gameObject;
-		GameObject gameObject2 = SimpleScript.MakeObjectWithParent("Item/ItemIcon", gameObject, false);
-		gameObject2.GetComponent<ItemIcon>().SetItemIconWithItemCode(MyItemIconType.Sprite, (string)myQuestData._RewardItemCode);
+		GameObject _IconPos = this._RewardCodeObj.transform.FindChild("ItemIcon").gameObject;
+		GameObject _Icon = SimpleScript.MakeObjectWithParent("Item/ItemIcon", _IconPos, false);
+		_Icon.GetComponent<ItemIcon>().SetItemIconWithItemCode(MyItemIconType.Sprite, (string)myQuestData._RewardItemCode);
 		this._RewardCodeObj.transform.FindChild("ItemName").GetComponent<UILabel>().text = MyUtil.GetItemName((string)myQuestData._RewardItemCode);
 	}
 
 	private string GetQuestTitle(MyQuestData MyQuestData)
 	{
 		string result = string.Empty;
-		// Quest code 0 is the only title that takes a monster name argument.
-		if ((int)MyQuestData._QuestCode == 0)
+		// The kill quest is the only title that takes a monster name argument.
+		if (MyQuestData._QuestCode == MyQuestCode.Kill)
 		{
 			result = MyUtil.GetLocalizeTextWithKey("Quest/" + MyQuestData._QuestCode, new object[]
 			{
@@ -202,7 +202,7 @@ public class QuestUI : MyClass
 			this._LateTime.text = _L_Time.ToString();
 			// When time runs out the panel closes itself, and the countdown label is rebuilt every
 			// frame.
-			if (_L_Time <= TimeSpan.Parse("00:00:00"))
+			if (_L_Time <= TimeSpan.Zero)
 			{
 				GameObject.Destroy(base.gameObject);
 				break;

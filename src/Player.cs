@@ -264,10 +264,10 @@ public class Player : Unit
         {
             // 첫번째 캐릭터와 나의 캐릭터가 같으면 회복 팟 없앰
             // 내가 플레이 캐릭터가 아니면 체크 안함
-            Player _FistPlayer = MainSceneMgr.Singleton._MyChar.GetComponent<Player>();
+            Player _FirstPlayer = MainSceneMgr.Singleton._MyChar.GetComponent<Player>();
             // The potion UI belongs to the scene's main character, so it is hidden only when that
             // character is the one dying.
-            if (_FistPlayer != null && _FistPlayer == this)
+            if (_FirstPlayer != null && _FirstPlayer == this)
             {
                 MainUIMgr.Singleton.HidePotionUI();
             }
@@ -314,9 +314,9 @@ public class Player : Unit
         if (_WaitATK)
             yield break;
 
-        // Integer attack speed is cast to float before division, so 1/2 gives 0.5 rather than 0. A
-        // value of 0 would give infinity, and the cooldown never ends.
-        float _ATKSpeed = (1 / (float)_CharData._PassiveData._ATKSpeed);
+        // The obscured attack speed is read as a float; a value of 0 gives infinity, and the
+        // cooldown never ends.
+        float _WaitTime = (1 / (float)_CharData._PassiveData._ATKSpeed);
         // _WaitATKTime is public and also read by StartAutoAtk as the hit window, so this counter
         // affects auto-attack timing too.
         _WaitATKTime = 0;
@@ -326,7 +326,7 @@ public class Player : Unit
         {
             _WaitATKTime += Time.deltaTime;
 
-            if (_WaitATKTime >= _ATKSpeed)
+            if (_WaitATKTime >= _WaitTime)
                 break;
 
             yield return null;
@@ -486,8 +486,8 @@ public class Player : Unit
     //=========================================================================
     private IEnumerator PlayerDie_TypeB()
     {
-        // Assumes _AI was set by SetAI, or line 435 throws; PlayerDie_TypeC checks for null but
-        // this path does not.
+        // Assumes _AI was set by SetAI, or `_AI.enabled = false` below throws; PlayerDie_TypeC
+        // checks for null but this path does not.
         _Collider.gameObject.SetActive(false);
 
         PlayAni(PlayerState.Die);

@@ -68,8 +68,7 @@ public class PackageShopSlot : MonoBehaviour {
 			return;
 		}
 
-		PackageShopUI PackageUI = transform.GetComponentInParent< PackageShopUI>();
-		PackageUI._FreeSlotList.Add( this);
+		transform.GetComponentInParent< PackageShopUI>()._FreeSlotList.Add( this);
 	}
 
 	void ShowPrice()
@@ -173,11 +172,11 @@ public class PackageShopSlot : MonoBehaviour {
 		{
 			// Reward strings look like "Type(value)"; a bare "Type" has no value part and counts
 			// as 1.
-			string[] Temp = ((string)_RewardList[i]).Split( '(');
+			string[] RewardParts = ((string)_RewardList[i]).Split( '(');
 
-			string DataType = Temp[0];
+			string DataType = RewardParts[0];
 			int Value = 0;
-			if( Temp.Length == 1)
+			if( RewardParts.Length == 1)
 			{
 				Value = 1;
 			}
@@ -190,14 +189,14 @@ public class PackageShopSlot : MonoBehaviour {
 			if( SimpleScript.FindString( DataType, "Text"))
 			{
 				IconObj.SetActive( false);
-				RewardSlot.transform.FindChild( "Info").GetComponent< UILabel>().text = MyUtil.GetLocalizeTextWithKey( Temp[1].Replace( ")", string.Empty));
+				RewardSlot.transform.FindChild( "Info").GetComponent< UILabel>().text = MyUtil.GetLocalizeTextWithKey( RewardParts[1].Replace( ")", string.Empty));
 			}
 
 			// 장비아이템이라면?
 			else if( SimpleScript.FindString( DataType, "Item") || SimpleScript.FindString( DataType, "Weapon") || SimpleScript.FindString( DataType, "Shield"))
 			{
-				// Equipment rewards always need a "(count)" part, otherwise Temp[1] throws.
-				Value = int.Parse( Temp[1].Replace( ")", string.Empty));
+				// Equipment rewards always need a "(count)" part, otherwise RewardParts[1] throws.
+				Value = int.Parse( RewardParts[1].Replace( ")", string.Empty));
 				GameObject ItemIconObj = IconObj.transform.FindChild( "ItemIcon").gameObject;
 
 				GameObject ItemIcon = SimpleScript.MakeObjectWithParent( "Item/ItemIcon", ItemIconObj);
@@ -224,15 +223,15 @@ public class PackageShopSlot : MonoBehaviour {
 				if( DataType.Equals( "Char"))
 				{
 					// For characters the parenthesised part is a character code, not a count.
-					IconObj.transform.FindChild( DataType).GetComponent< UISprite>().spriteName = Temp[1].Replace( ")", string.Empty) + "_0";
-					RewardSlot.transform.FindChild( "Info").GetComponent< UILabel>().text = MyUtil.GetLocalizeTextWithKey( ResourceCode, MyUtil.GetLocalizeTextWithKey( "Name_" + Temp[1].Replace( ")", string.Empty)));
+					IconObj.transform.FindChild( DataType).GetComponent< UISprite>().spriteName = RewardParts[1].Replace( ")", string.Empty) + "_0";
+					RewardSlot.transform.FindChild( "Info").GetComponent< UILabel>().text = MyUtil.GetLocalizeTextWithKey( ResourceCode, MyUtil.GetLocalizeTextWithKey( "Name_" + RewardParts[1].Replace( ")", string.Empty)));
 				}
 
 				else
 				{
-					if( Temp.Length != 1)
+					if( RewardParts.Length != 1)
 					{
-						Value = int.Parse( Temp[1].Replace( ")", string.Empty));
+						Value = int.Parse( RewardParts[1].Replace( ")", string.Empty));
 					}
 
 					RewardSlot.transform.FindChild( "Info").GetComponent< UILabel>().text = MyUtil.GetLocalizeTextWithKey( ResourceCode, Value.ToString( "n0"));
@@ -326,7 +325,7 @@ public class PackageShopSlot : MonoBehaviour {
 			}
 
 			UserMgr.Singleton._EventCodeList.Add( MonthCode);
-			GameObject MonthPackageUI = SimpleScript.MakeObjectWithParent( ( "UI/Lobby/MonthPackageUI"), MyUtil.GetMainUI());
+			SimpleScript.MakeObjectWithParent( ( "UI/Lobby/MonthPackageUI"), MyUtil.GetMainUI());
 		}
 
 		// 일반 상점
@@ -395,7 +394,7 @@ public class PackageShopSlot : MonoBehaviour {
 					if( RewardList[0].Equals( "Cash"))
 					{
 						// Cash, Coin and items require a "(count)" part; a bare name throws on
-						// int.Parse.
+						// RewardList[1].
 						UserMgr.Singleton.AddCash( int.Parse( RewardList[1]));
 					}
 					else if( RewardList[0].Equals( "Coin"))

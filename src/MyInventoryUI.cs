@@ -237,13 +237,13 @@ public class MyInventoryUI : MyClass
     /// <summary>
     /// 일괄파괴 모드
     /// </summary>
-    /// <param name="sender"></param>
-    private void SetDestroyMode(bool sender)
+    /// <param name="On"></param>
+    private void SetDestroyMode(bool On)
     {
         // Entering the mode: StartSort runs while _DestroyMode is still false, otherwise it would
         // refuse with an alert. The buttons are likewise set before _DestroyMode becomes true,
         // because SetActionBtn ignores every call once the mode is on.
-        if (sender)
+        if (On)
         {
             StartSort("All");
 
@@ -305,8 +305,8 @@ public class MyInventoryUI : MyClass
     {
         for (int i = 0; i < _ItemList.transform.childCount; i++)
         {
-            GameObject ItemIcon = _ItemList.transform.GetChild(i).gameObject;
-            ItemIcon MyItemIcon = ItemIcon.GetComponentInChildren<ItemIcon>();
+            GameObject ItemSlot = _ItemList.transform.GetChild(i).gameObject;
+            ItemIcon MyItemIcon = ItemSlot.GetComponentInChildren<ItemIcon>();
             MyItemType Type = MyItemIcon._ItemData._ItemType;
 
             // In destroy mode only unequipped Weapon, Shield and Accessori items remain
@@ -314,16 +314,14 @@ public class MyInventoryUI : MyClass
             if (Type != MyItemType.Accessori && Type != MyItemType.Shield && Type != MyItemType.Weapon)
             {
                 //무기보조무기방어구 이외에는 회색으로 처리
-                SetHalfHide(ItemIcon);
+                SetHalfHide(ItemSlot);
             }
             else
             {
                 //장착된 아이템은 제외하기
-                bool Equip = MyItemIcon._EquipIcon.activeSelf;
-
-                if (Equip)
+                if (MyItemIcon._EquipIcon.activeSelf)
                 {
-                    SetHalfHide(ItemIcon);
+                    SetHalfHide(ItemSlot);
                 }
             }
         }
@@ -336,22 +334,20 @@ public class MyInventoryUI : MyClass
     {
         for (int i = 0; i < _ItemList.transform.childCount; i++)
         {
-            GameObject ItemIcon = _ItemList.transform.GetChild(i).gameObject;
-            ItemIcon MyItemIcon = ItemIcon.GetComponentInChildren<ItemIcon>();
+            GameObject ItemSlot = _ItemList.transform.GetChild(i).gameObject;
+            ItemIcon MyItemIcon = ItemSlot.GetComponentInChildren<ItemIcon>();
             MyItemType Type = MyItemIcon._ItemData._ItemType;
             if (Type != MyItemType.Accessori && Type != MyItemType.Shield && Type != MyItemType.Weapon)
             {
                 //무기보조무기방어구 이외에는 회색으로 처리
-                SetHalfHide(ItemIcon);
+                SetHalfHide(ItemSlot);
             }
             else
             {
                 //장착된 아이템은 제외하기
-                bool Equip = MyItemIcon._EquipIcon.activeSelf;
-
-                if (Equip)
+                if (MyItemIcon._EquipIcon.activeSelf)
                 {
-                    SetHalfHide(ItemIcon);
+                    SetHalfHide(ItemSlot);
                 }
             }
         }
@@ -921,12 +917,10 @@ public class MyInventoryUI : MyClass
     /// <param name="ItemData"></param>
     private void ShowDetailUI(ItemData ItemData)
     {
-        ItemData Item = ItemData;
-
         _DetailUI.SetActive(true);
         _NonDetailUI.SetActive(false);
 
-        _ItemDetailInfo.GetComponent<ItemDetailInfo>().SetItemData(Item);
+        _ItemDetailInfo.GetComponent<ItemDetailInfo>().SetItemData(ItemData);
         _DetailUI.GetComponent<UIScrollView>().ResetPosition();
     }
 

@@ -165,8 +165,7 @@ public class Passive  {
     /// </summary>
     public Passive Clone()
     {
-        Passive pReturn = (Passive)this.MemberwiseClone();
-        return pReturn;
+        return (Passive)this.MemberwiseClone();
     }
 
     /// <summary>

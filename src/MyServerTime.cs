@@ -54,11 +54,11 @@ public class MyServerTime : MonoBehaviour
     {
         _isDone             = false;
 
-        bool _First         = false;
+        bool _UseLockUI     = false;
         if (_isLockScreen || _EndTime.DayOfYear == 1)
-            _First = true;
+            _UseLockUI = true;
 
-        if (_First)
+        if (_UseLockUI)
             _LockLoadingUI.SetActive(true);
         else
             _LoadingUI.SetActive(true);
@@ -75,7 +75,7 @@ public class MyServerTime : MonoBehaviour
             _CurrentTime       = DateTime.Parse(_www.text.Split('@')[0]);
             _DayOfTheWeek      = int.Parse(_www.text.Split('@')[1]);
 
-            if (_First)
+            if (_UseLockUI)
                 _LockLoadingUI.SetActive(false);
             else
             {
@@ -104,8 +104,7 @@ public class MyServerTime : MonoBehaviour
         // On first run the start date is the server's current date, with the time cut off.
         if (UserMgr.Singleton._StartTime.Equals(string.Empty))
         {
-            string _DateStr              = _CurrentTime.ToShortDateString();
-            UserMgr.Singleton._StartTime = DateTime.Parse(_DateStr).ToShortDateString();
+            UserMgr.Singleton._StartTime = DateTime.Parse(_CurrentTime.ToShortDateString()).ToShortDateString();
         }
         
         // The reset is due at midnight after the start date. For example, a start of 3/5 gives an
@@ -114,7 +113,7 @@ public class MyServerTime : MonoBehaviour
         _EndTimeStr = _EndTime.ToShortDateString();
 
         TimeSpan _GapTime = _EndTime - _CurrentTime;
-        if (_GapTime <= TimeSpan.Parse("00:00:00"))
+        if (_GapTime <= TimeSpan.Zero)
         {
             // Today's date at midnight becomes the new start, so the next reset falls on the
             // following midnight; it is set first so the reset's save keeps it.

@@ -19,7 +19,6 @@ public class NextMapMgr : MonoBehaviour
         _LoadingUI.SetActive(_LoadingOn);
         yield return null;
 
-        AsyncOperation async = Application.LoadLevelAsync("MainScene");
-        yield return async;
+        yield return Application.LoadLevelAsync("MainScene");
     }
 }

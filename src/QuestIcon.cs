@@ -32,8 +32,7 @@ public class QuestIcon : MonoBehaviour
 		UILabel _Label = this._CurrentAlert.transform.FindChild("Percent").GetComponent<UILabel>();
 		MyQuestData _MQD = UserMgr.Singleton._MyQuestData;
 		// For example, 3 of 4 gives 0.75, shown as "75%".
-		float _Value = (float)(int)_MQD._CurrentValue / (float)(int)_MQD._Goal;
-		_Progress.value = _Value;
+		_Progress.value = (float)(int)_MQD._CurrentValue / (float)(int)_MQD._Goal;
 		_Label.text = (_Progress.value * 100f).ToString("0") + "%";
 		yield break;
 	}

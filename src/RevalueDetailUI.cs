@@ -66,7 +66,7 @@ public class RevalueDetailUI : MonoBehaviour {
         ItemData _ResultItem = null;
 
         
-        ObscuredFloat _ImsiSave = 0;
+        ObscuredFloat _ResultLevelRange = 0;
 
         // Repeats until the level range differs from the old one at two-decimal precision, e.g.
         // 0.8512 and 0.8549 both count as 85 and trigger another roll.
@@ -76,10 +76,10 @@ public class RevalueDetailUI : MonoBehaviour {
             _ResultItem = MyUtil.MakeNewItemData(MyUtil.GetItemDataWithUniqueID(_UniqueID)._ItemCode
                 , value);
 
-            ObscuredFloat tempLvRagne = MyUtil.GetLevelRangeWithItemData(_ResultItem);
-            _ImsiSave = tempLvRagne;
+            ObscuredFloat resultLvRange = MyUtil.GetLevelRangeWithItemData(_ResultItem);
+            _ResultLevelRange = resultLvRange;
 
-            if ((int)((float)_BeforeLevelRange * 100) != (int)((float)tempLvRagne * 100))
+            if ((int)((float)_BeforeLevelRange * 100) != (int)((float)resultLvRange * 100))
                 break;
         }
 
@@ -106,7 +106,7 @@ public class RevalueDetailUI : MonoBehaviour {
 
         MyAudioMgr.instance.PlaySound("Lightning");
         // The alarm text is item code, "@", then the new level range as a whole percentage.
-        ActionAlarm.Singleton.SetActionAlarm(ActionAlarmType.Revalue , _ItemData._ItemCode + "@" + ((float)(_ImsiSave * 100)).ToString("0"));
+        ActionAlarm.Singleton.SetActionAlarm(ActionAlarmType.Revalue , _ItemData._ItemCode + "@" + ((float)(_ResultLevelRange * 100)).ToString("0"));
 
         UserMgr.Singleton.SaveUserData();
     }

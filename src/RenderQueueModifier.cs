@@ -11,7 +11,7 @@ public class RenderQueueModifier : MonoBehaviour {
     public RenderType m_type;
     
     Renderer[] _renderers;
-    int _lastQueue = 0;
+    int _sortingOrder = 0;
 
     void Start () {
         // Renderers are collected once, so children added later are not sorted.
@@ -22,11 +22,11 @@ public class RenderQueueModifier : MonoBehaviour {
 
         // BACK gives sorting order -1, FRONT gives 1, so renderers sit just behind or ahead of
         // order 0.
-        _lastQueue = m_type == RenderType.BACK ? -1 : 1;
+        _sortingOrder = m_type == RenderType.BACK ? -1 : 1;
 
         foreach (Renderer r in _renderers)
         {
-            r.sortingOrder = _lastQueue;
+            r.sortingOrder = _sortingOrder;
         }
     }
 }

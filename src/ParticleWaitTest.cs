@@ -19,12 +19,12 @@ public class ParticleWaitTest : MonoBehaviour
 		// and rotation.
 		SpawnPool particlesPool = PoolManager.Pools[particlesPoolName];
 		ParticleSystem prefab = particleSystemPrefab;
-		Vector3 prefabXform = particleSystemPrefab.transform.position;
+		Vector3 prefabPos = particleSystemPrefab.transform.position;
 		Quaternion prefabRot = particleSystemPrefab.transform.rotation;
 		while (true)
 		{
 			yield return new WaitForSeconds(spawnInterval);
-			ParticleSystem emitter = particlesPool.Spawn(prefab, prefabXform, prefabRot);
+			ParticleSystem emitter = particlesPool.Spawn(prefab, prefabPos, prefabRot);
 			// IsAlive(true) also counts child systems; polled every 3 seconds, so the next step
 			// can lag the end of emission by up to 3 seconds.
 			while (emitter.IsAlive(true))
@@ -32,12 +32,12 @@ public class ParticleWaitTest : MonoBehaviour
 				yield return new WaitForSeconds(3f);
 			}
 
-			ParticleSystem inst = particlesPool.Spawn(prefab, prefabXform, prefabRot);
+			ParticleSystem inst = particlesPool.Spawn(prefab, prefabPos, prefabRot);
 			// Same timed wait done by the pool with a 2-second delayed despawn.
 			particlesPool.Despawn(inst.transform, 2f);
 			yield return new WaitForSeconds(2f);
 
-			particlesPool.Spawn(prefab, prefabXform, prefabRot);
+			particlesPool.Spawn(prefab, prefabPos, prefabRot);
 		}
 	}
 }

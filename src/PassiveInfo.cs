@@ -7,11 +7,11 @@ public class PassiveInfo : MonoBehaviour {
 	public UILabel _Title;
 	public UILabel _Value;
 
-	string _PasiveType;
+	string _PassiveType;
 
 	public void SetPassiveType(string PassiveType) 
 	{
-		_PasiveType = PassiveType;
+		_PassiveType = PassiveType;
 		// Enum.Parse throws if the string is not a PassiveType name.
 		_Title.text = MyUtil.GetPassiveName( (PassiveType)Enum.Parse(typeof(PassiveType), PassiveType));
 	}
@@ -21,6 +21,6 @@ public class PassiveInfo : MonoBehaviour {
 	/// </summary>
 	public void SetValue( float Value)
 	{
-		_Value.text = MyUtil.GetPassiveValueString( _PasiveType, Value);
+		_Value.text = MyUtil.GetPassiveValueString( _PassiveType, Value);
 	}
 }

@@ -26,10 +26,10 @@ public class PetMgr : MyClass
 		// RemoveAt inside a forward loop skips the element that follows each removed one.
 		for (int i = 0; i < UserMgr.Singleton._EventCodeList.Count; i++)
 		{
-			ObscuredString a = UserMgr.Singleton._EventCodeList[i];
+			ObscuredString _EventCode = UserMgr.Singleton._EventCodeList[i];
 			// This event code marks an ended free pet; it is consumed once so the notice shows
 			// only once.
-			if (a.Equals((ObscuredString)"pet_Free(0)"))
+			if (_EventCode.Equals((ObscuredString)"pet_Free(0)"))
 			{
 				base.StartCoroutine("ShowEndFreePetInfo");
 				UserMgr.Singleton._EventCodeList.RemoveAt(i);
@@ -54,23 +54,23 @@ public class PetMgr : MyClass
 		// the pet is owned.
 		if (MyUtil.CheckEventCode("pet_1"))
 		{
-			MakeFreePetBtn componentInChildren = MyUtil.GetMainUI().GetComponentInChildren<MakeFreePetBtn>();
-			if (componentInChildren != null)
+			MakeFreePetBtn _FreePetBtn = MyUtil.GetMainUI().GetComponentInChildren<MakeFreePetBtn>();
+			if (_FreePetBtn != null)
 			{
-				UnityEngine.Object.Destroy(componentInChildren.gameObject);
+				UnityEngine.Object.Destroy(_FreePetBtn.gameObject);
 			}
-			GameObject gameObject = base._transform.FindChild("pet_1").gameObject;
-			GameObject gameObject2 = SimpleScript.MakeObjectWithParent("Pet/RedGon_01", gameObject, false);
-			gameObject2.GetComponent<Unit>().SetJustSprite();
+			GameObject _PetSlot = base._transform.FindChild("pet_1").gameObject;
+			GameObject _Pet = SimpleScript.MakeObjectWithParent("Pet/RedGon_01", _PetSlot, false);
+			_Pet.GetComponent<Unit>().SetJustSprite();
 		}
 		else if (MyUtil.CheckFreePet())
 		{
-			GameObject gameObject3 = base._transform.FindChild("pet_1").gameObject;
-			GameObject gameObject4 = SimpleScript.MakeObjectWithParent("Pet/BlueGon_01", gameObject3, false);
-			gameObject4.GetComponent<Unit>().SetJustSprite();
-			GameObject gameObject5 = SimpleScript.MakeObjectWithParent("UI/Lobby/FreePetStamina", MyUtil.GetMainUI(), false);
+			GameObject _PetSlot = base._transform.FindChild("pet_1").gameObject;
+			GameObject _Pet = SimpleScript.MakeObjectWithParent("Pet/BlueGon_01", _PetSlot, false);
+			_Pet.GetComponent<Unit>().SetJustSprite();
+			GameObject _StaminaGauge = SimpleScript.MakeObjectWithParent("UI/Lobby/FreePetStamina", MyUtil.GetMainUI(), false);
 			// The stamina gauge follows the pet's world position on screen.
-			gameObject5.GetComponent<SetWorldPostionToUIScreenScript>().SetTarget(gameObject3);
+			_StaminaGauge.GetComponent<SetWorldPostionToUIScreenScript>().SetTarget(_PetSlot);
 		}
 	}
 

@@ -10,8 +10,7 @@ public class MyUtil : MonoBehaviour
 	}
 	public static void AddPurchaseValue(float sender)
 	{
-		UserMgr Singleton = UserMgr.Singleton;
-		Singleton._PurchaseValue += sender;
+		UserMgr.Singleton._PurchaseValue += sender;
 	}
 
 	/// <summary>
@@ -191,8 +190,7 @@ public class MyUtil : MonoBehaviour
 
 	public static ServerPlayer GetCurrentMyServerPlayer()
 	{
-		ServerPlayer serverPlayerWithCharDataIndex = GetServerPlayerWithCharDataIndex((int)UserMgr.Singleton._CurrentCharIndex);
-		return serverPlayerWithCharDataIndex;
+		return GetServerPlayerWithCharDataIndex((int)UserMgr.Singleton._CurrentCharIndex);
 	}
 
 	/// <summary>
@@ -259,9 +257,7 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static int ConvertUniquePointToStar(float UniquePoint, int Lv)
 	{
-		int result = 0;
-		result = SimpleScript.ConvertInt(UniquePoint / 25f + 0.5f) + (Lv - 1);
-		return result;
+		return SimpleScript.ConvertInt(UniquePoint / 25f + 0.5f) + (Lv - 1);
 	}
 
 	/// <summary>
@@ -338,8 +334,6 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static void ResetMyLeagueData()
 	{
-		string text = MyServerTime._CurrentTime.ToShortDateString();
-		int num = MyServerTime._CurrentTime.Day;
 		int num2 = MyServerTime._DayOfTheWeek;
 		if (num2 == 0)
 		{
@@ -865,8 +859,7 @@ public class MyUtil : MonoBehaviour
 
 	public static int GetDungeonFirstFloor(int FloorIndex)
 	{
-		int result = FloorIndex * GetConfigDB()._BossDungeonFloor + 1;
-		return result;
+		return FloorIndex * GetConfigDB()._BossDungeonFloor + 1;
 	}
 
 	/// <summary>
@@ -1290,8 +1283,7 @@ public class MyUtil : MonoBehaviour
 	public static Passive GetItemPassiveInDB(string ItemCode)
 	{
 		Google2u.Item_DbRow row = G2U._Item_DB.GetRow(ItemCode);
-		Passive result = new Passive(row._ATK, row._DEF, row._MaxHP, row._IncMaxHP, row._ATKSpeed, row._CRI, row._IncATK, row._IncDEF, row._MoveSpeed, row._IncMoveSpeed, row._IncCRIDamage, row._IncCoin, row._BossAddDamage, row._DecBulletDamage, row._DoubleDamage, row._Penetration, row._Miss, row._IncSkillLv);
-		return result;
+		return new Passive(row._ATK, row._DEF, row._MaxHP, row._IncMaxHP, row._ATKSpeed, row._CRI, row._IncATK, row._IncDEF, row._MoveSpeed, row._IncMoveSpeed, row._IncCRIDamage, row._IncCoin, row._BossAddDamage, row._DecBulletDamage, row._DoubleDamage, row._Penetration, row._Miss, row._IncSkillLv);
 	}
 
 	/// <summary>
@@ -1686,8 +1678,7 @@ public class MyUtil : MonoBehaviour
 
 	public static int GetMaxHP(CharData CharData)
 	{
-		int num = (int)CharData._PassiveData._MaxHP + (int)CharData._PassiveData._IncMaxHP;
-		return num;
+		return (int)CharData._PassiveData._MaxHP + (int)CharData._PassiveData._IncMaxHP;
 	}
 
 	public static bool CheckEquipItem(int UniqueID)
@@ -1971,8 +1962,7 @@ public class MyUtil : MonoBehaviour
 	{
 		List<string> gachaItemCodeList = GetGachaItemCodeList(GachaBaseCode);
 		List<float> gachaItemProbabilityList = GetGachaItemProbabilityList(GachaBaseCode);
-		List<string> result = SimpleScript.MyGachaSystem(gachaItemCodeList, gachaItemProbabilityList, Count);
-		return result;
+		return SimpleScript.MyGachaSystem(gachaItemCodeList, gachaItemProbabilityList, Count);
 	}
 
 	/// <summary>
@@ -2212,8 +2202,7 @@ public class MyUtil : MonoBehaviour
 	public static Passive GetCharPassiveDB(string CharCode)
 	{
 		Passive passive = new Passive();
-		string text = CharCode;
-		int num = int.Parse(text.Split(new char[] { '_' })[2].Replace("Lv", string.Empty));
+		int num = int.Parse(CharCode.Split(new char[] { '_' })[2].Replace("Lv", string.Empty));
 		Google2u.Char_DbRow row = G2U._Char_DB.GetRow(CharCode);
 		passive._ATK = row._ATK;
 		passive._ATKSpeed = row._ATKSpeed;
@@ -2326,8 +2315,7 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static int GetSpecialDungeonIndex()
 	{
-		int result = GetConfigDB()._Dungeon_Speical_Floor / GetConfigDB()._BossDungeonFloor - 1;
-		return result;
+		return GetConfigDB()._Dungeon_Speical_Floor / GetConfigDB()._BossDungeonFloor - 1;
 	}
 
 	public static string ConvertMobCodeToPrefabName(string MobCode)
@@ -2399,8 +2387,7 @@ public class MyUtil : MonoBehaviour
 		myQuestData._Goal = SimpleScript.RangeConvertToInt(row._Goal);
 		int index = UnityEngine.Random.Range(0, row._Reward_Code.Count);
 		myQuestData._RewardItemCode = row._Reward_Code[index];
-		string text2 = row._Reward_Count[index];
-		myQuestData._RewardCount = SimpleScript.RangeConvertToInt(text2);
+		myQuestData._RewardCount = SimpleScript.RangeConvertToInt(row._Reward_Count[index]);
 		myQuestData._CurrentValue = 0;
 		if (myQuestData._QuestCode == MyQuestCode.Kill)
 		{
@@ -2765,8 +2752,7 @@ public class MyUtil : MonoBehaviour
 	public static int GetCurrentMaxExp()
 	{
 		string currentCharDBCode = GetCurrentCharDBCode();
-		int maxExp = G2U._Char_DB.GetRow(currentCharDBCode)._MaxExp;
-		return maxExp;
+		return G2U._Char_DB.GetRow(currentCharDBCode)._MaxExp;
 	}
 
 	/// <summary>
@@ -2808,8 +2794,7 @@ public class MyUtil : MonoBehaviour
 
 	public static MyItemType StringConvertItemType(string ItemType)
 	{
-		MyItemType result = (MyItemType)Enum.Parse(typeof(MyItemType), ItemType);
-		return result;
+		return (MyItemType)Enum.Parse(typeof(MyItemType), ItemType);
 	}
 
 	/// <summary>

@@ -1480,15 +1480,15 @@ public class MyUtil : MonoBehaviour
 			Passive itemPassiveInDB = GetItemPassiveInDB(ItemCode);
 			if (itemTypeWithItemCode == MyItemType.Weapon)
 			{
-				itemPassiveInDB._ATK = SimpleScript.ConvertInt((int)itemPassiveInDB._ATK * (float)((float)num * 0.01f));
+				itemPassiveInDB._ATK = SimpleScript.ConvertInt((int)itemPassiveInDB._ATK * (num * 0.01f));
 			}
 			if (itemTypeWithItemCode == MyItemType.Shield)
 			{
-				itemPassiveInDB._DEF = SimpleScript.ConvertInt((int)itemPassiveInDB._DEF * (float)((float)num * 0.01f));
+				itemPassiveInDB._DEF = SimpleScript.ConvertInt((int)itemPassiveInDB._DEF * (num * 0.01f));
 			}
 			if (itemTypeWithItemCode == MyItemType.Accessori)
 			{
-				itemPassiveInDB._IncMaxHP = SimpleScript.ConvertInt((int)itemPassiveInDB._IncMaxHP * (float)((float)num * 0.01f));
+				itemPassiveInDB._IncMaxHP = SimpleScript.ConvertInt((int)itemPassiveInDB._IncMaxHP * (num * 0.01f));
 			}
 			if ((int)itemPassiveInDB._DEF == 1)
 			{
@@ -1792,9 +1792,9 @@ public class MyUtil : MonoBehaviour
 		if (ItemData._ItemType == MyItemType.Weapon || ItemData._ItemType == MyItemType.Shield || ItemData._ItemType == MyItemType.Accessori)
 		{
 			num = GetUniquePointWithPassive(ItemData._PassiveData);
-			num = (float)((float)num + (float)(int)ItemData._EnchantATK * row._ATK / 10f);
-			num = (float)((float)num + (float)(int)ItemData._EnchantDEF * row._DEF / 10f);
-			num = (float)((float)num + (float)(int)ItemData._EnchantMaxHP * row._IncMaxHP / 10f);
+			num = num + (float)(int)ItemData._EnchantATK * row._ATK / 10f;
+			num = num + (float)(int)ItemData._EnchantDEF * row._DEF / 10f;
+			num = num + (float)(int)ItemData._EnchantMaxHP * row._IncMaxHP / 10f;
 			int count = ItemData._AdditivePassive.Count;
 			for (int i = 0; i < count; i++)
 			{
@@ -2864,7 +2864,7 @@ public class MyUtil : MonoBehaviour
 		while (true)
 		{
 			bool flag = false;
-			int num = UnityEngine.Random.Range(1, 2147483647);
+			int num = UnityEngine.Random.Range(1, int.MaxValue);
 			for (int i = 0; i < UserMgr.Singleton._Inventory.Count; i++)
 			{
 				if ((int)UserMgr.Singleton._Inventory[i]._UniqueId == num)

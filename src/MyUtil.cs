@@ -29,8 +29,8 @@ public class MyUtil : MonoBehaviour
 	{
 		for (int i = 0; i < UserMgr.Singleton._EventCodeList.Count; i++)
 		{
-			string x = UserMgr.Singleton._EventCodeList[i];
-			if (SimpleScript.FindString(x, "pet_Free"))
+			string eventCode = UserMgr.Singleton._EventCodeList[i];
+			if (SimpleScript.FindString(eventCode, "pet_Free"))
 			{
 				UserMgr.Singleton._EventCodeList.RemoveAt(i);
 				break;
@@ -65,10 +65,10 @@ public class MyUtil : MonoBehaviour
 		bool result = false;
 		for (int i = 0; i < UserMgr.Singleton._EventCodeList.Count; i++)
 		{
-			string x = UserMgr.Singleton._EventCodeList[i];
-			if (SimpleScript.FindString(x, "pet_Free"))
+			string eventCode = UserMgr.Singleton._EventCodeList[i];
+			if (SimpleScript.FindString(eventCode, "pet_Free"))
 			{
-				if (!x.Equals("pet_Free(0)"))
+				if (!eventCode.Equals("pet_Free(0)"))
 				{
 					result = true;
 				}
@@ -307,10 +307,10 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static int ConvertBattlePoint(CharData MyCharData)
 	{
-		int num = (int)MyCharData._PassiveData._ATK + (int)MyCharData._PassiveData._IncATK;
-		int num2 = (int)MyCharData._PassiveData._DEF + (int)MyCharData._PassiveData._IncDEF;
-		int num3 = num * 3 + num2;
-		return num3 * num3 / 100;
+		int atk = (int)MyCharData._PassiveData._ATK + (int)MyCharData._PassiveData._IncATK;
+		int def = (int)MyCharData._PassiveData._DEF + (int)MyCharData._PassiveData._IncDEF;
+		int power = atk * 3 + def;
+		return power * power / 100;
 	}
 
 	public static void AddNewChar(string CharBaseCode)
@@ -334,19 +334,19 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static void ResetMyLeagueData()
 	{
-		int num2 = MyServerTime._DayOfTheWeek;
-		if (num2 == 0)
+		int dayOfWeek = MyServerTime._DayOfTheWeek;
+		if (dayOfWeek == 0)
 		{
-			num2 = 7;
+			dayOfWeek = 7;
 		}
-		DateTime dateTime = MyServerTime._CurrentTime.AddDays(-(num2 - 1));
-		string text2 = dateTime.ToShortDateString();
+		DateTime dateTime = MyServerTime._CurrentTime.AddDays(-(dayOfWeek - 1));
+		string startDate = dateTime.ToShortDateString();
 		UserMgr.Singleton._MyLeagueData._StartDate = string.Empty;
 		UserMgr.Singleton._MyLeagueData._Lv = 1;
 		UserMgr.Singleton._MyLeagueData._Exp = 0;
 		UserMgr.Singleton._MyLeagueData._WinCount = 0;
 		UserMgr.Singleton._MyLeagueData._LoseCount = 0;
-		UserMgr.Singleton._MyLeagueData._StartDate = text2;
+		UserMgr.Singleton._MyLeagueData._StartDate = startDate;
 	}
 	public static string GetCountryCode()
 	{
@@ -403,16 +403,16 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static void CheckLeagueLevel()
 	{
-		int num = (int)UserMgr.Singleton._MyLeagueData._Lv;
-		int num2 = (int)UserMgr.Singleton._MyLeagueData._Exp;
-		int num3 = G2U._League_DB.GetRow("League_Lv" + num)._MaxExp;
-		if (num2 >= num3)
+		int lv = (int)UserMgr.Singleton._MyLeagueData._Lv;
+		int exp = (int)UserMgr.Singleton._MyLeagueData._Exp;
+		int maxExp = G2U._League_DB.GetRow("League_Lv" + lv)._MaxExp;
+		if (exp >= maxExp)
 		{
 			UserMgr.Singleton._MyLeagueData._Lv++;
-			UserMgr.Singleton._MyLeagueData._Exp = num2 - num3;
+			UserMgr.Singleton._MyLeagueData._Exp = exp - maxExp;
 			ShowAlertWithLocalizeKey("LeagueLv_01");
 		}
-		else if (num2 < 0)
+		else if (exp < 0)
 		{
 			UserMgr.Singleton._MyLeagueData._Lv--;
 			if ((int)UserMgr.Singleton._MyLeagueData._Lv <= 0)
@@ -422,8 +422,8 @@ public class MyUtil : MonoBehaviour
 			}
 			else
 			{
-				int num4 = G2U._League_DB.GetRow("League_Lv" + UserMgr.Singleton._MyLeagueData._Lv)._MaxExp;
-				UserMgr.Singleton._MyLeagueData._Exp = num4 + num2;
+				int prevMaxExp = G2U._League_DB.GetRow("League_Lv" + UserMgr.Singleton._MyLeagueData._Lv)._MaxExp;
+				UserMgr.Singleton._MyLeagueData._Exp = prevMaxExp + exp;
 				ShowAlertWithLocalizeKey("LeagueLv_02");
 			}
 		}
@@ -436,8 +436,8 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static void SetAutoEquipItemBuff()
 	{
-		int @int = PlayerPrefs.GetInt("AutoBuff");
-		if (@int == 0)
+		int autoBuff = PlayerPrefs.GetInt("AutoBuff");
+		if (autoBuff == 0)
 		{
 			return;
 		}
@@ -445,7 +445,7 @@ public class MyUtil : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = false;
+		bool anyBuffed = false;
 		for (int i = 0; i < UserMgr.Singleton._CharList.Count; i++)
 		{
 			CharData charData = UserMgr.Singleton._CharList[i];
@@ -460,11 +460,11 @@ public class MyUtil : MonoBehaviour
 						continue;
 					}
 					itemDataWithUniqueID._BuffPoint = GetConfigDB()._MaxBuffCount;
-					flag = true;
+					anyBuffed = true;
 				}
 			}
 		}
-		if (flag)
+		if (anyBuffed)
 		{
 			ShowAlertWithLocalizeKey(AlertType.AutoHide, "AutoEquipItemBuff_01");
 		}
@@ -540,19 +540,19 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static string GetNextStageCode(string StageCode)
 	{
-		int num = int.Parse(StageCode.Split(new char[] { '_' })[1]);
-		int num2 = int.Parse(StageCode.Split(new char[] { '_' })[2]);
-		string text = "Stage_" + num + "_" + (num2 + 1).ToString() + "_1";
-		if (G2U._Stage_DB.GetRow(text) == null)
+		int theme = int.Parse(StageCode.Split(new char[] { '_' })[1]);
+		int part = int.Parse(StageCode.Split(new char[] { '_' })[2]);
+		string nextStageCode = "Stage_" + theme + "_" + (part + 1).ToString() + "_1";
+		if (G2U._Stage_DB.GetRow(nextStageCode) == null)
 		{
-			num++;
-			text = "Stage_" + num + "_1" + "_1";
-			if (G2U._Stage_DB.GetRow(text) == null && num < 1000)
+			theme++;
+			nextStageCode = "Stage_" + theme + "_1" + "_1";
+			if (G2U._Stage_DB.GetRow(nextStageCode) == null && theme < 1000)
 			{
 				return "Stage_1001_1_1";
 			}
 		}
-		return text;
+		return nextStageCode;
 	}
 
 	/// <summary>
@@ -2511,16 +2511,16 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static int GetItemPassiveValue(string PassiveName, ItemData ItemData)
 	{
-		int num = 0;
-		int num2 = 0;
+		int fullValue = 0;
+		int noBuffValue = 0;
 		if (PassiveName.Equals("ATK"))
 		{
 			if ((int)ItemData._BuffPoint > 0)
 			{
 				return (int)ItemData._PassiveData._ATK;
 			}
-			num = (int)ItemData._PassiveData._ATK;
-			num2 = SimpleScript.ConvertInt((int)ItemData._PassiveData._ATK * GetConfigDB()._NoBuff_EquipmentValue);
+			fullValue = (int)ItemData._PassiveData._ATK;
+			noBuffValue = SimpleScript.ConvertInt((int)ItemData._PassiveData._ATK * GetConfigDB()._NoBuff_EquipmentValue);
 		}
 		else if (PassiveName.Equals("DEF"))
 		{
@@ -2528,8 +2528,8 @@ public class MyUtil : MonoBehaviour
 			{
 				return (int)ItemData._PassiveData._DEF;
 			}
-			num = (int)ItemData._PassiveData._DEF;
-			num2 = SimpleScript.ConvertInt((int)ItemData._PassiveData._DEF * GetConfigDB()._NoBuff_EquipmentValue);
+			fullValue = (int)ItemData._PassiveData._DEF;
+			noBuffValue = SimpleScript.ConvertInt((int)ItemData._PassiveData._DEF * GetConfigDB()._NoBuff_EquipmentValue);
 		}
 		else if (PassiveName.Equals("IncMaxHP"))
 		{
@@ -2537,14 +2537,14 @@ public class MyUtil : MonoBehaviour
 			{
 				return (int)ItemData._PassiveData._IncMaxHP;
 			}
-			num = (int)ItemData._PassiveData._IncMaxHP;
-			num2 = SimpleScript.ConvertInt((int)ItemData._PassiveData._IncMaxHP * GetConfigDB()._NoBuff_EquipmentValue);
+			fullValue = (int)ItemData._PassiveData._IncMaxHP;
+			noBuffValue = SimpleScript.ConvertInt((int)ItemData._PassiveData._IncMaxHP * GetConfigDB()._NoBuff_EquipmentValue);
 		}
-		if (num2 != 0 && num == num2)
+		if (noBuffValue != 0 && fullValue == noBuffValue)
 		{
-			num2--;
+			noBuffValue--;
 		}
-		return num2;
+		return noBuffValue;
 	}
 
 	/// <summary>
@@ -2804,25 +2804,25 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static int GetDamage(CharData Atker, CharData Target, MyCharType TargetType)
 	{
-		int num = UnityEngine.Random.Range(GetMinATK(Atker), (int)Atker._PassiveData._ATK + (int)Atker._PassiveData._IncATK + 1);
+		int damage = UnityEngine.Random.Range(GetMinATK(Atker), (int)Atker._PassiveData._ATK + (int)Atker._PassiveData._IncATK + 1);
 		if (TargetType == MyCharType.Boss && (int)Atker._PassiveData._BossAddDamage > 0)
 		{
-			num += (int)Atker._PassiveData._BossAddDamage;
+			damage += (int)Atker._PassiveData._BossAddDamage;
 		}
-		int num2 = (int)Target._PassiveData._DEF + (int)Target._PassiveData._IncDEF;
+		int def = (int)Target._PassiveData._DEF + (int)Target._PassiveData._IncDEF;
 		// Penetration is a percentage of the target's total defence that is ignored. Example:
 		// defence 50 at Penetration 20 ignores 10, so 40 is subtracted.
-		int num3 = SimpleScript.ConvertInt(num2 * Atker._PassiveData._Penetration * 0.01f);
-		num = num - (num2 - num3);
+		int ignoredDef = SimpleScript.ConvertInt(def * Atker._PassiveData._Penetration * 0.01f);
+		damage = damage - (def - ignoredDef);
 		// _Min_Damage[0] is a threshold parsed as a plain int. Any result below it is replaced by
 		// a roll from the range text in _Min_Damage[1], so high defence never drives damage down
 		// without limit.
-		int num4 = int.Parse(GetConfigDB()._Min_Damage[0]);
-		if (num < num4)
+		int minDamage = int.Parse(GetConfigDB()._Min_Damage[0]);
+		if (damage < minDamage)
 		{
-			num = SimpleScript.RangeConvertToInt(GetConfigDB()._Min_Damage[1]);
+			damage = SimpleScript.RangeConvertToInt(GetConfigDB()._Min_Damage[1]);
 		}
-		return num;
+		return damage;
 	}
 
 	/// <summary>
@@ -2832,19 +2832,19 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static int GetCriticalDamage(CharData Atker, int Damage)
 	{
-		int num = 0;
+		int critDamage = 0;
 		float cRI = Atker._PassiveData._CRI;
 		if (cRI > 0f && SimpleScript.CheckProbability(cRI))
 		{
-			float num2 = 1.5f + Atker._PassiveData._IncCRIDamage * 0.01f;
-			num = SimpleScript.ConvertInt(Damage * num2);
-			int num3 = int.Parse(GetConfigDB()._Min_Damage[0]);
-			if (num < num3)
+			float critFactor = 1.5f + Atker._PassiveData._IncCRIDamage * 0.01f;
+			critDamage = SimpleScript.ConvertInt(Damage * critFactor);
+			int minDamage = int.Parse(GetConfigDB()._Min_Damage[0]);
+			if (critDamage < minDamage)
 			{
-				num = SimpleScript.RangeConvertToInt(GetConfigDB()._Min_Damage[1]);
+				critDamage = SimpleScript.RangeConvertToInt(GetConfigDB()._Min_Damage[1]);
 			}
 		}
-		return num;
+		return critDamage;
 	}
 
 	public static int GetMinATK(CharData CharData)

@@ -117,9 +117,9 @@ public class StageClearUI : MonoBehaviour
 		{
 			if (!(MainSceneMgr.Singleton._PlayerList[i] == null))
 			{
-				Player component = MainSceneMgr.Singleton._PlayerList[i].GetComponent<Player>();
-				component.Hold();
-				component.SetSafeMode(SafeMode);
+				Player player = MainSceneMgr.Singleton._PlayerList[i].GetComponent<Player>();
+				player.Hold();
+				player.SetSafeMode(SafeMode);
 			}
 		}
 	}
@@ -131,8 +131,8 @@ public class StageClearUI : MonoBehaviour
 		{
 			if (!(MainSceneMgr.Singleton._MonsterList[i] == null))
 			{
-				Monster component = MainSceneMgr.Singleton._MonsterList[i].GetComponent<Monster>();
-				component.Hold();
+				Monster monster = MainSceneMgr.Singleton._MonsterList[i].GetComponent<Monster>();
+				monster.Hold();
 			}
 		}
 	}
@@ -382,9 +382,9 @@ public class StageClearUI : MonoBehaviour
 		}
 		else if (MyStageMode == StageMode.Delivery)
 		{
-			int num2 = UnityEngine.Random.Range(0, 5) + 1;
-			string text2 = "StageClear_Player_Delivery_Talk_" + num2.ToString();
-			this._PlayerTalk.GetComponentInChildren<UILabel>().text = MyUtil.GetLocalizeTextWithKey("TalkDB/" + text2);
+			int talkIndex = UnityEngine.Random.Range(0, 5) + 1;
+			string talkKey = "StageClear_Player_Delivery_Talk_" + talkIndex.ToString();
+			this._PlayerTalk.GetComponentInChildren<UILabel>().text = MyUtil.GetLocalizeTextWithKey("TalkDB/" + talkKey);
 		}
 	}
 

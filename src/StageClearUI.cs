@@ -364,10 +364,10 @@ public class StageClearUI : MonoBehaviour
 	private void MakeHero()
 	{
 		string heroCode = MainSceneMgr._StageData._DeliveryData._HeroList[0];
-		GameObject gameObject = SimpleScript.MakeObjectWithParent("Character/Hero/Hero_01", this._HeroSlot);
-		gameObject.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
-		gameObject.GetComponent<Hero>().SetHeroSprtie(heroCode);
-		gameObject.GetComponent<Hero>().SetJustSprite();
+		GameObject heroObj = SimpleScript.MakeObjectWithParent("Character/Hero/Hero_01", this._HeroSlot);
+		heroObj.transform.localEulerAngles = new Vector3(-90f, 0f, 0f);
+		heroObj.GetComponent<Hero>().SetHeroSprtie(heroCode);
+		heroObj.GetComponent<Hero>().SetJustSprite();
 		this.ShowHeroTalk();
 	}
 
@@ -530,17 +530,17 @@ public class StageClearUI : MonoBehaviour
 		{
 			'('
 		})[1]);
-		GameObject gameObject = SimpleScript.MakeObjectWithParent("UI/MainScene/StageClearRewardUI", MyUtil.GetMainUI());
-		gameObject.GetComponent<StageClearRewardUI>().SetItemCodeWithCount(itemCode, count);
+		GameObject rewardObj = SimpleScript.MakeObjectWithParent("UI/MainScene/StageClearRewardUI", MyUtil.GetMainUI());
+		rewardObj.GetComponent<StageClearRewardUI>().SetItemCodeWithCount(itemCode, count);
 	}
 
 	private void OpenHardStageCode()
 	{
-		string text = "Stage_1001_1_1";
-		bool flag = SimpleScript.FindList<ObscuredString>(UserMgr.Singleton._OpenStageList, text);
-		if (!flag)
+		string stageCode = "Stage_1001_1_1";
+		bool isOpen = SimpleScript.FindList<ObscuredString>(UserMgr.Singleton._OpenStageList, stageCode);
+		if (!isOpen)
 		{
-			UserMgr.Singleton._OpenStageList.Insert(0, text);
+			UserMgr.Singleton._OpenStageList.Insert(0, stageCode);
 		}
 	}
 

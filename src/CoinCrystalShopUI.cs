@@ -76,10 +76,10 @@ public class CoinCrystalShopUI : MonoBehaviour
 			this._SelectObject = sender;
 			GameObject alert = SimpleScript.MakeObjectWithParent("UI/SystemAlert_UI", MyUtil.GetMainUI());
 			string title = MyUtil.GetLocalizeTextWithKey("구입 확인");
-			string text = this.GetCoinValue(this._SelectObject).ToString("n0");
+			string coinText = this.GetCoinValue(this._SelectObject).ToString("n0");
 			string message = MyUtil.GetLocalizeTextWithKey("BuyCoin_02", new string[]
 			{
-				text
+				coinText
 			});
 			alert.GetComponent<SystemAlertUI>().SetSystemAlert(title, message);
 			SystemAlertUI.DoneMethod += new SystemAlertUI.SystemAlertEventHandler(this.GetCoin);
@@ -107,11 +107,11 @@ public class CoinCrystalShopUI : MonoBehaviour
 	/// </summary>
 	private int ConvertValue(GameObject sender)
 	{
-		string text = sender.GetComponent<UILabel>().text;
-		text = text.Replace(",", string.Empty);
-		text = text.Replace("+", string.Empty);
-		text = text.Replace(" ", string.Empty);
-		return int.Parse(text);
+		string labelText = sender.GetComponent<UILabel>().text;
+		labelText = labelText.Replace(",", string.Empty);
+		labelText = labelText.Replace("+", string.Empty);
+		labelText = labelText.Replace(" ", string.Empty);
+		return int.Parse(labelText);
 	}
 
 	/// <summary>
@@ -120,11 +120,11 @@ public class CoinCrystalShopUI : MonoBehaviour
 	/// </summary>
 	private void GetCoin()
 	{
-		string text = this._SelectObject.transform.FindChild("Cost").GetComponent<UILabel>().text;
-		text = text.Replace(",", string.Empty);
-		text = text.Replace("+", string.Empty);
-		text = text.Replace(" ", string.Empty);
-		int cost = int.Parse(text);
+		string costText = this._SelectObject.transform.FindChild("Cost").GetComponent<UILabel>().text;
+		costText = costText.Replace(",", string.Empty);
+		costText = costText.Replace("+", string.Empty);
+		costText = costText.Replace(" ", string.Empty);
+		int cost = int.Parse(costText);
 		if (!this.CheckCash(cost))
 		{
 			return;

@@ -30,8 +30,8 @@ public class PotalCharSlot : UIDragDropItem
 
 	private void ShowSlot()
 	{
-		int num = (int)UserMgr.Singleton._CharList[this._CharIndex]._CurrentSkinIndex;
-		this._CharSprite.spriteName = (string)UserMgr.Singleton._CharList[this._CharIndex]._Skin[num];
+		int skinIndex = (int)UserMgr.Singleton._CharList[this._CharIndex]._CurrentSkinIndex;
+		this._CharSprite.spriteName = (string)UserMgr.Singleton._CharList[this._CharIndex]._Skin[skinIndex];
 		this._NameLabel.text = MyUtil.GetLocalizeTextWithKey((string)UserMgr.Singleton._CharList[this._CharIndex]._Name);
 		this._LvLabel.text = "Lv." + UserMgr.Singleton._CharList[this._CharIndex]._Level.ToString("n0");
 	}
@@ -44,8 +44,8 @@ public class PotalCharSlot : UIDragDropItem
 		base.GetComponentInParent<SelectTeamUI>().MoveSlotList("Grid");
 		base.GetComponentInParent<UIGrid>().Reposition();
 		base.GetComponentInParent<SelectTeamUI>().MoveSlotList("Move");
-		PotalCharSlot component = sender.GetComponent<PotalCharSlot>();
-		if (component == null)
+		PotalCharSlot targetSlot = sender.GetComponent<PotalCharSlot>();
+		if (targetSlot == null)
 		{
 			return;
 		}
@@ -53,10 +53,10 @@ public class PotalCharSlot : UIDragDropItem
 		// target's position; _ChangeIndex stops the second check from undoing this.
 		if (!this._ChangeIndex && (int)UserMgr.Singleton._CurrentCharIndex == this._CharIndex)
 		{
-			UserMgr.Singleton._CurrentCharIndex = component.transform.GetSiblingIndex();
+			UserMgr.Singleton._CurrentCharIndex = targetSlot.transform.GetSiblingIndex();
 			this._ChangeIndex = true;
 		}
-		this.ChangeCharList(component.transform.GetSiblingIndex());
+		this.ChangeCharList(targetSlot.transform.GetSiblingIndex());
 		base.OnDragDropEnd();
 	}
 

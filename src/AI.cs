@@ -358,10 +358,10 @@ public class AI : MyClass
 		// target is a Player.
 		if (_MyUnit._Type != MyCharType.Hero && !sender.transform.Equals(_MyUnit._transform) && (!(_MyUnit._Target != null) || _MyUnit._Target._Type != MyCharType.Player) && sender.CompareTag("Character"))
 		{
-			BodyCollider component = sender.GetComponent<BodyCollider>();
-			if (!(component == null))
+			BodyCollider bodyCollider = sender.GetComponent<BodyCollider>();
+			if (!(bodyCollider == null))
 			{
-				Unit unitComponent = component.GetUnitComponent();
+				Unit unitComponent = bodyCollider.GetUnitComponent();
 				if (!MyUtil.CheckHitTarget(unitComponent, _MyUnit))
 				{
 					return;
@@ -426,10 +426,10 @@ public class AI : MyClass
 		{
 			return;
 		}
-		BodyCollider component = sender.GetComponent<BodyCollider>();
-		if (!(component == null))
+		BodyCollider bodyCollider = sender.GetComponent<BodyCollider>();
+		if (!(bodyCollider == null))
 		{
-			Unit unitComponent = component.GetUnitComponent();
+			Unit unitComponent = bodyCollider.GetUnitComponent();
 			if (unitComponent == _MyUnit._Target)
 			{
 				_MyUnit._Target = null;

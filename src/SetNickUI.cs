@@ -97,10 +97,10 @@ public class SetNickUI : MonoBehaviour
 	{
 		this._Nick = this._NickLabel.text;
 		string filteredNick = string.Empty;
-		char[] array = this._Nick.ToCharArray();
-		for (int i = 0; i < array.Length; i++)
+		char[] nickChars = this._Nick.ToCharArray();
+		for (int i = 0; i < nickChars.Length; i++)
 		{
-			char c = array[i];
+			char c = nickChars[i];
 			if (c >= 'a' && c <= 'z')
 			{
 				filteredNick += c;

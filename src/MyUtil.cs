@@ -18,11 +18,11 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static void AddPurchaseValue(string sender)
 	{
-		string text = sender.Replace("$", string.Empty);
-		float num = 0f;
-		if (float.TryParse(text, out num))
+		string valueText = sender.Replace("$", string.Empty);
+		float purchaseValue = 0f;
+		if (float.TryParse(valueText, out purchaseValue))
 		{
-			AddPurchaseValue(num);
+			AddPurchaseValue(purchaseValue);
 		}
 	}
 	public static void ResetFreePet()
@@ -43,15 +43,15 @@ public class MyUtil : MonoBehaviour
 	{
 		for (int i = 0; i < UserMgr.Singleton._EventCodeList.Count; i++)
 		{
-			string text = UserMgr.Singleton._EventCodeList[i];
-			if (SimpleScript.FindString(text, "pet_Free"))
+			string eventCode = UserMgr.Singleton._EventCodeList[i];
+			if (SimpleScript.FindString(eventCode, "pet_Free"))
 			{
 				// The entry has the form "pet_Free(N)". The count never goes below 0.
-				string s = text.Split(new char[] { '(' })[1];
-				int num = int.Parse(s.Replace(")", string.Empty));
-				num--;
-				num = Mathf.Max(num, 0);
-				UserMgr.Singleton._EventCodeList[i] = "pet_Free(" + num + ")";
+				string s = eventCode.Split(new char[] { '(' })[1];
+				int freePetCount = int.Parse(s.Replace(")", string.Empty));
+				freePetCount--;
+				freePetCount = Mathf.Max(freePetCount, 0);
+				UserMgr.Singleton._EventCodeList[i] = "pet_Free(" + freePetCount + ")";
 				break;
 			}
 		}
@@ -89,12 +89,12 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static List<Transform> ItemSlotListUniquePointSort(Transform ItemSlotList)
 	{
-		List<Transform> list = new List<Transform>();
+		List<Transform> slotList = new List<Transform>();
 		for (int i = 0; i < ItemSlotList.childCount; i++)
 		{
-			list.Add(ItemSlotList.GetChild(i));
+			slotList.Add(ItemSlotList.GetChild(i));
 		}
-		list.Sort(delegate(Transform A, Transform B)
+		slotList.Sort(delegate(Transform A, Transform B)
 		{
 			ItemData aItemData = A.GetComponentInChildren<ItemIcon>()._ItemData;
 			float uniquePointWithItemData = GetUniquePointWithItemData(aItemData);
@@ -114,18 +114,18 @@ public class MyUtil : MonoBehaviour
 			}
 			return 0;
 		});
-		return list;
+		return slotList;
 	}
 
 	public static void HoldAllHero()
 	{
-		int num = MainSceneMgr.Singleton._HeroList.Count;
-		for (int i = 0; i < num; i++)
+		int heroCount = MainSceneMgr.Singleton._HeroList.Count;
+		for (int i = 0; i < heroCount; i++)
 		{
 			if (!(MainSceneMgr.Singleton._HeroList[i] == null))
 			{
-				Hero component = MainSceneMgr.Singleton._HeroList[i].GetComponent<Hero>();
-				component.Hold();
+				Hero hero = MainSceneMgr.Singleton._HeroList[i].GetComponent<Hero>();
+				hero.Hold();
 			}
 		}
 	}
@@ -179,12 +179,12 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static int GetBlackSmithStamina()
 	{
-		int num = (int)UserMgr.Singleton._MyBlackSmith._Level;
-		if (num == 0)
+		int lv = (int)UserMgr.Singleton._MyBlackSmith._Level;
+		if (lv == 0)
 		{
-			num = 1;
+			lv = 1;
 		}
-		string rowName = "BlackSmith_Lv" + num;
+		string rowName = "BlackSmith_Lv" + lv;
 		return G2U._BlackSmith_DB.GetRow(rowName)._Stamina;
 	}
 
@@ -266,40 +266,40 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static List<string> GetGachaItemCodeList(string BaseCode)
 	{
-		List<string> list = new List<string>();
-		int num = 0;
+		List<string> itemCodeList = new List<string>();
+		int rowNumber = 0;
 		while (true)
 		{
-			num++;
-			string rowName = BaseCode + num.ToString("0000");
+			rowNumber++;
+			string rowName = BaseCode + rowNumber.ToString("0000");
 			Google2u.Gacha_DbRow row = G2U._Gacha_DB.GetRow(rowName);
 			if (row != null)
 			{
-				list.Add(row._Get_ItemCode);
+				itemCodeList.Add(row._Get_ItemCode);
 				continue;
 			}
 			break;
 		}
-		return list;
+		return itemCodeList;
 	}
 
 	public static List<float> GetGachaItemProbabilityList(string BaseCode)
 	{
-		List<float> list = new List<float>();
-		int num = 0;
+		List<float> probabilityList = new List<float>();
+		int rowNumber = 0;
 		while (true)
 		{
-			num++;
-			string rowName = BaseCode + num.ToString("0000");
+			rowNumber++;
+			string rowName = BaseCode + rowNumber.ToString("0000");
 			Google2u.Gacha_DbRow row = G2U._Gacha_DB.GetRow(rowName);
 			if (row != null)
 			{
-				list.Add(row._Get_Probability);
+				probabilityList.Add(row._Get_Probability);
 				continue;
 			}
 			break;
 		}
-		return list;
+		return probabilityList;
 	}
 
 	/// <summary>
@@ -500,13 +500,13 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static List<ObscuredInt> GetStageBuffCost(string StageCode)
 	{
-		List<ObscuredInt> list = new List<ObscuredInt>();
+		List<ObscuredInt> buffCostList = new List<ObscuredInt>();
 		for (int i = 0; i < 3; i++)
 		{
 			int item = int.Parse(G2U._Stage_DB.GetRow(StageCode)._Buff_Cost[i].ToString("0"));
-			list.Add(item);
+			buffCostList.Add(item);
 		}
-		return list;
+		return buffCostList;
 	}
 
 	/// <summary>
@@ -514,18 +514,18 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static int GetBlackSmithMaxLv()
 	{
-		int num = 0;
+		int lv = 0;
 		while (true)
 		{
-			num++;
-			string rowName = "BlackSmith_Lv" + num;
+			lv++;
+			string rowName = "BlackSmith_Lv" + lv;
 			Google2u.BlackSmith_DbRow row = G2U._BlackSmith_DB.GetRow(rowName);
 			if (row == null)
 			{
 				break;
 			}
 		}
-		return num - 1;
+		return lv - 1;
 	}
 
 	public static bool CheckNewStage(string StageCode)

@@ -557,7 +557,7 @@ public class MyUtil : MonoBehaviour
 
 	/// <summary>
 	/// Sorts first, then walks the inventory from the end and moves skill items into free slots one
-	/// unit at a time. Setting num to -1 ends the outer loop as soon as the slots are full.
+	/// unit at a time. Setting index to -1 ends the outer loop as soon as the slots are full.
 	/// EquipSkill removes units from the inventory while this runs, so the cached itemCount is what
 	/// bounds the inner loop.
 	/// </summary>
@@ -565,18 +565,18 @@ public class MyUtil : MonoBehaviour
 	{
 		InventorySort();
 		int count = UserMgr.Singleton._Inventory.Count;
-		for (int num = count - 1; num >= 0; num--)
+		for (int index = count - 1; index >= 0; index--)
 		{
-			InventoryData inventoryData = UserMgr.Singleton._Inventory[num];
+			InventoryData inventoryData = UserMgr.Singleton._Inventory[index];
 			if (inventoryData._ItemData._ItemType == MyItemType.Skill)
 			{
 				int itemCount = (int)inventoryData._Count;
 				for (int i = 0; i < itemCount; i++)
 				{
-					bool flag = EquipSkill(CharIndex, inventoryData._ItemData._ItemCode);
-					if (!flag)
+					bool equipped = EquipSkill(CharIndex, inventoryData._ItemData._ItemCode);
+					if (!equipped)
 					{
-						num = -1;
+						index = -1;
 						break;
 					}
 				}
@@ -591,18 +591,18 @@ public class MyUtil : MonoBehaviour
 	{
 		InventorySort();
 		int count = UserMgr.Singleton._Inventory.Count;
-		for (int num = count - 1; num >= 0; num--)
+		for (int index = count - 1; index >= 0; index--)
 		{
-			InventoryData inventoryData = UserMgr.Singleton._Inventory[num];
+			InventoryData inventoryData = UserMgr.Singleton._Inventory[index];
 			if (inventoryData._ItemData._ItemType == MyItemType.HpPotion)
 			{
 				int itemCount = (int)inventoryData._Count;
 				for (int i = 0; i < itemCount; i++)
 				{
-					bool flag = EquipHpPotion(CharIndex, inventoryData._ItemData._ItemCode);
-					if (!flag)
+					bool equipped = EquipHpPotion(CharIndex, inventoryData._ItemData._ItemCode);
+					if (!equipped)
 					{
-						num = -1;
+						index = -1;
 						break;
 					}
 				}
@@ -612,18 +612,18 @@ public class MyUtil : MonoBehaviour
 
 	public static float GetCurrentCharDataUniquePoint()
 	{
-		float num = 0f;
+		float uniquePoint = 0f;
 		string currentCharDBCode = GetCurrentCharDBCode();
 		Passive charPassiveDB = GetCharPassiveDB(currentCharDBCode);
-		num = GetUniquePointWithPassive(charPassiveDB);
+		uniquePoint = GetUniquePointWithPassive(charPassiveDB);
 		CharData currentCharData = GetCurrentCharData();
 		for (int i = 0; i < currentCharData._Equip_Item.Count; i++)
 		{
 			int uniqueID = (int)currentCharData._Equip_Item[i]._UniqueId;
 			ItemData itemDataWithUniqueID = GetItemDataWithUniqueID(uniqueID);
-			num += GetUniquePointWithItemData(itemDataWithUniqueID);
+			uniquePoint += GetUniquePointWithItemData(itemDataWithUniqueID);
 		}
-		return (float)Math.Round((double)num, 1);
+		return (float)Math.Round((double)uniquePoint, 1);
 	}
 
 	public static string GetCharnameWithBaseCharCode(string BaseCharCode)
@@ -637,12 +637,12 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static bool AddEventCode(string Code)
 	{
-		bool flag = CheckEventCode(Code);
-		if (!flag)
+		bool exists = CheckEventCode(Code);
+		if (!exists)
 		{
 			UserMgr.Singleton._EventCodeList.Add(Code);
 		}
-		return !flag;
+		return !exists;
 	}
 
 	public static bool CheckEventCode(string Code)
@@ -711,14 +711,14 @@ public class MyUtil : MonoBehaviour
 
 	public static int GetInventoryEmptySlot()
 	{
-		int num = (int)UserMgr.Singleton._CurrentInventorySlotCount;
-		return num - UserMgr.Singleton._Inventory.Count;
+		int slotCount = (int)UserMgr.Singleton._CurrentInventorySlotCount;
+		return slotCount - UserMgr.Singleton._Inventory.Count;
 	}
 
 	public static void AddItemCodeInBook(string ItemCode)
 	{
-		bool flag = SimpleScript.FindList(UserMgr.Singleton._EquipmentBookList, ItemCode);
-		if (!flag)
+		bool inBook = SimpleScript.FindList(UserMgr.Singleton._EquipmentBookList, ItemCode);
+		if (!inBook)
 		{
 			UserMgr.Singleton._EquipmentBookList.Add(ItemCode);
 		}
@@ -729,27 +729,27 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static bool AddMonsterCodeInBook(string MonsterCode)
 	{
-		bool flag = SimpleScript.FindList(UserMgr.Singleton._MonsterBookList, MonsterCode);
-		if (!flag)
+		bool inBook = SimpleScript.FindList(UserMgr.Singleton._MonsterBookList, MonsterCode);
+		if (!inBook)
 		{
 			UserMgr.Singleton._MonsterBookList.Add(MonsterCode);
 		}
-		return !flag;
+		return !inBook;
 	}
 
 	public static MyServerTime CheckServerTime(bool IsLockScreen, bool IsTransparentLock)
 	{
-		GameObject gameObject = SimpleScript.MakeObjectWithParent("UI/MyServerTime", GetMainUI());
-		MyServerTime component = gameObject.GetComponent<MyServerTime>();
+		GameObject serverTimeObject = SimpleScript.MakeObjectWithParent("UI/MyServerTime", GetMainUI());
+		MyServerTime serverTime = serverTimeObject.GetComponent<MyServerTime>();
 		if (IsLockScreen)
 		{
-			component.SetLockScreen();
+			serverTime.SetLockScreen();
 		}
 		if (IsTransparentLock)
 		{
-			component.SetTransparentLock();
+			serverTime.SetTransparentLock();
 		}
-		return component;
+		return serverTime;
 	}
 
 	/// <summary>
@@ -762,8 +762,8 @@ public class MyUtil : MonoBehaviour
 		Google2u.BlackSmith_DbRow row = G2U._BlackSmith_DB.GetRow(rowName);
 		makeItemData._MaxBP = SimpleScript.RangeConvertToInt(row._BP_Cost);
 		makeItemData._Cost = SimpleScript.RangeConvertToInt(row._Cost) / 10 * 10;
-		List<string> list = SimpleScript.MyGachaSystem(row._EquipmentList, row._Probability, 1);
-		makeItemData._ResultItemCode = list[0];
+		List<string> itemCodeList = SimpleScript.MyGachaSystem(row._EquipmentList, row._Probability, 1);
+		makeItemData._ResultItemCode = itemCodeList[0];
 		if (SimpleScript.CheckProbability(60))
 		{
 			makeItemData._Secret = true;
@@ -777,17 +777,17 @@ public class MyUtil : MonoBehaviour
 
 	public static int GetItemCountFromInventory(string ItemCode)
 	{
-		int num = 0;
+		int itemCount = 0;
 		int count = UserMgr.Singleton._Inventory.Count;
 		for (int i = 0; i < count; i++)
 		{
 			InventoryData inventoryData = UserMgr.Singleton._Inventory[i];
 			if (inventoryData._ItemData._ItemCode.Equals(ItemCode))
 			{
-				num += (int)inventoryData._Count;
+				itemCount += (int)inventoryData._Count;
 			}
 		}
-		return num;
+		return itemCount;
 	}
 
 	/// <summary>

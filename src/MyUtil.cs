@@ -799,43 +799,43 @@ public class MyUtil : MonoBehaviour
 		DeliveryData deliveryData = null;
 		while (true)
 		{
-			int num = UnityEngine.Random.Range(0, GetConfigDB()._Theme_Count) + 1;
-			int num2 = UnityEngine.Random.Range(0, 5) + 1;
-			Google2u.Delivery_DbRow row = G2U._Delivery_DB.GetRow("Delivery_Lv_" + num2);
-			string text = "Stage_" + num + "_" + SimpleScript.RangeConvertToInt(row._StageList) + "_1";
-			if (!SimpleScript.FindList(UserMgr.Singleton._OpenStageList, text))
+			int themeCode = UnityEngine.Random.Range(0, GetConfigDB()._Theme_Count) + 1;
+			int lv = UnityEngine.Random.Range(0, 5) + 1;
+			Google2u.Delivery_DbRow row = G2U._Delivery_DB.GetRow("Delivery_Lv_" + lv);
+			string stageCode = "Stage_" + themeCode + "_" + SimpleScript.RangeConvertToInt(row._StageList) + "_1";
+			if (!SimpleScript.FindList(UserMgr.Singleton._OpenStageList, stageCode))
 			{
 				continue;
 			}
 			// Draws 2 to 4 heroes, because the int Random.Range excludes 5.
 			int count = UnityEngine.Random.Range(2, 5);
 			deliveryData = new DeliveryData();
-			deliveryData._ThemeCode = num;
-			deliveryData._Level = num2;
+			deliveryData._ThemeCode = themeCode;
+			deliveryData._Level = lv;
 			deliveryData._HeroName = GetRandomHeroNameCodeList(count);
 			deliveryData._HeroList = GetRandomHeroCodeList(count);
-			deliveryData._StageCode = text;
+			deliveryData._StageCode = stageCode;
 			deliveryData._RewardCoin = SimpleScript.ConvertInt(SimpleScript.RangeConvertToValue(row._Reward_Coin));
 			deliveryData._RewardKey = SimpleScript.ConvertInt(SimpleScript.RangeConvertToValue(row._Reward_Key));
 			deliveryData._Accept = false;
 			// Draws only the first three DeliveryType values.
 			deliveryData._DeliveryType = (DeliveryType)UnityEngine.Random.Range(0, 3);
-			string text2 = "Story_" + deliveryData._DeliveryType + "_";
-			int num3 = 0;
+			string storyCode = "Story_" + deliveryData._DeliveryType + "_";
+			int storyNumber = 0;
 			// Draws story numbers 1..30 until the localized key "..._NN_01" has text, so every
 			// delivery type needs at least one story entry in that range.
 			while (true)
 			{
-				num3 = UnityEngine.Random.Range(0, 30) + 1;
-				string text3 = text2 + num3.ToString("00") + "_01";
-				string text4 = I2.Loc.ScriptLocalization.Get("DeliveryStory/" + text3);
-				if (!text4.Equals(string.Empty))
+				storyNumber = UnityEngine.Random.Range(0, 30) + 1;
+				string storyKey = storyCode + storyNumber.ToString("00") + "_01";
+				string storyText = I2.Loc.ScriptLocalization.Get("DeliveryStory/" + storyKey);
+				if (!storyText.Equals(string.Empty))
 				{
 					break;
 				}
 			}
-			text2 += num3.ToString("00");
-			deliveryData._StoryCode = text2;
+			storyCode += storyNumber.ToString("00");
+			deliveryData._StoryCode = storyCode;
 			break;
 		}
 		return deliveryData;
@@ -847,14 +847,14 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static string GetDungeonFloorRangeString(int FloorIndex)
 	{
-		string text = (FloorIndex * GetConfigDB()._BossDungeonFloor + 1).ToString("n0");
-		int num = FloorIndex * GetConfigDB()._BossDungeonFloor + GetConfigDB()._BossDungeonFloor;
-		string text2 = num.ToString("n0");
-		if (num % 100 == 0)
+		string firstFloorText = (FloorIndex * GetConfigDB()._BossDungeonFloor + 1).ToString("n0");
+		int lastFloor = FloorIndex * GetConfigDB()._BossDungeonFloor + GetConfigDB()._BossDungeonFloor;
+		string lastFloorText = lastFloor.ToString("n0");
+		if (lastFloor % 100 == 0)
 		{
-			text2 = "[ffc000]" + text2;
+			lastFloorText = "[ffc000]" + lastFloorText;
 		}
-		return text + "F ~ " + text2 + "F";
+		return firstFloorText + "F ~ " + lastFloorText + "F";
 	}
 
 	public static int GetDungeonFirstFloor(int FloorIndex)
@@ -869,9 +869,9 @@ public class MyUtil : MonoBehaviour
 	public static void ResetLeagueFreeEnterStartTime()
 	{
 		DateTime dateTime = MyServerTime._CurrentTime;
-		int num = dateTime.Hour / GetConfigDB()._LeagueFreeEnter_Reset_Time * GetConfigDB()._LeagueFreeEnter_Reset_Time;
+		int resetHour = dateTime.Hour / GetConfigDB()._LeagueFreeEnter_Reset_Time * GetConfigDB()._LeagueFreeEnter_Reset_Time;
 		string value = dateTime.ToShortDateString();
-		DateTime dateTime2 = DateTime.Parse(value).AddHours(num);
+		DateTime dateTime2 = DateTime.Parse(value).AddHours(resetHour);
 		UserMgr.Singleton._MyLeagueData._FreeEnterStartTime = dateTime2.ToString();
 		UserMgr.Singleton._MyLeagueData._FreeEnterCount = GetConfigDB()._League_FreeEnter;
 	}
@@ -890,9 +890,9 @@ public class MyUtil : MonoBehaviour
 		UserMgr.Singleton._MyDeliveryData._DeliveryList.Clear();
 		UserMgr.Singleton._MyDeliveryData._RewardCash = SimpleScript.RangeConvertToInt(GetConfigDB()._Delivery_Done_Reward);
 		DateTime dateTime = MyServerTime._CurrentTime;
-		int num = dateTime.Hour / GetConfigDB()._Delivery_Reset_Time * GetConfigDB()._Delivery_Reset_Time;
+		int resetHour = dateTime.Hour / GetConfigDB()._Delivery_Reset_Time * GetConfigDB()._Delivery_Reset_Time;
 		string value = dateTime.ToShortDateString();
-		DateTime dateTime2 = DateTime.Parse(value).AddHours(num);
+		DateTime dateTime2 = DateTime.Parse(value).AddHours(resetHour);
 		UserMgr.Singleton._MyDeliveryData._StartTime = dateTime2.ToString();
 		UserMgr.Singleton._MyDeliveryData._isDoneReward = false;
 		for (int i = 0; i < GetConfigDB()._MaxDeliveryCount; i++)
@@ -908,31 +908,31 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	private static List<string> GetRandomHeroNameCodeList(int Count)
 	{
-		List<string> list = new List<string>();
+		List<string> nameCodeList = new List<string>();
 		int heroNameDBCount = GetHeroNameDBCount();
 		while (true)
 		{
-			int num = UnityEngine.Random.Range(0, heroNameDBCount) + 1;
-			string text = "Hero_Name_" + num;
-			bool flag = false;
-			for (int i = 0; i < list.Count; i++)
+			int nameNumber = UnityEngine.Random.Range(0, heroNameDBCount) + 1;
+			string nameCode = "Hero_Name_" + nameNumber;
+			bool isDuplicate = false;
+			for (int i = 0; i < nameCodeList.Count; i++)
 			{
-				if (list[i] == text)
+				if (nameCodeList[i] == nameCode)
 				{
-					flag = true;
+					isDuplicate = true;
 					break;
 				}
 			}
-			if (!flag)
+			if (!isDuplicate)
 			{
-				list.Add(text);
+				nameCodeList.Add(nameCode);
 			}
-			if (list.Count >= Count)
+			if (nameCodeList.Count >= Count)
 			{
 				break;
 			}
 		}
-		return list;
+		return nameCodeList;
 	}
 
 	/// <summary>
@@ -941,30 +941,30 @@ public class MyUtil : MonoBehaviour
 	private static List<string> GetRandomHeroCodeList(int Count)
 	{
 		int heroDataCount = GetHeroDataCount();
-		List<string> list = new List<string>();
+		List<string> heroCodeList = new List<string>();
 		while (true)
 		{
-			int num = UnityEngine.Random.Range(0, heroDataCount) + 1;
-			string text = "Hero_Sprite_" + num.ToString("00");
-			bool flag = false;
-			for (int i = 0; i < list.Count; i++)
+			int spriteNumber = UnityEngine.Random.Range(0, heroDataCount) + 1;
+			string heroCode = "Hero_Sprite_" + spriteNumber.ToString("00");
+			bool isDuplicate = false;
+			for (int i = 0; i < heroCodeList.Count; i++)
 			{
-				if (list[i] == text)
+				if (heroCodeList[i] == heroCode)
 				{
-					flag = true;
+					isDuplicate = true;
 					break;
 				}
 			}
-			if (!flag)
+			if (!isDuplicate)
 			{
-				list.Add(text);
+				heroCodeList.Add(heroCode);
 			}
-			if (list.Count >= Count)
+			if (heroCodeList.Count >= Count)
 			{
 				break;
 			}
 		}
-		return list;
+		return heroCodeList;
 	}
 
 	/// <summary>
@@ -1022,40 +1022,40 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static GameObject GetMainUI()
 	{
-		GameObject gameObject = null;
+		GameObject mainUI = null;
 		if (LobbyMainUI.Singleton != null)
 		{
-			gameObject = LobbyMainUI.Singleton._MainUI;
+			mainUI = LobbyMainUI.Singleton._MainUI;
 		}
 		if (BlackSmithUI.Singleton != null)
 		{
-			gameObject = BlackSmithUI.Singleton._MainUI;
+			mainUI = BlackSmithUI.Singleton._MainUI;
 		}
 		if (MainUIMgr.Singleton != null)
 		{
-			gameObject = MainUIMgr.Singleton._MainUI;
+			mainUI = MainUIMgr.Singleton._MainUI;
 		}
 		if (DungeonUI.Singleton != null)
 		{
-			gameObject = DungeonUI.Singleton._MainUI;
+			mainUI = DungeonUI.Singleton._MainUI;
 		}
 		if (MiniGameMgr.Singleton != null)
 		{
-			gameObject = MiniGameMgr.Singleton._MainUI;
+			mainUI = MiniGameMgr.Singleton._MainUI;
 		}
 		if (LeagueMgr.Singleton != null)
 		{
-			gameObject = LeagueMgr.Singleton._MainUI;
+			mainUI = LeagueMgr.Singleton._MainUI;
 		}
 		if (GachaMainUI.Singleton != null)
 		{
-			gameObject = GachaMainUI.Singleton._MainUI;
+			mainUI = GachaMainUI.Singleton._MainUI;
 		}
 		if (GameOverMgr.Singleton != null)
 		{
-			gameObject = GameOverMgr.Singleton._MainUI;
+			mainUI = GameOverMgr.Singleton._MainUI;
 		}
-		return gameObject;
+		return mainUI;
 	}
 
 	public static string GetPassiveValueString(string PassiveType, float Value)

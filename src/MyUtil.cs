@@ -1060,80 +1060,80 @@ public class MyUtil : MonoBehaviour
 
 	public static string GetPassiveValueString(string PassiveType, float Value)
 	{
-		string text = string.Empty;
+		string valueString = string.Empty;
 		if (PassiveType.Equals("UniquePoint"))
 		{
-			text = Value.ToString("0.0");
+			valueString = Value.ToString("0.0");
 		}
 		else if (PassiveType.Equals("HP"))
 		{
-			text = GetLocalizeTextWithKey("회복", SimpleScript.ConvertInt(Value).ToString("n0"));
+			valueString = GetLocalizeTextWithKey("회복", SimpleScript.ConvertInt(Value).ToString("n0"));
 		}
 		else if (PassiveType.Equals("DoubleDamage"))
 		{
-			text = Value.ToString("0.0") + "%";
+			valueString = Value.ToString("0.0") + "%";
 		}
 		else if (PassiveType.Equals("ATKSpeed"))
 		{
-			text = Value.ToString("0.0");
+			valueString = Value.ToString("0.0");
 		}
 		else if (PassiveType.Equals("IncMaxHP"))
 		{
-			text = SimpleScript.ConvertInt(Value).ToString("n0");
+			valueString = SimpleScript.ConvertInt(Value).ToString("n0");
 		}
 		else if (PassiveType.Equals("IncATK"))
 		{
-			text = SimpleScript.ConvertInt(Value).ToString("n0");
+			valueString = SimpleScript.ConvertInt(Value).ToString("n0");
 		}
 		else if (PassiveType.Equals("IncDEF"))
 		{
-			text = SimpleScript.ConvertInt(Value).ToString("n0");
+			valueString = SimpleScript.ConvertInt(Value).ToString("n0");
 		}
 		else if (PassiveType.Equals("ATK"))
 		{
-			text = SimpleScript.ConvertInt(Value).ToString("n0");
+			valueString = SimpleScript.ConvertInt(Value).ToString("n0");
 		}
 		else if (PassiveType.Equals("DEF"))
 		{
-			text = SimpleScript.ConvertInt(Value).ToString("n0");
+			valueString = SimpleScript.ConvertInt(Value).ToString("n0");
 		}
 		else if (PassiveType.Equals("IncCoin"))
 		{
-			text = Value.ToString("0.0") + "%";
+			valueString = Value.ToString("0.0") + "%";
 		}
 		else if (PassiveType.Equals("BossAddDamage"))
 		{
-			text = SimpleScript.ConvertInt(Value).ToString("n0");
+			valueString = SimpleScript.ConvertInt(Value).ToString("n0");
 		}
 		else if (PassiveType.Equals("DecBulletDamage"))
 		{
-			text = Value.ToString("0.0") + "%";
+			valueString = Value.ToString("0.0") + "%";
 		}
 		else if (PassiveType.Equals("Penetration"))
 		{
-			text = Value.ToString("0.0") + "%";
+			valueString = Value.ToString("0.0") + "%";
 		}
 		else if (PassiveType.Equals("Miss"))
 		{
-			text = Value.ToString("0.0") + "%";
+			valueString = Value.ToString("0.0") + "%";
 		}
 		else if (PassiveType.Equals("CRI"))
 		{
-			text = Value.ToString("0.0") + "%";
+			valueString = Value.ToString("0.0") + "%";
 		}
 		else if (PassiveType.Equals("IncCRIDamage"))
 		{
-			text = Value.ToString("0.0") + "%";
+			valueString = Value.ToString("0.0") + "%";
 		}
 		else if (PassiveType.Equals("IncMoveSpeed"))
 		{
-			text = Value.ToString("0.0") + "%";
+			valueString = Value.ToString("0.0") + "%";
 		}
 		else if (PassiveType.Equals("IncSkillLv"))
 		{
-			text = "Lv." + Value.ToString("n0");
+			valueString = "Lv." + Value.ToString("n0");
 		}
-		return text;
+		return valueString;
 	}
 
 	/// <summary>
@@ -1163,9 +1163,9 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static ObscuredFloat GetMakeItemNormalRange()
 	{
-		List<string> list = RunMyGacha("MakeEquipment_01", 1);
-		float num = SimpleScript.RangeConvertToValue(list[0]);
-		return num *= 0.01f;
+		List<string> gachaResult = RunMyGacha("MakeEquipment_01", 1);
+		float range = SimpleScript.RangeConvertToValue(gachaResult[0]);
+		return range *= 0.01f;
 	}
 
 	/// <summary>
@@ -1176,7 +1176,7 @@ public class MyUtil : MonoBehaviour
 	public static ItemData MakeNewItemData(string ItemCode)
 	{
 		Google2u.Item_DbRow row = G2U._Item_DB.GetRow(ItemCode);
-		int num = Mathf.Min(row._Level, GetConfigDB()._MaxItemLevel);
+		int lv = Mathf.Min(row._Level, GetConfigDB()._MaxItemLevel);
 		ItemData itemData = new ItemData();
 		MyItemType itemTypeWithItemCode = GetItemTypeWithItemCode(ItemCode);
 		if (itemTypeWithItemCode == MyItemType.Weapon || itemTypeWithItemCode == MyItemType.Shield || itemTypeWithItemCode == MyItemType.Accessori)
@@ -1189,10 +1189,10 @@ public class MyUtil : MonoBehaviour
 			itemData._EnchantATK = 0;
 			itemData._EnchantDEF = 0;
 			itemData._EnchantMaxHP = 0;
-			itemData._Level = num;
-			int num2 = (int)itemData._Level - 2;
-			num2 = Math.Min(num2, 2);
-			for (int i = 0; i < num2; i++)
+			itemData._Level = lv;
+			int crystalSlotCount = (int)itemData._Level - 2;
+			crystalSlotCount = Math.Min(crystalSlotCount, 2);
+			for (int i = 0; i < crystalSlotCount; i++)
 			{
 				itemData._AdditivePassive.Add(new AdditivePassive());
 			}
@@ -1202,7 +1202,7 @@ public class MyUtil : MonoBehaviour
 			itemData._ItemCode = ItemCode;
 			itemData._UniquePoint = row._UniquePoint;
 			itemData._PassiveData = GetItemPassiveInDB(ItemCode);
-			itemData._Level = num;
+			itemData._Level = lv;
 			itemData._ItemType = itemTypeWithItemCode;
 		}
 		return itemData;
@@ -1214,11 +1214,11 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static void SetMaxCharLv()
 	{
-		int num = 0;
+		int lv = 0;
 		while (true)
 		{
-			num++;
-			string rowName = "Char_01_Lv" + num;
+			lv++;
+			string rowName = "Char_01_Lv" + lv;
 			if (G2U._Char_DB.GetRow(rowName) != null)
 			{
 				UserMgr._MaxCharLv++;
@@ -1236,42 +1236,42 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static void SetAllEquipmentList()
 	{
-		int num = 0;
+		int codeNumber = 0;
 		while (true)
 		{
-			num++;
-			string text = "Weapon_" + num.ToString("000000");
-			if (G2U._Item_DB.GetRow(text) != null)
+			codeNumber++;
+			string weaponCode = "Weapon_" + codeNumber.ToString("000000");
+			if (G2U._Item_DB.GetRow(weaponCode) != null)
 			{
-				UserMgr._AllWeaponList.Add(text);
+				UserMgr._AllWeaponList.Add(weaponCode);
 			}
 			else
 			{
 				break;
 			}
 		}
-		num = 0;
+		codeNumber = 0;
 		while (true)
 		{
-			num++;
-			string text2 = "Shield_" + num.ToString("000000");
-			if (G2U._Item_DB.GetRow(text2) != null)
+			codeNumber++;
+			string shieldCode = "Shield_" + codeNumber.ToString("000000");
+			if (G2U._Item_DB.GetRow(shieldCode) != null)
 			{
-				UserMgr._AllShieldList.Add(text2);
+				UserMgr._AllShieldList.Add(shieldCode);
 			}
 			else
 			{
 				break;
 			}
 		}
-		num = 0;
+		codeNumber = 0;
 		while (true)
 		{
-			num++;
-			string text3 = "Accessori_" + num.ToString("000000");
-			if (G2U._Item_DB.GetRow(text3) != null)
+			codeNumber++;
+			string accessoriCode = "Accessori_" + codeNumber.ToString("000000");
+			if (G2U._Item_DB.GetRow(accessoriCode) != null)
 			{
-				UserMgr._AllAccessoriList.Add(text3);
+				UserMgr._AllAccessoriList.Add(accessoriCode);
 			}
 			else
 			{
@@ -1295,165 +1295,165 @@ public class MyUtil : MonoBehaviour
 		AdditivePassiveInfo additivePassiveInfo = new AdditivePassiveInfo();
 		additivePassiveInfo._PassiveName = string.Empty;
 		additivePassiveInfo._Value = string.Empty;
-		float num = 0f;
+		float passiveValue = 0f;
 		if (AdditivePassive._Passive._DecBulletDamage != 0f)
 		{
-			num = AdditivePassive._Passive._DecBulletDamage;
+			passiveValue = AdditivePassive._Passive._DecBulletDamage;
 			additivePassiveInfo._PassiveName = GetPassiveName(PassiveType.DecBulletDamage);
-			additivePassiveInfo._Value = GetPassiveValueString("DecBulletDamage", num);
+			additivePassiveInfo._Value = GetPassiveValueString("DecBulletDamage", passiveValue);
 		}
 		else if (AdditivePassive._Passive._DoubleDamage != 0f)
 		{
-			num = AdditivePassive._Passive._DoubleDamage;
+			passiveValue = AdditivePassive._Passive._DoubleDamage;
 			additivePassiveInfo._PassiveName = GetPassiveName(PassiveType.DoubleDamage);
-			additivePassiveInfo._Value = GetPassiveValueString("DoubleDamage", num);
+			additivePassiveInfo._Value = GetPassiveValueString("DoubleDamage", passiveValue);
 		}
 		else if (AdditivePassive._Passive._IncATK != 0)
 		{
-			num = AdditivePassive._Passive._IncATK;
+			passiveValue = AdditivePassive._Passive._IncATK;
 			additivePassiveInfo._PassiveName = GetPassiveName(PassiveType.IncATK);
-			additivePassiveInfo._Value = GetPassiveValueString("IncATK", num);
+			additivePassiveInfo._Value = GetPassiveValueString("IncATK", passiveValue);
 		}
 		else if (AdditivePassive._Passive._BossAddDamage != 0)
 		{
-			num = AdditivePassive._Passive._BossAddDamage;
+			passiveValue = AdditivePassive._Passive._BossAddDamage;
 			additivePassiveInfo._PassiveName = GetPassiveName(PassiveType.BossAddDamage);
-			additivePassiveInfo._Value = GetPassiveValueString("BossAddDamage", num);
+			additivePassiveInfo._Value = GetPassiveValueString("BossAddDamage", passiveValue);
 		}
 		else if (AdditivePassive._Passive._IncCoin != 0f)
 		{
-			num = AdditivePassive._Passive._IncCoin;
+			passiveValue = AdditivePassive._Passive._IncCoin;
 			additivePassiveInfo._PassiveName = GetPassiveName(PassiveType.IncCoin);
-			additivePassiveInfo._Value = GetPassiveValueString("IncCoin", num);
+			additivePassiveInfo._Value = GetPassiveValueString("IncCoin", passiveValue);
 		}
 		else if (AdditivePassive._Passive._CRI != 0f)
 		{
-			num = AdditivePassive._Passive._CRI;
+			passiveValue = AdditivePassive._Passive._CRI;
 			additivePassiveInfo._PassiveName = GetPassiveName(PassiveType.CRI);
-			additivePassiveInfo._Value = GetPassiveValueString("CRI", num);
+			additivePassiveInfo._Value = GetPassiveValueString("CRI", passiveValue);
 		}
 		else if (AdditivePassive._Passive._IncCRIDamage != 0f)
 		{
-			num = AdditivePassive._Passive._IncCRIDamage;
+			passiveValue = AdditivePassive._Passive._IncCRIDamage;
 			additivePassiveInfo._PassiveName = GetPassiveName(PassiveType.IncCRIDamage);
-			additivePassiveInfo._Value = GetPassiveValueString("IncCRIDamage", num);
+			additivePassiveInfo._Value = GetPassiveValueString("IncCRIDamage", passiveValue);
 		}
 		else if (AdditivePassive._Passive._IncDEF != 0)
 		{
-			num = AdditivePassive._Passive._IncDEF;
+			passiveValue = AdditivePassive._Passive._IncDEF;
 			additivePassiveInfo._PassiveName = GetPassiveName(PassiveType.IncDEF);
-			additivePassiveInfo._Value = GetPassiveValueString("IncDEF", num);
+			additivePassiveInfo._Value = GetPassiveValueString("IncDEF", passiveValue);
 		}
 		else if (AdditivePassive._Passive._IncMaxHP != 0)
 		{
-			num = AdditivePassive._Passive._IncMaxHP;
+			passiveValue = AdditivePassive._Passive._IncMaxHP;
 			additivePassiveInfo._PassiveName = GetPassiveName(PassiveType.IncMaxHP);
-			additivePassiveInfo._Value = GetPassiveValueString("IncMaxHP", num);
+			additivePassiveInfo._Value = GetPassiveValueString("IncMaxHP", passiveValue);
 		}
 		else if (AdditivePassive._Passive._Miss != 0f)
 		{
-			num = AdditivePassive._Passive._Miss;
+			passiveValue = AdditivePassive._Passive._Miss;
 			additivePassiveInfo._PassiveName = GetPassiveName(PassiveType.Miss);
-			additivePassiveInfo._Value = GetPassiveValueString("Miss", num);
+			additivePassiveInfo._Value = GetPassiveValueString("Miss", passiveValue);
 		}
 		else if (AdditivePassive._Passive._IncMoveSpeed != 0f)
 		{
-			num = AdditivePassive._Passive._IncMoveSpeed;
+			passiveValue = AdditivePassive._Passive._IncMoveSpeed;
 			additivePassiveInfo._PassiveName = GetPassiveName(PassiveType.IncMoveSpeed);
-			additivePassiveInfo._Value = GetPassiveValueString("IncMoveSpeed", num);
+			additivePassiveInfo._Value = GetPassiveValueString("IncMoveSpeed", passiveValue);
 		}
 		else if (AdditivePassive._Passive._Penetration != 0f)
 		{
-			num = AdditivePassive._Passive._Penetration;
+			passiveValue = AdditivePassive._Passive._Penetration;
 			additivePassiveInfo._PassiveName = GetPassiveName(PassiveType.Penetration);
-			additivePassiveInfo._Value = GetPassiveValueString("Penetration", num);
+			additivePassiveInfo._Value = GetPassiveValueString("Penetration", passiveValue);
 		}
 		else if (AdditivePassive._Passive._IncSkillLv != 0)
 		{
-			num = AdditivePassive._Passive._IncSkillLv;
+			passiveValue = AdditivePassive._Passive._IncSkillLv;
 			additivePassiveInfo._PassiveName = GetPassiveName(PassiveType.IncSkillLv);
-			additivePassiveInfo._Value = GetPassiveValueString("IncSkillLv", num);
+			additivePassiveInfo._Value = GetPassiveValueString("IncSkillLv", passiveValue);
 		}
 		return additivePassiveInfo;
 	}
 
 	public static string GetPassiveName(PassiveType Type)
 	{
-		string text = Type.ToString();
-		string text2 = string.Empty;
-		if (text.Equals("ATK"))
+		string typeName = Type.ToString();
+		string passiveName = string.Empty;
+		if (typeName.Equals("ATK"))
 		{
-			text2 = GetLocalizeTextWithKey("ATK");
+			passiveName = GetLocalizeTextWithKey("ATK");
 		}
-		else if (text.Equals("DEF"))
+		else if (typeName.Equals("DEF"))
 		{
-			text2 = GetLocalizeTextWithKey("DEF");
+			passiveName = GetLocalizeTextWithKey("DEF");
 		}
-		else if (text.Equals("CRI"))
+		else if (typeName.Equals("CRI"))
 		{
-			text2 = GetLocalizeTextWithKey("CRI");
+			passiveName = GetLocalizeTextWithKey("CRI");
 		}
-		else if (text.Equals("HP"))
+		else if (typeName.Equals("HP"))
 		{
-			text2 = GetLocalizeTextWithKey("HP");
+			passiveName = GetLocalizeTextWithKey("HP");
 		}
-		else if (text.Equals("MaxHP"))
+		else if (typeName.Equals("MaxHP"))
 		{
-			text2 = GetLocalizeTextWithKey("MaxHP");
+			passiveName = GetLocalizeTextWithKey("MaxHP");
 		}
-		else if (text.Equals("IncMaxHP"))
+		else if (typeName.Equals("IncMaxHP"))
 		{
-			text2 = GetLocalizeTextWithKey("최대 HP 증가");
+			passiveName = GetLocalizeTextWithKey("최대 HP 증가");
 		}
-		else if (text.Equals("ATKSpeed"))
+		else if (typeName.Equals("ATKSpeed"))
 		{
-			text2 = GetLocalizeTextWithKey("공격 속도 증가");
+			passiveName = GetLocalizeTextWithKey("공격 속도 증가");
 		}
-		else if (text.Equals("DecBulletDamage"))
+		else if (typeName.Equals("DecBulletDamage"))
 		{
-			text2 = GetLocalizeTextWithKey("탄막 대미지 감소");
+			passiveName = GetLocalizeTextWithKey("탄막 대미지 감소");
 		}
-		else if (text.Equals("DoubleDamage"))
+		else if (typeName.Equals("DoubleDamage"))
 		{
-			text2 = GetLocalizeTextWithKey("추가 대미지");
+			passiveName = GetLocalizeTextWithKey("추가 대미지");
 		}
-		else if (text.Equals("BossAddDamage"))
+		else if (typeName.Equals("BossAddDamage"))
 		{
-			text2 = GetLocalizeTextWithKey("보스 추가 대미지");
+			passiveName = GetLocalizeTextWithKey("보스 추가 대미지");
 		}
-		else if (text.Equals("IncCoin"))
+		else if (typeName.Equals("IncCoin"))
 		{
-			text2 = GetLocalizeTextWithKey("골드 획득 증가");
+			passiveName = GetLocalizeTextWithKey("골드 획득 증가");
 		}
-		else if (text.Equals("Miss"))
+		else if (typeName.Equals("Miss"))
 		{
-			text2 = GetLocalizeTextWithKey("회피 확률 증가");
+			passiveName = GetLocalizeTextWithKey("회피 확률 증가");
 		}
-		else if (text.Equals("Penetration"))
+		else if (typeName.Equals("Penetration"))
 		{
-			text2 = GetLocalizeTextWithKey("적 방어력 관통");
+			passiveName = GetLocalizeTextWithKey("적 방어력 관통");
 		}
-		else if (text.Equals("IncCRIDamage"))
+		else if (typeName.Equals("IncCRIDamage"))
 		{
-			text2 = GetLocalizeTextWithKey("치명타 대미지 증가");
+			passiveName = GetLocalizeTextWithKey("치명타 대미지 증가");
 		}
-		else if (text.Equals("IncATK"))
+		else if (typeName.Equals("IncATK"))
 		{
-			text2 = GetLocalizeTextWithKey("공격력 증가");
+			passiveName = GetLocalizeTextWithKey("공격력 증가");
 		}
-		else if (text.Equals("IncDEF"))
+		else if (typeName.Equals("IncDEF"))
 		{
-			text2 = GetLocalizeTextWithKey("방어력 증가");
+			passiveName = GetLocalizeTextWithKey("방어력 증가");
 		}
-		else if (text.Equals("IncSkillLv"))
+		else if (typeName.Equals("IncSkillLv"))
 		{
-			text2 = GetLocalizeTextWithKey("추가 스킬 레벨");
+			passiveName = GetLocalizeTextWithKey("추가 스킬 레벨");
 		}
 		else
 		{
-			text2 = "No PassiveName";
+			passiveName = "No PassiveName";
 		}
-		return text2;
+		return passiveName;
 	}
 
 	/// <summary>
@@ -1468,27 +1468,27 @@ public class MyUtil : MonoBehaviour
 		{
 			Google2u.Item_DbRow row = G2U._Item_DB.GetRow(ItemCode);
 			string statRange = row._StatRange;
-			float num = 0f;
+			float statPercent = 0f;
 			if (Range <= -1f)
 			{
-				num = SimpleScript.RangeConvertToValue(statRange);
+				statPercent = SimpleScript.RangeConvertToValue(statRange);
 			}
 			else
 			{
-				num = SimpleScript.RangeConvertToValue(statRange, Range);
+				statPercent = SimpleScript.RangeConvertToValue(statRange, Range);
 			}
 			Passive itemPassiveInDB = GetItemPassiveInDB(ItemCode);
 			if (itemTypeWithItemCode == MyItemType.Weapon)
 			{
-				itemPassiveInDB._ATK = SimpleScript.ConvertInt((int)itemPassiveInDB._ATK * (num * 0.01f));
+				itemPassiveInDB._ATK = SimpleScript.ConvertInt((int)itemPassiveInDB._ATK * (statPercent * 0.01f));
 			}
 			if (itemTypeWithItemCode == MyItemType.Shield)
 			{
-				itemPassiveInDB._DEF = SimpleScript.ConvertInt((int)itemPassiveInDB._DEF * (num * 0.01f));
+				itemPassiveInDB._DEF = SimpleScript.ConvertInt((int)itemPassiveInDB._DEF * (statPercent * 0.01f));
 			}
 			if (itemTypeWithItemCode == MyItemType.Accessori)
 			{
-				itemPassiveInDB._IncMaxHP = SimpleScript.ConvertInt((int)itemPassiveInDB._IncMaxHP * (num * 0.01f));
+				itemPassiveInDB._IncMaxHP = SimpleScript.ConvertInt((int)itemPassiveInDB._IncMaxHP * (statPercent * 0.01f));
 			}
 			if ((int)itemPassiveInDB._DEF == 1)
 			{

@@ -1541,8 +1541,8 @@ public class MyUtil : MonoBehaviour
 		stageData._DropItemList = new List<string>(row._Drop_Item_List);
 		stageData._DropItemListProbability = new List<int>(row._Drop_Item_List_Probability);
 		stageData._Reward_BP = row._Reward_BP;
-		int num = int.Parse(StageCode.Split(new char[] { '_' })[1]);
-		stageData._InfinityStageIndex = UserMgr.Singleton._ClearInfinityStageIndex[num - 1];
+		int theme = int.Parse(StageCode.Split(new char[] { '_' })[1]);
+		stageData._InfinityStageIndex = UserMgr.Singleton._ClearInfinityStageIndex[theme - 1];
 		return stageData;
 	}
 
@@ -1552,14 +1552,14 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static StageData GetNewDungeonStageData(int FloorIndex)
 	{
-		int num = FloorIndex % 2 + 1;
-		string text = "Dungeon_" + num.ToString("00");
-		Google2u.Stage_DbRow row = G2U._Stage_DB.GetRow(text);
+		int dungeonNumber = FloorIndex % 2 + 1;
+		string stageCode = "Dungeon_" + dungeonNumber.ToString("00");
+		Google2u.Stage_DbRow row = G2U._Stage_DB.GetRow(stageCode);
 		StageData stageData = new StageData();
 		stageData._RewardExp = row._Reward_Exp;
 		stageData._Reward_BP = row._Reward_BP;
 		stageData._CurrentIndex = 0;
-		stageData._StageCodeList.Add(text);
+		stageData._StageCodeList.Add(stageCode);
 		stageData._StageMode = StageMode.Dungeon;
 		stageData._Floor = FloorIndex * GetConfigDB()._BossDungeonFloor + 1;
 		return stageData;
@@ -1602,21 +1602,21 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static List<string> GetStageCodeList(string FirstStageCode)
 	{
-		List<string> list = new List<string>();
-		int num = int.Parse(FirstStageCode.Split(new char[] { '_' })[1]);
-		int num2 = int.Parse(FirstStageCode.Split(new char[] { '_' })[2]);
-		int num3 = 1;
+		List<string> stageCodeList = new List<string>();
+		int theme = int.Parse(FirstStageCode.Split(new char[] { '_' })[1]);
+		int part = int.Parse(FirstStageCode.Split(new char[] { '_' })[2]);
+		int sub = 1;
 		while (true)
 		{
-			string rowName = "Stage_" + num + "_" + num2 + "_" + num3;
+			string rowName = "Stage_" + theme + "_" + part + "_" + sub;
 			if (G2U._Stage_DB.GetRow(rowName) == null)
 			{
 				break;
 			}
-			list.Add(rowName);
-			num3++;
+			stageCodeList.Add(rowName);
+			sub++;
 		}
-		return list;
+		return stageCodeList;
 	}
 
 	/// <summary>
@@ -1626,53 +1626,53 @@ public class MyUtil : MonoBehaviour
 	public static void ShowAlertWithLocalizeKey(AlertType Type, string Text)
 	{
 		GameObject mainUI = GetMainUI();
-		string text = null;
+		string alertText = null;
 		if (SimpleScript.FindString(Text, "TEST_"))
 		{
-			text = Text.Replace("TEST_", string.Empty);
+			alertText = Text.Replace("TEST_", string.Empty);
 		}
 		else
 		{
-			text = I2.Loc.ScriptLocalization.Get(Text);
+			alertText = I2.Loc.ScriptLocalization.Get(Text);
 		}
 		if (Type == AlertType.AutoHide)
 		{
-			Transform transform = mainUI.transform.FindChild("AutoHide_Alert");
-			if (transform != null)
+			Transform oldAlert = mainUI.transform.FindChild("AutoHide_Alert");
+			if (oldAlert != null)
 			{
-				UnityEngine.Object.Destroy(transform.gameObject);
+				UnityEngine.Object.Destroy(oldAlert.gameObject);
 			}
-			GameObject gameObject = SimpleScript.MakeObjectWithParent("UI/AutoHide_Alert_UI", mainUI);
+			GameObject autoHideAlert = SimpleScript.MakeObjectWithParent("UI/AutoHide_Alert_UI", mainUI);
 			// The fixed name is what lets the next call find and replace this alert.
-			gameObject.name = "AutoHide_Alert";
-			gameObject.GetComponent<AlertUI>().ShowText(Type, text);
+			autoHideAlert.name = "AutoHide_Alert";
+			autoHideAlert.GetComponent<AlertUI>().ShowText(Type, alertText);
 		}
 		else
 		{
-			GameObject gameObject2 = SimpleScript.MakeObjectWithParent("UI/Alert_UI", mainUI);
-			gameObject2.GetComponent<AlertUI>().ShowText(Type, text);
+			GameObject alert = SimpleScript.MakeObjectWithParent("UI/Alert_UI", mainUI);
+			alert.GetComponent<AlertUI>().ShowText(Type, alertText);
 		}
 	}
 
 	public static void ShowAlertWithLocalizeKey(AlertType Type, string Text, params object[] Values)
 	{
 		GameObject mainUI = GetMainUI();
-		string text = GetLocalizeTextWithKey(Text, Values);
+		string alertText = GetLocalizeTextWithKey(Text, Values);
 		if (Type == AlertType.AutoHide)
 		{
-			Transform transform = mainUI.transform.FindChild("AutoHide_Alert");
-			if (transform != null)
+			Transform oldAlert = mainUI.transform.FindChild("AutoHide_Alert");
+			if (oldAlert != null)
 			{
-				UnityEngine.Object.Destroy(transform.gameObject);
+				UnityEngine.Object.Destroy(oldAlert.gameObject);
 			}
-			GameObject gameObject = SimpleScript.MakeObjectWithParent("UI/AutoHide_Alert_UI", mainUI);
-			gameObject.name = "AutoHide_Alert";
-			gameObject.GetComponent<AlertUI>().ShowText(Type, text);
+			GameObject autoHideAlert = SimpleScript.MakeObjectWithParent("UI/AutoHide_Alert_UI", mainUI);
+			autoHideAlert.name = "AutoHide_Alert";
+			autoHideAlert.GetComponent<AlertUI>().ShowText(Type, alertText);
 		}
 		else
 		{
-			GameObject gameObject2 = SimpleScript.MakeObjectWithParent("UI/Alert_UI", mainUI);
-			gameObject2.GetComponent<AlertUI>().ShowText(Type, text);
+			GameObject alert = SimpleScript.MakeObjectWithParent("UI/Alert_UI", mainUI);
+			alert.GetComponent<AlertUI>().ShowText(Type, alertText);
 		}
 	}
 
@@ -1710,12 +1710,12 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static string GetStageName(string StageCode)
 	{
-		string[] array = StageCode.Split(new char[] { '_' });
-		int num = int.Parse(array[1]);
-		num %= 1000;
-		string key = "Stage/" + array[0] + "_" + num + "_" + array[2];
+		string[] parts = StageCode.Split(new char[] { '_' });
+		int theme = int.Parse(parts[1]);
+		theme %= 1000;
+		string key = "Stage/" + parts[0] + "_" + theme + "_" + parts[2];
 		string localizeTextWithKey = GetLocalizeTextWithKey(key);
-		if (int.Parse(array[1]) >= 1000)
+		if (int.Parse(parts[1]) >= 1000)
 		{
 			localizeTextWithKey = localizeTextWithKey + " " + GetLocalizeTextWithKey("Hard_01");
 		}

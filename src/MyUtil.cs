@@ -1731,11 +1731,11 @@ public class MyUtil : MonoBehaviour
 		ItemData itemDataWithUniqueID = GetItemDataWithUniqueID(UniqueID);
 		string destroyGetItem = G2U._Item_DB.GetRow(itemDataWithUniqueID._ItemCode)._DestroyGetItem;
 		int level = itemDataWithUniqueID._Level;
-		int num = GetConfigDB()._Destroy_Get_Piece[level - 1];
+		int pieceCount = GetConfigDB()._Destroy_Get_Piece[level - 1];
 		UserMgr.Singleton.RemoveItem(UniqueID);
-		UserMgr.Singleton.AddItemToInventory(destroyGetItem, num);
+		UserMgr.Singleton.AddItemToInventory(destroyGetItem, pieceCount);
 		AddAchievementValue("Achievement_08");
-		return num;
+		return pieceCount;
 	}
 
 	public static void OverwriteInventoryItem(int TargetUniqueID, ItemData ItemData)
@@ -1750,8 +1750,8 @@ public class MyUtil : MonoBehaviour
 	public static int GetEquipItemBuffCost(ItemData ItemData)
 	{
 		float uniquePointWithItemData = GetUniquePointWithItemData(ItemData);
-		int num = SimpleScript.ConvertInt(uniquePointWithItemData * 0.6f) * 10;
-		return num = Math.Max(num, 100);
+		int cost = SimpleScript.ConvertInt(uniquePointWithItemData * 0.6f) * 10;
+		return cost = Math.Max(cost, 100);
 	}
 
 	/// <summary>
@@ -1784,28 +1784,28 @@ public class MyUtil : MonoBehaviour
 	public static float GetUniquePointWithItemData(ItemData ItemData)
 	{
 		Google2u.UniquePoint_DbRow row = G2U._UniquePoint_DB.GetRow("UniquePoint_01");
-		float num = 0f;
+		float uniquePoint = 0f;
 		if (ItemData == null)
 		{
 			return 0f;
 		}
 		if (ItemData._ItemType == MyItemType.Weapon || ItemData._ItemType == MyItemType.Shield || ItemData._ItemType == MyItemType.Accessori)
 		{
-			num = GetUniquePointWithPassive(ItemData._PassiveData);
-			num = num + (float)(int)ItemData._EnchantATK * row._ATK / 10f;
-			num = num + (float)(int)ItemData._EnchantDEF * row._DEF / 10f;
-			num = num + (float)(int)ItemData._EnchantMaxHP * row._IncMaxHP / 10f;
+			uniquePoint = GetUniquePointWithPassive(ItemData._PassiveData);
+			uniquePoint = uniquePoint + (float)(int)ItemData._EnchantATK * row._ATK / 10f;
+			uniquePoint = uniquePoint + (float)(int)ItemData._EnchantDEF * row._DEF / 10f;
+			uniquePoint = uniquePoint + (float)(int)ItemData._EnchantMaxHP * row._IncMaxHP / 10f;
 			int count = ItemData._AdditivePassive.Count;
 			for (int i = 0; i < count; i++)
 			{
-				num += GetUniquePointWithPassive(ItemData._AdditivePassive[i]._Passive);
+				uniquePoint += GetUniquePointWithPassive(ItemData._AdditivePassive[i]._Passive);
 			}
 		}
 		else
 		{
-			num = GetUniquePointWithPassive(ItemData._PassiveData);
+			uniquePoint = GetUniquePointWithPassive(ItemData._PassiveData);
 		}
-		return (float)Math.Round(num, 1);
+		return (float)Math.Round(uniquePoint, 1);
 	}
 
 	/// <summary>
@@ -1843,57 +1843,57 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static float GetUniquePointWithPassive(Passive MyPassive)
 	{
-		float num = 0f;
-		List<int> list = new List<int>();
+		float uniquePoint = 0f;
+		List<int> pointList = new List<int>();
 		Google2u.UniquePoint_DbRow row = G2U._UniquePoint_DB.GetRow("UniquePoint_01");
-		int num2 = SimpleScript.ConvertInt((int)MyPassive._ATK * GetConfigDB()._NoBuff_EquipmentValue);
-		int item = SimpleScript.ConvertInt(num2 * row._ATK);
-		list.Add(item);
-		int item2 = SimpleScript.ConvertInt((int)MyPassive._IncATK * row._IncATK);
-		list.Add(item2);
-		int num3 = SimpleScript.ConvertInt((int)MyPassive._DEF * GetConfigDB()._NoBuff_EquipmentValue);
-		int item3 = SimpleScript.ConvertInt(num3 * row._DEF);
-		list.Add(item3);
-		int item4 = SimpleScript.ConvertInt((int)MyPassive._IncDEF * row._IncDEF);
-		list.Add(item4);
+		int noBuffATK = SimpleScript.ConvertInt((int)MyPassive._ATK * GetConfigDB()._NoBuff_EquipmentValue);
+		int atkPoint = SimpleScript.ConvertInt(noBuffATK * row._ATK);
+		pointList.Add(atkPoint);
+		int incATKPoint = SimpleScript.ConvertInt((int)MyPassive._IncATK * row._IncATK);
+		pointList.Add(incATKPoint);
+		int noBuffDEF = SimpleScript.ConvertInt((int)MyPassive._DEF * GetConfigDB()._NoBuff_EquipmentValue);
+		int defPoint = SimpleScript.ConvertInt(noBuffDEF * row._DEF);
+		pointList.Add(defPoint);
+		int incDEFPoint = SimpleScript.ConvertInt((int)MyPassive._IncDEF * row._IncDEF);
+		pointList.Add(incDEFPoint);
 		// IncMaxHP is counted twice: once scaled by the no-buff value and weighted as MaxHP, and
 		// once raw with the IncMaxHP weight. MaxHP itself is never read here.
-		int num4 = SimpleScript.ConvertInt((int)MyPassive._IncMaxHP * GetConfigDB()._NoBuff_EquipmentValue);
-		int item5 = SimpleScript.ConvertInt(num4 * row._MaxHP);
-		list.Add(item5);
-		int item6 = SimpleScript.ConvertInt((int)MyPassive._IncMaxHP * row._IncMaxHP);
-		list.Add(item6);
-		int item7 = SimpleScript.ConvertInt((float)MyPassive._DecBulletDamage * row._DecBulletDamage);
-		list.Add(item7);
-		int item8 = SimpleScript.ConvertInt((float)MyPassive._DoubleDamage * row._DoubleDamage);
-		list.Add(item8);
-		int item9 = SimpleScript.ConvertInt((int)MyPassive._BossAddDamage * row._BossAddDamage);
-		list.Add(item9);
-		int item10 = SimpleScript.ConvertInt((float)MyPassive._IncCoin * row._IncCoin);
-		list.Add(item10);
-		int item11 = SimpleScript.ConvertInt((float)MyPassive._Miss * row._Miss);
-		list.Add(item11);
-		int item12 = SimpleScript.ConvertInt((float)MyPassive._Penetration * row._Penetration);
-		list.Add(item12);
-		int item13 = SimpleScript.ConvertInt((float)MyPassive._CRI * row._CRI);
-		list.Add(item13);
-		int item14 = SimpleScript.ConvertInt((float)MyPassive._ATKSpeed * row._ATKSpeed);
-		list.Add(item14);
-		int item15 = SimpleScript.ConvertInt((float)MyPassive._IncCRIDamage * row._IncCRIDamage);
-		list.Add(item15);
-		int item16 = SimpleScript.ConvertInt((float)MyPassive._MoveSpeed * row._MoveSpeed);
-		list.Add(item16);
-		int item17 = SimpleScript.ConvertInt((float)MyPassive._IncMoveSpeed * row._IncMoveSpeed);
-		list.Add(item17);
-		int item18 = SimpleScript.ConvertInt((int)MyPassive._IncSkillLv * row._IncSkillLv);
-		list.Add(item18);
-		for (int i = 0; i < list.Count; i++)
+		int noBuffIncMaxHP = SimpleScript.ConvertInt((int)MyPassive._IncMaxHP * GetConfigDB()._NoBuff_EquipmentValue);
+		int maxHPPoint = SimpleScript.ConvertInt(noBuffIncMaxHP * row._MaxHP);
+		pointList.Add(maxHPPoint);
+		int incMaxHPPoint = SimpleScript.ConvertInt((int)MyPassive._IncMaxHP * row._IncMaxHP);
+		pointList.Add(incMaxHPPoint);
+		int decBulletDamagePoint = SimpleScript.ConvertInt((float)MyPassive._DecBulletDamage * row._DecBulletDamage);
+		pointList.Add(decBulletDamagePoint);
+		int doubleDamagePoint = SimpleScript.ConvertInt((float)MyPassive._DoubleDamage * row._DoubleDamage);
+		pointList.Add(doubleDamagePoint);
+		int bossAddDamagePoint = SimpleScript.ConvertInt((int)MyPassive._BossAddDamage * row._BossAddDamage);
+		pointList.Add(bossAddDamagePoint);
+		int incCoinPoint = SimpleScript.ConvertInt((float)MyPassive._IncCoin * row._IncCoin);
+		pointList.Add(incCoinPoint);
+		int missPoint = SimpleScript.ConvertInt((float)MyPassive._Miss * row._Miss);
+		pointList.Add(missPoint);
+		int penetrationPoint = SimpleScript.ConvertInt((float)MyPassive._Penetration * row._Penetration);
+		pointList.Add(penetrationPoint);
+		int criPoint = SimpleScript.ConvertInt((float)MyPassive._CRI * row._CRI);
+		pointList.Add(criPoint);
+		int atkSpeedPoint = SimpleScript.ConvertInt((float)MyPassive._ATKSpeed * row._ATKSpeed);
+		pointList.Add(atkSpeedPoint);
+		int incCRIDamagePoint = SimpleScript.ConvertInt((float)MyPassive._IncCRIDamage * row._IncCRIDamage);
+		pointList.Add(incCRIDamagePoint);
+		int moveSpeedPoint = SimpleScript.ConvertInt((float)MyPassive._MoveSpeed * row._MoveSpeed);
+		pointList.Add(moveSpeedPoint);
+		int incMoveSpeedPoint = SimpleScript.ConvertInt((float)MyPassive._IncMoveSpeed * row._IncMoveSpeed);
+		pointList.Add(incMoveSpeedPoint);
+		int incSkillLvPoint = SimpleScript.ConvertInt((int)MyPassive._IncSkillLv * row._IncSkillLv);
+		pointList.Add(incSkillLvPoint);
+		for (int i = 0; i < pointList.Count; i++)
 		{
-			num += list[i];
+			uniquePoint += pointList[i];
 		}
 		// Dividing by 10 keeps one decimal of precision. Example: weighted parts summing to 1234
 		// score 123.4.
-		return (float)Math.Round(num / 10f, 1);
+		return (float)Math.Round(uniquePoint / 10f, 1);
 	}
 
 	/// <summary>
@@ -1906,8 +1906,8 @@ public class MyUtil : MonoBehaviour
 			return 0;
 		}
 		int result = 0;
-		float num = Max - Min;
-		result = SimpleScript.ConvertInt(Value / num * (float)MaxPoint);
+		float span = Max - Min;
+		result = SimpleScript.ConvertInt(Value / span * (float)MaxPoint);
 		return result;
 	}
 

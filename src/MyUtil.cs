@@ -2170,17 +2170,17 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static int GetHeroDataCount()
 	{
-		int num = 0;
+		int spriteNumber = 0;
 		while (true)
 		{
-			num++;
-			string path = "Character/Hero/Hero_Sprite_" + num.ToString("00");
+			spriteNumber++;
+			string path = "Character/Hero/Hero_Sprite_" + spriteNumber.ToString("00");
 			if (Resources.Load(path) == null)
 			{
 				break;
 			}
 		}
-		return num - 1;
+		return spriteNumber - 1;
 	}
 
 	public static void ReloadCharStat()
@@ -2202,14 +2202,14 @@ public class MyUtil : MonoBehaviour
 	public static Passive GetCharPassiveDB(string CharCode)
 	{
 		Passive passive = new Passive();
-		int num = int.Parse(CharCode.Split(new char[] { '_' })[2].Replace("Lv", string.Empty));
+		int lv = int.Parse(CharCode.Split(new char[] { '_' })[2].Replace("Lv", string.Empty));
 		Google2u.Char_DbRow row = G2U._Char_DB.GetRow(CharCode);
 		passive._ATK = row._ATK;
 		passive._ATKSpeed = row._ATKSpeed;
 		passive._DEF = row._DEF;
 		passive._MaxHP = row._MaxHP;
 		passive._MoveSpeed = row._MoveSpeed;
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < lv; i++)
 		{
 			string rowName = CharCode.Split(new char[] { '_' })[0] + "_" + CharCode.Split(new char[] { '_' })[1] + "_Lv" + (i + 1);
 			Google2u.Char_DbRow row2 = G2U._Char_DB.GetRow(rowName);
@@ -2352,16 +2352,16 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	private static void SetEvilFloor(int TopIndex, int SpecialFloorIndex)
 	{
-		List<int> list = new List<int>();
+		List<int> floorIndexList = new List<int>();
 		for (int i = TopIndex - SpecialFloorIndex; i < TopIndex; i++)
 		{
-			list.Add(i);
+			floorIndexList.Add(i);
 		}
-		SimpleScript.ShuffleList(list);
-		int num = (int)((float)SpecialFloorIndex * UnityEngine.Random.Range(0.4f, 0.6f));
-		for (int j = 0; j < num; j++)
+		SimpleScript.ShuffleList(floorIndexList);
+		int evilCount = (int)((float)SpecialFloorIndex * UnityEngine.Random.Range(0.4f, 0.6f));
+		for (int j = 0; j < evilCount; j++)
 		{
-			int index = list[j];
+			int index = floorIndexList[j];
 			UserMgr.Singleton._ClearDungeonFloorIndex[index]._EvilFloor = true;
 		}
 	}
@@ -2373,13 +2373,13 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static void ResetQuest()
 	{
-		int num = UnityEngine.Random.Range(1, GetQuestDBCount());
-		string text = "Quest_" + num.ToString("00");
-		if (text == "Quest_08" && (int)UserMgr.Singleton._MyBlackSmith._Level >= GetBlackSmithMaxLv())
+		int questNumber = UnityEngine.Random.Range(1, GetQuestDBCount());
+		string questCode = "Quest_" + questNumber.ToString("00");
+		if (questCode == "Quest_08" && (int)UserMgr.Singleton._MyBlackSmith._Level >= GetBlackSmithMaxLv())
 		{
-			text = "Quest_12";
+			questCode = "Quest_12";
 		}
-		Google2u.Quest_DbRow row = G2U._Quest_DB.GetRow(text);
+		Google2u.Quest_DbRow row = G2U._Quest_DB.GetRow(questCode);
 		MyQuestData myQuestData = new MyQuestData();
 		myQuestData._CompleteQuestCount = UserMgr.Singleton._MyQuestData._CompleteQuestCount;
 		myQuestData._QuestCode = (MyQuestCode)Enum.Parse(typeof(MyQuestCode), row._Quest_Code);
@@ -2415,17 +2415,17 @@ public class MyUtil : MonoBehaviour
 
 	private static int GetQuestDBCount()
 	{
-		string text = "Quest_";
-		int num = 1;
+		string rowPrefix = "Quest_";
+		int questNumber = 1;
 		while (true)
 		{
-			if (G2U._Quest_DB.GetRow(text + num.ToString("00")) == null)
+			if (G2U._Quest_DB.GetRow(rowPrefix + questNumber.ToString("00")) == null)
 			{
 				break;
 			}
-			num++;
+			questNumber++;
 		}
-		return num - 1;
+		return questNumber - 1;
 	}
 
 	/// <summary>
@@ -2496,10 +2496,10 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	private static int GetEnchantValue(int OriginValue, int EnchantValue, int EnchantCount)
 	{
-		int num = OriginValue + EnchantValue;
-		float num2 = (float)Math.Round(num * G2U._Config_DB.GetRow(UserMgr._ConfigCode)._Enchant_Value[EnchantCount], 1);
-		num2 = Math.Max(num2, 1f);
-		int result = SimpleScript.ConvertInt(num2);
+		int currentValue = OriginValue + EnchantValue;
+		float gain = (float)Math.Round(currentValue * G2U._Config_DB.GetRow(UserMgr._ConfigCode)._Enchant_Value[EnchantCount], 1);
+		gain = Math.Max(gain, 1f);
+		int result = SimpleScript.ConvertInt(gain);
 		return result;
 	}
 
@@ -2553,40 +2553,40 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static int GetTalkDBCount(string TalkCode)
 	{
-		int num = 0;
+		int talkNumber = 0;
 		while (true)
 		{
-			num++;
-			string key = "TalkDB/" + TalkCode + num;
-			string text = I2.Loc.ScriptLocalization.Get(key);
-			if (text == string.Empty)
+			talkNumber++;
+			string key = "TalkDB/" + TalkCode + talkNumber;
+			string talkText = I2.Loc.ScriptLocalization.Get(key);
+			if (talkText == string.Empty)
 			{
 				break;
 			}
 		}
-		return num - 1;
+		return talkNumber - 1;
 	}
 
 	public static int GetHeroNameDBCount()
 	{
-		int num = 0;
+		int nameNumber = 0;
 		while (true)
 		{
-			num++;
-			string key = "HeroNameList/Hero_Name_" + num;
-			string text = I2.Loc.ScriptLocalization.Get(key);
-			if (text == string.Empty)
+			nameNumber++;
+			string key = "HeroNameList/Hero_Name_" + nameNumber;
+			string heroName = I2.Loc.ScriptLocalization.Get(key);
+			if (heroName == string.Empty)
 			{
 				break;
 			}
 		}
-		return num - 1;
+		return nameNumber - 1;
 	}
 
 	public static bool CheckLocalizeText(string Key)
 	{
-		string text = I2.Loc.ScriptLocalization.Get(Key);
-		if (text == string.Empty)
+		string localizedText = I2.Loc.ScriptLocalization.Get(Key);
+		if (localizedText == string.Empty)
 		{
 			return false;
 		}
@@ -2599,13 +2599,13 @@ public class MyUtil : MonoBehaviour
 	/// </summary>
 	public static string GetLocalizeTextWithKey(string Key)
 	{
-		string text = I2.Loc.ScriptLocalization.Get(Key);
-		if (text == string.Empty)
+		string localizedText = I2.Loc.ScriptLocalization.Get(Key);
+		if (localizedText == string.Empty)
 		{
-			text = Key + ": 번역 키가 없습니다.";
-			MonoBehaviour.print(text);
+			localizedText = Key + ": 번역 키가 없습니다.";
+			MonoBehaviour.print(localizedText);
 		}
-		return text;
+		return localizedText;
 	}
 
 	/// <summary>
@@ -2654,57 +2654,57 @@ public class MyUtil : MonoBehaviour
 	{
 		UserMgr.Singleton._Inventory.Sort(delegate(InventoryData A, InventoryData B)
 		{
-			int num = 0;
+			int aKey = 0;
 			if (A._ItemData._ItemType == MyItemType.HpPotion || A._ItemData._ItemType == MyItemType.Skill)
 			{
-				num += -100000;
-				num += int.Parse(A._ItemData._ItemCode.Split(new char[] { '_' })[1]);
+				aKey += -100000;
+				aKey += int.Parse(A._ItemData._ItemCode.Split(new char[] { '_' })[1]);
 			}
 			else if (A._ItemData._ItemType == MyItemType.Weapon)
 			{
-				num += -90000;
+				aKey += -90000;
 				// The appended level shifts the code number left by its digit count, so an item
 				// code past about four digits could push a weapon key past the shield band.
-				num += int.Parse(A._ItemData._ItemCode.Split(new char[] { '_' })[1] + A._ItemData._Level);
+				aKey += int.Parse(A._ItemData._ItemCode.Split(new char[] { '_' })[1] + A._ItemData._Level);
 			}
 			else if (A._ItemData._ItemType == MyItemType.Shield)
 			{
-				num += -80000;
-				num += int.Parse(A._ItemData._ItemCode.Split(new char[] { '_' })[1] + A._ItemData._Level);
+				aKey += -80000;
+				aKey += int.Parse(A._ItemData._ItemCode.Split(new char[] { '_' })[1] + A._ItemData._Level);
 			}
 			else
 			{
-				num += int.Parse(A._ItemData._ItemCode.Split(new char[] { '_' })[1]);
+				aKey += int.Parse(A._ItemData._ItemCode.Split(new char[] { '_' })[1]);
 			}
-			int num2 = 0;
+			int bKey = 0;
 			if (B._ItemData._ItemType == MyItemType.HpPotion || B._ItemData._ItemType == MyItemType.Skill)
 			{
-				num2 += -100000;
-				num2 += int.Parse(B._ItemData._ItemCode.Split(new char[] { '_' })[1]);
+				bKey += -100000;
+				bKey += int.Parse(B._ItemData._ItemCode.Split(new char[] { '_' })[1]);
 			}
 			else if (B._ItemData._ItemType == MyItemType.Weapon)
 			{
-				num2 += -90000;
-				num2 += int.Parse(B._ItemData._ItemCode.Split(new char[] { '_' })[1] + B._ItemData._Level);
+				bKey += -90000;
+				bKey += int.Parse(B._ItemData._ItemCode.Split(new char[] { '_' })[1] + B._ItemData._Level);
 			}
 			else if (B._ItemData._ItemType == MyItemType.Shield)
 			{
-				num2 += -80000;
-				num2 += int.Parse(B._ItemData._ItemCode.Split(new char[] { '_' })[1] + B._ItemData._Level);
+				bKey += -80000;
+				bKey += int.Parse(B._ItemData._ItemCode.Split(new char[] { '_' })[1] + B._ItemData._Level);
 			}
 			else
 			{
-				num2 += int.Parse(B._ItemData._ItemCode.Split(new char[] { '_' })[1]);
+				bKey += int.Parse(B._ItemData._ItemCode.Split(new char[] { '_' })[1]);
 			}
-			if (num > num2)
+			if (aKey > bKey)
 			{
 				return 1;
 			}
-			if (num < num2)
+			if (aKey < bKey)
 			{
 				return -1;
 			}
-			if (num == num2)
+			if (aKey == bKey)
 			{
 				float uniquePointWithItemData = GetUniquePointWithItemData(A._ItemData);
 				float uniquePointWithItemData2 = GetUniquePointWithItemData(B._ItemData);
@@ -2722,8 +2722,8 @@ public class MyUtil : MonoBehaviour
 
 	public static string GetCurrentCharDBCode()
 	{
-		int num = (int)UserMgr.Singleton._CurrentCharIndex;
-		return UserMgr.Singleton._CharList[num].GetCharDBCode();
+		int charIndex = (int)UserMgr.Singleton._CurrentCharIndex;
+		return UserMgr.Singleton._CharList[charIndex].GetCharDBCode();
 	}
 
 	/// <summary>
@@ -2745,8 +2745,8 @@ public class MyUtil : MonoBehaviour
 
 	public static CharData GetCurrentCharData()
 	{
-		int num = (int)UserMgr.Singleton._CurrentCharIndex;
-		return UserMgr.Singleton._CharList[num];
+		int charIndex = (int)UserMgr.Singleton._CurrentCharIndex;
+		return UserMgr.Singleton._CharList[charIndex];
 	}
 
 	public static int GetCurrentMaxExp()
@@ -2849,9 +2849,9 @@ public class MyUtil : MonoBehaviour
 
 	public static int GetMinATK(CharData CharData)
 	{
-		int num = (int)CharData._PassiveData._ATK + (int)CharData._PassiveData._IncATK;
-		num = SimpleScript.ConvertInt(num * 0.9f);
-		return num;
+		int atk = (int)CharData._PassiveData._ATK + (int)CharData._PassiveData._IncATK;
+		atk = SimpleScript.ConvertInt(atk * 0.9f);
+		return atk;
 	}
 
 	/// <summary>
@@ -2863,19 +2863,19 @@ public class MyUtil : MonoBehaviour
 		int result = -1;
 		while (true)
 		{
-			bool flag = false;
-			int num = UnityEngine.Random.Range(1, int.MaxValue);
+			bool isUsed = false;
+			int uniqueId = UnityEngine.Random.Range(1, int.MaxValue);
 			for (int i = 0; i < UserMgr.Singleton._Inventory.Count; i++)
 			{
-				if ((int)UserMgr.Singleton._Inventory[i]._UniqueId == num)
+				if ((int)UserMgr.Singleton._Inventory[i]._UniqueId == uniqueId)
 				{
-					flag = true;
+					isUsed = true;
 					break;
 				}
 			}
-			if (!flag)
+			if (!isUsed)
 			{
-				result = num;
+				result = uniqueId;
 				break;
 			}
 		}

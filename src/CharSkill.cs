@@ -293,11 +293,8 @@ public class CharSkill : MyClass {
 				_MyUnit._CharData._PassiveData._ATK = _SavedATK;
 				_ATKChanged = false;
 			}
-			Player _Player = _MyUnit as Player;
-			if (_Player != null) {
-				_Player._SkillOn = false;
-				_Player._AtkStop = false;
-			}
+			((Player)_MyUnit)._SkillOn = false;
+			((Player)_MyUnit)._AtkStop = false;
 			gameObject.SetActive (false);
 		}
 	}

@@ -14,7 +14,7 @@ public class SystemAlertUI : MonoBehaviour
     public static event SystemAlertEventHandler DoneMethod;
     public static event SystemAlertEventHandler CancleMethod;
 
-    private bool _handlersCleared;
+    private bool _HandlersCleared;
 
     public void SetSystemAlert(string Title, string Text)
     {
@@ -24,13 +24,11 @@ public class SystemAlertUI : MonoBehaviour
 
     public void TouchDone()
     {
-        SystemAlertEventHandler done = DoneMethod;
-        DoneMethod = null;
-        CancleMethod = null;
-        _handlersCleared = true;
-        if(done != null)
+        SystemAlertEventHandler _Done = DoneMethod;
+        ClearHandlers();
+        if(_Done != null)
         {
-            done();
+            _Done();
         }
 
         // Handlers run before the alert is destroyed.
@@ -39,13 +37,11 @@ public class SystemAlertUI : MonoBehaviour
 
     public void TouchCancle()
     {
-        SystemAlertEventHandler cancle = CancleMethod;
-        DoneMethod = null;
-        CancleMethod = null;
-        _handlersCleared = true;
-        if(cancle != null)
+        SystemAlertEventHandler _Cancle = CancleMethod;
+        ClearHandlers();
+        if(_Cancle != null)
         {
-            cancle();
+            _Cancle();
         }
 
         Destroy(gameObject);
@@ -54,10 +50,16 @@ public class SystemAlertUI : MonoBehaviour
     protected void OnDestroy()
     {
         // A touched alert cleared the handlers before running them; otherwise clear them here.
-        if(!_handlersCleared)
+        if(!_HandlersCleared)
         {
-            DoneMethod = null;
-            CancleMethod = null;
+            ClearHandlers();
         }
+    }
+
+    void ClearHandlers()
+    {
+        DoneMethod = null;
+        CancleMethod = null;
+        _HandlersCleared = true;
     }
 }

@@ -47,8 +47,10 @@ public class CouponUI : MonoBehaviour {
 		_WwwForm.AddField("code", CouponCode);
 		WWW _Www = new WWW(_Url, _WwwForm);
 		yield return _Www;
-		if (_Www.error == null) {
-			GameObject.Destroy(_LoadingUI);
+		GameObject.Destroy(_LoadingUI);
+		if (_Www.error != null) {
+			MyUtil.ShowAlertWithLocalizeKey(AlertType.Red, "No_Nick_02");
+		} else {
 			string WWWText = _Www.text;
 			WWWText = WWWText.Trim();
 			if (WWWText.Equals("none")) {

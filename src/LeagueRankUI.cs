@@ -94,6 +94,8 @@ public class LeagueRankUI : MonoBehaviour
 			}
 			
 			ShowRankList ();
+		} else {
+			_LoadingObj.SetActive (false);
 		}
 	}
 

@@ -23,6 +23,11 @@ public class PlayerMaker : MyClass {
 	private IEnumerator Start() {
 		yield return StartCoroutine( "GetEquipHpPotionList" ); // 장착 가능 포션 리스트 불러오기
 		yield return StartCoroutine( "GetLeaguePlayerList" );
+		// A failed request leaves no opponents: back to the league screen.
+		if ( _SaveTableNum == null && CustomData._ClonePVP == false ) {
+			SimpleScript.LoadScene( "LeagueScene" );
+			yield break;
+		}
 		MakeMyPlayer();
 		MakeAnotherPlayer();
 		StartCoroutine( "ShowLeagueCountDown" );

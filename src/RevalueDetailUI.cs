@@ -44,9 +44,9 @@ public class RevalueDetailUI : MonoBehaviour {
 
     public void TouchStartBtn() {
 
-        // The currency is taken before the animation starts; if it cannot be taken, nothing
-        // happens.
-        if (UserMgr.Singleton.SubCash(_CashCost) == false)
+        // The currency is taken before the animation starts; if it cannot be taken, or a re-roll
+        // is still playing, nothing happens.
+        if (_Ani.activeSelf || UserMgr.Singleton.SubCash(_CashCost) == false)
             return;
 
         StopCoroutine("StartRevalue");

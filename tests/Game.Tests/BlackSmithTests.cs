@@ -270,15 +270,15 @@ public class BlackSmithTests
             game.Run("tap EnchantDetailUI(Clone) DestroyUI", "wait 1", "tap MainBtn MakeUI UI/BlackSmith/RevalueUI", "wait 1");
             int atk = Data(weapon)._PassiveData._ATK;
             Select(game, "RevalueUI(Clone)", weapon);
-            game.Run("tap RevalueDetailUI(Clone) TouchStartBtn", "wait 3");
+            // A second tap while the re-roll plays is ignored: one payment, one re-roll.
+            game.Run("tap RevalueDetailUI(Clone) TouchStartBtn", "wait 1", "tap RevalueDetailUI(Clone) TouchStartBtn", "wait 3");
             Assert.NotEqual(atk, (int)Data(weapon)._PassiveData._ATK);
             Assert.Equal((int)Data(weapon)._PassiveData._ATK / 10, (int)Data(weapon)._EnchantATK);
             Assert.Equal(100 - 3, (int)UserMgr.Singleton._Cash);
 
             // Tapped on until the cash runs out: the last tap is refused and opens the shop prompt.
             while (UserMgr.Singleton._Cash >= 3)
-                game.Run("tap RevalueDetailUI(Clone) TouchStartBtn");
-            game.Run("wait 3");
+                game.Run("tap RevalueDetailUI(Clone) TouchStartBtn", "wait 2.1");
             atk = Data(weapon)._PassiveData._ATK;
             game.Run("tap RevalueDetailUI(Clone) TouchStartBtn", "wait 3");
             Assert.True(game.Shows("GotoShopUI(Clone)"));

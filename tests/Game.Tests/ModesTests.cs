@@ -203,6 +203,18 @@ public class ModesTests
     }
 
     [Fact]
+    public void ALeagueMatchWithNoOpponentsGoesBackToTheLeague()
+    {
+        using (GameRun game = Lobby())
+        {
+            game.Run("tap LobbyBtn ShowPotalUI", "wait 1", ToLeague, "wait 5", "tap LeagueMainBtn ShowLeagueBattleUI", "wait 1",
+                "tap EquipPotionUI(Clone) ShowLeagueBattleMenuUI", "wait 1", "tap LeagueBattleMenuUI(Clone) TouchSelectBtn", "tap LeagueBattleMenuUI(Clone) TouchSelectBtn", "wait 5");
+            Assert.Equal("LeagueScene", UnityHost.CurrentScene);
+            Assert.True(game.Shows("LeagueMainBtn"));
+        }
+    }
+
+    [Fact]
     public void TitlesRankPagesAndTheSeasonEnd()
     {
         using (GameRun game = Lobby().WithPanel())
@@ -237,6 +249,12 @@ public class ModesTests
             game.Run("tap LeagueRankUI(Clone) TouchChangeIndex LeagueRankUI(Clone)/Minus", "tap LeagueRankUI(Clone) TouchChangeIndex LeagueRankUI(Clone)/Plus", "wait 2");
             Assert.Equal("11~20", Label("LeagueRankUI(Clone)/_RankListLabel"));
             Assert.True(game.Shows("LeagueRankUI(Clone)/_NoRank"));
+
+            // A failed page request hides the loading mark, so the pages still turn.
+            ExampleHost._Server.Stop();
+            game.Run("tap LeagueRankUI(Clone) TouchChangeIndex LeagueRankUI(Clone)/Plus", "wait 2", "tap LeagueRankUI(Clone) TouchChangeIndex LeagueRankUI(Clone)/Plus", "wait 2");
+            Assert.Equal("31~40", Label("LeagueRankUI(Clone)/_RankListLabel"));
+            Assert.False(game.Shows("LeagueRankUI(Clone)/_LoadingObj"));
         }
     }
 

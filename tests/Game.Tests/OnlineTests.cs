@@ -58,6 +58,12 @@ public class OnlineTests
             Assert.Equal("This coupon does not exist.", Alert());
             Assert.Equal(cash, (long)UserMgr.Singleton._Cash);
             Assert.False(game.Shows("CouponUI(Clone)/_ResultUI"));
+
+            // The server unreachable: the loading overlay goes and the player is told.
+            ExampleHost._Server.Stop();
+            game.Run(CloseAlert, "wait 1", "tap CouponUI(Clone) TouchDone", "wait 1");
+            Assert.Equal("Could not reach the server. Try again.", Alert());
+            Assert.False(game.Shows("LoadingUI(Clone)"));
         }
     }
 
